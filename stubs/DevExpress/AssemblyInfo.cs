@@ -1,0 +1,2 @@
+// Stand-in for the DevExpress WinForms suite: assembly attributes only.
+using System.Runtime.CompilerServices;
