@@ -1,2 +1,0 @@
-// Stand-in for the DevExpress WinForms suite: assembly attributes only.
-using System.Runtime.CompilerServices;
