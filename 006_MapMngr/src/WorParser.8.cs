@@ -1,20 +1,10 @@
 using System;
 using System.Collections.Generic;
-using DevExpress.XtraTreeList;
-using DevExpress.XtraTreeList.Nodes;
-using DevExpress.XtraGrid.Columns;
 using System.Data;
 using System.Data.Odbc;
-using DevExpress.XtraBars.Ribbon.ViewInfo;
-using System.Data.SQLite;
 using System.Linq;
-using DevExpress.XtraTreeList.Columns;
-using EstiTreeCtrl;
-using DevExpress.XtraBars.Ribbon;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
-using DevExpress.XtraEditors;
-using Oracle.ManagedDataAccess.Client;
 
 namespace MapMngr
 {

@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using EA = MapMngr.EA_CL;
 using MapMngr;
-using MapMngr.Properties;
-using MapMngr.esatsIntegration;
 
 namespace MapMngr
 {
