@@ -132,7 +132,10 @@ namespace MapMngr
 				get
 				{
 					if (_matches == null)
-						_matches = str.Cast<MatchClassBase>() .Concat(map_groupLayer.Cast<MatchClassBase>()) .Concat(map_name.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
+						_matches = str.Cast<MatchClassBase>()
+							.Concat(map_groupLayer.Cast<MatchClassBase>())
+							.Concat(map_name.Cast<MatchClassBase>())
+							.OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
 					return _matches;
 				}
 			}
@@ -225,7 +228,7 @@ namespace MapMngr
 				get
 				{
 					if (_matches == null)
-						_matches = numi.Cast<MatchClassBase>() .Concat(str.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
+						_matches = numi.Cast<MatchClassBase>().Concat(str.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
 					return _matches;
 				}
 			}

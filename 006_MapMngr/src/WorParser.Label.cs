@@ -436,7 +436,7 @@ namespace MapMngr
 				get
 				{
 					if (_matches == null)
-						_matches = num.Cast<MatchClassBase>() .Concat(du.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
+						_matches = num.Cast<MatchClassBase>().Concat(du.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
 					return _matches;
 				}
 			}
@@ -516,7 +516,11 @@ namespace MapMngr
 				get
 				{
 					if (_matches == null)
-						_matches = numi.Cast<MatchClassBase>() .Concat(num.Cast<MatchClassBase>()) .Concat(name.Cast<MatchClassBase>()) .Concat(nameq.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
+						_matches = numi.Cast<MatchClassBase>()
+							.Concat(num.Cast<MatchClassBase>())
+							.Concat(name.Cast<MatchClassBase>())
+							.Concat(nameq.Cast<MatchClassBase>())
+							.OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
 					return _matches;
 				}
 			}
@@ -562,7 +566,33 @@ namespace MapMngr
 				get
 				{
 					if (_matches == null)
-						_matches = nameq.Cast<MatchClassBase>() .Concat(lbl_ov_using.Cast<MatchClassBase>()) .Concat(lbl_ov_zoom.Cast<MatchClassBase>()) .Concat(lbl_ov_enable.Cast<MatchClassBase>()) .Concat(lbl_ov_units.Cast<MatchClassBase>()) .Concat(lbl_line.Cast<MatchClassBase>()) .Concat(lbl_position.Cast<MatchClassBase>()) .Concat(lbl_autoRetry.Cast<MatchClassBase>()) .Concat(lbl_fnt.Cast<MatchClassBase>()) .Concat(lbl_pen.Cast<MatchClassBase>()) .Concat(lbl_with.Cast<MatchClassBase>()) .Concat(lbl_parallel.Cast<MatchClassBase>()) .Concat(lbl_follow.Cast<MatchClassBase>()) .Concat(lbl_auto.Cast<MatchClassBase>()) .Concat(lbl_overlap.Cast<MatchClassBase>()) .Concat(lbl_partialSegments.Cast<MatchClassBase>()) .Concat(lbl_duplicates.Cast<MatchClassBase>()) .Concat(lbl_max.Cast<MatchClassBase>()) .Concat(lbl_offset.Cast<MatchClassBase>()) .Concat(lbl_labelAlpha.Cast<MatchClassBase>()) .Concat(lbl_autoPosition.Cast<MatchClassBase>()) .Concat(lbl_autoSizes.Cast<MatchClassBase>()) .Concat(lbl_autoSizeStep.Cast<MatchClassBase>()) .Concat(lbl_suppressIfNoFit.Cast<MatchClassBase>()) .Concat(lbl_autoCallout.Cast<MatchClassBase>()) .Concat(lbl_abbreviation.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
+						_matches = nameq.Cast<MatchClassBase>()
+							.Concat(lbl_ov_using.Cast<MatchClassBase>())
+							.Concat(lbl_ov_zoom.Cast<MatchClassBase>())
+							.Concat(lbl_ov_enable.Cast<MatchClassBase>())
+							.Concat(lbl_ov_units.Cast<MatchClassBase>())
+							.Concat(lbl_line.Cast<MatchClassBase>())
+							.Concat(lbl_position.Cast<MatchClassBase>())
+							.Concat(lbl_autoRetry.Cast<MatchClassBase>())
+							.Concat(lbl_fnt.Cast<MatchClassBase>())
+							.Concat(lbl_pen.Cast<MatchClassBase>())
+							.Concat(lbl_with.Cast<MatchClassBase>())
+							.Concat(lbl_parallel.Cast<MatchClassBase>())
+							.Concat(lbl_follow.Cast<MatchClassBase>())
+							.Concat(lbl_auto.Cast<MatchClassBase>())
+							.Concat(lbl_overlap.Cast<MatchClassBase>())
+							.Concat(lbl_partialSegments.Cast<MatchClassBase>())
+							.Concat(lbl_duplicates.Cast<MatchClassBase>())
+							.Concat(lbl_max.Cast<MatchClassBase>())
+							.Concat(lbl_offset.Cast<MatchClassBase>())
+							.Concat(lbl_labelAlpha.Cast<MatchClassBase>())
+							.Concat(lbl_autoPosition.Cast<MatchClassBase>())
+							.Concat(lbl_autoSizes.Cast<MatchClassBase>())
+							.Concat(lbl_autoSizeStep.Cast<MatchClassBase>())
+							.Concat(lbl_suppressIfNoFit.Cast<MatchClassBase>())
+							.Concat(lbl_autoCallout.Cast<MatchClassBase>())
+							.Concat(lbl_abbreviation.Cast<MatchClassBase>())
+							.OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
 					return _matches;
 				}
 			}

@@ -29,7 +29,7 @@ namespace MapMngr
 				get
 				{
 					if (_matches == null)
-						_matches = name.Cast<MatchClassBase>() .Concat(nameq.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
+						_matches = name.Cast<MatchClassBase>().Concat(nameq.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
 					return _matches;
 				}
 			}
@@ -114,7 +114,7 @@ namespace MapMngr
 				get
 				{
 					if (_matches == null)
-						_matches = name.Cast<MatchClassBase>() .Concat(nameq.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
+						_matches = name.Cast<MatchClassBase>().Concat(nameq.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
 					return _matches;
 				}
 			}
@@ -161,7 +161,7 @@ namespace MapMngr
 				get
 				{
 					if (_matches == null)
-						_matches = name.Cast<MatchClassBase>() .Concat(nameq.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
+						_matches = name.Cast<MatchClassBase>().Concat(nameq.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
 					return _matches;
 				}
 			}
@@ -200,7 +200,11 @@ namespace MapMngr
 				get
 				{
 					if (_matches == null)
-						_matches = sel_tables.Cast<MatchClassBase>() .Concat(sel_where.Cast<MatchClassBase>()) .Concat(sel_into.Cast<MatchClassBase>()) .Concat(sel_group.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
+						_matches = sel_tables.Cast<MatchClassBase>()
+							.Concat(sel_where.Cast<MatchClassBase>())
+							.Concat(sel_into.Cast<MatchClassBase>())
+							.Concat(sel_group.Cast<MatchClassBase>())
+							.OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
 					return _matches;
 				}
 			}

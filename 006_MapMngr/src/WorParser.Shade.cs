@@ -34,7 +34,13 @@ namespace MapMngr
 				get
 				{
 					if (_matches == null)
-						_matches = shr_apply.Cast<MatchClassBase>() .Concat(shr_use.Cast<MatchClassBase>()) .Concat(shr_from.Cast<MatchClassBase>()) .Concat(shr_styleReplace.Cast<MatchClassBase>()) .Concat(shr_rangeSt.Cast<MatchClassBase>()) .Concat(shr_default.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
+						_matches = shr_apply.Cast<MatchClassBase>()
+							.Concat(shr_use.Cast<MatchClassBase>())
+							.Concat(shr_from.Cast<MatchClassBase>())
+							.Concat(shr_styleReplace.Cast<MatchClassBase>())
+							.Concat(shr_rangeSt.Cast<MatchClassBase>())
+							.Concat(shr_default.Cast<MatchClassBase>())
+							.OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
 					return _matches;
 				}
 			}
@@ -75,7 +81,12 @@ namespace MapMngr
 				get
 				{
 					if (_matches == null)
-						_matches = shv_apply.Cast<MatchClassBase>() .Concat(shv_vary.Cast<MatchClassBase>()) .Concat(shv_styleReplace.Cast<MatchClassBase>()) .Concat(shv_val.Cast<MatchClassBase>()) .Concat(shr_default.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
+						_matches = shv_apply.Cast<MatchClassBase>()
+							.Concat(shv_vary.Cast<MatchClassBase>())
+							.Concat(shv_styleReplace.Cast<MatchClassBase>())
+							.Concat(shv_val.Cast<MatchClassBase>())
+							.Concat(shr_default.Cast<MatchClassBase>())
+							.OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
 					return _matches;
 				}
 			}
@@ -149,7 +160,7 @@ namespace MapMngr
 				get
 				{
 					if (_matches == null)
-						_matches = num.Cast<MatchClassBase>() .Concat(clr.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
+						_matches = num.Cast<MatchClassBase>().Concat(clr.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
 					return _matches;
 				}
 			}
@@ -197,7 +208,7 @@ namespace MapMngr
 				get
 				{
 					if (_matches == null)
-						_matches = num.Cast<MatchClassBase>() .Concat(sym.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
+						_matches = num.Cast<MatchClassBase>().Concat(sym.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
 					return _matches;
 				}
 			}
@@ -250,7 +261,14 @@ namespace MapMngr
 				get
 				{
 					if (_matches == null)
-						_matches = shb_bar.Cast<MatchClassBase>() .Concat(shb_maxSize.Cast<MatchClassBase>()) .Concat(shb_border.Cast<MatchClassBase>()) .Concat(shb_frame.Cast<MatchClassBase>()) .Concat(shb_width.Cast<MatchClassBase>()) .Concat(shb_position.Cast<MatchClassBase>()) .Concat(shb_style.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
+						_matches = shb_bar.Cast<MatchClassBase>()
+							.Concat(shb_maxSize.Cast<MatchClassBase>())
+							.Concat(shb_border.Cast<MatchClassBase>())
+							.Concat(shb_frame.Cast<MatchClassBase>())
+							.Concat(shb_width.Cast<MatchClassBase>())
+							.Concat(shb_position.Cast<MatchClassBase>())
+							.Concat(shb_style.Cast<MatchClassBase>())
+							.OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
 					return _matches;
 				}
 			}
@@ -302,7 +320,7 @@ namespace MapMngr
 				get
 				{
 					if (_matches == null)
-						_matches = num.Cast<MatchClassBase>() .Concat(pu.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
+						_matches = num.Cast<MatchClassBase>().Concat(pu.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
 					return _matches;
 				}
 			}
@@ -420,7 +438,7 @@ namespace MapMngr
 				get
 				{
 					if (_matches == null)
-						_matches = num.Cast<MatchClassBase>() .Concat(pu.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
+						_matches = num.Cast<MatchClassBase>().Concat(pu.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
 					return _matches;
 				}
 			}
@@ -547,7 +565,14 @@ namespace MapMngr
 				get
 				{
 					if (_matches == null)
-						_matches = shp_pie.Cast<MatchClassBase>() .Concat(shp_counter.Cast<MatchClassBase>()) .Concat(shp_fixed.Cast<MatchClassBase>()) .Concat(shp_maxSize.Cast<MatchClassBase>()) .Concat(shp_border.Cast<MatchClassBase>()) .Concat(shp_position.Cast<MatchClassBase>()) .Concat(shp_style.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
+						_matches = shp_pie.Cast<MatchClassBase>()
+							.Concat(shp_counter.Cast<MatchClassBase>())
+							.Concat(shp_fixed.Cast<MatchClassBase>())
+							.Concat(shp_maxSize.Cast<MatchClassBase>())
+							.Concat(shp_border.Cast<MatchClassBase>())
+							.Concat(shp_position.Cast<MatchClassBase>())
+							.Concat(shp_style.Cast<MatchClassBase>())
+							.OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
 					return _matches;
 				}
 			}
@@ -631,7 +656,11 @@ namespace MapMngr
 				get
 				{
 					if (_matches == null)
-						_matches = pen.Cast<MatchClassBase>() .Concat(line.Cast<MatchClassBase>()) .Concat(brush.Cast<MatchClassBase>()) .Concat(sym.Cast<MatchClassBase>()).OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
+						_matches = pen.Cast<MatchClassBase>()
+							.Concat(line.Cast<MatchClassBase>())
+							.Concat(brush.Cast<MatchClassBase>())
+							.Concat(sym.Cast<MatchClassBase>())
+							.OrderBy(mc => mc.Match_Pos).ThenByDescending(mc => mc.Match_Value.Length).ToArray();
 					return _matches;
 				}
 			}
