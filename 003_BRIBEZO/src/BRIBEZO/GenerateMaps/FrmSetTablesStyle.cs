@@ -52,7 +52,7 @@ namespace BRIBEZO.GenerateMaps
         /// <summary>
         /// Fallback style for objects whose key values match no reference row.
         /// </summary>
-        private MiObjStyleBase style_def = MiObjStyleBase.Parse(MiObjStyleBase.StyleTypes.StyleTypeCollection, "Brush(51,16711935) Pen(1,2,16711935) BorderPen(1,2,16711935) Symbol (50,16711935,18)");
+        private MiObjStyleBase style_def = MiObjStyleBase.Parse(MiObjStyleBase.StyleTypes.Collection, "Brush(51,16711935) Pen(1,2,16711935) BorderPen(1,2,16711935) Symbol (50,16711935,18)");
 
         public FrmSetTablesStyle()
         {
@@ -492,22 +492,22 @@ namespace BRIBEZO.GenerateMaps
         {
             switch (style.StyleType)
             {
-                case MiObjStyleBase.StyleTypes.StyleTypeCollection:
+                case MiObjStyleBase.StyleTypes.Collection:
                     var sc = style as MiObjStyleCollection;
                     if (sc.StyleRegion != null)
                         ClearStyleForGeometry(sc.StyleRegion);
                     break;
-                case MiObjStyleBase.StyleTypes.StyleTypeText:
+                case MiObjStyleBase.StyleTypes.Text:
                     var st = style as MiObjStyleText;
                     if (st.LabelLine != null)
                         st.LabelLine.LabelPoint = null;
                     st.Angle = null;
                     break;
-                case MiObjStyleBase.StyleTypes.StyleTypeRegion:
+                case MiObjStyleBase.StyleTypes.Region:
                     var sr = style as MiObjStyleRegion;
                     sr.Center = null;
                     break;
-                case MiObjStyleBase.StyleTypes.StyleTypePline:
+                case MiObjStyleBase.StyleTypes.Pline:
                     var sl = style as MiObjStylePline;
                     sl.Smooth = null;
                     break;
@@ -524,10 +524,10 @@ namespace BRIBEZO.GenerateMaps
                 MiObjStyleBase s;
                 switch (style.StyleType)
                 {
-                    case MiObjStyleBase.StyleTypes.StyleTypePline:
-                    case MiObjStyleBase.StyleTypes.StyleTypeRegion:
-                    case MiObjStyleBase.StyleTypes.StyleTypeText:
-                    case MiObjStyleBase.StyleTypes.StyleTypeCollection:
+                    case MiObjStyleBase.StyleTypes.Pline:
+                    case MiObjStyleBase.StyleTypes.Region:
+                    case MiObjStyleBase.StyleTypes.Text:
+                    case MiObjStyleBase.StyleTypes.Collection:
                         // Styles shared through the cache or style_def are cloned before the
                         // geometry-bound parts are cleared, so the shared instance is never
                         // modified.

@@ -3,7 +3,6 @@ using DaldaTix.IO;
 using DaldaTix.MB;
 using System;
 using System.Data.OleDb;
-using System.Data.SQLite;
 using System.Linq;
 using System.Text;
 

@@ -1,9 +1,5 @@
 using DaldaTix.MifGeo;
-using DaldaTix.MifScript;
 using DaldaTix.Data;
-using DaldaTix.MapScript.Execute;
-using DaldaTix.MifScript.ProgInterface;
-using DaldaTix.Mif.Styles;
 using DaldaTix.Mif;
 
 namespace DaldaTix.MB

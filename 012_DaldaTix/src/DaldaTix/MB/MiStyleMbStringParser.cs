@@ -3,16 +3,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using DaldaTix.MifGeo;
 using DaldaTix.MifStyle;
-using DaldaTix.MifScript;
 using DaldaTix.Mif;
-using DaldaTix.Graphics;
 using DaldaTix.Data;
-using DaldaTix.MifScript.ClassParsing;
-using DaldaTix.MifScript.Execute;
-using DaldaTix.MapScript;
 using DaldaTix.MiDataTypes;
-using DaldaTix.MifScript.ProgInterface;
-using DaldaTix.MapScript.Execute;
 using DaldaTix.MB;
 using DaldaTix.MifEditors;
 
@@ -104,7 +97,7 @@ namespace DaldaTix.MB
                         }
                         break;
                     // Symbol styles are parsed as point styles.
-                    case MiObjStyleBase.StyleTypes.Symbol:
+                    case MiObjStyleBase.StyleTypes.Point:
                         if (TryParse(str, out pointstyle))
                         {
                             objstyle = pointstyle;
@@ -118,7 +111,7 @@ namespace DaldaTix.MB
                             return true;
                         }
                         break;
-                    case MiObjStyleBase.StyleTypes.Composite:
+                    case MiObjStyleBase.StyleTypes.Collection:
                         if (TryParse(str, out collectionstyle))
                         {
                             objstyle = collectionstyle;

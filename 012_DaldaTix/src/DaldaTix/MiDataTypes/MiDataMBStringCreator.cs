@@ -1,5 +1,4 @@
 using System;
-using DaldaTix.MifScript;
 
 namespace DaldaTix.MiDataTypes
 {
@@ -64,7 +63,7 @@ namespace DaldaTix.MiDataTypes
 
         public void Visit(MiSmallInt val)
         {
-            MBString = val.val.ToString("f", Utils.EnFormatInfo.NumberFormat);
+            MBString = val.val.ToString("g", Utils.EnFormatInfo.NumberFormat);
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using DaldaTix.Data;
 using DaldaTix.MifGeo;
-using DaldaTix.MifHelpers;
 using DaldaTix.MifStyle;
 using System.Text;
 

@@ -59,10 +59,10 @@ namespace DaldaTix.Mif
             // Only the 1.5 and 2.0 spacings produce a clause. Any other value adds nothing.
             switch (stl.Spacing)
             {
-                case MiObjStyleText.Spacings.Space_15:
+                case MiObjStyleText.Spacings.OneAndHalf:
                     spacingStr = "Spacing 1.5";
                     break;
-                case MiObjStyleText.Spacings.Space_20:
+                case MiObjStyleText.Spacings.Double:
                     spacingStr = "Spacing 2.0";
                     break;
             }
@@ -82,12 +82,12 @@ namespace DaldaTix.Mif
 
             string labelLineStr = null;
             // A label line is written only when both the line and its point exist, and only for
-            // the Simple or Arrow styles.
+            // the Line (written "Simple") or Arrow styles.
             if (stl.LabelLine != null && stl.LabelLine.LabelPoint != null)
             {
                 switch (stl.LabelLine.LineStyle)
                 {
-                    case MiStyleLabelLine.LineStyles.Simple:
+                    case MiStyleLabelLine.LineStyles.Line:
                         labelLineStr = string.Format(Utils.EnFormatInfo, "Label Line Simple ({0}, {1})", 
                             stl.LabelLine.LabelPoint.Value.X, stl.LabelLine.LabelPoint.Value.Y);
                         break;

@@ -41,7 +41,7 @@ namespace DaldaTix.Mif
 
         public void Visit(MiStylePen stl)
         {
-            MifString = string.Format("Pen ({0}, {1}, {2})", stl.Width, stl.Pattern,DaldaTix.Mif.Utils.ToRGB(stl.Color));
+            MifString = string.Format("Pen ({0}, {1}, {2})", stl.Width, stl.Pattern,Utils.ToRGB(stl.Color));
         }
 
         public void Visit(MiStyleBrush stl)
@@ -49,10 +49,10 @@ namespace DaldaTix.Mif
             // A transparent back colour drops the third argument, leaving a brush with only
             // pattern and fore colour.
             if (stl.BackColor == Color.Transparent)
-                MifString = string.Format("Brush ({0}, {1})", stl.Pattern, DaldaTix.Mif.Utils.ToRGB(stl.ForeColor));
+                MifString = string.Format("Brush ({0}, {1})", stl.Pattern, Utils.ToRGB(stl.ForeColor));
             else
-                MifString = string.Format("Brush ({0}, {1}, {2})", stl.Pattern, DaldaTix.Mif.Utils.ToRGB(stl.ForeColor),
-                    DaldaTix.Mif.Utils.ToRGB(stl.BackColor));
+                MifString = string.Format("Brush ({0}, {1}, {2})", stl.Pattern, Utils.ToRGB(stl.ForeColor),
+                    Utils.ToRGB(stl.BackColor));
         }
 
         public void Visit(MiStyleFont stl)
@@ -61,15 +61,15 @@ namespace DaldaTix.Mif
             // background colour.
             if (stl.BackColor == Color.Transparent)
                 MifString = string.Format("Font (\"{0}\", {1}, {2}, {3})", stl.FontName, (short)stl.FontStyle, stl.FontSize,
-                    DaldaTix.Mif.Utils.ToRGB(stl.ForeColor));
+                    Utils.ToRGB(stl.ForeColor));
             else
                 MifString = string.Format("Font (\"{0}\", {1}, {2}, {3}, {4})", stl.FontName, (short)stl.FontStyle, stl.FontSize,
-                    DaldaTix.Mif.Utils.ToRGB(stl.ForeColor), DaldaTix.Mif.Utils.ToRGB(stl.BackColor));
+                    Utils.ToRGB(stl.ForeColor), Utils.ToRGB(stl.BackColor));
         }
 
         public void Visit(MiStyleSymbolCustom stl)
         {
-            MifString = string.Format("Symbol (\"{0}\", {1}, {2}, {3})", stl.FileName, DaldaTix.Mif.Utils.ToRGB(stl.Color), stl.Size,
+            MifString = string.Format("Symbol (\"{0}\", {1}, {2}, {3})", stl.FileName, Utils.ToRGB(stl.Color), stl.Size,
                 (byte)stl.SymbolStyle);
         }
 
@@ -77,13 +77,13 @@ namespace DaldaTix.Mif
         {
             // Only the rotation is formatted with EnFormatInfo, which keeps its decimal point
             // fixed.
-            MifString = string.Format("Symbol ({0}, {1}, {2}, \"{3}\", {4}, {5})", stl.Shape, DaldaTix.Mif.Utils.ToRGB(stl.Color), stl.Size,
-                stl.FontName, (short)stl.FontStyle, stl.Rotation.ToString(DaldaTix.Mif.Utils.EnFormatInfo));
+            MifString = string.Format("Symbol ({0}, {1}, {2}, \"{3}\", {4}, {5})", stl.Shape, Utils.ToRGB(stl.Color), stl.Size,
+                stl.FontName, (short)stl.FontStyle, stl.Rotation.ToString(Utils.EnFormatInfo));
         }
 
         public void Visit(MiStyleSymbolMi30 stl)
         {
-            MifString = string.Format("Symbol ({0}, {1}, {2})", stl.Shape, DaldaTix.Mif.Utils.ToRGB(stl.Color), stl.Size);
+            MifString = string.Format("Symbol ({0}, {1}, {2})", stl.Shape, Utils.ToRGB(stl.Color), stl.Size);
         }
 
         public void Visit(DaldaTix.MifStyle.MiStyleLabelLine stl)
@@ -95,16 +95,16 @@ namespace DaldaTix.Mif
 
                 switch (stl.LineStyle ?? MiStyleLabelLine.LineStyles.None)
                 {
-                    case MiStyleLabelLine.LineStyles.Simple:
+                    case MiStyleLabelLine.LineStyles.Line:
                         // EnFormatInfo keeps coordinates such as 12.5 written with a point under
                         // any current culture. Otherwise the reader would see 12,5.
-                        MifString = string.Format(DaldaTix.Mif.Utils.EnFormatInfo, "Label Line Simple {0} {1}{2}",
+                        MifString = string.Format(Utils.EnFormatInfo, "Label Line Simple {0} {1}{2}",
                             stl.LabelPoint.Value.X, stl.LabelPoint.Value.Y,
                             (SaveLabelLinePen && stl.LinePen != null) ? " " + GetMifString(stl.LinePen) : ""
                         );
                         break;
                     case MiStyleLabelLine.LineStyles.Arrow:
-                        MifString = string.Format(DaldaTix.Mif.Utils.EnFormatInfo, "Label Line Arrow {0} {1}{2}",
+                        MifString = string.Format(Utils.EnFormatInfo, "Label Line Arrow {0} {1}{2}",
                             stl.LabelPoint.Value.X, stl.LabelPoint.Value.Y,
                             (SaveLabelLinePen && stl.LinePen != null) ? " " + GetMifString(stl.LinePen) : ""
                         );
@@ -122,7 +122,7 @@ namespace DaldaTix.Mif
 
         public void Visit(MiObjStylePline stl)
         {
-            MifString = DaldaTix.Mif.Utils.Join(" ",
+            MifString = Utils.Join(" ",
             (stl.StylePen != null) ? GetMifString(stl.StylePen) : null,
             (stl.Smooth == true) ? "smooth" : null
             );
@@ -135,7 +135,7 @@ namespace DaldaTix.Mif
 
         public void Visit(MiObjStylePolygon stl)
         {
-            MifString = DaldaTix.Mif.Utils.Join(" ",
+            MifString = Utils.Join(" ",
             (stl.StylePen != null) ? GetMifString(stl.StylePen) : null,
             (stl.StyleBrush != null) ? GetMifString(stl.StyleBrush) : null
             );
@@ -143,10 +143,10 @@ namespace DaldaTix.Mif
 
         public void Visit(MiObjStyleRegion stl)
         {
-            MifString = DaldaTix.Mif.Utils.Join(" ",
+            MifString = Utils.Join(" ",
             (stl.StylePen != null) ? GetMifString(stl.StylePen) : null,
             (stl.StyleBrush != null) ? GetMifString(stl.StyleBrush) : null,
-            (stl.Center != null) ? string.Format(DaldaTix.Mif.Utils.EnFormatInfo, "Center {0} {1}", stl.Center.Value.X, stl.Center.Value.Y) :
+            (stl.Center != null) ? string.Format(Utils.EnFormatInfo, "Center {0} {1}", stl.Center.Value.X, stl.Center.Value.Y) :
                 null
             );
         }
@@ -172,19 +172,19 @@ namespace DaldaTix.Mif
                 default: break;
             }
 
-            MifString = DaldaTix.Mif.Utils.Join(" ",
+            MifString = Utils.Join(" ",
                 (stl.StyleFont != null) ? GetMifString(stl.StyleFont) : null,
                 sp,
                 aln,
                 (stl.Angle.HasValue && stl.Angle != 0) ?
-                    string.Format(DaldaTix.Mif.Utils.EnFormatInfo, "Angle {0}", stl.Angle) : null,
+                    string.Format(Utils.EnFormatInfo, "Angle {0}", stl.Angle) : null,
                 (stl.LabelLine != null) ? GetMifString(stl.LabelLine) : null
             );
         }
 
         public void Visit(MiObjStyleCollection stl)
         {
-            MifString = DaldaTix.Mif.Utils.Join(" ",
+            MifString = Utils.Join(" ",
             (stl.StyleRegion != null) ? ((stl.StyleRegion.StylePen != null) ? "Border" : "") + GetMifString(stl.StyleRegion) : null,
             (stl.StylePline != null) ? GetMifString(stl.StylePline) : null,
             (stl.StylePoint != null) ? GetMifString(stl.StylePoint) : null);

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Globalization;
 using System.Drawing;
-using System.Windows;
 
 using DaldaTix.Data;
 using DaldaTix.MifStyle;
@@ -511,7 +510,7 @@ namespace DaldaTix.Mif {
 		public static bool TryParse(String str, out MiObjStyleText st ) {
 			try {
 			   	if ( String.IsNullOrWhiteSpace(str) ) {
-					st = new MiObjStyleText(null, MiObjStyleText.Spacings.spc_1_0, MiObjStyleText.Alignments.Left, 0.0, null); return true;
+					st = new MiObjStyleText(null, MiObjStyleText.Spacings.Single, MiObjStyleText.Alignments.Left, 0.0, null); return true;
 				} else {
 					Match m = rx_text.Match( str );
 			   		if (MakeText(m, out st)) return true;
@@ -544,9 +543,9 @@ namespace DaldaTix.Mif {
 			         &&(!m.Groups["lline"].Success || MakeLL(m, out lline))
 				   ) {
 					if (   Double.IsNaN(spc)
-					    || spc == 1.0f) 			spacing = MiObjStyleText.Spacings.spc_1_0;
-					else if (spc == 1.5f) 			spacing = MiObjStyleText.Spacings.spc_1_5;
-					else if (spc == 2.0f) 			spacing = MiObjStyleText.Spacings.spc_2_0;
+					    || spc == 1.0f) 			spacing = MiObjStyleText.Spacings.Single;
+					else if (spc == 1.5f) 			spacing = MiObjStyleText.Spacings.OneAndHalf;
+					else if (spc == 2.0f) 			spacing = MiObjStyleText.Spacings.Double;
 					else {
 						st = null; return false;
 					}
@@ -652,7 +651,7 @@ namespace DaldaTix.Mif {
 						  if (TryParse(str, out style)) { objstyle = style; return true; }
 						  break;
 						}
-					case MiObjStyleBase.StyleTypes.Polyline :
+					case MiObjStyleBase.StyleTypes.Pline :
 						{ MiObjStylePline style;
 						  if (TryParse(str, out style)) { objstyle = style; return true; }
 						  break;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Resources;
 using System.Drawing;
-using System.Windows.Controls;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
@@ -11,7 +10,6 @@ using System.Security.Permissions;
 using System.Security;
 using Microsoft.Win32;
 using System.Drawing.Design;
-using DaldaTix.MifView;
 
 namespace DaldaTix.MifEditors
 {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using DaldaTix.Data;
 using DaldaTix.Mif;
-using DaldaTix.Mif.Styles;
 using DaldaTix.MifStyle;
 
 namespace DaldaTix.MifGeo

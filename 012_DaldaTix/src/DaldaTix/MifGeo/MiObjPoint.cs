@@ -1,6 +1,5 @@
 using System;
 using DaldaTix.MifStyle;
-using System.Windows;
 
 namespace DaldaTix.MifGeo
 {

@@ -3,7 +3,6 @@ using DaldaTix.MifEditors;
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Windows;
 
 namespace DaldaTix.MifStyle
 {

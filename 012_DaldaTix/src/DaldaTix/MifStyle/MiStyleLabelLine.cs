@@ -70,6 +70,14 @@ namespace DaldaTix.MifStyle
 		}
 
 		/// <summary>
+		/// Initializes a new instance of the MiStyleLabelLine with no label point, line style or pen.
+		/// </summary>
+		public MiStyleLabelLine() :
+			this((Nullable<KPointXY>)null, null, null)
+		{
+		}
+
+		/// <summary>
 		/// Initializes a new instance of the MiStyleLabelLine with the specified style elements.
 		/// </summary>
 		/// <param name="labelX">X coordinate of the label point</param>

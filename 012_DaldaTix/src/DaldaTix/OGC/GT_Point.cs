@@ -35,6 +35,11 @@ namespace DaldaTix.OGC
         }
 
         /// <summary>
+        /// Creates an empty point.
+        /// </summary>
+        public GT_Point() : this(null) { }
+
+        /// <summary>
         /// Creates a new instance of the GT_Point class of the required point type.
         /// </summary>
         /// <param name="pt">An instance of IKPoint of the required dimensionality to initialise this geometry.</param>

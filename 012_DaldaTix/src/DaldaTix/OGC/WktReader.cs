@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.Concurrent;
 using System.IO;
 using DaldaTix.Data;
-using DaldaTix.Reader;
 
 namespace DaldaTix.OGC
 {
@@ -82,6 +81,15 @@ namespace DaldaTix.OGC
         readonly bool _skipEmpty;
 
         WKTReader() { }
+
+        /// <summary>
+        /// Any dimension, empty items kept (an EMPTY item has a null Geometry).
+        /// </summary>
+        public WKTReader(TextReader rdr, bool onlyEnCul)
+            : this(rdr, onlyEnCul, DimTypes.Unknown, false) { }
+
+        public WKTReader(TextReader rdr, bool onlyEnCul, DimTypes dType)
+            : this(rdr, onlyEnCul, dType, false) { }
 
         /// <summary>
         /// A dType other than Unknown forces every geometry in the stream to that dimension; a
