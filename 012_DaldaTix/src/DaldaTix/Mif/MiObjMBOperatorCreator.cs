@@ -228,13 +228,14 @@ namespace DaldaTix.Mif
 
         public void Visit(MifGeo.MiObjCollection obj)
         {
-            // The count covers only the parts that are present, from 0 to 3. It is written first,
-            // and the parts follow in this fixed order: region, polyline, multipoint.
+            // The count covers only the parts that are present, from 0 to 3. It goes with the name,
+            // before any Into clause ("Create Collection 2 Into Variable v ..."), and the parts
+            // follow in this fixed order: region, polyline, multipoint.
             Int32 cnt = ((obj.Geometry.Region != null) ? 1 : 0) +
                         ((obj.Geometry.Pline != null) ? 1 : 0) +
                         ((obj.Geometry.Multipoint != null) ? 1 : 0);
 
-            StringBuilder sb = new StringBuilder().Append(cnt);
+            StringBuilder sb = new StringBuilder();
 
             if (obj.Geometry.Region != null)
             {
@@ -258,8 +259,8 @@ namespace DaldaTix.Mif
             }
 
 
-            this.ObjName = obj.ObjName;
-            this.Params = sb;
+            this.ObjName = obj.ObjName + " " + cnt;
+            this.Params = sb.Remove(0, Math.Min(1, sb.Length));
         }
 
     }

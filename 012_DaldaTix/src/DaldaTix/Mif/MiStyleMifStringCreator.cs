@@ -60,16 +60,16 @@ namespace DaldaTix.Mif
             // A transparent back colour drops the fifth argument, leaving the font with no
             // background colour.
             if (stl.BackColor == Color.Transparent)
-                MifString = string.Format("Font (\"{0}\", {1}, {2}, {3})", stl.FontName, (short)stl.FontStyle, stl.FontSize,
+                MifString = string.Format("Font (\"{0}\", {1}, {2}, {3})", stl.FontName.Replace("\"", "\"\""), (short)stl.FontStyle, stl.FontSize,
                     Utils.ToRGB(stl.ForeColor));
             else
-                MifString = string.Format("Font (\"{0}\", {1}, {2}, {3}, {4})", stl.FontName, (short)stl.FontStyle, stl.FontSize,
+                MifString = string.Format("Font (\"{0}\", {1}, {2}, {3}, {4})", stl.FontName.Replace("\"", "\"\""), (short)stl.FontStyle, stl.FontSize,
                     Utils.ToRGB(stl.ForeColor), Utils.ToRGB(stl.BackColor));
         }
 
         public void Visit(MiStyleSymbolCustom stl)
         {
-            MifString = string.Format("Symbol (\"{0}\", {1}, {2}, {3})", stl.FileName, Utils.ToRGB(stl.Color), stl.Size,
+            MifString = string.Format("Symbol (\"{0}\", {1}, {2}, {3})", stl.FileName.Replace("\"", "\"\""), Utils.ToRGB(stl.Color), stl.Size,
                 (byte)stl.SymbolStyle);
         }
 
@@ -78,7 +78,7 @@ namespace DaldaTix.Mif
             // Only the rotation is formatted with EnFormatInfo, which keeps its decimal point
             // fixed.
             MifString = string.Format("Symbol ({0}, {1}, {2}, \"{3}\", {4}, {5})", stl.Shape, Utils.ToRGB(stl.Color), stl.Size,
-                stl.FontName, (short)stl.FontStyle, stl.Rotation.ToString(Utils.EnFormatInfo));
+                stl.FontName.Replace("\"", "\"\""), (short)stl.FontStyle, stl.Rotation.ToString(Utils.EnFormatInfo));
         }
 
         public void Visit(MiStyleSymbolMi30 stl)

@@ -581,7 +581,7 @@ namespace DaldaTix.Mif {
 				     && m.Groups["pen"].Captures.Count < 2
 				     && m.Groups["brush"].Captures.Count < 2
 			         && m.Groups["cntr"].Captures.Count < 2
-			         && m.Groups["lpen"].Captures.Count < 2
+			         && m.Groups["bpen"].Captures.Count < 2
 			         && m.Groups["smooth"].Captures.Count < 2
 			         && m.Groups["sym"].Captures.Count < 2
 				     &&(!m.Groups["bpen"].Success || MakeBPen(m, out lpen))

@@ -314,7 +314,7 @@ namespace DaldaTix.MifStyle
 			// Font names compare without regard to case, and the hash code uses the same comparer
 			// so that equal names hash alike.
 			return fontname.Equals(stl.fontname, StringComparison.OrdinalIgnoreCase) && fontstyle == stl.fontstyle &&
-				forecolor == stl.forecolor && backcolor == stl.backcolor;
+				fontsize == stl.fontsize && forecolor == stl.forecolor && backcolor == stl.backcolor;
 		}
 
 		public override int GetHashCode()

@@ -268,9 +268,8 @@ namespace DaldaTix.OGC
         {
             if (obj.IsEmpty) { WktString = obj.GeometryType + " EMPTY"; return; }
             StringBuilder sb = new StringBuilder(obj.GeometryType + " ");
-            // Only the exterior ring is written, with one pair of parentheses, unlike the double
-            // nesting GetPolygon produces.
-            sb.Append(GetPointList(obj.ExterorRing.Points, obj.Is3D, obj.IsMeasured));
+            // Only the exterior ring is written, nested in parentheses like a polygon's rings.
+            sb.Append("(").Append(GetPointList(obj.ExterorRing.Points, obj.Is3D, obj.IsMeasured)).Append(")");
             WktString = sb.ToString();
         }
 

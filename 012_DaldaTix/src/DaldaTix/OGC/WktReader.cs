@@ -392,7 +392,7 @@ namespace DaldaTix.OGC
                     return null;
                 // GetKPoint left the delimiter current; step past a comma so the loop starts on
                 // the next coordinate.
-                if (_owr.ReadWord() == ",")
+                if (_owr.CurrentWord == ",")
                     _owr.ReadWord();
             }
             switch (dType)
