@@ -359,6 +359,7 @@ public new MideviaTreeNode FocusedNode
 			if (ev.Updated == true)
 			{
 				// список данных был успешно обновлен
+				SetOpenNodes(null, true);
 
 				// помечаем, что текущей записью надо сделать существующий узел
 				if (Node.NextNode != null)
@@ -842,6 +843,7 @@ public new MideviaTreeNode FocusedNode
 		protected override void RaiseAfterFocusNode(TreeListNode node)
 		{
 			bChangedFocusByMouse = true;
+			base.RaiseAfterFocusNode(node);
 		}
 
 		private void Tree_MouseDown(object sender, MouseEventArgs e)

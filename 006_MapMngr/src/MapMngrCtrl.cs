@@ -574,7 +574,7 @@ namespace MapMngr
                         // Right-click focuses the clicked node. If it is not already selected, the
                         // selection is reduced to that node alone, so handlers that read
                         // Selection[0] or CurrentNode act on what was clicked.
-                        tree.FocusedNode = (RalbeFen.EstiTreeNode)hInfo.Node;
+                        tree.FocusedNode = (RalbeFen.MideviaTreeNode)hInfo.Node;
 
                         if (!tree.Selection.Contains(tree.FocusedNode))
                         {
@@ -694,7 +694,7 @@ namespace MapMngr
             // the root.
             if (e.ImageIndex == 0)
             {
-                RalbeFen.EstiTreeNode Nd = (RalbeFen.EstiTreeNode)tree.CalcHitInfo(e.PtClient).Node;
+                RalbeFen.MideviaTreeNode Nd = (RalbeFen.MideviaTreeNode)tree.CalcHitInfo(e.PtClient).Node;
                 if (Nd != null && Nd.Tag != null && Nd.Tag is FolderData)
                     e.ImageIndex = 0;
                 else
@@ -1008,7 +1008,7 @@ namespace MapMngr
                 // Selection[0] is used rather than CurrentNode, but tree_MouseClick keeps them in
                 // step on right-click.
                 if (tree.Selection.Count == 0 || tree.Selection[0] == tree.Root) return;
-                RalbeFen.EstiTreeNode node = (RalbeFen.EstiTreeNode)tree.Selection[0];
+                RalbeFen.MideviaTreeNode node = (RalbeFen.MideviaTreeNode)tree.Selection[0];
                 if (!(node.Tag is XWorData)) return;
 
                 int idWor = (int)node.Id;
@@ -1188,7 +1188,7 @@ namespace MapMngr
                 }
 
                 if (tree.Selection.Count == 0 || tree.Selection[0] == tree.Root) return;
-                RalbeFen.EstiTreeNode node = (RalbeFen.EstiTreeNode)tree.Selection[0];
+                RalbeFen.MideviaTreeNode node = (RalbeFen.MideviaTreeNode)tree.Selection[0];
                 if (!(node.Tag is XWorData)) return;
 
                 int idWor = (int)node.Id;
@@ -1223,7 +1223,7 @@ namespace MapMngr
                 }
 
                 if (tree.Selection.Count == 0 || tree.Selection[0] == tree.Root) return;
-                RalbeFen.EstiTreeNode node = (RalbeFen.EstiTreeNode)tree.Selection[0];
+                RalbeFen.MideviaTreeNode node = (RalbeFen.MideviaTreeNode)tree.Selection[0];
                 if (!(node.Tag is XWorData)) return;
 
                 int idWor = (int)node.Id;
