@@ -1,0 +1,5 @@
+// Stand-in for DevExpress.Utils.DefaultBoolean: a three-state option.
+namespace DevExpress.Utils
+{
+    public enum DefaultBoolean { True, False, Default }
+}

@@ -1,0 +1,58 @@
+// Stand-in for DevExpress.XtraEditors.TextEdit: a Windows Forms TextBox with the DevExpress
+// Properties, EditValue and the EditValueChanging (cancellable) / EditValueChanged events.
+using System;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+    public class TextEdit : TextBox
+    {
+        readonly RepositoryItemTextEdit properties;
+        string value = "";
+        bool reverting;
+
+        public TextEdit()
+        {
+            properties = CreateProperties();
+        }
+
+        protected virtual RepositoryItemTextEdit CreateProperties() { return new RepositoryItemTextEdit(this); }
+
+        public RepositoryItemTextEdit Properties { get { return properties; } }
+
+        public object EditValue
+        {
+            get { return Text; }
+            set { Text = Convert.ToString(value); }
+        }
+
+        public event ChangingEventHandler EditValueChanging;
+        public event EventHandler EditValueChanged;
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            if (reverting)
+                return;
+            var args = new ChangingEventArgs(value, Text);
+            EditValueChanging?.Invoke(this, args);
+            if (args.Cancel) {
+                reverting = true;
+                Text = value;
+                reverting = false;
+                return;
+            }
+            value = Text;
+            base.OnTextChanged(e);
+            EditValueChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void OnEnter(EventArgs e)
+        {
+            base.OnEnter(e);
+            if (!properties.AllowFocused)
+                Parent?.SelectNextControl(this, true, true, true, true);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for DevExpress.XtraLayout.SimpleLabelItem: a layout item that is only a caption (text
+// and/or image), drawn by the LayoutControl over the whole item.
+namespace DevExpress.XtraLayout
+{
+    public class SimpleLabelItem : BaseLayoutItem
+    {
+    }
+}
