@@ -1,0 +1,15 @@
+// Stands in for DevExpress.Utils.Menu.DXPopupMenu and its item collection (only the items' Count and RemoveAt
+// are used here).
+using System.Collections;
+
+namespace DevExpress.Utils.Menu
+{
+    public class DXPopupMenu
+    {
+        public DXMenuItemCollection Items { get; } = new DXMenuItemCollection();
+    }
+
+    public class DXMenuItemCollection : CollectionBase
+    {
+    }
+}

@@ -1,0 +1,11 @@
+// Stands in for DevExpress.Utils.ImageCollection (only its images by index, which the tree draws).
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace DevExpress.Utils
+{
+    public class ImageCollection
+    {
+        public List<Image> Images { get; } = new List<Image>();
+    }
+}
