@@ -52,7 +52,7 @@ namespace Suite.Tests
             public void Drop(MideviaTreeNode node, MideviaTreeNode target)
             {
                 Point p = PointToScreen(At(target, HitInfoType.Cell));
-                DragEventArgs e = new DragEventArgs(new DataObject(node), 0, p.X, p.Y + 4, DragDropEffects.Move, DragDropEffects.None);
+                DragEventArgs e = new DragEventArgs(new DataObject(node), 0, p.X, p.Y + 9, DragDropEffects.Move, DragDropEffects.None);
                 OnDragOver(e);
                 if (e.Effect != DragDropEffects.None)
                     OnDragDrop(e);
