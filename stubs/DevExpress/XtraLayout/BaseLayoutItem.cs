@@ -45,7 +45,7 @@ namespace DevExpress.XtraLayout
             visibility == LayoutVisibility.Always || visibility == LayoutVisibility.OnlyInRuntime;
 
         /// <summary>Where the item lies in the LayoutControl after the last layout.</summary>
-        internal Rectangle Bounds;
+        internal Rectangle Bounds { get; private set; }
 
         /// <summary>Places the item with its group's origin at origin; shown is false inside a hidden group.</summary>
         internal virtual void Arrange(LayoutControl owner, Point origin, bool shown)

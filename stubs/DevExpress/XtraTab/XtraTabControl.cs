@@ -1,0 +1,51 @@
+// Stand-in for DevExpress.XtraTab.XtraTabControl, XtraTabPage and XtraTabPageCollection: a Windows
+// Forms TabControl whose TabPages.Add(text) makes and returns a new page.
+using System.Windows.Forms;
+
+namespace DevExpress.XtraTab
+{
+    public class XtraTabControl : TabControl
+    {
+        public XtraTabControl()
+        {
+            TabPages = new XtraTabPageCollection(this);
+        }
+
+        public new XtraTabPageCollection TabPages { get; }
+
+        public XtraTabPage SelectedTabPage
+        {
+            get { return SelectedTab as XtraTabPage; }
+            set { SelectedTab = value; }
+        }
+    }
+
+    public class XtraTabPage : TabPage
+    {
+    }
+
+    public class XtraTabPageCollection
+    {
+        readonly TabControl owner;
+
+        internal XtraTabPageCollection(TabControl owner)
+        {
+            this.owner = owner;
+        }
+
+        public int Count => owner.TabPages.Count;
+        public XtraTabPage this[int index] => (XtraTabPage)owner.TabPages[index];
+
+        public void Add(XtraTabPage page)
+        {
+            owner.TabPages.Add(page);
+        }
+
+        public XtraTabPage Add(string text)
+        {
+            var page = new XtraTabPage { Text = text };
+            Add(page);
+            return page;
+        }
+    }
+}
