@@ -8,14 +8,12 @@ namespace DevExpress.Utils
 
     public class HyperlinkClickEventArgs : EventArgs
     {
-        public HyperlinkClickEventArgs(string link, string text)
+        public HyperlinkClickEventArgs(string link)
         {
             Link = link;
-            Text = text;
         }
 
         /// <summary>The target written in the tag, e.g. "mailto:a@b" for &lt;href=mailto:a@b&gt;.</summary>
         public string Link { get; }
-        public string Text { get; }
     }
 }

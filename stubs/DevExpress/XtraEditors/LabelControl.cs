@@ -87,8 +87,7 @@ namespace DevExpress.XtraEditors
         protected override void OnLinkClicked(LinkLabelLinkClickedEventArgs e)
         {
             base.OnLinkClicked(e);
-            HyperlinkClick?.Invoke(this, new HyperlinkClickEventArgs((string)e.Link.LinkData,
-                Text.Substring(e.Link.Start, e.Link.Length)));
+            HyperlinkClick?.Invoke(this, new HyperlinkClickEventArgs((string)e.Link.LinkData));
         }
     }
 }

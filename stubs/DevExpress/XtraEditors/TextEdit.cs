@@ -1,5 +1,5 @@
 // Stand-in for DevExpress.XtraEditors.TextEdit: a Windows Forms TextBox with the DevExpress
-// Properties, EditValue and the EditValueChanging (cancellable) / EditValueChanged events.
+// Properties and the EditValueChanging (cancellable) / EditValueChanged events.
 using System;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
@@ -21,12 +21,6 @@ namespace DevExpress.XtraEditors
         protected virtual RepositoryItemTextEdit CreateProperties() { return new RepositoryItemTextEdit(this); }
 
         public RepositoryItemTextEdit Properties { get { return properties; } }
-
-        public object EditValue
-        {
-            get { return Text; }
-            set { Text = Convert.ToString(value); }
-        }
 
         public event ChangingEventHandler EditValueChanging;
         public event EventHandler EditValueChanged;

@@ -12,12 +12,6 @@ namespace DevExpress.XtraTab
         }
 
         public new XtraTabPageCollection TabPages { get; }
-
-        public XtraTabPage SelectedTabPage
-        {
-            get { return SelectedTab as XtraTabPage; }
-            set { SelectedTab = value; }
-        }
     }
 
     public class XtraTabPage : TabPage
@@ -32,9 +26,6 @@ namespace DevExpress.XtraTab
         {
             this.owner = owner;
         }
-
-        public int Count => owner.TabPages.Count;
-        public XtraTabPage this[int index] => (XtraTabPage)owner.TabPages[index];
 
         public void Add(XtraTabPage page)
         {

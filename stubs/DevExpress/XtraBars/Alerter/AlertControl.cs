@@ -14,9 +14,6 @@ namespace DevExpress.XtraBars.Alerter
     {
         static readonly Regex rxTag = new Regex("<[^>]*>");
 
-        public AlertControl() { }
-        public AlertControl(IContainer container) { container.Add(this); }
-
         public int AutoFormDelay { get; set; } = 7000;
         /// <summary>True: the text is HTML-like; the stand-in shows it without its tags.</summary>
         public bool AllowHtmlText { get; set; }
