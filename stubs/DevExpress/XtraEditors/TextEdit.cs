@@ -1,5 +1,5 @@
 // Stand-in for DevExpress.XtraEditors.TextEdit: a Windows Forms TextBox with the DevExpress
-// Properties, EditValue and the EditValueChanging (cancellable) / EditValueChanged events.
+// Properties and the EditValueChanging (cancellable) / EditValueChanged events.
 using System;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
