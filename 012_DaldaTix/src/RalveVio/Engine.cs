@@ -15,15 +15,8 @@ using DevExpress.XtraTab;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Alerter;
 
-using SmartPanels;
-using SmartPanels.Db;
-using SmartPanels.Db.DbTaskPane;
-using SmartPanels.Db.DbMultiContent;
-using SmartPanels.Db.DbMiInfo;
-using SmartPanels.Cursor;
-using SmartPanels.MultiContent;
-
 using RalveVio.Connection;
+using RalveVio.Mb;
 
 
 namespace RalveVio
@@ -1102,9 +1095,8 @@ namespace RalveVio
 
             // Walks the open alerts to find a free vertical slot above the main window's bottom
             // edge. When the new alert of height sz.Height would overlap an alert, bottom moves up
-            // to that alert's top and the scan restarts. Setting i to 0 is followed by the loop's
-            // ++i, so the restarted scan begins at index 1 and the first alert is not checked
-            // again.
+            // to that alert's top and the scan restarts from the first alert (i = -1 and the
+            // loop's ++i).
             for (int i = 0; i < alert.AlertFormList.Count; ++i)
             {
                 // An alert blocks the slot when the span from bottom - sz.Height to bottom
@@ -1113,7 +1105,7 @@ namespace RalveVio
                     if (bottom - sz.Height < alert.AlertFormList[i].Bounds.Bottom)
                     {
                         bottom = alert.AlertFormList[i].Bounds.Top;
-                        i = 0;
+                        i = -1;
                     }
             }
 

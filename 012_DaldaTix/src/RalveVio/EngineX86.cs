@@ -10,7 +10,6 @@ using System.Resources;
 using System.Windows.Forms;
 
 using SmartPanelsRes;
-using SPCommon;
 using DevExpress.XtraBars.Alerter;
 
 namespace RalveVio
@@ -92,7 +91,7 @@ namespace RalveVio
 
         internal override void SetRedrawWindow(bool bRedraw)
         {
-            MIExt.SetRedrawWindow(true);
+            MIExt.SetRedrawWindow(bRedraw);
         }
 
         internal override int FrontWindow

@@ -13,6 +13,9 @@ namespace RalveVio
     /// </summary>
     class MiDockManagerEx : DockManager, IMiDockManager
     {
+        /// <summary>true for the manager created over the engine's form.</summary>
+        internal bool bExtended;
+
         internal MiDockManagerEx(ContainerControl form)
             : base(form)
         {

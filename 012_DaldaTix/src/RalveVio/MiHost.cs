@@ -59,7 +59,11 @@ namespace RalveVio
 			Closed,
 			Normal,
 			Initing,
-			Closing
+			Closing,
+			// Names used by plug-ins for the same states.
+			Uninitialized = Closed,
+			spstIdle = Normal,
+			Init = Initing
 		}
 		internal static SPStates state = SPStates.Closed;
 		#endregion
