@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Interop;
-using DevExpress.Utils.Drawing;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Data.Common;

@@ -41,7 +41,7 @@ namespace RalveVio
             txt_Serial.EditValueChanged += new System.EventHandler(txt_Serial_EditValueChanged);
             txt_Company.Validating += new CancelEventHandler(txt_Company_Validating);
             txt_Serial.Validating += new CancelEventHandler(txt_Serial_Validating);
-            lbl_bribeZa.HyperlinkClick += new HyperlinkClickEventHandler(lbl_bribeZa_HyperlinkClick);
+            lbl_estiMap.HyperlinkClick += new HyperlinkClickEventHandler(lbl_bribeZa_HyperlinkClick);
             btn_Copy.Click += new System.EventHandler(btn_Copy_Click);
             lbl_sendMail.HyperlinkClick += new HyperlinkClickEventHandler(lbl_sendMail_HyperlinkClick);
             btn_sendMail.Click += new System.EventHandler(btn_sendMail_Click);

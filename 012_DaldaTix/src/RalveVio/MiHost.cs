@@ -1540,8 +1540,12 @@ namespace RalveVio
         {
             get
             {
+                // The numeric parts are used: the version string may carry text or be missing.
                 if (_miVersion == null)
-                    _miVersion = new Version(Process.GetCurrentProcess().MainModule.FileVersionInfo.FileVersion);
+                {
+                    FileVersionInfo fvi = Process.GetCurrentProcess().MainModule.FileVersionInfo;
+                    _miVersion = new Version(fvi.FileMajorPart, fvi.FileMinorPart, fvi.FileBuildPart, fvi.FilePrivatePart);
+                }
                 return _miVersion;
             }
         }
