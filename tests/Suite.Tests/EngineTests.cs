@@ -127,7 +127,7 @@ class PInternal : P1 {}
             try
             {
                 string db = Path.Combine(dir, "map.sqlite");
-                string tab = Path.Combine(dir, "roads.TAB");
+                string tab = Path.Combine(dir, "roads.tab");
                 File.WriteAllText(tab, "!Table\n!Version 1000\n\nDefinition Table\n  Type ODBC\nbegin_metadata\n" +
                     "\"\\DATALINK\\ConnectionString\" = \"PROVIDER=OSGeo.SQLite;file=" + db + ";UseFdoMetadata=TRUE\"\nend_metadata\n");
 
