@@ -30,7 +30,7 @@ namespace Suite.Tests
         static readonly TimeSpan wait = TimeSpan.FromSeconds(5);
 
         [Fact]
-        public void SettingsFile_SavedDocumentLoadsBackAndLockIsReleased()
+        public async Task SettingsFile_SavedDocumentLoadsBackAndLockIsReleased()
         {
             XmlDocument before = MiHost.LoadSettingsFile(wait);
             Assert.Equal(Res.Node_SmartPanels, before.DocumentElement.Name);
@@ -40,7 +40,7 @@ namespace Suite.Tests
                 doc.LoadXml(string.Format("<{0}><Test>проверка</Test></{0}>", Res.Node_SmartPanels));
                 Assert.True(MiHost.SaveSettingsFile(doc, wait));
                 // Another thread gets the file at once: loading and saving leave the lock free.
-                XmlDocument back = Task.Run(() => MiHost.LoadSettingsFile(TimeSpan.FromSeconds(1))).Result;
+                XmlDocument back = await Task.Run(() => MiHost.LoadSettingsFile(TimeSpan.FromSeconds(1)));
                 Assert.Equal("проверка", back.DocumentElement["Test"].InnerText);
             }
             finally
