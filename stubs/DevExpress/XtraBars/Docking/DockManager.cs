@@ -60,10 +60,10 @@ namespace DevExpress.XtraBars.Docking
         public void BeginUpdate() { Form?.SuspendLayout(); }
         public void EndUpdate() { Form?.ResumeLayout(); }
 
-        /// <summary>Writes the layout; the stream stays open, positioned after it.</summary>
+        /// <summary>Writes the layout (no XML declaration: the engine keeps it inside its settings file); the stream stays open, positioned after it.</summary>
         public void SaveLayoutToStream(Stream stream)
         {
-            using (var w = XmlWriter.Create(stream, new XmlWriterSettings { CloseOutput = false, Indent = true, Encoding = new System.Text.UTF8Encoding(false) })) {
+            using (var w = XmlWriter.Create(stream, new XmlWriterSettings { CloseOutput = false, Indent = true, OmitXmlDeclaration = true, Encoding = new System.Text.UTF8Encoding(false) })) {
                 w.WriteStartElement("DockLayout");
                 foreach (var p in panels) {
                     w.WriteStartElement("Panel");
