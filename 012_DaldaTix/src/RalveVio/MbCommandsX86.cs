@@ -91,7 +91,7 @@ internal class MbCommandsX86 : MbCommands
         int id = ++lastID;
         MiHost.EvalCommand(procedure, menuName, ItemText(mitem), id, helpMessage);
         mitem.id = id;
-        if (mitem.isCheckable && mitem.bChecked && string.IsNullOrWhiteSpace(mitem.checkedString))
+        if (mitem.isCheckable && mitem.bChecked)
             CheckMenuItem(id, true);
         return id;
     }
