@@ -403,7 +403,7 @@ namespace RalveVio
 			}
 			catch (Exception expn)
 			{
-				XtraMessageBox.Show(MainHandle, Resources.Error + Environment.NewLine + Utils.GetExceptionString(expn), Resources.SmartPanelsMenuName,
+				XtraMessageBox.Show(MainHandle, Resources.ErrorText + Environment.NewLine + Utils.GetExceptionString(expn), Resources.SmartPanelsMenuName,
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
@@ -455,7 +455,7 @@ namespace RalveVio
 			}
 			catch (Exception expn)
 			{
-				XtraMessageBox.Show(MainHandle, Resources.Error + Environment.NewLine + Utils.GetExceptionString(expn), Resources.SmartPanelsMenuName,
+				XtraMessageBox.Show(MainHandle, Resources.ErrorText + Environment.NewLine + Utils.GetExceptionString(expn), Resources.SmartPanelsMenuName,
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
@@ -517,7 +517,7 @@ namespace RalveVio
 			}
 			catch (Exception expn)
 			{
-				XtraMessageBox.Show(MainHandle, Resources.Error + Environment.NewLine + Utils.GetExceptionString(expn), Resources.SmartPanelsMenuName,
+				XtraMessageBox.Show(MainHandle, Resources.ErrorText + Environment.NewLine + Utils.GetExceptionString(expn), Resources.SmartPanelsMenuName,
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
@@ -568,7 +568,7 @@ namespace RalveVio
 			}
 			catch (Exception expn)
 			{
-				XtraMessageBox.Show(MainHandle, Resources.Error + Environment.NewLine + Utils.GetExceptionString(expn), Resources.SmartPanelsMenuName,
+				XtraMessageBox.Show(MainHandle, Resources.ErrorText + Environment.NewLine + Utils.GetExceptionString(expn), Resources.SmartPanelsMenuName,
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
@@ -749,7 +749,7 @@ namespace RalveVio
 			}
 			catch (Exception expn)
 			{
-				XtraMessageBox.Show(MainHandle, Resources.Error + Environment.NewLine + Utils.GetExceptionString(expn), Resources.SmartPanelsMenuName,
+				XtraMessageBox.Show(MainHandle, Resources.ErrorText + Environment.NewLine + Utils.GetExceptionString(expn), Resources.SmartPanelsMenuName,
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
@@ -808,7 +808,7 @@ namespace RalveVio
 			}
 			catch (Exception expn)
 			{
-				XtraMessageBox.Show(MainHandle, Resources.Error + Environment.NewLine + Utils.GetExceptionString(expn), Resources.SmartPanelsMenuName,
+				XtraMessageBox.Show(MainHandle, Resources.ErrorText + Environment.NewLine + Utils.GetExceptionString(expn), Resources.SmartPanelsMenuName,
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
