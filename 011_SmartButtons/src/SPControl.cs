@@ -86,7 +86,7 @@ namespace SmartButtons
 				if (_dataFileName == null)
 				{
 					_dataFileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
-						string.Format(@"{0}\{1}", @"MIDEVIA MAP\SmartPanels", "SmartButtons.sdb"));
+						@"MIDEVIA MAP", "SmartPanels", "SmartButtons.sdb");
 				}
 				return _dataFileName;
 			}

@@ -73,8 +73,14 @@ namespace SmartButtons
 					, pnlID
 					);
 
-				DrawingImage di = (DrawingImage)System.Windows.Application.LoadComponent(new Uri("SmartButtons;component/Tools.xaml", UriKind.Relative));
-				pnl.Icon = new ImageBrush(di);
+				try
+				{
+					SetIcon();
+				}
+				catch
+				{
+					// нет WPF (Mono): панель без значка
+				}
 
 				control = new SPControl();
 				control.Dock = DockStyle.Fill;
@@ -94,6 +100,11 @@ namespace SmartButtons
 					, MessageBoxIcon.Error
 					);
 			}
+		}
+		void SetIcon()
+		{
+			DrawingImage di = (DrawingImage)System.Windows.Application.LoadComponent(new Uri("SmartButtons;component/Tools.xaml", UriKind.Relative));
+			pnl.Icon = new ImageBrush(di);
 		}
 		void MiHost_Closing(object sender, XmlDocumentEventArgs ev)
 		{
@@ -134,7 +145,7 @@ namespace SmartButtons
 					pnl.Text
 					, MbCommands.MenuItemShortcut
 						.CreateShortcut(
-							MbCommands.MenuItemShortcut.ModifierKey.CTRL,
+							MbCommands.MenuItemShortcut.ModifierKey.ModCtrl,
 							(byte)Keys.T)
 					, pnl.Text
 					, pnl

@@ -155,15 +155,10 @@ namespace SmartButtons
 					DialogResult.Yes
 				)
 				{
-					// This branch works on a new local connection. SetConnection still assigns its
-					// own cn_new, whose file has just been deleted.
+					// The connection is closed before the file is deleted and reopened on a new
+					// file, so SetConnection keeps it as _cn.
+					cn.Close();
 					File.Delete(_dbName);
-					cn = new SQLiteConnection(new SQLiteConnectionStringBuilder()
-					{
-						DataSource = _dbName,
-						FailIfMissing = false
-					}.ConnectionString);
-
 					cn.Open();
 
 					CreateDB(cn);
@@ -320,7 +315,7 @@ namespace SmartButtons
 						r[4].ToString(),
 						buf,
 						img,
-						(CodeInfo.ButtonPattern)r.GetInt32(7)
+						(CodeInfo.ButtonPattern)(r.IsDBNull(7) ? 0 : r.GetInt32(7))
 					));
 				}
 			}

@@ -7,7 +7,7 @@ using System.IO;
 using System.Data;
 using System.Drawing;
 using RalveVio;
-using RalveVio.MbCommands;
+using static RalveVio.MbCommands;
 using System.ComponentModel;
 
 namespace SmartButtons
@@ -288,7 +288,7 @@ namespace SmartButtons
 															 GetTablesParameters.TableCondition.TAB_INFO_TYPE(GetTablesParameters.TAB_INFO_TYPE.TAB_TYPE_RESULT),
 															 GetTablesParameters.TableCondition.TAB_INFO_TYPE(GetTablesParameters.TAB_INFO_TYPE.TAB_TYPE_VIEW));
 
-				GetTablesParameters parameters = new GetTablesParameters(TF, GetTablesParameters.TableInfoColumns.NAME);
+				GetTablesParameters parameters = new GetTablesParameters(TF, GetTablesParameters.TableInfoColumns.TAB_INFO_NAME);
 				var tbl = MiHost.MB.GetTables(parameters);
 
 				if (tbl.Rows.Count < 1) XtraMessageBox.Show(this, "Таблицы не найдены.", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -317,7 +317,7 @@ namespace SmartButtons
 					// Only character columns at least 36 wide are offered, because a GUID in its
 					// default hyphenated form is 36 characters, e.g. 8-4-4-4-12 digits plus four
 					// hyphens.
-					var lst = Cols.AsEnumerable().Where((c) => c.Value.ColumnType == MiColumnInfo.MbColumnType.ctAlpha && c.Value.Width >= 36).Select((c) => c.Value.ColumnName).ToList();
+					var lst = Cols.AsEnumerable().Where((c) => c.Value.ColumnType == MiColumnInfo.MbColumnType.Character && c.Value.Width >= 36).Select((c) => c.Value.ColumnName).ToList();
 					cmb_Field.Properties.DataSource = lst;
 					// A column named GLOBALID, in any letter case, is preselected; otherwise the
 					// first listed column is chosen, or none.

@@ -13,7 +13,7 @@ namespace DevExpress.XtraLayout
     public enum TextAlignModeGroup { UseParentOptions, AlignLocal, AutoSize, CustomSize }
     public enum SizeConstraintsType { Default, SupportHorzAlignment, Custom }
 
-    public abstract class BaseLayoutItem : Component, ISupportInitialize
+    public abstract partial class BaseLayoutItem : Component, ISupportInitialize
     {
         LayoutVisibility visibility;
         internal LayoutControl Owner;

@@ -11,7 +11,7 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraLayout
 {
-    public class LayoutControl : Control, ISupportInitialize
+    public partial class LayoutControl : Control, ISupportInitialize
     {
         static readonly Regex rxTag = new Regex("<[^>]*>");
 

@@ -21,7 +21,7 @@ namespace DevExpress.XtraLayout
         public LayoutControlGroup Page { get; }
     }
 
-    public class TabbedControlGroup : BaseLayoutItem
+    public partial class TabbedControlGroup : BaseLayoutItem
     {
         /// <summary>The page frame: pages start this far inside the tabbed group.</summary>
         static readonly Size PageIndent = new Size(5, 3);

@@ -4,12 +4,11 @@ using System.Collections;
 
 namespace DevExpress.Utils.Menu
 {
-    public class DXPopupMenu
+    public class DXPopupMenu : DXSubMenuItem
     {
-        public DXMenuItemCollection Items { get; } = new DXMenuItemCollection();
     }
 
-    public class DXMenuItemCollection : CollectionBase
+    public partial class DXMenuItemCollection : CollectionBase
     {
     }
 }
