@@ -61,6 +61,11 @@ namespace RalveVio
         private readonly ImageBrush img_sp_doc = new ImageBrush((DrawingImage)Application.LoadComponent(new Uri("SmartPanelsRes;component/images/SP_Doc_16.xaml", UriKind.Relative)));
 
         public Window Wnd { get; private set; }
+        /// <summary>
+        /// The 64-bit host has no MDI client window: document windows dock in the main window's
+        /// docking manager, so there is no handle to give.
+        /// </summary>
+        internal IntPtr MdihWnd { get { return IntPtr.Zero; } }
 
         /// <summary>
         /// Hooks into the host's WPF main window almost entirely through reflection: private

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using EngineX64;
+using static RalveVio.EngineX64;
 using System.Xml;
 
 namespace RalveVio

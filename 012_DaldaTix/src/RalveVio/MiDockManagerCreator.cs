@@ -8,13 +8,18 @@ namespace RalveVio
         private static IMiDockManager dmngr;
 
         /// <summary>
-        /// Для 32-битного MapInfo - менеджер DevExpress на форме движка; null, если движка нет
-        /// (версия MapInfo не поддерживается).
+        /// Для 32-битного MapInfo - менеджер DevExpress на форме движка, для 64-битного - панели
+        /// в менеджере окон MapInfo; null, если движка нет (версия MapInfo не поддерживается).
         /// </summary>
         internal static IMiDockManager GetMiDockManager()
         {
+#if X64
+            if (dmngr == null && NetClass.Engn != null)
+                dmngr = new MiDockManager64();
+#else
             if (dmngr == null && NetClass.Engn != null && NetClass.Engn.Frm != null)
                 dmngr = new MiDockManagerEx(NetClass.Engn.Frm);
+#endif
             return dmngr;
         }
 

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using EngineX64;
+using static RalveVio.EngineX64;
 using System.Threading;
 
 namespace RalveVio

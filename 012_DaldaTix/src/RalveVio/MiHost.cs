@@ -39,7 +39,11 @@ namespace RalveVio
 			{
 				if (_mb == null)
 				{
+#if X64
+					_mb = new MBCommandsX64();
+#else
 					_mb = new MbCommandsX86();
+#endif
 				}
 				return _mb;
 			}
@@ -1656,8 +1660,10 @@ namespace RalveVio
         {
             get
             {
+#if !X64
                 if (NetClass.Engn != null)
                     return NetClass.Engn.Frm;
+#endif
                 return null;
             }
         }

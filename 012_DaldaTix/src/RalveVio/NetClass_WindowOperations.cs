@@ -9,6 +9,7 @@ namespace RalveVio
     /// </summary>
     public partial class NetClass
     {
+#if !X64
         /// <summary>
         /// Создание hWnd
         /// </summary>
@@ -64,6 +65,7 @@ namespace RalveVio
 
             return Frm.ContainerHWND;
         }
+#endif
 
 
 
@@ -112,6 +114,7 @@ namespace RalveVio
             return false;
         }
 
+#if !X64
         private static EngineX86 _engn;
 
         internal static EngineX86 Engn
@@ -130,8 +133,10 @@ namespace RalveVio
                 return Engn.Frm;
             }
         }
+#endif
 
         #region PlatformMethods
+#if !X64
         /// <summary>
         /// Прочие виды операций интерфейса
         /// </summary>
@@ -146,6 +151,7 @@ namespace RalveVio
 
             Frm.SetVisibility(bVisible);
         }
+#endif
 
 
         public static void RaiseMenuEvent(int menu_id)
@@ -156,6 +162,7 @@ namespace RalveVio
             }
         }
 
+#if !X64
         public static void OnAppActivated(bool bActivated)
         {
             if (Engn == null)
@@ -164,6 +171,7 @@ namespace RalveVio
             // Only the flag is stored, and no event is raised.
             Engn.isApplicationActivated = bActivated;
         }
+#endif
 
         public static void OnFrontWindowChange(DataIntInt data)
         {
