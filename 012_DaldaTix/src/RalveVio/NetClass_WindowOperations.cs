@@ -9,7 +9,6 @@ namespace RalveVio
     /// </summary>
     public partial class NetClass
     {
-#if !X64
         /// <summary>
         /// Создание hWnd
         /// </summary>
@@ -22,7 +21,14 @@ namespace RalveVio
                 // Any existing engine and host are torn down first, so a second call replaces the
                 // panel.
                 Close();
+#if X64
+                // The 64-bit host has no MDI window; the settings menu item needs the menus that
+                // the constructor builds.
+                _engn = new EngineX64(mainhWnd, hModule, selCnt, selTableName);
+                _engn.Init();
+#else
                 _engn = new EngineX86(mainhWnd, mdihWnd, hModule, selCnt, selTableName);
+#endif
                 // The state is left as Initing. regMbx and the mbx start calls refuse until it
                 // becomes Normal.
                 MiHost.state = MiHost.SPStates.Initing;
@@ -42,6 +48,7 @@ namespace RalveVio
 
         }
 
+#if !X64
         /// <summary>
         /// Получить pointer контролла (для гибкой боковой панели)
         /// </summary>
