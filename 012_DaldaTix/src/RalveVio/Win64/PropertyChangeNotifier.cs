@@ -15,8 +15,6 @@ namespace RalveVio.Win64
 
         public PropertyChangeNotifier(DependencyObject propertySource, DependencyProperty property)
         {
-            if (propertySource == null) { throw new ArgumentNullException("propertySource"); }
-            if (property == null) { throw new ArgumentNullException("property"); }
             _propertySource = new WeakReference(propertySource);
             Binding binding = new Binding();
             binding.Path = new PropertyPath(property);

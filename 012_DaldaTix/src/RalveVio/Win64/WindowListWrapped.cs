@@ -211,10 +211,6 @@ namespace RalveVio.Win64
 
             public string WindowGroup
             {
-                get
-                {
-                    return (string)this.__typ.GetProperty("WindowGroup").GetValue(this.__obj, null);
-                }
                 set
                 {
                     this.__typ.GetProperty("WindowGroup").SetValue(this.__obj, value, null);
