@@ -275,7 +275,7 @@ namespace SmartButtons
                         path = Assembly.ReflectionOnlyLoadFrom(path2).Location;
                     }
                     else
-                        throw e;
+                        continue; // сборки нет ни в системе, ни в папке плагинов (WPF под Mono)
                 }
                 catch (FileLoadException e)
                 {
@@ -285,7 +285,7 @@ namespace SmartButtons
                         path = Assembly.ReflectionOnlyLoadFrom(path2).Location;
                     }
                     else
-                        throw e;
+                        continue; // сборки нет ни в системе, ни в папке плагинов (WPF под Mono)
                 }
                 yield return path;
             }
