@@ -7,6 +7,8 @@
  * - the user32/kernel32 entry points that RalveVio.Win32Api declares: plain answers, the window
  *   ones answered by the host over its own windows.
  */
+#define _GNU_SOURCE
+#include <dlfcn.h>
 #include <stddef.h>
 #include <string.h>
 #include <stdio.h>
@@ -22,7 +24,8 @@ static win_fn host_win;
 enum { SetRedraw = 1, SetFront, GetFront, GetFrontType, GetType, MdiMaximized, ToolButton, Cursor,
        SelectorButton, Focus, Message, Rect, Visible };
 
-void MiHostRegister(eval_fn e, win_fn w) { host_eval = e; host_win = w; }
+/* Registers the host's callbacks; returns the handle of this module (the bridge), as hModule. */
+void *MiHostRegister(eval_fn e, win_fn w) { host_eval = e; host_win = w; return (void *)&MiHostRegister; }
 
 static long win(int op, void *h, long a, long b, void *out) { return host_win ? host_win(op, h, a, b, out) : 0; }
 
@@ -88,3 +91,12 @@ int GetClassName(void *hWnd, char *name, int max) { if (max > 0) name[0] = 0; re
 int IsWindowVisible(void *hWnd) { return (int)win(Visible, hWnd, 0, 0, NULL); }
 int LockWindowUpdate(void *hWnd) { return 1; }
 void *GetModuleHandle(const char *name) { return NULL; }   /* no native module (oci.dll ...) is loaded */
+
+/* The file of the module that holds the address hModule (NULL: this module). */
+int GetModuleFileName(void *hModule, char *name, int size)
+{
+    Dl_info info;
+    if (size < 1 || !dladdr(hModule ? hModule : (void *)&GetModuleFileName, &info) || !info.dli_fname) return 0;
+    snprintf(name, size, "%s", info.dli_fname);
+    return (int)strlen(name);
+}

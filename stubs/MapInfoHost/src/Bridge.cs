@@ -16,7 +16,7 @@ namespace MapInfoHost
         delegate IntPtr WinFn(int op, IntPtr hWnd, IntPtr a, IntPtr b, IntPtr output);
 
         [DllImport("SmartPanels.dll")]
-        static extern void MiHostRegister(EvalFn eval, WinFn win);
+        static extern IntPtr MiHostRegister(EvalFn eval, WinFn win);
 
         // Op codes of the window calls, in the order of native/mihost.c.
         enum Op { SetRedraw = 1, SetFront, GetFront, GetFrontType, GetType, MdiMaximized, ToolButton, Cursor,
@@ -31,6 +31,9 @@ namespace MapInfoHost
         static readonly List<Action> release = new List<Action>();
         static int depth;
 
+        /// <summary>The bridge module (hModule for NetClass.CreateForm): the engine finds the plug-ins beside it.</summary>
+        internal static IntPtr Module { get; private set; }
+
         internal static void Register(FrmHost frm)
         {
             host = frm;
@@ -39,7 +42,7 @@ namespace MapInfoHost
                 evalFn = Eval;
                 winFn = Win;
             }
-            MiHostRegister(evalFn, winFn);
+            Module = MiHostRegister(evalFn, winFn);
         }
 
         static IntPtr Eval(int id, IntPtr cmdTypePtr, IntPtr cmdPtr, int cmdSize, ref int resType, ref int resArraySize)

@@ -59,7 +59,7 @@ namespace MapInfoHost
         /// <summary>What the MBX and the bridge do when MapInfo loads them.</summary>
         internal bool Start()
         {
-            if (!NetClass.CreateForm(Handle, MdiArea.Handle, IntPtr.Zero, Model.Selection.Count, Model.SelectionTable ?? ""))
+            if (!NetClass.CreateForm(Handle, MdiArea.Handle, Bridge.Module, Model.Selection.Count, Model.SelectionTable ?? ""))
                 return false;
             // The bridge puts the engine's form into the main window and the MDI area into its container.
             EngineForm = Control.FromHandle(NetClass.GetHWND()) as Form;

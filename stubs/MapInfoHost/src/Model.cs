@@ -68,6 +68,7 @@ namespace MapInfoHost
                 Menus.Add(new MbMenu { Name = name });
                 MenuBar.Add(name);
             }
+            RegisterCommands();
         }
 
         public MbTable Table(string name)
