@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Interop;
-using DevExpress.Utils.Drawing;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Data.Common;
@@ -10,7 +9,6 @@ using System.Resources;
 using System.Windows.Forms;
 
 using SmartPanelsRes;
-using SPCommon;
 using DevExpress.XtraBars.Alerter;
 
 namespace RalveVio
@@ -92,7 +90,7 @@ namespace RalveVio
 
         internal override void SetRedrawWindow(bool bRedraw)
         {
-            MIExt.SetRedrawWindow(true);
+            MIExt.SetRedrawWindow(bRedraw);
         }
 
         internal override int FrontWindow
