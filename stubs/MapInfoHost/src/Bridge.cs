@@ -177,6 +177,8 @@ namespace MapInfoHost
                     else if ((int)a == WM_CLOSE) (c as Form)?.Close();
                     break;
                 case Op.Rect:
+                    // Mono gives no Process.MainWindowHandle: its 0 stands for the main window here.
+                    if (hWnd == IntPtr.Zero) c = host;
                     if (c == null) return IntPtr.Zero;
                     var r = c.RectangleToScreen(c.ClientRectangle);
                     if (c is Form f) r = f.Bounds;

@@ -75,6 +75,10 @@ namespace MapInfoHost
                     MdiArea.Parent = container;
                 EngineForm.Show();
             }
+            // The MBX's own menu: the engine's menus hang under it, its item opens the properties dialog.
+            string[] strings = NetClass.GetLocalStrings();
+            Model.AddItem(strings[2], new MbMenuItem { Text = strings[1], Handler = NetClass.ShowProperties }, true);
+            Model.MenuBar.Add(strings[2]);
             NetClass.OnIniting();
             NetClass.OnInited();
             MbxId = NetClass.regMbx(MbxUid);
@@ -125,14 +129,18 @@ namespace MapInfoHost
                     menu.DropDownItems.Add(new ToolStripSeparator());
                     continue;
                 }
-                ToolStripMenuItem mi = item.Submenu != null ? BuildMenu(item.Submenu) : new ToolStripMenuItem(item.Text);
-                mi.Checked = item.Checked;
+                ToolStripMenuItem mi = item.Submenu != null ? BuildMenu(item.Submenu) : new ToolStripMenuItem(
+                    item.Checkable && !item.Checked && item.UncheckedText != null ? item.UncheckedText : item.Text);
+                mi.Checked = item.Checked && item.UncheckedText == null;
                 mi.Enabled = item.Enabled;
                 mi.ToolTipText = item.Help;
+                if (item.Shortcut != null)
+                    mi.ShortcutKeyDisplayString = item.Shortcut.Split('/')[0];
                 if (item.Submenu == null)
                 {
                     int id = item.Id;
-                    mi.Click += (s, e) => NetClass.RaiseMenuEvent(id);
+                    Action handler = item.Handler ?? (() => NetClass.RaiseMenuEvent(id));
+                    mi.Click += (s, e) => handler();
                 }
                 menu.DropDownItems.Add(mi);
             }

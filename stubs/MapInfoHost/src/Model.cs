@@ -31,8 +31,40 @@ namespace MapInfoHost
     internal class MbMenuItem
     {
         public int Id;
-        public string Text, Submenu, Help;
+        public string Text, UncheckedText, Submenu, Help, Shortcut;
         public bool Checkable, Checked, Enabled = true, Line;
+        /// <summary>The MBX's own handler; items of the engine raise the menu event with their id.</summary>
+        public Action Handler;
+
+        /// <summary>An item from its MapBasic text: "(-" line, "(" disabled, "!" checkable ("on^off" texts),
+        /// "\tCtrl+T/W^T" accelerator.</summary>
+        public static MbMenuItem Parse(int id, string text, string help)
+        {
+            var item = new MbMenuItem { Id = id, Help = help };
+            int tab = text.IndexOf('\t');
+            if (tab >= 0)
+            {
+                item.Shortcut = text.Substring(tab + 1);
+                text = text.Substring(0, tab);
+            }
+            if (text == "(-")
+                return new MbMenuItem { Line = true };
+            if (text.StartsWith("("))
+            {
+                item.Enabled = false;
+                text = text.Substring(1);
+            }
+            if (text.StartsWith("!"))
+            {
+                item.Checkable = true;
+                string[] texts = text.Substring(1).Split('^');
+                text = texts[0];
+                if (texts.Length > 1)
+                    item.UncheckedText = texts[1];
+            }
+            item.Text = text;
+            return item;
+        }
     }
 
     internal class MbMenu
@@ -54,7 +86,7 @@ namespace MapInfoHost
         public readonly List<int> Selection = new List<int>();
         public int FrontWindow;
 
-        int lastWinId, lastMenuId;
+        int lastWinId;
 
         /// <summary>selType (Engine.MBSelChangedType), selection count, row id, table.</summary>
         public event Action<int, int, int, string> SelectionChanged;
@@ -144,11 +176,9 @@ namespace MapInfoHost
             SelectionChanged?.Invoke(old.Count == 1 ? 2 : 4, 0, old.Count == 1 ? old[0] : 0, SelectionTable);
         }
 
-        public MbMenu Menu(string name, bool create = false)
+        public MbMenu Menu(string name)
         {
             MbMenu m = Menus.FirstOrDefault(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase));
-            if (m == null && create)
-                Menus.Add(m = new MbMenu { Name = name });
             if (m == null)
                 throw new MbError(348, "Menu " + name + " not found.");
             return m;
@@ -162,13 +192,15 @@ namespace MapInfoHost
             return item;
         }
 
-        MbMenuItem AddItem(string menu, MbMenuItem item, bool create = false)
+        public void AddItem(string menu, MbMenuItem item, bool create = false)
         {
-            if (item.Id == 0 && item.Submenu == null && !item.Line)
-                item.Id = ++lastMenuId;
-            Menu(menu, create).Items.Add(item);
+            MbMenu m = create ? Menus.FirstOrDefault(x => string.Equals(x.Name, menu, StringComparison.OrdinalIgnoreCase)) : Menu(menu);
+            if (m != null && create)
+                m.Items.Clear(); // Create Menu redefines the menu
+            else if (m == null)
+                Menus.Add(m = new MbMenu { Name = menu });
+            m.Items.Add(item);
             MenusChanged?.Invoke();
-            return item;
         }
 
         /// <summary>Evaluates one command of the engine (MiHost.EvalCommand): its type and parameters.</summary>
