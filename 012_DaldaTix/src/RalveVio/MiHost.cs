@@ -1544,6 +1544,10 @@ namespace RalveVio
                 if (_miVersion == null)
                 {
                     FileVersionInfo fvi = Process.GetCurrentProcess().MainModule.FileVersionInfo;
+                    // Under a runtime that runs the program (Mono) the main module is the runtime:
+                    // the version is then the program's own.
+                    if (fvi.FileMajorPart == 0 && System.Reflection.Assembly.GetEntryAssembly() != null)
+                        fvi = FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetEntryAssembly().Location);
                     _miVersion = new Version(fvi.FileMajorPart, fvi.FileMinorPart, fvi.FileBuildPart, fvi.FilePrivatePart);
                 }
                 return _miVersion;

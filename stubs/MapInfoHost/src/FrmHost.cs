@@ -17,7 +17,7 @@ namespace MapInfoHost
 
         internal readonly MbModel Model;
         internal readonly Panel MdiArea = new Panel { Dock = DockStyle.Fill, BackColor = SystemColors.AppWorkspace };
-        internal readonly MenuStrip MenuBar = new MenuStrip();
+        internal readonly MenuStrip MenuBar = new MenuStrip { LayoutStyle = ToolStripLayoutStyle.Flow };
         internal Form EngineForm { get; private set; }
         internal int MbxId { get; private set; }
         internal bool ToolPushed;
@@ -27,7 +27,7 @@ namespace MapInfoHost
         internal FrmHost()
         {
             Text = "MapInfo Pro";
-            Size = new Size(1024, 720);
+            Size = new Size(1200, 800);
             Model = new MbModel(StandardMenus);
             Controls.Add(MdiArea);
             Controls.Add(MenuBar);
@@ -77,8 +77,8 @@ namespace MapInfoHost
             }
             // The MBX's own menu: the engine's menus hang under it, its item opens the properties dialog.
             string[] strings = NetClass.GetLocalStrings();
-            Model.AddItem(strings[2], new MbMenuItem { Text = strings[1], Handler = NetClass.ShowProperties }, true);
             Model.MenuBar.Add(strings[2]);
+            Model.AddItem(strings[2], new MbMenuItem { Text = strings[1], Handler = NetClass.ShowProperties }, true);
             NetClass.OnIniting();
             NetClass.OnInited();
             MbxId = NetClass.regMbx(MbxUid);

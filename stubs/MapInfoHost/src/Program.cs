@@ -3,10 +3,14 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using RalveVio;
 using R = SmartPanelsRes.Properties.Resources;
+
+// The version of MapInfo Pro that the host stands in for (MiHost.MiVersion).
+[assembly: AssemblyFileVersion("12.5.1.0")]
 
 namespace MapInfoHost
 {
