@@ -70,9 +70,14 @@ namespace RalveVio
         public abstract Guid UID { get; }
         public abstract string Text { get; set; }
         /// <summary>
-        /// By default a panel has no icon and setting one has no effect.
+        /// By default a panel has no icon and setting one has no effect. Virtual in the 64-bit (WPF)
+        /// flavour only: Mono cannot lay out a class whose virtual member names a WPF type.
         /// </summary>
+#if X64
         public virtual Brush Icon { get { return null; } set { } }
+#else
+        public Brush Icon { get { return null; } set { } }
+#endif
         protected abstract ContainerControl Container { get; }
         public abstract MiDockingStyle Dock { get; set; }
         /// <summary>

@@ -162,10 +162,10 @@ namespace MapInfoHost
             f.Move += (s, e) => NetClass.setDocumentWindowPos(w.Id);
             f.MouseClick += (s, e) => { if (ToolPushed && w.Type == MbModel.WinMapper) NetClass.OnToolButtonEvent(w.Id, e.X, e.Y); };
             docs.Add(w.Id, f);
+            NetClass.addDocumentWindow(w.Id, w.Title);
             MdiArea.Controls.Add(f);
             f.Show();
             f.BringToFront();
-            NetClass.addDocumentWindow(w.Id, w.Title);
         }
     }
 }

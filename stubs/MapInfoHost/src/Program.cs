@@ -11,6 +11,7 @@ using R = SmartPanelsRes.Properties.Resources;
 
 // The version of MapInfo Pro that the host stands in for (MiHost.MiVersion).
 [assembly: AssemblyFileVersion("12.5.1.0")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Suite.Tests")]
 
 namespace MapInfoHost
 {
