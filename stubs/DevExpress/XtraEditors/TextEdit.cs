@@ -22,6 +22,15 @@ namespace DevExpress.XtraEditors
 
         public RepositoryItemTextEdit Properties { get { return properties; } }
 
+        public object EditValue
+        {
+            get { return Text; }
+            set { Text = Convert.ToString(value); IsModified = false; }
+        }
+
+        /// <summary>Whether the text changed since EditValue was last set.</summary>
+        public bool IsModified { get; set; }
+
         public event ChangingEventHandler EditValueChanging;
         public event EventHandler EditValueChanged;
 
@@ -38,6 +47,7 @@ namespace DevExpress.XtraEditors
                 return;
             }
             value = Text;
+            IsModified = true;
             base.OnTextChanged(e);
             EditValueChanged?.Invoke(this, EventArgs.Empty);
         }
