@@ -73,7 +73,7 @@ public class HostTestPlugin : IMiPlugin {
         }
 
         /// <summary>Settings listing the test plug-in (and a default connection), then MapInfo starts.</summary>
-        void Start(string connectionType = "None", string connectionString = "")
+        void Start(string connectionType = "None", string connectionString = "", string otherPlugin = null)
         {
             var doc = new XmlDocument();
             doc.LoadXml(string.Format("<{0}><{1}><{2}/></{1}><PropertyForm><ConnectionType/><ConnectionString/></PropertyForm></{0}>",
@@ -81,6 +81,8 @@ public class HostTestPlugin : IMiPlugin {
             doc.DocumentElement[Res.Node_Plugins][Res.Node_Plugin].InnerText = plugin.Value.Location;
             doc.DocumentElement["PropertyForm"]["ConnectionType"].InnerText = connectionType;
             doc.DocumentElement["PropertyForm"]["ConnectionString"].InnerText = connectionString;
+            if (otherPlugin != null)
+                doc.DocumentElement[Res.Node_Plugins].AppendChild(doc.CreateElement(Res.Node_Plugin)).InnerText = otherPlugin;
             Assert.True(MiHost.SaveSettingsFile(doc, wait));
             host = new FrmHost();
             host.Show();
@@ -140,13 +142,14 @@ public class HostTestPlugin : IMiPlugin {
         }
 
         [Fact]
-        public void Start_LoadsPluginsShowsLicenceAlert_CloseSavesSettingsAndLayout()
+        public void Start_LoadsPluginsReportsMissingShowsLicenceAlert_CloseSavesSettingsAndLayout()
         {
-            Start();
+            string missing = Path.Combine(Path.GetTempPath(), "нет.dll");
+            Start(otherPlugin: missing);
             Assert.True(MiHost.Plugins.ContainsKey(PluginUid));
             Assert.Same(host, host.EngineForm.Parent);
             Assert.Same(Control.FromHandle(NetClass.GetContainerHWND()), host.MdiArea.Parent);
-            Assert.Empty(boxes);
+            Assert.Equal(new[] { string.Format(Res.ErrorPluginNotFound, missing) }, boxes);
             // The licence library refuses: the engine tells of the view mode.
             Assert.Contains(Application.OpenForms.OfType<AlertForm>(), f => Find(f, "Программа запущена в режиме просмотра.\nДля включения всех возможностей требуется приобрести лицензию.") != null);
 
