@@ -112,7 +112,8 @@ public class HostTestPlugin : IMiPlugin {
             return item;
         }
 
-        /// <summary>Answers the modal dialogs the engine opens, in turn, as a user: clicks the controls named by their texts.</summary>
+        /// <summary>Answers the modal dialogs the engine opens, in turn, as a user: clicks the controls named by
+        /// their texts; the list items it sees are kept in <see cref="listed"/>.</summary>
         void Answer(params string[][] steps)
         {
             var queue = new Queue<string[]>(steps);
@@ -123,22 +124,30 @@ public class HostTestPlugin : IMiPlugin {
                 if (queue.Count == 0)
                     timer.Stop();
                 else if (f != null)
+                {
+                    listed.AddRange(All(f).OfType<ListView>().SelectMany(l => l.Items.Cast<ListViewItem>()).Select(i => i.Text));
                     foreach (string text in queue.Dequeue().Skip(1))
                     {
-                        Control c = Find(f, text);
+                        Control c = All(f).First(x => x.Text == text);
                         if (c is RadioButton r) r.Checked = true;
+                        else if (c is CheckBox b) b.Checked = !b.Checked;
                         else ((Button)c).PerformClick();
                     }
+                }
             };
             timer.Start();
         }
 
-        static Control Find(Control parent, string text)
+        readonly List<string> listed = new List<string>();
+
+        static IEnumerable<Control> All(Control parent)
         {
             foreach (Control c in parent.Controls)
-                if (c.Text == text) return c;
-                else if (Find(c, text) is Control found) return found;
-            return null;
+            {
+                yield return c;
+                foreach (Control inner in All(c))
+                    yield return inner;
+            }
         }
 
         [Fact]
@@ -151,7 +160,7 @@ public class HostTestPlugin : IMiPlugin {
             Assert.Same(Control.FromHandle(NetClass.GetContainerHWND()), host.MdiArea.Parent);
             Assert.Equal(new[] { string.Format(Res.ErrorPluginNotFound, missing) }, boxes);
             // The licence library refuses: the engine tells of the view mode.
-            Assert.Contains(Application.OpenForms.OfType<AlertForm>(), f => Find(f, "Программа запущена в режиме просмотра.\nДля включения всех возможностей требуется приобрести лицензию.") != null);
+            Assert.Contains(Application.OpenForms.OfType<AlertForm>(), f => All(f).Any(c => c.Text == "Программа запущена в режиме просмотра.\nДля включения всех возможностей требуется приобрести лицензию."));
 
             host.Close();
             Assert.Equal(MiHost.SPStates.Closed, MiHost.State);
@@ -174,6 +183,19 @@ public class HostTestPlugin : IMiPlugin {
 
             panel.Visibility = MiDockPanel.MiDockVisibility.Hidden;
             Assert.False(MenuItem(path).Checked);
+        }
+
+        [Fact]
+        public void PropertiesFromTheMbxMenu_ListPlugins_SaveToSettings()
+        {
+            Start();
+            Answer(new[] { "FrmProperties", "Подключаться к базе данных при загрузке", "OK" });
+            MenuItem(Res.SmartPanelsMenuName, Res.MBPropMenuString).PerformClick();
+
+            Assert.Equal(new[] { "Тест" }, listed);
+            XmlDocument doc = MiHost.LoadSettingsFile(wait);
+            Assert.Equal("true", doc.SelectSingleNode(Res.Node_SmartPanels + "/" + Res.Node_PropertyForm + "/AskOnLoad").InnerText);
+            Assert.EndsWith(Path.GetFileName(plugin.Value.Location), doc.SelectSingleNode(Res.Node_SmartPanels + "/" + Res.Node_Plugins + "/" + Res.Node_Plugin).InnerText);
         }
 
         [Fact]
