@@ -76,11 +76,11 @@ public class HostTestPlugin : IMiPlugin {
         void Start(string connectionType = "None", string connectionString = "", string otherPlugin = null)
         {
             var doc = new XmlDocument();
-            doc.LoadXml(string.Format("<{0}><{1}><{2}/></{1}><PropertyForm><ConnectionType/><ConnectionString/></PropertyForm></{0}>",
-                Res.Node_SmartPanels, Res.Node_Plugins, Res.Node_Plugin));
+            doc.LoadXml(string.Format("<{0}><{1}><{2}/></{1}><{3}><ConnectionType/><ConnectionString/></{3}></{0}>",
+                Res.Node_SmartPanels, Res.Node_Plugins, Res.Node_Plugin, Res.Node_PropertyForm));
             doc.DocumentElement[Res.Node_Plugins][Res.Node_Plugin].InnerText = plugin.Value.Location;
-            doc.DocumentElement["PropertyForm"]["ConnectionType"].InnerText = connectionType;
-            doc.DocumentElement["PropertyForm"]["ConnectionString"].InnerText = connectionString;
+            doc.DocumentElement[Res.Node_PropertyForm]["ConnectionType"].InnerText = connectionType;
+            doc.DocumentElement[Res.Node_PropertyForm]["ConnectionString"].InnerText = connectionString;
             if (otherPlugin != null)
                 doc.DocumentElement[Res.Node_Plugins].AppendChild(doc.CreateElement(Res.Node_Plugin)).InnerText = otherPlugin;
             Assert.True(MiHost.SaveSettingsFile(doc, wait));
@@ -273,6 +273,7 @@ public class HostTestPlugin : IMiPlugin {
         [InlineData("Oracle", false)]
         public void ConnectDBConnection_SQLiteOdbcAndOracleBehindTheLicenceGate(string type, bool connects)
         {
+            // As in MapInfo from 11.5 (the test runner's own version is read here), and for Oracle as with oci.dll loaded.
             SetEngineStatic("hasSQLite", true);
             string cs = "User Id=scott;Password=tiger;Data Source=orcl";
             if (type == "SQLite")
