@@ -3,7 +3,7 @@
  * - SmartPanels.dll (the bridge between the MBX and the engine): its exports hand each call to the
  *   stand-in host (MapInfoHost.exe), which registers its callbacks with MiHostRegister at start;
  * - SmartPanelsLib.dll (the licence library): it always refuses (limited mode on, trial off,
- *   database off, every key rejected);
+ *   database off, every key and serial rejected);
  * - the user32/kernel32 entry points that RalveVio.Win32Api declares: plain answers, the window
  *   ones answered by the host over its own windows.
  */
