@@ -5,12 +5,17 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
+using DevExpress.XtraLayout.Customization.Controls;
+using MapInfoHost;
+using RalveVio;
 using SmartButtons;
 using Xunit;
+using Res = SmartPanelsRes.Properties.Resources;
 
 namespace Suite.Tests
 {
@@ -26,10 +31,61 @@ namespace Suite.Tests
             XtraMessageBox.Answer = (text, caption, buttons) => { boxes.Add(text); return DialogResult.Yes; };
         }
 
+        static readonly TimeSpan wait = TimeSpan.FromSeconds(5);
+        XmlDocument saved;
+        FrmHost host;
+
         public void Dispose()
         {
+            if (host != null && !host.IsDisposed)
+                host.Close();
+            if (saved != null)
+                MiHost.SaveSettingsFile(saved, wait);
             XtraMessageBox.Answer = null;
             Directory.Delete(dir, true);
+        }
+
+        /// <summary>MapInfo starts with the settings listing SmartButtons; its panel's database is in the test's folder.</summary>
+        SPControl Start()
+        {
+            saved = MiHost.LoadSettingsFile(wait);
+            var doc = new XmlDocument();
+            doc.LoadXml(string.Format("<{0}><{1}><{2}>SmartButtons.dll</{2}></{1}></{0}>", Res.Node_SmartPanels, Res.Node_Plugins, Res.Node_Plugin));
+            Assert.True(MiHost.SaveSettingsFile(doc, wait));
+            host = new FrmHost();
+            host.Show();
+            Pump(100);
+            var sp = Application.OpenForms.Cast<Form>().Select(Find<SPControl>).First(x => x != null);
+            boxes.Clear(); // the database folder of the installation is not here
+            sp.GetType().GetField("_dataFileName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(sp, Path.Combine(dir, "SmartButtons.sdb"));
+            return sp;
+        }
+
+        static T Find<T>(Control c) where T : Control
+        {
+            return c as T ?? c.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(x => x != null);
+        }
+
+        static void Pump(int ms)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            do { Application.DoEvents(); Thread.Sleep(10); } while (DateTime.Now < end);
+        }
+
+        static void Click(Control c)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { EventArgs.Empty });
+            Pump(50);
+        }
+
+        static void Select(LayoutTreeView tree, string name)
+        {
+            tree.SelectedNode = All(tree.Nodes).OfType<BaseLayoutItemTreeNode>().Single(n => n.Item.Name == name);
+        }
+
+        static IEnumerable<TreeNode> All(TreeNodeCollection nodes)
+        {
+            return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
         }
 
         const string Snippet = @"
@@ -176,6 +232,123 @@ public static class T { public static void Run() { System.AppDomain.CurrentDomai
             using (var ss = new StateSaver(db))
                 Assert.True(ss.LoadState(out cis, out layout));
             Assert.Equal("B1", Assert.Single(cis).ButtonName);
+        }
+    
+        /// <summary>The panel's menu opens the designer, which adds (through the button's dialog), removes and clears
+        /// buttons, saves them to the database and loads them back, and to an XML file and back.</summary>
+        [Fact]
+        public void Designer_AddsRemovesClearsSavesAndLoads()
+        {
+            var sp = Start();
+            var layout = Field<LayoutControl>(sp, "layout");
+            sp.AddButton(null, Button("B1"));
+            sp.AddButton(null, Button("B2"));
+            var menu = (PopupMenuShowingEventArgs)typeof(LayoutControl).GetMethod("MenuAt", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(layout, new object[] { new Point(1, layout.Height - 2) });
+            Assert.Equal("Настроить инструменты", menu.Menu.Items[0].Caption);
+            typeof(DevExpress.Utils.Menu.DXMenuItem).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(menu.Menu.Items[0], null);
+            Pump(200);
+            var designer = Assert.IsType<LayoutDesigner>(layout.CustomizationForm);
+            Assert.True(designer.Visible);
+            var tree = Field<LayoutTreeView>(designer, "tree");
+            var buttons = Field<object>(designer, "buttons");
+            Func<string, SimpleButton> btn = name => (SimpleButton)buttons.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(buttons);
+            Func<List<string>> names = () => Names(layout.Root.Items);
+
+            var ok = new System.Windows.Forms.Timer { Interval = 100 };
+            ok.Tick += (s, e) =>
+            {
+                var f = Application.OpenForms.OfType<FrmButtonProps>().FirstOrDefault();
+                if (f == null) return;
+                ok.Stop();
+                Click(Field<SimpleButton>(f, "btn_OK"));
+            };
+            Select(tree, layout.Root.Name);
+            ok.Start();
+            Click(btn("btn_Add"));
+            Assert.Equal(new[] { "B1", "B2", "Button1" }, names());
+            Assert.Equal("Кнопка 1", ((LayoutControlItem)layout.Root.Items[2]).Control.Text);
+
+            Select(tree, "B1");
+            Click(btn("btn_Del"));
+            Assert.Equal(new[] { "B2", "Button1" }, names());
+
+            Click(btn("btn_Export"));
+            Click(btn("btn_Clear"));
+            Assert.Empty(layout.Root.Items);
+            Click(btn("btn_Import"));
+            Assert.Equal(new[] { "B2", "Button1" }, names());
+
+            string file = Path.Combine(dir, "buttons.xml");
+            var args = new LayoutDesignerButtons.FileEventArgs(file);
+            typeof(LayoutDesigner).GetMethod("buttons_SaveFileClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(layout.CustomizationForm, new object[] { null, args });
+            Click(btn("btn_Clear"));
+            typeof(LayoutDesigner).GetMethod("buttons_OpenFileClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(layout.CustomizationForm, new object[] { null, args });
+            Assert.Equal(new[] { "B2", "Button1" }, names());
+            Assert.Equal("SmartButtons", XDocumentRoot(file));
+            Assert.Equal(new[] { "Удалить?", "Очистить форму?", "Очистить форму?" }, boxes);
+        }
+
+        static string XDocumentRoot(string file)
+        {
+            var doc = new XmlDocument();
+            doc.Load(file);
+            return doc.DocumentElement.Name;
+        }
+
+        MbTable OpenTable()
+        {
+            var t = new MbTable { Name = "Участки" };
+            t.Columns.Add(new MbColumn { Name = "ID", Type = "Integer" });
+            t.Columns.Add(new MbColumn { Name = "Kod", Type = "Char", Width = 10 });
+            t.Columns.Add(new MbColumn { Name = "GlobalID", Type = "Char", Width = 38 });
+            t.Rows.Add(new object[] { 1, "", "" });
+            t.Rows.Add(new object[] { 2, "", "X" });
+            t.Rows.Add(new object[] { 3, "", null });
+            host.Model.Tables.Add(t);
+            return t;
+        }
+
+        /// <summary>The dialog offers the open tables and their text columns of 36 and more (GLOBALID first), commits
+        /// the table and writes a new GUID into the empty values.</summary>
+        [Fact]
+        public void UpdateGUID_FillsEmptyValuesOfTheColumn()
+        {
+            Start();
+            var t = OpenTable();
+            using (var f = new UpdateGUID())
+            {
+                f.Show();
+                Assert.Equal("Участки", Field<LookUpEdit>(f, "cmb_Table").EditValue);
+                var field = Field<LookUpEdit>(f, "cmb_Field");
+                Assert.Equal(new[] { "GlobalID" }, (List<string>)field.Properties.DataSource);
+                Assert.Equal("GlobalID", field.EditValue);
+                host.Model.Edited.Add(t);
+                Click(Field<SimpleButton>(f, "btn_Apply"));
+            }
+            Assert.Equal(new[] { "В таблице есть несохранённые изменения.\nДля продолжения требуется сохранить таблицу, продолжить?", "Произведено 2 изменений" }, boxes);
+            Assert.Matches("^[0-9A-F]{8}-[0-9A-F]{4}-[0-9A-F]{4}-[0-9A-F]{4}-[0-9A-F]{12}$", (string)t.Rows[0][2]);
+            Assert.Equal("X", t.Rows[1][2]);
+            Assert.NotEqual(t.Rows[0][2], t.Rows[2][2]);
+            Assert.Equal(36, ((string)t.Rows[2][2]).Length);
+        }
+
+        /// <summary>Unsaved changes that the user does not agree to save leave the table as it is.</summary>
+        [Fact]
+        public void UpdateGUID_UnsavedChangesNotToBeSavedStopTheRun()
+        {
+            Start();
+            var t = OpenTable();
+            XtraMessageBox.Answer = (text, caption, buttons) => { boxes.Add(text); return DialogResult.No; };
+            using (var f = new UpdateGUID())
+            {
+                f.Show();
+                host.Model.Edited.Add(t);
+                Click(Field<SimpleButton>(f, "btn_Apply"));
+            }
+            Assert.Single(boxes);
+            Assert.Equal("", t.Rows[0][2]);
+            Assert.Contains(t, host.Model.Edited);
         }
     }
 }
