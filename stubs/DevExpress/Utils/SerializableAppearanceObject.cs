@@ -12,11 +12,8 @@ namespace DevExpress.Utils
     {
         public KeyShortcut(Keys key)
         {
-            Key = key;
         }
-
-        public Keys Key { get; }
     }
 
-    public enum ToolTipAnchor { Default, BottomRight, Cursor, Object }
+    public enum ToolTipAnchor { Default }
 }

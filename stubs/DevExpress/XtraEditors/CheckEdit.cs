@@ -12,11 +12,9 @@ namespace DevExpress.XtraEditors
         public CheckEdit()
         {
             Properties = new RepositoryItemCheckEdit(this);
-            CheckedChanged += (s, e) => EditValueChanged?.Invoke(this, EventArgs.Empty);
         }
 
         public RepositoryItemCheckEdit Properties { get; }
-        public event EventHandler EditValueChanged;
 
         public object EditValue
         {

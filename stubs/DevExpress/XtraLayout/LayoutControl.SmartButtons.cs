@@ -23,7 +23,7 @@ namespace DevExpress.XtraLayout
 
     public class PopupMenuShowingEventArgs : EventArgs
     {
-        public PopupMenuShowingEventArgs(DXPopupMenu menu, BaseLayoutItemHitInfo hitInfo)
+        internal PopupMenuShowingEventArgs(DXPopupMenu menu, BaseLayoutItemHitInfo hitInfo)
         {
             Menu = menu;
             HitInfo = hitInfo;
@@ -31,8 +31,6 @@ namespace DevExpress.XtraLayout
 
         public DXPopupMenu Menu { get; }
         public BaseLayoutItemHitInfo HitInfo { get; }
-        /// <summary>False: the menu is not shown.</summary>
-        public bool Allow { get; set; } = true;
     }
 
     public class HiddenItemsCollection : List<BaseLayoutItem>
@@ -51,8 +49,8 @@ namespace DevExpress.XtraLayout
         }
 
         internal event Action StateChanged;
-        public bool CanUndo { get { return undo.Count > 0; } }
-        public bool CanRedo { get { return redo.Count > 0; } }
+        internal bool CanUndo { get { return undo.Count > 0; } }
+        internal bool CanRedo { get { return redo.Count > 0; } }
 
         public void Reset()
         {
@@ -268,7 +266,7 @@ namespace DevExpress.XtraLayout
             if (e.Button != MouseButtons.Right || !AllowCustomization)
                 return;
             var args = MenuAt(e.Location);
-            if (args.Allow && args.Menu.Items.Count > 0)
+            if (args.Menu.Items.Count > 0)
                 args.Menu.ToContextMenu().Show(this, e.Location);
         }
 
@@ -519,7 +517,7 @@ namespace DevExpress.XtraLayout.HitInfo
 {
     public class BaseLayoutItemHitInfo
     {
-        public BaseLayoutItemHitInfo(BaseLayoutItem item)
+        internal BaseLayoutItemHitInfo(BaseLayoutItem item)
         {
             Item = item;
         }

@@ -8,8 +8,6 @@ namespace DevExpress.Utils.Menu
 {
     public class DXMenuItem
     {
-        public DXMenuItem() { }
-
         public DXMenuItem(string caption, EventHandler click = null, Image image = null)
         {
             Caption = caption;
@@ -19,9 +17,9 @@ namespace DevExpress.Utils.Menu
         }
 
         public string Caption { get; set; }
-        public Image Image { get; set; }
+        internal Image Image;
         public bool Visible { get; set; } = true;
-        public bool Enabled { get; set; } = true;
+        internal bool Enabled = true;
         /// <summary>A separator line above the item.</summary>
         public bool BeginGroup { get; set; }
         public object Tag { get; set; }
@@ -32,9 +30,7 @@ namespace DevExpress.Utils.Menu
 
     public class DXSubMenuItem : DXMenuItem
     {
-        public DXSubMenuItem() { }
-
-        public DXSubMenuItem(string caption) : base(caption) { }
+        public DXSubMenuItem() : base(null) { }
 
         public DXMenuItemCollection Items { get; } = new DXMenuItemCollection();
 

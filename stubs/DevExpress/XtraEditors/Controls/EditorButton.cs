@@ -35,11 +35,9 @@ namespace DevExpress.XtraEditors.Controls
             Tag = tag;
         }
 
-        public ButtonPredefines Kind { get; }
-        public string Caption { get; set; }
-        public bool Enabled { get; set; } = true;
-        public bool Visible { get; set; } = true;
-        public string ToolTip { get; set; }
+        internal readonly ButtonPredefines Kind;
+        internal string Caption, ToolTip;
+        internal bool Enabled = true, Visible = true;
         public object Tag { get; set; }
 
         /// <summary>Setting it redraws the editor's button.</summary>

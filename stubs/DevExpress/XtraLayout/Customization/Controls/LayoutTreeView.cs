@@ -108,7 +108,7 @@ namespace DevExpress.XtraLayout.Customization.Controls
             if (node != null)
                 SelectedNode = node;
             var args = MenuFor(SelectedItem);
-            if (args.Allow && args.Menu.Items.Count > 0)
+            if (args.Menu.Items.Count > 0)
                 args.Menu.ToContextMenu().Show(this, e.Location);
         }
 
