@@ -101,22 +101,17 @@ public static class T { public static void Run() { System.AppDomain.CurrentDomai
             return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
         }
 
-        static void SetEngineDir()
-        {
-            typeof(RalveVio.MiHost).Assembly.GetType("RalveVio.Engine").GetProperty("Dir", BindingFlags.Static | BindingFlags.NonPublic)
-                .SetValue(null, new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory));
-        }
-
         static List<string> Names(IEnumerable<BaseLayoutItem> items)
         {
             return items.Select(i => i.Name).ToList();
         }
 
-        /// <summary>The plug-in's folder holds what the system lacks; a missing one (WPF under Mono) is left out.</summary>
+        /// <summary>What a button runs behind the licence check: its snippet compiled against the plug-in's and the
+        /// engine's references (the plug-in's folder holds what the system lacks; a missing one, WPF under Mono, is left out).</summary>
         [Fact]
         public void Snippet_CompilesAgainstTheEngineAndRuns()
         {
-            SetEngineDir();
+            Start();
             byte[] bytes;
             var res = CodeGenerator.Compile(Snippet, out bytes);
             Assert.Empty(res.Errors);
