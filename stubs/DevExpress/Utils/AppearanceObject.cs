@@ -7,7 +7,7 @@ namespace DevExpress.Utils
 {
     public enum WordWrap { Default, Wrap, NoWrap }
 
-    public class AppearanceObject
+    public partial class AppearanceObject
     {
         public Color BackColor { get; set; }
         public int FontSizeDelta { get; set; }

@@ -4,7 +4,7 @@ using System.Drawing;
 
 namespace DevExpress.Utils
 {
-    public class ImageCollection
+    public partial class ImageCollection
     {
         public List<Image> Images { get; } = new List<Image>();
     }
