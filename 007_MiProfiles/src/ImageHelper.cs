@@ -64,7 +64,17 @@ namespace MiProfiles
             if (bmp.PixelFormat == format && (palette == null || SamePalette(bmp.Palette.Entries, palette)))
                 return null;
             if ((format & PixelFormat.Indexed) == 0)
-                return bmp.Clone(new Rectangle(0, 0, bmp.Width, bmp.Height), format);
+            {
+                Bitmap copy = bmp.Clone(new Rectangle(0, 0, bmp.Width, bmp.Height), format);
+                if (copy.PixelFormat == format)
+                    return copy;
+                // Clone оставил прежний формат: рисуем в изображение нужного формата
+                copy.Dispose();
+                copy = new Bitmap(bmp.Width, bmp.Height, format);
+                using (Graphics g = Graphics.FromImage(copy))
+                    g.DrawImage(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height));
+                return copy;
+            }
 
             Bitmap res = new Bitmap(bmp.Width, bmp.Height, format);
             ColorPalette pal = res.Palette;

@@ -15,7 +15,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using Microsoft.Runtime.CompilerServices;
 using Microsoft.Win32;
 
 namespace MiProfiles
