@@ -368,8 +368,7 @@ namespace MiProfiles
                 bDll = false;
                 ribbon.ApplicationDocumentCaption = Path.GetFileNameWithoutExtension(sfd_mifp.FileName);
                 bReadonly = false;
-                SaveToFile(lst_data, sfd_mifp.FileName);
-                return true;
+                return SaveToFile(lst_data, sfd_mifp.FileName);
             }
             return false;
         }
@@ -771,7 +770,7 @@ namespace MiProfiles
                 var data = gridView.GetRow(gridView.GetSelectedRows()[0]) as ResUpdater.BmpResData;
                 if(data!=null && sfd_Image.ShowDialog(this) == DialogResult.OK)
                 {
-                    data.BMP.Save(sfd_Image.FileName);
+                    data.BMP.Save(sfd_Image.FileName, ImageFormat.Bmp);
                 }
             }
             catch (Exception ex)

@@ -718,7 +718,7 @@ namespace MiProfiles
             {
                 fi_list = di
                     .GetFiles("mires*.dll", SearchOption.TopDirectoryOnly)
-                    .Where(fn => fn.Extension == ".dll")
+                    .Where(fn => fn.Extension.Equals(".dll", StringComparison.OrdinalIgnoreCase))
                     .ToList();
             }
             else if (ver < 1250)

@@ -199,14 +199,21 @@ namespace Suite.Tests
         [Theory]
         [InlineData(PixelFormat.Format8bppIndexed)]
         [InlineData(PixelFormat.Format32bppArgb)]
-        public void ChangeImageFormat_ConvertsTheSelectedPattern(PixelFormat format)
+        public void ChangeImageFormat_InTheFormatColumn_ConvertsThePattern(PixelFormat format)
         {
             var f = Start();
             f.Call("OpenFile", SaveCollection(f, Patterns(1)));
-            f.Call("FormatImage", Data(f)[0], format);
+            var grid = f.Get<DataGridView>("grid");
+            grid.CurrentCell = grid.Rows[0].Cells[2];
+            grid.BeginEdit(false);
+            var editor = (ComboBox)grid.EditingControl;
+            editor.SelectedValue = format;
+            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { EventArgs.Empty });
+
             Assert.Equal(format, Data(f)[0].BMP.PixelFormat);
             // stored as resource data: a BMP without the file header
             Assert.Equal(40, BitConverter.ToInt32(Data(f)[0].BitmapData, 0));
+            Assert.Equal("Отменить: изменение формата", Button(f, "btn_Undo").Caption);
         }
 
         [Fact]

@@ -31,6 +31,13 @@ namespace DevExpress.XtraBars
 
         public void BeginInit() { }
         public void EndInit() { }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                menu?.Dispose();
+            base.Dispose(disposing);
+        }
     }
 
     public class PopupControlContainer : PanelControl

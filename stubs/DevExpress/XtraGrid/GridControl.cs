@@ -76,12 +76,8 @@ namespace DevExpress.XtraGrid
                 DataGridViewColumn dc;
                 if (col.ColumnEdit is RepositoryItemPictureEdit)
                     dc = new DataGridViewImageColumn { ImageLayout = DataGridViewImageCellLayout.Normal, DefaultCellStyle = { NullValue = null } };
-                else if (col.ColumnEdit is RepositoryItemLookUpEdit lookUp)
-                    dc = new DataGridViewComboBoxColumn {
-                        DataSource = lookUp.DataSource is IEnumerable items ? items.Cast<object>().ToList() : null,
-                        DisplayMember = lookUp.DisplayMember, ValueMember = lookUp.ValueMember,
-                        DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing
-                    };
+                else if (col.ColumnEdit is RepositoryItemLookUpEdit)
+                    dc = new DataGridViewComboBoxColumn { DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing };
                 else
                     dc = new DataGridViewTextBoxColumn();
                 dc.DataPropertyName = col.FieldName;
@@ -185,7 +181,31 @@ namespace DevExpress.XtraGrid
                 if (Columns[e.ColumnIndex].HeaderCell.SortGlyphDirection != glyph)
                     Columns[e.ColumnIndex].HeaderCell.SortGlyphDirection = glyph;
             }
+            else if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && PaintCell(e))
+                return;
             base.OnCellPainting(e);
+        }
+
+        /// <summary>A lookup cell shows the display text of its value's item, a picture cell nothing for no picture.</summary>
+        bool PaintCell(DataGridViewCellPaintingEventArgs e)
+        {
+            var edit = ((GridColumn)Columns[e.ColumnIndex].Tag).ColumnEdit;
+            string text = null;
+            if (edit is RepositoryItemLookUpEdit lookUp && lookUp.DataSource is IEnumerable items) {
+                var item = items.Cast<object>().FirstOrDefault(i => Equals(TypeDescriptor.GetProperties(i)[lookUp.ValueMember]?.GetValue(i), e.Value));
+                text = Convert.ToString(item == null ? null : TypeDescriptor.GetProperties(item)[lookUp.DisplayMember]?.GetValue(item));
+            }
+            else if (!(edit is RepositoryItemPictureEdit && e.Value == null))
+                return false;
+            bool selected = Rows[e.RowIndex].Selected;
+            using (var back = new SolidBrush(selected ? SystemColors.Highlight : e.CellStyle.BackColor))
+                e.Graphics.FillRectangle(back, e.CellBounds);
+            e.Paint(e.CellBounds, DataGridViewPaintParts.Border);
+            if (!string.IsNullOrEmpty(text))
+                TextRenderer.DrawText(e.Graphics, text, e.CellStyle.Font, e.CellBounds,
+                    selected ? SystemColors.HighlightText : e.CellStyle.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
+            e.Handled = true;
+            return true;
         }
 
         protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
@@ -194,8 +214,18 @@ namespace DevExpress.XtraGrid
             if (editCombo != null)
                 editCombo.SelectionChangeCommitted -= EditCombo_SelectionChangeCommitted;
             editCombo = e.Control as ComboBox;
-            if (editCombo != null)
+            var cell = CurrentCell;
+            if (editCombo != null && cell != null && ((GridColumn)Columns[cell.ColumnIndex].Tag).ColumnEdit is RepositoryItemLookUpEdit lookUp
+                && lookUp.DataSource is IEnumerable items) {
+                // The drop-down lists the lookup's items and starts at the cell's value.
+                editCombo.DataSource = null;
+                editCombo.DisplayMember = lookUp.DisplayMember;
+                editCombo.ValueMember = lookUp.ValueMember;
+                editCombo.DataSource = items.Cast<object>().ToList();
+                if (cell.Value != null)
+                    editCombo.SelectedValue = cell.Value;
                 editCombo.SelectionChangeCommitted += EditCombo_SelectionChangeCommitted;
+            }
         }
 
         void EditCombo_SelectionChangeCommitted(object sender, EventArgs e)

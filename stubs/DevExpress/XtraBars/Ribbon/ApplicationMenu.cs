@@ -1,5 +1,6 @@
-// Stand-in for DevExpress.XtraBars.Ribbon.ApplicationMenu: the application's drop-down menu of item
-// links; with ShowRightPane the RightPaneControlContainer is shown below the items.
+// Stand-in for DevExpress.XtraBars.Ribbon.ApplicationMenu: the application's drop-down menu: the item
+// links in a column and, with ShowRightPane, the RightPaneControlContainer to the right of them.
+using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -8,7 +9,7 @@ namespace DevExpress.XtraBars.Ribbon
 {
     public class ApplicationMenu : Component, ISupportInitialize
     {
-        ContextMenuStrip menu;
+        ToolStripDropDown menu;
 
         public ApplicationMenu() { }
         public ApplicationMenu(IContainer container) { container.Add(this); }
@@ -23,15 +24,28 @@ namespace DevExpress.XtraBars.Ribbon
         public void ShowPopup(Point screenPoint)
         {
             if (menu == null) {
-                menu = new ContextMenuStrip();
-                ItemLinks.FillMenu(menu.Items, Ribbon?.Images);
+                var items = new ToolStrip {
+                    Dock = DockStyle.Left, GripStyle = ToolStripGripStyle.Hidden,
+                    LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow, RenderMode = ToolStripRenderMode.System
+                };
+                ItemLinks.FillMenu(items.Items, Ribbon?.Images);
+                foreach (ToolStripItem item in items.Items)
+                    item.TextAlign = ContentAlignment.MiddleLeft;
+                var panel = new Panel { Size = new Size(items.PreferredSize.Width, items.PreferredSize.Height) };
+                panel.Controls.Add(items);
                 var pane = RightPaneControlContainer;
                 if (ShowRightPane && pane != null) {
                     pane.Parent?.Controls.Remove(pane);
+                    pane.Dock = DockStyle.Fill;
                     pane.Visible = true;
-                    menu.Items.Add(new ToolStripSeparator());
-                    menu.Items.Add(new ToolStripControlHost(pane) { AutoSize = false, Size = pane.Size });
+                    panel.Width += Math.Max(pane.Width, 220);
+                    panel.Controls.Add(pane);
+                    pane.BringToFront();
                 }
+                menu = new ToolStripDropDown { AutoSize = false, Padding = Padding.Empty };
+                menu.Items.Add(new ToolStripControlHost(panel) { AutoSize = false, Size = panel.Size, Margin = Padding.Empty, Padding = Padding.Empty });
+                menu.Size = panel.Size + new Size(2, 2);
+                items.ItemClicked += (s, e) => menu.Close();
             }
             menu.Show(screenPoint);
         }
@@ -43,5 +57,12 @@ namespace DevExpress.XtraBars.Ribbon
 
         public void BeginInit() { }
         public void EndInit() { }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                menu?.Dispose();
+            base.Dispose(disposing);
+        }
     }
 }
