@@ -216,6 +216,76 @@ namespace Suite.Tests
             Assert.Equal("Отменить: изменение формата", Button(f, "btn_Undo").Caption);
         }
 
+        /// <summary>Answers the form's next file dialog with the files (Mono's own dialog, driven through its fields).</summary>
+        static void AnswerFileDialog(FileDialog dlg, params string[] files)
+        {
+            Priv.WhenShown("DialogForm", d =>
+            {
+                var t = typeof(FileDialog);
+                ((ComboBox)t.GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg)).Text =
+                    files.Length == 1 ? files[0] : string.Join(" ", files.Select(x => "\"" + x + "\""));
+                t.GetMethod("OnClickOpenSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dlg, new object[] { null, EventArgs.Empty });
+            });
+        }
+
+        string ImageFile(string name, Color c, int w)
+        {
+            string file = Path.Combine(dir, name);
+            using (var b = Pattern(c, w)) b.Save(file, ImageFormat.Png);
+            return file;
+        }
+
+        [Fact]
+        public void AddImages_FromFiles_GetTheNextIds_AndUndoRemovesThem()
+        {
+            var f = Start();
+            f.Call("OpenFile", SaveCollection(f, Patterns(1, 2)));
+            string a = ImageFile("a.png", Color.Red, 12), b = ImageFile("b.png", Color.Blue, 13);
+
+            AnswerFileDialog(f.Get<FileDialog>("ofd_Image"), a, b);
+            Button(f, "btn_Add").PerformClick();
+            Assert.Equal(new[] { 1, 2, 3, 4 }, Data(f).Select(d => d.ID));
+            Assert.Equal(new[] { 12, 13 }, Data(f).Skip(2).Select(d => d.BMP.Width).OrderBy(w => w));
+            Assert.Equal(2, View(f).FocusedRowHandle);
+
+            Button(f, "btn_Undo").PerformClick();
+            Assert.Equal(new[] { 1, 2 }, Data(f).Select(d => d.ID));
+        }
+
+        [Fact]
+        public void ReplaceImage_FromAFile_AndUndo()
+        {
+            var f = Start();
+            f.Call("OpenFile", SaveCollection(f, Patterns(1)));
+            var old = Data(f)[0].BMP;
+            Select(f, 0);
+
+            AnswerFileDialog(f.Get<FileDialog>("ofd_Image"), ImageFile("a.png", Color.Red, 20));
+            Button(f, "btn_Replace").PerformClick();
+            Assert.Equal(20, Data(f)[0].BMP.Width);
+
+            Button(f, "btn_Undo").PerformClick();
+            Assert.Same(old, Data(f)[0].BMP);
+        }
+
+        [Fact]
+        public void ExportImage_WritesABmpFile()
+        {
+            var f = Start();
+            f.Call("OpenFile", SaveCollection(f, Patterns(1)));
+            Select(f, 0);
+            Button(f, "btn_FormatBW").PerformClick();
+            string file = Path.Combine(dir, "x.bmp");
+
+            AnswerFileDialog(f.Get<FileDialog>("sfd_Image"), file);
+            Button(f, "btn_Export").PerformClick();
+            using (var b = new Bitmap(file))
+            {
+                Assert.Equal(ImageFormat.Bmp, b.RawFormat);
+                Assert.Equal(new Size(9, 8), b.Size);
+            }
+        }
+
         [Fact]
         public void Delete_RenumbersAndUndoPutsThePatternsBack()
         {
