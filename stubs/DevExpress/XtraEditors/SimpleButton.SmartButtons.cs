@@ -1,12 +1,10 @@
-// Stand-in for DevExpress.XtraEditors.SimpleButton (continued) and DevExpress.XtraEditors.ImageLocation:
-// where the button's image stands against its text, and whether a click takes the focus.
+// Stand-in for DevExpress.XtraEditors.SimpleButton (continued): where the button's image stands against its
+// text, and whether a click takes the focus.
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors
 {
-    public enum ImageLocation { Default, TopCenter, TopLeft, TopRight, MiddleCenter, MiddleLeft, MiddleRight, BottomCenter, BottomLeft, BottomRight }
-
     public partial class SimpleButton
     {
         ImageLocation imageLocation;
