@@ -125,12 +125,12 @@ namespace MiTab
 		private void host_AfterLoadPanels(object sender, EventArgs e)
 		{
 			// The panel starts closed and opens only once a console window is bound to it.
-			mb_pnl.Visibility = MiDockPanel.MiDockVisibility.Closed;
+			mb_pnl.Visibility = MiDockPanel.MiDockVisibility.Hidden;
 			// With no saved settings, the first binding docks the panel on the right and pins it.
 			if (bFirstLoad)
 			{
 				mb_pnl.Dock = MiDockPanel.MiDockingStyle.Right;
-				mb_OldVisibility = MiDockPanel.MiDockVisibility.Pinned;
+				mb_OldVisibility = MiDockPanel.MiDockVisibility.AutoHide;
 			}
 		}
 
@@ -140,7 +140,7 @@ namespace MiTab
 			{
 				// The last non-closed state is remembered, so the next binding reopens the panel
 				// the way the user left it.
-				if (e.Visibility != MiDockPanel.MiDockVisibility.Closed)
+				if (e.Visibility != MiDockPanel.MiDockVisibility.Hidden)
 					mb_OldVisibility = e.Visibility;
 				else
 					if (mb_hwnd != System.IntPtr.Zero)
@@ -221,12 +221,12 @@ namespace MiTab
 
 			if (nd != null)
 			{
-				RalveVio.Utils.MakeAttribute(nd, "mb_visible").Value = (mb_pnl.Visibility != MiDockPanel.MiDockVisibility.Closed).ToString();
+				RalveVio.Utils.MakeAttribute(nd, "mb_visible").Value = (mb_pnl.Visibility != MiDockPanel.MiDockVisibility.Hidden).ToString();
 				RalveVio.Utils.MakeAttribute(nd, "mb_oldvisibility").Value = ((int)mb_OldVisibility).ToString();
 				
 				// A closed state would leave the next bound console hidden, so it is replaced with
 				// Visible in memory after it has been written.
-				if (mb_OldVisibility == MiDockPanel.MiDockVisibility.Closed)
+				if (mb_OldVisibility == MiDockPanel.MiDockVisibility.Hidden)
 					mb_OldVisibility = MiDockPanel.MiDockVisibility.Visible;
 			}
 		}
@@ -416,14 +416,14 @@ namespace MiTab
 			mb_hwnd = hWnd;
 			mb_win_id = win_id;
 
-			// A floating panel set straight to Pinned is first made Visible, and Pinned is then
+			// A floating panel set straight to AutoHide is first made Visible, and AutoHide is then
 			// applied on top.
-			if (mb_pnl.Dock == MiDockPanel.MiDockingStyle.Undocked)
+			if (mb_pnl.Dock == MiDockPanel.MiDockingStyle.Float)
 			{
-				if (mb_OldVisibility == MiDockPanel.MiDockVisibility.Pinned)
+				if (mb_OldVisibility == MiDockPanel.MiDockVisibility.AutoHide)
 				{
 					mb_pnl.Visibility = MiDockPanel.MiDockVisibility.Visible;
-					mb_pnl.Visibility = MiDockPanel.MiDockVisibility.Pinned;
+					mb_pnl.Visibility = MiDockPanel.MiDockVisibility.AutoHide;
 				}
 				else
 					mb_pnl.Visibility = MiDockPanel.MiDockVisibility.Visible;
@@ -431,7 +431,7 @@ namespace MiTab
 			else
 			{
 				mb_pnl.Visibility = mb_OldVisibility;
-				if (mb_pnl.Dock == MiDockPanel.MiDockingStyle.Undocked)
+				if (mb_pnl.Dock == MiDockPanel.MiDockingStyle.Float)
 					mb_pnl.Dock = MiDockPanel.MiDockingStyle.Right;
 			}
 
@@ -517,7 +517,7 @@ namespace MiTab
 				}
 			}
 
-			mb_pnl.Visibility = MiDockPanel.MiDockVisibility.Closed;
+			mb_pnl.Visibility = MiDockPanel.MiDockVisibility.Hidden;
 		}
 
 		private void InnerPanel_Resize(object sender, EventArgs e)

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraTab
 {
-    public class XtraTabControl : TabControl
+    public partial class XtraTabControl : TabControl
     {
         public XtraTabControl()
         {
@@ -18,7 +18,7 @@ namespace DevExpress.XtraTab
     {
     }
 
-    public class XtraTabPageCollection
+    public partial class XtraTabPageCollection
     {
         readonly TabControl owner;
 
