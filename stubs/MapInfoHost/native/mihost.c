@@ -22,7 +22,7 @@ static win_fn host_win;
 
 /* Window operations answered by the host (op codes shared with Bridge.cs). */
 enum { SetRedraw = 1, SetFront, GetFront, GetFrontType, GetType, MdiMaximized, ToolButton, Cursor,
-       SelectorButton, Focus, Message, Rect, Visible };
+       SelectorButton, Focus, Message, Rect, Visible, ClassName, Parent, Move };
 
 /* Registers the host's callbacks; returns the handle of this module (the bridge), as hModule. */
 void *MiHostRegister(eval_fn e, win_fn w) { host_eval = e; host_win = w; return (void *)&MiHostRegister; }
@@ -84,10 +84,10 @@ int GetWindowRect(void *hWnd, int *rect) { memset(rect, 0, 4 * sizeof(int)); ret
 int GetWindowPlacement(void *hWnd, void *wndpl) { return 0; }
 int SetWindowPlacement(void *hWnd, void *wndpl) { return 0; }
 int SetWindowPos(void *hWnd, void *after, int x, int y, int cx, int cy, unsigned flags) { return 0; }
-int MoveWindow(void *hWnd, int x, int y, int w, int h, int repaint) { return 0; }
-void *SetParent(void *child, void *parent) { return NULL; }
+int MoveWindow(void *hWnd, int x, int y, int w, int h, int repaint) { int r[4] = { x, y, w, h }; return (int)win(Move, hWnd, 0, 0, r); }
+void *SetParent(void *child, void *parent) { return (void *)win(Parent, child, (long)parent, 0, NULL); }
 void *FindWindowEx(void *parent, void *after, void *cls, void *name) { return NULL; }
-int GetClassName(void *hWnd, char *name, int max) { if (max > 0) name[0] = 0; return 0; }
+int GetClassName(void *hWnd, char *name, int max) { if (max < 1) return 0; name[0] = 0; return (int)win(ClassName, hWnd, max, 0, name); }
 int IsWindowVisible(void *hWnd) { return (int)win(Visible, hWnd, 0, 0, NULL); }
 int LockWindowUpdate(void *hWnd) { return 1; }
 void *GetModuleHandle(const char *name) { return NULL; }   /* no native module (oci.dll ...) is loaded */

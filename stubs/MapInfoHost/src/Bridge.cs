@@ -10,7 +10,7 @@ using RalveVio;
 
 namespace MapInfoHost
 {
-    internal static class Bridge
+    internal static partial class Bridge
     {
         delegate IntPtr EvalFn(int id, IntPtr cmdType, IntPtr cmd, int cmdSize, ref int resType, ref int resArraySize);
         delegate IntPtr WinFn(int op, IntPtr hWnd, IntPtr a, IntPtr b, IntPtr output);
@@ -20,7 +20,7 @@ namespace MapInfoHost
 
         // Op codes of the window calls, in the order of native/mihost.c.
         enum Op { SetRedraw = 1, SetFront, GetFront, GetFrontType, GetType, MdiMaximized, ToolButton, Cursor,
-            SelectorButton, Focus, Message, Rect, Visible }
+            SelectorButton, Focus, Message, Rect, Visible, ClassName, Parent, Move }
 
         const int WM_CLOSE = 0x0010, WM_COPY = 0x0301, WM_PASTE = 0x0302;
 
@@ -155,7 +155,7 @@ namespace MapInfoHost
 
         static IntPtr Win(int op, IntPtr hWnd, IntPtr a, IntPtr b, IntPtr output)
         {
-            Control c = hWnd == IntPtr.Zero ? null : Control.FromHandle(hWnd);
+            Control c = FromHandle(hWnd);
             switch ((Op)op)
             {
                 case Op.SetFront: host.Model.SetFrontWindow((int)a); break;
@@ -185,6 +185,7 @@ namespace MapInfoHost
                     Marshal.Copy(new[] { r.Left, r.Top, r.Right, r.Bottom }, 0, output, 4);
                     return (IntPtr)1;
                 case Op.Visible: return (IntPtr)(c != null && c.Visible ? 1 : 0);
+                case Op.ClassName: case Op.Parent: case Op.Move: return DocWin((Op)op, c, a, output);
             }
             return IntPtr.Zero;
         }

@@ -36,6 +36,15 @@ namespace MapInfoHost
             Model.WindowOpened += OpenDoc;
             Model.WindowClosed += w => { if (docs.TryGetValue(w.Id, out Form f)) { docs.Remove(w.Id); f.Close(); } NetClass.removeDocumentWindow(w.Id); };
             Model.FrontWindowChanged += w => NetClass.OnFrontWindowChange(new DataIntInt { a = w == null ? 0 : w.Id, b = w == null ? 0 : w.Type });
+            // The front document comes on top of the MDI area, maximized while the documents are.
+            Model.FrontWindowChanged += w =>
+            {
+                if (w != null && docs.TryGetValue(w.Id, out Form f) && f.Parent == MdiArea)
+                {
+                    if (MdiMaximized) f.WindowState = FormWindowState.Maximized;
+                    f.BringToFront();
+                }
+            };
             Model.SelectionChanged += (type, cnt, row, table) => NetClass.OnSelChangedEvent(type, cnt, row, table);
             BuildMenus();
             Bridge.Register(this);
@@ -148,23 +157,24 @@ namespace MapInfoHost
 
         void OpenDoc(MbWindow w)
         {
-            var f = new Form { TopLevel = false, Text = w.Title, Size = new Size(400, 300) };
+            var f = new Form { TopLevel = false, Text = w.Title, Size = new Size(400, 300), Tag = w };
             f.Activated += (s, e) => Model.SetFrontWindow(w.Id);
             f.Enter += (s, e) => Model.SetFrontWindow(w.Id);
             f.FormClosed += (s, e) => { if (docs.Remove(w.Id)) Model.CloseWindow(w.Id); };
             f.Resize += (s, e) =>
             {
                 bool max = f.WindowState == FormWindowState.Maximized;
-                if (max != MdiMaximized) NetClass.setDocumentMaximized(MdiMaximized = max);
+                if (max != MdiMaximized && f.Parent == MdiArea) NetClass.setDocumentMaximized(MdiMaximized = max);
             };
             f.TextChanged += (s, e) => NetClass.setDocumentWindowText(w.Id, f.Text);
             f.Move += (s, e) => NetClass.setDocumentWindowPos(w.Id);
             f.MouseClick += (s, e) => { if (ToolPushed && w.Type == MbModel.WinMapper) NetClass.OnToolButtonEvent(w.Id, e.X, e.Y); };
             docs.Add(w.Id, f);
-            NetClass.addDocumentWindow(w.Id, w.Title);
+            Bridge.Windows[w.Handle = f.Handle] = f;
             MdiArea.Controls.Add(f);
             f.Show();
             f.BringToFront();
+            NetClass.addDocumentWindow(w.Id, w.Title);
         }
     }
 }

@@ -74,6 +74,7 @@ namespace MapInfoHost
                 MbMenuItem item = MenuItem(Int(m.Groups[1]));
                 return m.Groups[2].Value == "1" ? item.Enabled : item.Checked;
             });
+            RegisterDocWindowCommands();
             // TableInfo("t", TAB_INFO_TABFILE = 19)
             Expression(@"TableInfo\(" + Str + @",\s*19\)", m => Table(Unquote(m.Groups[1])).Path ?? "");
 

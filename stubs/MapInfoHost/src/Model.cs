@@ -21,7 +21,7 @@ namespace MapInfoHost
         public int Width, Decimals;
     }
 
-    internal class MbWindow
+    internal partial class MbWindow
     {
         public int Id, Type;
         public string Title;
