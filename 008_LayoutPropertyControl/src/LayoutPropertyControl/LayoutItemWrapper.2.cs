@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using DevExpress.XtraLayout;
 
 using RalveVio;
-using RalveVio.Controls;
 using System.Windows.Forms;
 using MiInfoEx;
 
@@ -21,7 +20,7 @@ namespace LayoutPropertyControl
 	/// </summary>
 	[TypeConverter(typeof(PropertySorter))]
 	[XmlInclude(typeof(DevExpress.Utils.Locations))]
-	public class LayoutItemWrapper : LayoutPropertyControl.BaseLayoutItemWrapper
+	public class LayoutItemWrapper : global::LayoutPropertyControl.BaseLayoutItemWrapper
 	{
 		protected const SizeConstraintsType def_SerializeSizeConstraintsType = 0;
 
@@ -845,7 +844,7 @@ namespace LayoutPropertyControl
 		/// <returns>if we have to serialize</returns>
 		public bool ShouldSerializeEditorType()
 		{
-			return this.editor_type != LayoutPropertyControl.EditorType.Text;
+			return this.editor_type != global::LayoutPropertyControl.EditorType.Text;
 		}
 
 		#endregion editor
@@ -1002,7 +1001,7 @@ namespace LayoutPropertyControl
 		{
 			// Saved only while it is the active editor, because its settings would not apply to
 			// any other type.
-			return editor_type == LayoutPropertyControl.EditorType.Text;
+			return editor_type == global::LayoutPropertyControl.EditorType.Text;
 		}
 
 		#endregion text editor
@@ -1077,7 +1076,7 @@ namespace LayoutPropertyControl
 		{
             // Saved only for a SimpleCombo with values, so an empty list or an inactive editor
             // adds nothing to the saved layout.
-            return ((!virtualTable.IsEmpty) && editor_type == LayoutPropertyControl.EditorType.SimpleCombo);
+            return ((!virtualTable.IsEmpty) && editor_type == global::LayoutPropertyControl.EditorType.SimpleCombo);
 		}
 
 		#endregion virtual table editor
@@ -1256,7 +1255,7 @@ namespace LayoutPropertyControl
 		public bool ShouldSerializeMiTableData()
 		{
             // Saved only when a table name is set and the table combo is active.
-            return (table.TableName != "" && editor_type == LayoutPropertyControl.EditorType.TableCombo);
+            return (table.TableName != "" && editor_type == global::LayoutPropertyControl.EditorType.TableCombo);
 		}
     
 

@@ -11,7 +11,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraLayout.Utils;
 using System.Globalization;
 using System.Reflection;
-using MiInfoEx.MiInfoEx;
+using static MiInfoEx.MiInfoEx;
 
 namespace LayoutPropertyControl {
     /// <summary>
@@ -245,12 +245,11 @@ namespace LayoutPropertyControl {
         [CategoryLocalized(LocAttr.LayoutNames.ltCatCommon)]
         public SizeConstraintsType_loc SizeConstraintsType 
         {
-            // The layout enum is handed over as SizeConstraintsType_loc, which relies on
-            // conversions defined on that type.
+            // The _loc enum keeps the numeric values of the layout enum, so the two are cast.
             get { 
-                return lctrl.SizeConstraintsType; 
+                return (SizeConstraintsType_loc)lctrl.SizeConstraintsType; 
             }
-            set { lctrl.SizeConstraintsType = value; }
+            set { lctrl.SizeConstraintsType = (SizeConstraintsType)value; }
         }
         public bool ShouldSerializeSizeConstraintsType() {
             return lctrl.SizeConstraintsType != DevExpress.XtraLayout.SizeConstraintsType.Default;
@@ -330,9 +329,9 @@ namespace LayoutPropertyControl {
         [CategoryLocalized(LocAttr.LayoutNames.ltCatText)]
         public Locations_loc TextLocation {
             get { 
-                return ((BaseLayoutItem)lctrl).TextLocation; 
+                return (Locations_loc)((BaseLayoutItem)lctrl).TextLocation; 
             }
-            set { ((BaseLayoutItem)lctrl).TextLocation = value; }
+            set { ((BaseLayoutItem)lctrl).TextLocation = (Locations)value; }
         }
         public bool ShouldSerializeTextLocation() {
             return ((BaseLayoutItem)lctrl).TextLocation != Locations.Default;
@@ -344,9 +343,9 @@ namespace LayoutPropertyControl {
         [PropertyOrder(2)]
         public TextAlignModeItem_loc TextAlignMode {
             get { 
-                return lctrl.TextAlignMode; 
+                return (TextAlignModeItem_loc)lctrl.TextAlignMode; 
             }
-            set { lctrl.TextAlignMode = value; }
+            set { lctrl.TextAlignMode = (TextAlignModeItem)value; }
         }
         public bool ShouldSerializeTextAlignMode() {
             return lctrl.TextAlignMode != TextAlignModeItem.UseParentOptions;
@@ -529,9 +528,9 @@ namespace LayoutPropertyControl {
         [CategoryLocalized(LocAttr.LayoutNames.ltCatCommon)]
         public SizeConstraintsType_loc SizeConstraintsType {
             get { 
-                return esi.SizeConstraintsType; 
+                return (SizeConstraintsType_loc)esi.SizeConstraintsType; 
             }
-            set { esi.SizeConstraintsType = value; }
+            set { esi.SizeConstraintsType = (SizeConstraintsType)value; }
         }
         public bool ShouldSerializeSizeConstraintsType() {
             return esi.SizeConstraintsType != DevExpress.XtraLayout.SizeConstraintsType.Default;

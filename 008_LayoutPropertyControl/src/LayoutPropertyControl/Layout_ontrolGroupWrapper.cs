@@ -156,8 +156,8 @@ namespace LayoutPropertyControl
 		[DescriptionLocalized(LocAttr.LayoutNames.ltGroupExpandButtonLocation_d)]
 		public GroupElementLocation_loc ExpandButtonLocation
 		{
-			get { return lcg.ExpandButtonLocation; }
-			set { lcg.ExpandButtonLocation = value; }
+			get { return (GroupElementLocation_loc)lcg.ExpandButtonLocation; }
+			set { lcg.ExpandButtonLocation = (DevExpress.Utils.GroupElementLocation)value; }
 		}
 		/// <summary>
 		/// This is compared against the library's own Default location, which
@@ -171,8 +171,8 @@ namespace LayoutPropertyControl
 		[PropertyOrder(1)]
 		public TextAlignModeGroup_loc TextAlignMode
 		{
-			get { return lcg.OptionsItemText.TextAlignMode; }
-			set { lcg.OptionsItemText.TextAlignMode = value; }
+			get { return (TextAlignModeGroup_loc)lcg.OptionsItemText.TextAlignMode; }
+			set { lcg.OptionsItemText.TextAlignMode = (TextAlignModeGroup)value; }
 		}
 		/// <summary>
 		/// UseParentOptions means the group inherits label alignment from its parent, so it is not

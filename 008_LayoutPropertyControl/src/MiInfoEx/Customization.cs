@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using DevExpress.Utils.Design;
 using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Customization.Controls;
@@ -255,7 +254,7 @@ namespace MiInfoEx
             ComponentResourceManager resources = new ComponentResourceManager(typeof(Customization));
             this.TreeView = new LayoutTreeView();
             this.splitterControl1 = new SplitterControl();
-            this.buttonsPanel = new MiInfoEx.Controls.MyButtonsPanel();
+            this.buttonsPanel = new Controls.MyButtonsPanel();
             this.layoutPropertyControl1 = new LayoutPropertyControl.LayoutPropertyControl();
             this.SuspendLayout();
             // 

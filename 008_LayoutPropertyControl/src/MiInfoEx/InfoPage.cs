@@ -9,15 +9,14 @@ using System.IO;
 
 using RalveVio;
 using DevExpress.XtraLayout;
-using DevExpress.Data;
 using DevExpress.XtraEditors;
 using DevExpress.Utils.Menu;
 using System.Runtime.InteropServices;
 using DevExpress.Utils;
 using DevExpress.XtraLayout.Utils;
-using RalveVio.MbCommands;
-using RalveVio.Data.MBClient;
-using MiInfoEx.LayoutPropertyControl;
+using static RalveVio.MbCommands;
+using LayoutPropertyControl;
+using static MiInfoEx.MiInfoEx;
 
 namespace MiInfoEx
 {

@@ -8,7 +8,7 @@ using DevExpress.Utils;
 using DevExpress.Utils.Serializing;
 using DevExpress.XtraEditors;
 using RalveVio;
-using RalveVio.MbCommands;
+using static RalveVio.MbCommands;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using DevExpress.XtraBars;
@@ -18,7 +18,6 @@ using System.Linq;
 using DevExpress.XtraLayout;
 using System.Reflection.Emit;
 using System.Reflection;
-using DevExpress.Data.Filtering;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.IO.IsolatedStorage;
@@ -74,9 +73,9 @@ namespace MiInfoEx
                 State = MiHost.SPStates.Init;
 
                 pnl = MiHost.AddDockPanel(Properties.Resources.PanelName, pnlID);
-                System.Windows.Media.DrawingImage image = 
-                    (DrawingImage)System.Windows.Application.LoadComponent(new Uri("MiInfoEx;component/WPFImages/SP_INFO_Doc_16.xaml", System.UriKind.Relative));
-                pnl.Icon = new ImageBrush(image);
+                // Where WPF is absent the call fails as a whole; the panel then has no icon.
+                try { SetPanelIcon(); }
+                catch (Exception) { }
 
                 INFO_CONTROL = new MiInfoExControl(this);
                 INFO_CONTROL.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -96,6 +95,13 @@ namespace MiInfoEx
                      Properties.Resources.PluginName, MessageBoxButtons.OK, MessageBoxIcon.Error);
 
             }
+        }
+
+        void SetPanelIcon()
+        {
+            System.Windows.Media.DrawingImage image = 
+                (DrawingImage)System.Windows.Application.LoadComponent(new Uri("MiInfoEx;component/WPFImages/SP_INFO_Doc_16.xaml", System.UriKind.Relative));
+            pnl.Icon = new ImageBrush(image);
         }
 
         void MiHost_AppActivated(object sender, BoolEventArgs ev)
@@ -122,7 +128,7 @@ namespace MiInfoEx
             try
             {
                 MiHost.AddPanelToMenu(pnl.Text,
-                    MenuItemShortcut.CreateShortcut(MenuItemShortcut.ModifierKey.Ctrl, (byte)System.Windows.Forms.Keys.I),
+                    MenuItemShortcut.CreateShortcut(MenuItemShortcut.ModifierKey.ModCtrl, (byte)System.Windows.Forms.Keys.I),
                     pnl.Text, pnl);
             }
             catch (Exception ex)

@@ -9,11 +9,10 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.Utils;
 using DevExpress.XtraLayout;
 using DevExpress.XtraBars;
-using DevExpress.XtraBars.Ribbon;
 using DaldaTix.Data;
 using DaldaTix.MifStyle;
 using RalveVio;
-using RalveVio.MbCommands;
+using static RalveVio.MbCommands;
 
 namespace MiInfoEx
 {

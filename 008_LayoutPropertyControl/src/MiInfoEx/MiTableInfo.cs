@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using RalveVio;
-using RalveVio.MbCommands;
+using static RalveVio.MbCommands;
 using System.Windows.Forms;
 
 namespace MiInfoEx

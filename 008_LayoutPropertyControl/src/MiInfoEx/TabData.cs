@@ -1,16 +1,11 @@
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using DevExpress.XtraBars.Controls;
 using DevExpress.XtraBars.Docking;
-using DevExpress.XtraBars.Docking2010;
-using DevExpress.XtraBars.Docking2010.Views;
-using DevExpress.XtraBars.Docking2010.Views.Tabbed;
 using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Customization;
 using RalveVio;
-using RalveVio.MbCommands;
-using RalveVio.MbCommands.Views;
+using static RalveVio.MbCommands;
 
 namespace MiInfoEx
 {

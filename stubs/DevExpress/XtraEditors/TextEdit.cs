@@ -7,7 +7,7 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-    public class TextEdit : TextBox
+    public partial class TextEdit : TextBox, BaseEdit
     {
         readonly RepositoryItemTextEdit properties;
         string value = "";
@@ -22,10 +22,12 @@ namespace DevExpress.XtraEditors
 
         public RepositoryItemTextEdit Properties { get { return properties; } }
 
+        /// <summary>The value (any type); the text shows it through Properties.DisplayFormat. After the
+        /// user edits the text, validation turns the text back into a value (ParseEditValue).</summary>
         public object EditValue
         {
-            get { return Text; }
-            set { Text = Convert.ToString(value); IsModified = false; }
+            get { return IsModified ? ParseText() : editValue; }
+            set { editValue = value; Text = FormatValue(value); IsModified = false; }
         }
 
         /// <summary>Whether the text changed since EditValue was last set.</summary>

@@ -9,14 +9,14 @@ using DevExpress.XtraLayout.Utils;
 
 namespace DevExpress.XtraLayout
 {
-    public enum TextAlignModeItem { UseParentOptions, CustomSize, AutoSize }
+    public enum TextAlignModeItem { UseParentOptions, AutoSize, CustomSize }
     public enum TextAlignModeGroup { UseParentOptions, AlignLocal, AutoSize, CustomSize }
     public enum SizeConstraintsType { Default, SupportHorzAlignment, Custom }
 
-    public abstract class BaseLayoutItem : Component, ISupportInitialize
+    public abstract partial class BaseLayoutItem : Component, ISupportInitialize
     {
         LayoutVisibility visibility;
-        internal LayoutControl Owner;
+        internal LayoutControl ownerControl;
 
         public string Name { get; set; }
         public string Text { get; set; } = "";
@@ -38,7 +38,7 @@ namespace DevExpress.XtraLayout
         public LayoutVisibility Visibility
         {
             get { return visibility; }
-            set { visibility = value; Owner?.DoLayout(); }
+            set { visibility = value; ownerControl?.DoLayout(); }
         }
 
         internal bool ShownAtRuntime =>
@@ -50,7 +50,7 @@ namespace DevExpress.XtraLayout
         /// <summary>Places the item with its group's origin at origin; shown is false inside a hidden group.</summary>
         internal virtual void Arrange(LayoutControl owner, Point origin, bool shown)
         {
-            Owner = owner;
+            ownerControl = owner;
             Bounds = new Rectangle(origin.X + Location.X, origin.Y + Location.Y, Size.Width, Size.Height);
             if (shown && ShownAtRuntime)
                 owner.ShownItems.Add(this);
@@ -60,6 +60,6 @@ namespace DevExpress.XtraLayout
         internal int CaptionWidth => TextVisible ? TextSize.Width : 0;
 
         public void BeginInit() { }
-        public void EndInit() { Owner?.DoLayout(); }
+        public void EndInit() { ownerControl?.DoLayout(); }
     }
 }

@@ -11,7 +11,7 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraLayout
 {
-    public class LayoutControl : Control, ISupportInitialize
+    public partial class LayoutControl : ContainerControl, ISupportInitialize
     {
         static readonly Regex rxTag = new Regex("<[^>]*>");
 
@@ -26,7 +26,7 @@ namespace DevExpress.XtraLayout
 
         public LayoutControlGroup Root
         {
-            get { return root; }
+            get { return root ?? (Root = NewRoot()); }
             set { root = value; DoLayout(); }
         }
 
@@ -46,6 +46,8 @@ namespace DevExpress.XtraLayout
             if (initializing || root == null)
                 return;
             ShownItems.Clear();
+            if (root.Auto)
+                root.Size = ClientSize;
             root.Arrange(this, Point.Empty, true);
             Invalidate();
         }

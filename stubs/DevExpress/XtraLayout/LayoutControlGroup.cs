@@ -6,9 +6,8 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraLayout
 {
-    public class LayoutControlGroup : BaseLayoutItem
+    public partial class LayoutControlGroup : LayoutGroup
     {
-        public List<BaseLayoutItem> Items { get; } = new List<BaseLayoutItem>();
         public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();
         public ImageOptions BackgroundImageOptions { get; } = new ImageOptions();
         public ImageOptions CaptionImageOptions { get; } = new ImageOptions();
@@ -21,12 +20,13 @@ namespace DevExpress.XtraLayout
         internal override void Arrange(LayoutControl owner, Point origin, bool shown)
         {
             base.Arrange(owner, origin, shown);
+            FlowItems();
             foreach (var item in Items)
                 item.Arrange(owner, Bounds.Location, shown && ShownAtRuntime);
         }
     }
 
-    public class OptionsItemText
+    public partial class OptionsItemText
     {
         public TextAlignModeGroup TextAlignMode { get; set; }
         public int TextToControlDistance { get; set; } = 5;

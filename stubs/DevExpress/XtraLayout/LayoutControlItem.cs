@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraLayout
 {
-    public class LayoutControlItem : BaseLayoutItem
+    public partial class LayoutControlItem : BaseLayoutItem
     {
         const int Indent = 2;
 
@@ -19,6 +19,8 @@ namespace DevExpress.XtraLayout
             if (Control == null)
                 return;
             bool visible = shown && ShownAtRuntime;
+            if (Control.Parent == null)
+                owner.Controls.Add(Control);
             Control.Visible = visible;
             if (!visible)
                 return;

@@ -2,7 +2,7 @@
 // and/or image), drawn by the LayoutControl over the whole item.
 namespace DevExpress.XtraLayout
 {
-    public class SimpleLabelItem : BaseLayoutItem
+    public partial class SimpleLabelItem : EmptySpaceItem
     {
     }
 }

@@ -21,14 +21,14 @@ namespace DevExpress.XtraLayout
         public LayoutControlGroup Page { get; }
     }
 
-    public class TabbedControlGroup : BaseLayoutItem
+    public partial class TabbedControlGroup : BaseLayoutItem
     {
         /// <summary>The page frame: pages start this far inside the tabbed group.</summary>
         static readonly Size PageIndent = new Size(5, 3);
 
         LayoutControlGroup selected;
 
-        public List<BaseLayoutItem> TabPages { get; } = new List<BaseLayoutItem>();
+        public TabbedGroupPages TabPages { get; } = new TabbedGroupPages();
         public event LayoutTabPageChangedEventHandler SelectedPageChanged;
 
         public LayoutControlGroup SelectedTabPage
@@ -38,9 +38,13 @@ namespace DevExpress.XtraLayout
             {
                 if (selected == value)
                     return;
+                var changing = new LayoutTabPageChangingEventArgs(value);
+                SelectedPageChanging?.Invoke(this, changing);
+                if (changing.Cancel)
+                    return;
                 var prev = selected;
                 selected = value;
-                Owner?.DoLayout();
+                ownerControl?.DoLayout();
                 SelectedPageChanged?.Invoke(this, new LayoutTabPageChangedEventArgs(prev, value));
             }
         }
@@ -54,6 +58,7 @@ namespace DevExpress.XtraLayout
         internal override void Arrange(LayoutControl owner, Point origin, bool shown)
         {
             base.Arrange(owner, origin, shown);
+            SizePages(PageIndent);
             foreach (var page in TabPages)
                 page.Arrange(owner, Bounds.Location + PageIndent, shown && ShownAtRuntime && page == selected);
         }

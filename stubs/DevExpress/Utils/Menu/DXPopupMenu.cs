@@ -4,12 +4,12 @@ using System.Collections;
 
 namespace DevExpress.Utils.Menu
 {
-    public class DXPopupMenu
+    public partial class DXPopupMenu
     {
         public DXMenuItemCollection Items { get; } = new DXMenuItemCollection();
     }
 
-    public class DXMenuItemCollection : CollectionBase
+    public partial class DXMenuItemCollection : CollectionBase
     {
     }
 }

@@ -6,7 +6,7 @@ namespace DevExpress.XtraEditors.Controls
 {
     public enum ExceptionMode { DisplayError, ThrowException, NoAction, Ignore }
 
-    public class InvalidValueExceptionEventArgs : EventArgs
+    public class InvalidValueExceptionEventArgs : ExceptionEventArgs
     {
         public InvalidValueExceptionEventArgs(string errorText, object value)
         {
@@ -17,6 +17,5 @@ namespace DevExpress.XtraEditors.Controls
         public string ErrorText { get; set; }
         public object Value { get; private set; }
         public string WindowCaption { get; set; } = "Ошибка";
-        public ExceptionMode ExceptionMode { get; set; }
     }
 }

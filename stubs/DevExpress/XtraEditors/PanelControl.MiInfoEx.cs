@@ -1,0 +1,15 @@
+// Stand-in for DevExpress.XtraEditors.PanelControl (member used by MiInfoEx): its border style in the
+// DevExpress terms (NoBorder: no border, any other: a single line).
+using DevExpress.XtraEditors.Controls;
+
+namespace DevExpress.XtraEditors
+{
+    public partial class PanelControl
+    {
+        public new BorderStyles BorderStyle
+        {
+            get { return base.BorderStyle == System.Windows.Forms.BorderStyle.None ? BorderStyles.NoBorder : BorderStyles.Default; }
+            set { base.BorderStyle = value == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; }
+        }
+    }
+}
