@@ -1206,7 +1206,7 @@ namespace LayoutPropertyControl
 		}
 
         [CategoryLocalized(LocAttr.LayoutNames.ltCatEditor)][PropertyOrder(14)][DescriptionLocalized(LocAttr.LayoutNames.ltEditorTableStyleColumn_d)]
-		[DisplayNameLocalized(LocAttr.LayoutNames.ltEditorTableStyleColumn)] [XmlIgnore][DynamicPropertyFilter("EditorType,MiTableType,MiCopyStyle", "TableCombo,SUBD,True")]
+		[DisplayNameLocalized(LocAttr.LayoutNames.ltEditorTableStyleColumn)] [XmlIgnore][DynamicPropertyFilter("EditorType,MiTableType,MiCopyStyle", "TableCombo,DataBase,True")]
 		public string MiCol_Style
 		{
 			get { return table.Col_Style; }

@@ -172,7 +172,7 @@ namespace LayoutPropertyControl
                     useKeys = false;
                 if (col_Sort.Trim() != "")
                 {
-                    if (col_Sort.ToLower().Trim() == col_Key.ToLower().Trim())
+                    if (useKeys && col_Sort.ToLower().Trim() == col_Key.ToLower().Trim())
                         selType += 2;
                     else if (col_Sort.ToLower().Trim() != col_Val.ToLower().Trim())
                         selType += 4;

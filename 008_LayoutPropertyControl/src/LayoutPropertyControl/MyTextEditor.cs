@@ -244,7 +244,8 @@ namespace LayoutPropertyControl
             {
                 mask = value;
                 // Copies the settings onto the editor's existing mask instead of replacing it. The
-                // editor keeps its own mask object, while this field now points to value.
+                // editor keeps its own mask object, and value is then pointed at it, so later edits
+                // through value reach the editor.
                 editor.Properties.Mask.MaskType = value.Inner.MaskType;
                 editor.Properties.Mask.EditMask = value.Inner.EditMask;
                 editor.Properties.Mask.ShowPlaceHolders = value.Inner.ShowPlaceHolders;
@@ -252,6 +253,7 @@ namespace LayoutPropertyControl
                 editor.Properties.Mask.AutoComplete = value.Inner.AutoComplete;
                 editor.Properties.Mask.SaveLiteral = value.Inner.SaveLiteral;
                 editor.Properties.Mask.UseMaskAsDisplayFormat = value.Inner.UseMaskAsDisplayFormat;
+                value.Inner = editor.Properties.Mask;
             }
         }
         public bool ShouldSerializeMask()
@@ -268,9 +270,11 @@ namespace LayoutPropertyControl
             set
             {
                 displayFormat = value;
-                // Only the type and format string are copied onto the editor's FormatInfo.
+                // Only the type and format string are copied onto the editor's FormatInfo, which
+                // value then wraps.
                 editor.Properties.DisplayFormat.FormatType = value.Inner.FormatType;
                 editor.Properties.DisplayFormat.FormatString = value.Inner.FormatString;
+                value.Inner = editor.Properties.DisplayFormat;
             }
         }
         public bool ShouldSerializeDisplayFormat()
