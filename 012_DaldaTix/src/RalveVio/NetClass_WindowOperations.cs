@@ -21,7 +21,14 @@ namespace RalveVio
                 // Any existing engine and host are torn down first, so a second call replaces the
                 // panel.
                 Close();
+#if X64
+                // The 64-bit host has no MDI window; the settings menu item needs the menus that
+                // the constructor builds.
+                _engn = new EngineX64(mainhWnd, hModule, selCnt, selTableName);
+                _engn.Init();
+#else
                 _engn = new EngineX86(mainhWnd, mdihWnd, hModule, selCnt, selTableName);
+#endif
                 // The state is left as Initing. regMbx and the mbx start calls refuse until it
                 // becomes Normal.
                 MiHost.state = MiHost.SPStates.Initing;
@@ -41,6 +48,7 @@ namespace RalveVio
 
         }
 
+#if !X64
         /// <summary>
         /// Получить pointer контролла (для гибкой боковой панели)
         /// </summary>
@@ -64,6 +72,7 @@ namespace RalveVio
 
             return Frm.ContainerHWND;
         }
+#endif
 
 
 
@@ -112,6 +121,7 @@ namespace RalveVio
             return false;
         }
 
+#if !X64
         private static EngineX86 _engn;
 
         internal static EngineX86 Engn
@@ -130,8 +140,10 @@ namespace RalveVio
                 return Engn.Frm;
             }
         }
+#endif
 
         #region PlatformMethods
+#if !X64
         /// <summary>
         /// Прочие виды операций интерфейса
         /// </summary>
@@ -146,6 +158,7 @@ namespace RalveVio
 
             Frm.SetVisibility(bVisible);
         }
+#endif
 
 
         public static void RaiseMenuEvent(int menu_id)
@@ -156,6 +169,7 @@ namespace RalveVio
             }
         }
 
+#if !X64
         public static void OnAppActivated(bool bActivated)
         {
             if (Engn == null)
@@ -164,6 +178,7 @@ namespace RalveVio
             // Only the flag is stored, and no event is raised.
             Engn.isApplicationActivated = bActivated;
         }
+#endif
 
         public static void OnFrontWindowChange(DataIntInt data)
         {
