@@ -35,6 +35,7 @@ namespace DevExpress.XtraBars
             foreach (var link in ItemLinks.Links) {
                 if (link.BeginGroup && strip.Items.Count > 0)
                     strip.Items.Add(new ToolStripSeparator());
+                link.Item.Manager = link.Item.Manager ?? Manager;
                 strip.Items.Add(link.Item.CreateView());
             }
             return strip;

@@ -161,6 +161,7 @@ namespace DevExpress.XtraBars
             foreach (var link in ItemLinks.Links) {
                 if (link.BeginGroup && button.DropDownItems.Count > 0)
                     button.DropDownItems.Add(new ToolStripSeparator());
+                link.Item.Manager = link.Item.Manager ?? Manager;
                 var view = link.Item.CreateView();
                 view.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
                 view.Text = link.Item.Caption;

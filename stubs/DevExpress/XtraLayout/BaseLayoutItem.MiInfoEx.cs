@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.XtraLayout.BaseLayoutItem (members used by MiInfoEx): the owner and parent
 // of an item, its caption location, spacings, customization text, hiding to the customization list.
 using System;
+using System.Linq;
 using System.Drawing;
 using DevExpress.Utils;
 using DevExpress.XtraLayout.Utils;
@@ -32,6 +33,15 @@ namespace DevExpress.XtraLayout
         internal bool Auto;
         /// <summary>The item whose row this one shares (null: a row of its own).</summary>
         internal BaseLayoutItem SameRowAs;
+
+        /// <summary>The caption width of an item placed by its group: the widest caption among its group's items.</summary>
+        int AutoTextWidth()
+        {
+            var font = ownerControl?.Font ?? System.Windows.Forms.Control.DefaultFont;
+            var items = Parent != null ? Parent.Items : new System.Collections.Generic.List<BaseLayoutItem> { this };
+            return items.OfType<LayoutControlItem>().Where(i => i.Auto && i.TextVisible)
+                .Select(i => System.Windows.Forms.TextRenderer.MeasureText(i.Text ?? "", font).Width).DefaultIfEmpty(0).Max() + 4;
+        }
 
         internal virtual int PreferredHeight { get { return Math.Max(MinSize.Height, 24); } }
 

@@ -57,7 +57,7 @@ namespace DevExpress.XtraLayout
         }
 
         /// <summary>The caption's width inside the item, 0 when no caption is drawn.</summary>
-        internal int CaptionWidth => TextVisible ? TextSize.Width : 0;
+        internal int CaptionWidth => TextVisible ? (TextSize.Width > 0 || !Auto ? TextSize.Width : AutoTextWidth()) : 0;
 
         public void BeginInit() { }
         public void EndInit() { ownerControl?.DoLayout(); }

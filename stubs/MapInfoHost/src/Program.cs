@@ -18,7 +18,7 @@ namespace MapInfoHost
     internal static class Program
     {
         /// <summary>The plug-in assemblies of the suite (IMiPlugin), listed when they are in the build.</summary>
-        internal static readonly string[] Plugins = { "MapMngr.dll", "MiInfoEx.dll", "MiTab.dll", "SmartButtons.dll", "BRIBEZO.dll" };
+        internal static readonly string[] Plugins = { "MapMngr.dll", "MiInfoEx.dll", "InfoExtension.dll", "MiTab.dll", "SmartButtons.dll", "BRIBEZO.dll" };
 
         [STAThread]
         static void Main()
