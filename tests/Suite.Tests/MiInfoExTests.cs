@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -49,7 +50,8 @@ namespace Suite.Tests
             Assert.True(MiHost.SaveSettingsFile(doc, wait));
             host = new FrmHost();
             host.Show();
-            var t = new MbTable { Name = "Parcels", Path = "/data/Parcels.TAB" };
+            // Each start gets its own file: the plug-in keeps what it learnt of a table by its file.
+            var t = new MbTable { Name = "Parcels", Path = "/data/Parcels" + Guid.NewGuid().ToString("N") + ".TAB" };
             t.Columns.Add(new MbColumn { Name = "NAME", Type = "Char", Width = 20 });
             t.Columns.Add(new MbColumn { Name = "AREA", Type = "Float" });
             t.Columns.Add(new MbColumn { Name = "BUILT", Type = "Date" });
@@ -92,19 +94,211 @@ namespace Suite.Tests
             }
         }
 
+        static string R(string name)
+        {
+            return new System.Resources.ResourceManager("MiInfoEx.Properties.Resources", typeof(MiInfoEx.MiInfoEx).Assembly).GetString(name);
+        }
+
+        /// <summary>The user selects one row of the table (on the map or in a browser).</summary>
+        void Select(int row)
+        {
+            host.Model.ClearSelection();
+            host.Model.Select("Parcels", new[] { row }, true);
+            Pump(700);
+        }
+
+        /// <summary>The info form of the table shown in the panel.</summary>
+        LayoutControl Form()
+        {
+            return All(host).OfType<LayoutControl>().First(l => l.Tag != null && l.Tag.GetType().Name == "InfoPage");
+        }
+
+        T Editor<T>(string name) where T : Control
+        {
+            return All(Form()).OfType<T>().First(c => c.Name == name);
+        }
+
+        /// <summary>A button of the panel's toolbar, by its hint.</summary>
+        ToolStripItem Button(string hint)
+        {
+            return All(host).OfType<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>()
+                .Concat(t.Items.OfType<ToolStripDropDownItem>().SelectMany(d => d.DropDownItems.Cast<ToolStripItem>())))
+                .First(i => i.ToolTipText == hint);
+        }
+
+        /// <summary>The form's context menu as the plug-in fills it when the user right-clicks the form.</summary>
+        DevExpress.Utils.Menu.DXPopupMenu ContextMenu(string item = null)
+        {
+            LayoutControl lc = Form();
+            DevExpress.Utils.Menu.DXPopupMenu menu = null;
+            PopupMenuShowingEventHandler h = (s, e) => menu = e.Menu;
+            lc.PopupMenuShowing += h;
+            Point pt = item == null ? new Point(1, lc.Height - 2) : Editor<Control>(item).Location;
+            typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(lc, new object[] { new MouseEventArgs(MouseButtons.Right, 1, pt.X + 1, pt.Y + 1, 0) });
+            lc.PopupMenuShowing -= h;
+            return menu;
+        }
+
+        static void Click(DevExpress.Utils.Menu.DXPopupMenu menu, string caption)
+        {
+            menu.Items.Cast<DevExpress.Utils.Menu.DXMenuItem>().First(i => i.Caption == caption).OnClick();
+            Pump(200);
+        }
+
+        /// <summary>The user types into an editor of the form and leaves it.</summary>
+        void Type(string name, string text)
+        {
+            var editor = Editor<TextEdit>(name);
+            editor.Focus();
+            editor.Text = text;
+            Editor<CheckEdit>("used").Focus();
+            Pump(200);
+        }
+
         [Fact]
-        public void Debug_Screenshot()
+        public void SelectedRow_IsShownInTheFormOfItsTable()
+        {
+            MbTable t = Start();
+            Select(1);
+            Assert.Equal("Parcels", All(host).OfType<LayoutControl>().SelectMany(l => l.Items).OfType<LayoutControlGroup>().Single(g => g.ParentTabbedGroup != null).Text);
+            Assert.Equal("Первый", Editor<TextEdit>("name").EditValue);
+            Assert.Equal(12.5, Editor<TextEdit>("area").EditValue);
+            Assert.Equal(new DateTime(2020, 3, 5), Editor<TextEdit>("built").EditValue);
+            Assert.True(Editor<CheckEdit>("used").Checked);
+
+            Select(2);
+            Assert.Equal("Второй", Editor<TextEdit>("name").Text);
+            Assert.Equal("", Editor<TextEdit>("area").Text);   // zero is not shown
+            Assert.Equal("", Editor<TextEdit>("built").Text);
+            Assert.False(Editor<CheckEdit>("used").Checked);
+
+            host.Model.ClearSelection();
+            Pump(800);
+            Assert.Empty(All(host).OfType<LayoutControl>().SelectMany(l => l.Items).OfType<LayoutControlGroup>().Where(g => g.ParentTabbedGroup != null));
+        }
+
+        [Fact]
+        public void InfoTool_ClickOnTheMap_SelectsAndShowsTheObjectThere()
+        {
+            MbTable t = Start();
+            host.Model.ObjectPoints["Parcels"] = new Dictionary<int, PointF> { { 1, new PointF(10, 10) }, { 2, new PointF(50, 60) } };
+            Button(R("btnInfoText")).PerformClick();
+            Assert.True(host.ToolPushed);
+
+            NetClass.OnToolButtonEvent(host.Model.Windows[0].Id, 52, 58);
+            Pump(700);
+            Assert.Equal(new[] { 2 }, host.Model.Selection);
+            Assert.Equal("Второй", Editor<TextEdit>("name").Text);
+        }
+
+        [Fact]
+        public void EditMode_TypedValuesAreWrittenToTheRow()
+        {
+            MbTable t = Start();
+            Select(1);
+            Assert.True(Editor<TextEdit>("name").Properties.ReadOnly);
+            Button(R("btnAllowEditText")).PerformClick();
+            Assert.False(Editor<TextEdit>("name").Properties.ReadOnly);
+
+            Type("name", "Дом \"У реки\"");
+            Assert.Equal("Дом \"У реки\"", t.Rows[0][0]);
+            Type("built", new DateTime(2021, 12, 31).ToString("d"));
+            Assert.Equal(new DateTime(2021, 12, 31), t.Rows[0][2]);
+            Type("area", "");
+            Assert.Equal(0.0, t.Rows[0][1]);   // an emptied number is written as 0
+            Editor<CheckEdit>("used").Checked = false;
+            Pump(100);
+            Assert.Equal(false, t.Rows[0][3]);
+        }
+
+        /// <summary>Opens the form's customization window from its context menu.</summary>
+        Form Customize()
+        {
+            Click(ContextMenu(), R("menuFormCustomize"));
+            return Application.OpenForms.Cast<Form>().Last(f => f.GetType().Name == "Customization");
+        }
+
+        /// <summary>Selects an item's node in the customization tree; gives what the property grid shows.</summary>
+        static object SelectInTree(Form customization, string text)
+        {
+            var tree = All(customization).OfType<DevExpress.XtraLayout.Customization.Controls.LayoutTreeView>().Single();
+            tree.SelectedNode = Nodes(tree.Nodes).First(n => n.Text == text);
+            Pump(100);
+            return All(customization).OfType<PropertyGrid>().Single().SelectedObject;
+        }
+
+        static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode n in nodes)
+            {
+                yield return n;
+                foreach (TreeNode inner in Nodes(n.Nodes))
+                    yield return inner;
+            }
+        }
+
+        [Fact]
+        public void DefaultForm_EditorsFollowTheColumnTypes()
+        {
+            MbTable t = Start();
+            t.Columns.Add(new MbColumn { Name = "MI_PRINX", Type = "Decimal" });
+            t.Columns.Add(new MbColumn { Name = "PRICE", Type = "Decimal", Width = 8, Decimals = 2 });
+            t.Columns.Add(new MbColumn { Name = "FLOORS", Type = "Integer" });
+            for (int i = 0; i < t.Rows.Count; i++)
+                t.Rows[i] = t.Rows[i].Concat(new object[] { 1m, 1234.5m, 3L }).ToArray();
+            Select(1);
+
+            Assert.Equal(new[] { "Name", "Area", "Built", "Used", "Price", "Floors" },
+                Form().Root.Items.Where(i => i.Visibility == DevExpress.XtraLayout.Utils.LayoutVisibility.Always).Select(i => i.Text));
+            Assert.True(Form().Items.FindByName("mi_prinx").IsHidden);
+            Assert.Equal(20, Editor<TextEdit>("name").Properties.MaxLength);
+            Assert.Equal(3L, Editor<TextEdit>("floors").EditValue);
+            Assert.Equal(1234.5m, Editor<TextEdit>("price").EditValue);
+            Assert.Equal("(\\d{1,5}|-\\d{1,4})(\\R.|\\R.\\d{1,2})?", Editor<TextEdit>("price").Properties.Mask.EditMask);
+            Assert.IsType<CheckEdit>(((LayoutControlItem)Form().Items.FindByName("used")).Control);
+        }
+
+        [Fact]
+        public void Customization_ContextMenuAndPropertyGrid()
         {
             Start();
-            host.Model.Select("Parcels", new[] { 1 }, true);
-            Pump(1500);
-            using (var bmp = new Bitmap(host.Width, host.Height))
-            {
-                using (var g = Graphics.FromImage(bmp)) g.CopyFromScreen(host.Location, Point.Empty, host.Size);
-                bmp.Save("/tmp/mi/shot1.png");
-            }
-            File.WriteAllText("/tmp/mi/boxes.txt", string.Join("\n----\n", boxes));
-            File.WriteAllLines("/tmp/mi/controls.txt", All(host).Select(c => c.GetType().Name + " " + c.Name + " [" + c.Text + "] " + c.Bounds + " v=" + c.Visible));
+            Select(1);
+            var menu = ContextMenu();
+            Assert.Equal(new[] { R("menuFormCustomize"), R("menuFormClear"), R("menuFormLoadMeta"), R("menuFormSaveMeta"), R("menuFormClearMeta"), R("menuFormLoadFile"), R("menuFormSaveFile") },
+                menu.Items.Cast<DevExpress.Utils.Menu.DXMenuItem>().Select(i => i.Caption));
+            // The licence library answers "limited mode": the layout commands are there but disabled.
+            Assert.All(menu.Items.Cast<DevExpress.Utils.Menu.DXMenuItem>().Skip(1), i => Assert.False(i.Enabled));
+
+            Form customization = Customize();
+            var wrapper = (LayoutPropertyControl.LayoutItemWrapper)SelectInTree(customization, "Area");
+            Assert.Equal("area", wrapper.Name);
+            TypeDescriptor.GetProperties(wrapper)["Text"].SetValue(wrapper, "Площадь");
+            Assert.Equal("Площадь", Form().Items.FindByName("area").Text);
+
+            // In customization the menu of a field offers its default format.
+            Click(ContextMenu("area"), R("menuFormDefaultFormat"));
+            Assert.Equal("Площадь", Form().Items.FindByName("area").Text);
+            Click(ContextMenu("built"), "Hide Item");
+            Assert.True(Form().Items.FindByName("built").IsHidden);
+            customization.Close();
+        }
+
+        /// <summary>Which properties the grid shows for a field with the given editor settings.</summary>
+        [Theory]
+        [InlineData(LayoutPropertyControl.EditorType.TableCombo, LayoutPropertyControl.MiTableType.DataBase, true, true)]
+        [InlineData(LayoutPropertyControl.EditorType.TableCombo, LayoutPropertyControl.MiTableType.MapInfo, true, false)]
+        [InlineData(LayoutPropertyControl.EditorType.TableCombo, LayoutPropertyControl.MiTableType.DataBase, false, false)]
+        [InlineData(LayoutPropertyControl.EditorType.Text, LayoutPropertyControl.MiTableType.DataBase, true, false)]
+        public void PropertyGrid_StyleColumnOnlyForDatabaseCombosCopyingStyle(LayoutPropertyControl.EditorType type, LayoutPropertyControl.MiTableType table, bool copy, bool shown)
+        {
+            Start();
+            Select(1);
+            var wrapper = (LayoutPropertyControl.LayoutItemWrapper)Form().Items.FindByName("name").Tag;
+            wrapper.EditorType = type;
+            wrapper.MiTableType = table;
+            wrapper.MiCopyStyle = copy;
+            Assert.Equal(shown, TypeDescriptor.GetProperties(wrapper)["MiCol_Style"] != null);
         }
     }
 }
