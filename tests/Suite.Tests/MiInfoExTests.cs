@@ -300,5 +300,146 @@ namespace Suite.Tests
             wrapper.MiCopyStyle = copy;
             Assert.Equal(shown, TypeDescriptor.GetProperties(wrapper)["MiCol_Style"] != null);
         }
+
+        [Fact]
+        public void LayoutInTableMetadata_SavedRestoredCleared()
+        {
+            MbTable t = Start();
+            Select(1);
+            Form customization = Customize();
+            ((LayoutPropertyControl.LayoutItemWrapper)SelectInTree(customization, "Area")).Text = "Площадь";
+            Click(ContextMenu("built"), "Hide Item");
+            customization.Close();
+
+            Click(ContextMenu(), R("menuFormSaveMeta"));
+            Assert.Contains("<Name>area</Name>", t.Meta[R("ControlsMetaPath")]);
+            Assert.Contains("Площадь", t.Meta[R("FormMetaPath")]);
+
+            // Refreshing forgets the form: it is made again from the table's metadata.
+            Button(R("btnUpdateDataText")).PerformClick();
+            Pump(200);
+            Assert.Equal("Площадь", Form().Items.FindByName("area").Text);
+            Assert.True(Form().Items.FindByName("built").IsHidden);
+            Assert.Equal("Первый", Editor<TextEdit>("name").Text);
+
+            Click(ContextMenu(), R("menuFormClearMeta"));
+            Assert.False(t.Meta.ContainsKey(R("ControlsMetaPath")) || t.Meta.ContainsKey(R("FormMetaPath")));
+            Click(ContextMenu(), R("menuFormClear"));
+            Assert.Equal("Area", Form().Items.FindByName("area").Text);
+            Assert.False(Form().Items.FindByName("built").IsHidden);
+            Assert.Equal(new[] { R("msgClearMeta"), R("msgClearForm") }, boxes);
+        }
+
+        /// <summary>Answers the next file dialog (Mono's dialog form) with a file name.</summary>
+        static void AnswerFileDialog(string file)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible && x.GetType().Name == "DialogForm");
+                if (f == null)
+                    return;
+                timer.Stop();
+                All(f).OfType<ComboBox>().First(c => c.Enabled && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                All(f).OfType<Button>().First(b => b.Text.Contains("Save") || b.Text.Contains("Open")).PerformClick();
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void LayoutInFile_SavedAndLoaded()
+        {
+            Start();
+            Select(1);
+            Form customization = Customize();
+            ((LayoutPropertyControl.LayoutItemWrapper)SelectInTree(customization, "Area")).Text = "Площадь";
+            customization.Close();
+            string file = Path.Combine(Path.GetTempPath(), "miinfoex" + Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                AnswerFileDialog(file);
+                Click(ContextMenu(), R("menuFormSaveFile"));
+                var doc = new XmlDocument();
+                doc.Load(file);
+                Assert.Equal("SmartPanelsMiInfoEx", doc.DocumentElement.Name);
+                Assert.NotNull(doc.DocumentElement["controls"]);
+
+                Click(ContextMenu(), R("menuFormClear"));
+                Assert.Equal("Area", Form().Items.FindByName("area").Text);
+                AnswerFileDialog(file);
+                Click(ContextMenu(), R("menuFormLoadFile"));
+                Assert.Equal("Площадь", Form().Items.FindByName("area").Text);
+                Assert.Equal("Первый", Editor<TextEdit>("name").Text);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void TableColumnsChanged_FormFollowsThem()
+        {
+            MbTable t = Start();
+            Select(1);
+            t.Columns.RemoveAt(1);
+            t.Columns.Add(new MbColumn { Name = "NOTE", Type = "Char", Width = 50 });
+            for (int i = 0; i < t.Rows.Count; i++)
+                t.Rows[i] = new[] { t.Rows[i][0], t.Rows[i][2], t.Rows[i][3], "заметка" };
+            Form customization = Customize();
+            var panel = All(customization).OfType<DevExpress.XtraLayout.Customization.Controls.ButtonsPanel>().Single();
+            // The licence library answers "limited mode", so the button is disabled: its command is run.
+            Assert.False(panel.SaveLayoutButton.Enabled);
+            panel.GetType().GetMethod("OnSaveLayoutButtonClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, new object[] { panel, EventArgs.Empty });
+            customization.Close();
+
+            Assert.Null(Form().Items.FindByName("area"));
+            Assert.True(Form().Items.FindByName("note").IsHidden);
+        }
+
+        [Fact]
+        public void TabOrder_SetAcrossTheForm()
+        {
+            Start();
+            Select(1);
+            Editor<TextEdit>("name").TabIndex = 3;
+            Editor<CheckEdit>("used").TabIndex = 0;
+            Form customization = Customize();
+            var panel = All(customization).OfType<DevExpress.XtraLayout.Customization.Controls.ButtonsPanel>().Single();
+            ((Button)((LayoutControlItem)All(panel).OfType<LayoutControl>().Single().Items.FindByName("lci_SetTabs")).Control).PerformClick();
+            customization.Close();
+            Assert.Equal(new[] { 0, 1, 2, 3 }, new[] { "name", "area", "built", "used" }.Select(n => Editor<Control>(n).TabIndex));
+        }
+
+        [Fact]
+        public void Dictionaries_TableComboFilledAndRefreshed_KeyWritten()
+        {
+            MbTable t = Start();
+            var dict = new MbTable { Name = "Kinds", Path = "/data/Kinds.TAB" };
+            dict.Columns.Add(new MbColumn { Name = "CODE", Type = "Char", Width = 5 });
+            dict.Columns.Add(new MbColumn { Name = "TITLE", Type = "Char", Width = 30 });
+            dict.Rows.Add(new object[] { "H", "Дом" });
+            host.Model.Tables.Add(dict);
+            t.Rows[0][0] = "H";
+            Select(1);
+            var wrapper = (LayoutPropertyControl.LayoutItemWrapper)Form().Items.FindByName("name").Tag;
+            wrapper.EditorType = LayoutPropertyControl.EditorType.TableCombo;
+            wrapper.MiTableName = "Kinds";
+            wrapper.MiCol_Val = "TITLE";
+            wrapper.MiCol_Key = "CODE";
+            Select(1);
+            var combo = Editor<ComboBoxEdit>("name");
+            Assert.Equal("Дом", combo.Text);
+
+            dict.Rows.Add(new object[] { "G", "Гараж" });
+            Button(R("btnUpdateDicsText")).PerformClick();
+            Assert.Equal(new[] { "Гараж", "Дом" }, combo.Items.Cast<object>().Select(o => o.ToString()));
+
+            Button(R("btnAllowEditText")).PerformClick();
+            combo.SelectedIndex = -1;
+            typeof(ComboBox).GetProperty("SelectedIndex").SetValue(combo, 0);   // as the user picks it
+            Pump(100);
+            Assert.Equal("G", t.Rows[0][0]);
+        }
     }
 }

@@ -1,10 +1,9 @@
 // Stand-in for DevExpress.XtraEditors.ComboBoxEdit and RepositoryItemComboBox/ComboBoxItemCollection:
-// a Windows Forms ComboBox whose list is Properties.Items (sorted by the items' own comparison when
-// Sorted is set). With TextEditStyle DisableTextEditor the text cannot be typed, only picked; text
-// set in code may be a value outside the list. ReadOnly keeps the value from being changed.
+// a Windows Forms ComboBox whose list is Properties.Items (in the items' own order, IComparable, when
+// Sorted is set). With TextEditStyle DisableTextEditor the text cannot be typed, only picked; text set in
+// code may be a value outside the list. ReadOnly keeps the value from being changed.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
@@ -75,33 +74,22 @@ namespace DevExpress.XtraEditors
             base.OnKeyPress(e);
         }
 
-        /// <summary>The list shown after Properties.Items changed.</summary>
-        internal void Reload(IEnumerable<object> items)
-        {
-            object value = SelectedIndex >= 0 ? SelectedItem : null;
-            InCode(() => {
-                Items.Clear();
-                foreach (var item in items)
-                    Items.Add(item);
-                if (value != null)
-                    SelectedIndex = Items.IndexOf(value);
-            });
-        }
+        internal ObjectCollection List { get { return base.Items; } }
     }
 
     public class RepositoryItemComboBox
     {
         readonly ComboBoxEdit owner;
         bool readOnly;
-        int updateCount;
 
         public RepositoryItemComboBox(ComboBoxEdit owner)
         {
             this.owner = owner;
-            Items = new ComboBoxItemCollection(this);
+            Items = new ComboBoxItemCollection(owner, this);
         }
 
         public ComboBoxItemCollection Items { get; }
+        /// <summary>Items are kept in the order of their own comparison (IComparable).</summary>
         public bool Sorted { get; set; }
         public TextEditStyles TextEditStyle { get; set; }
         public ShowDropDown ShowDropDown { get; set; }
@@ -114,68 +102,38 @@ namespace DevExpress.XtraEditors
             set { readOnly = value; owner.Enabled = !value; }
         }
 
-        public void BeginUpdate() { updateCount++; }
-
-        public void EndUpdate()
-        {
-            if (updateCount > 0 && --updateCount == 0)
-                Changed();
-        }
-
-        internal void Changed()
-        {
-            if (updateCount > 0 || Items.Updating)
-                return;
-            var list = new List<object>(Items.List);
-            if (Sorted)
-                list.Sort(Comparer.Default.Compare);
-            owner.Reload(list);
-        }
+        public void BeginUpdate() { owner.BeginUpdate(); }
+        public void EndUpdate() { owner.EndUpdate(); }
     }
 
+    /// <summary>The list of a ComboBoxEdit; a sorted list puts each added item in its place.</summary>
     public class ComboBoxItemCollection
     {
+        readonly ComboBoxEdit owner;
         readonly RepositoryItemComboBox properties;
-        int updateCount;
-        internal readonly List<object> List = new List<object>();
 
-        internal ComboBoxItemCollection(RepositoryItemComboBox properties)
+        internal ComboBoxItemCollection(ComboBoxEdit owner, RepositoryItemComboBox properties)
         {
+            this.owner = owner;
             this.properties = properties;
         }
 
-        internal bool Updating { get { return updateCount > 0; } }
-        public int Count { get { return List.Count; } }
-        public object this[int index] { get { return List[index]; } }
+        public int Count { get { return owner.List.Count; } }
+        public object this[int index] { get { return owner.List[index]; } }
 
         public int Add(object item)
         {
-            List.Add(item);
-            properties.Changed();
-            return List.Count - 1;
-        }
-
-        public void Clear()
-        {
-            List.Clear();
-            properties.Changed();
-        }
-
-        /// <summary>Where the item stands in the list as shown (sorted when Sorted is set).</summary>
-        public int IndexOf(object item)
-        {
-            var list = new List<object>(List);
+            int index = owner.List.Count;
             if (properties.Sorted)
-                list.Sort(Comparer.Default.Compare);
-            return list.IndexOf(item);
+                while (index > 0 && Comparer.Default.Compare(owner.List[index - 1], item) > 0)
+                    index--;
+            owner.List.Insert(index, item);
+            return index;
         }
 
-        public void BeginUpdate() { updateCount++; }
-
-        public void EndUpdate()
-        {
-            if (updateCount > 0 && --updateCount == 0)
-                properties.Changed();
-        }
+        public void Clear() { owner.List.Clear(); }
+        public int IndexOf(object item) { return owner.List.IndexOf(item); }
+        public void BeginUpdate() { owner.BeginUpdate(); }
+        public void EndUpdate() { owner.EndUpdate(); }
     }
 }

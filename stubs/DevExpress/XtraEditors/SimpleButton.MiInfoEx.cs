@@ -1,5 +1,5 @@
 // Stand-in for DevExpress.XtraEditors.SimpleButton (members used by MiInfoEx) and ImageLocation: where
-// the image stands on the button, and a button that takes no focus when clicked.
+// the image stands on the button, and a button left out of the tab order.
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -15,10 +15,11 @@ namespace DevExpress.XtraEditors
             set { ImageAlign = value == ImageLocation.MiddleLeft ? ContentAlignment.MiddleLeft : ContentAlignment.MiddleCenter; }
         }
 
+        /// <summary>False: the button is left out of the tab order.</summary>
         public bool AllowFocus
         {
-            get { return GetStyle(ControlStyles.Selectable); }
-            set { SetStyle(ControlStyles.Selectable, value); TabStop = value; }
+            get { return TabStop; }
+            set { TabStop = value; }
         }
     }
 }
