@@ -35,6 +35,10 @@ namespace Suite.Tests
         {
             if (host != null && !host.IsDisposed)
                 host.Close();
+            // Each test is a MapInfo session of its own, but the plug-in's static events outlive it in this
+            // process: items of a closed session (the extension's hider) must not hear the next one.
+            foreach (FieldInfo f in typeof(MiInfoEx.MiInfoEx).GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+                f.SetValue(null, null);
             MiHost.SaveSettingsFile(saved, wait);
             XtraMessageBox.Answer = null;
         }
@@ -435,11 +439,130 @@ namespace Suite.Tests
             Button(R("btnUpdateDicsText")).PerformClick();
             Assert.Equal(new[] { "Гараж", "Дом" }, combo.Items.Cast<object>().Select(o => o.ToString()));
 
+            Select(1);
+            Assert.Equal("Дом", combo.Text);
             Button(R("btnAllowEditText")).PerformClick();
-            combo.SelectedIndex = -1;
             typeof(ComboBox).GetProperty("SelectedIndex").SetValue(combo, 0);   // as the user picks it
             Pump(100);
             Assert.Equal("G", t.Rows[0][0]);
+
+            // The value column as key and sort column too: the list is the values, sorted.
+            wrapper.MiCol_Key = "TITLE";
+            wrapper.MiCol_Sort = "TITLE";
+            Assert.Equal(new[] { "Гараж", "Дом" }, combo.Items.Cast<object>().Select(o => o.ToString()));
+        }
+
+        [Fact]
+        public void ExtensionItem_HidesColumnsByCondition_KeptWithTheLayout()
+        {
+            MbTable t = Start();
+            Select(1);
+            Form customization = Customize();
+            var tree = All(customization).OfType<DevExpress.XtraLayout.Customization.Controls.LayoutTreeView>().Single();
+            // The item type that InfoExtension registers waits among the hidden items; a double click puts one on the form.
+            TreeNode type = Nodes(tree.Nodes).Single(n => n.Text == "Скрытие колонок");
+            typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(type, MouseButtons.Left, 2, 0, 0) });
+            var item = Form().Root.Items.OfType<MiInfoEx.MiInfoEx.CreateItemsEventArgs.FixedItemBase>().Single();
+            var hider = (InfoExtension.HiderWrapper)((LayoutPropertyControl.ExternalInvisibleItemWrapper)SelectInTree(customization, item.Name)).ExtControl;
+            hider.Cols = "area, built";
+            hider.ExprCols = "used";
+            hider.Expr = "'#1' = 'T'";
+            customization.Close();
+
+            Select(1);
+            Assert.Equal(DevExpress.XtraLayout.Utils.LayoutVisibility.Never, Form().Items.FindByName("area").Visibility);
+            Assert.Equal(DevExpress.XtraLayout.Utils.LayoutVisibility.Never, Form().Items.FindByName("built").Visibility);
+            Select(2);
+            Assert.Equal(DevExpress.XtraLayout.Utils.LayoutVisibility.Always, Form().Items.FindByName("area").Visibility);
+
+            Select(1);
+            Click(ContextMenu(), R("menuFormSaveMeta"));
+            Assert.DoesNotContain("Never", t.Meta[R("FormMetaPath")]);   // saved shown, hidden again after
+            Assert.Equal(DevExpress.XtraLayout.Utils.LayoutVisibility.Never, Form().Items.FindByName("area").Visibility);
+            Button(R("btnUpdateDataText")).PerformClick();
+            Pump(200);
+            Assert.Equal(DevExpress.XtraLayout.Utils.LayoutVisibility.Never, Form().Items.FindByName("area").Visibility);
+            Assert.Empty(boxes);
+        }
+
+        [Fact]
+        public void SimpleCombo_ShowsTheValueOfTheKey_WritesTheKeyOfThePickedValue()
+        {
+            MbTable t = Start();
+            t.Rows[0][0] = "H";
+            Select(1);
+            var wrapper = (LayoutPropertyControl.LayoutItemWrapper)Form().Items.FindByName("name").Tag;
+            wrapper.EditorType = LayoutPropertyControl.EditorType.SimpleCombo;
+            wrapper.VirtualTableUseKeys = true;
+            var values = wrapper.VirtualTableData.Values;
+            values.Rows.Add(1, "Дом", "H");
+            values.Rows.Add(2, "Гараж", "G");
+            wrapper.VirtualTableData.Values = values;
+            Select(1);
+            var combo = Editor<ComboBoxEdit>("name");
+            Assert.Equal("Дом", combo.Text);
+
+            Button(R("btnAllowEditText")).PerformClick();
+            typeof(ComboBox).GetProperty("SelectedIndex").SetValue(combo, combo.Items.IndexOf(new LayoutPropertyControl.ComboDataKey("", "G", null)));
+            Pump(100);
+            Assert.Equal("G", t.Rows[0][0]);
+        }
+
+        [Fact]
+        public void FieldFormat_ChangedAfterTheLayoutIsRestored_ReachesTheEditor()
+        {
+            MbTable t = Start();
+            Select(1);
+            Click(ContextMenu(), R("menuFormSaveMeta"));
+            Button(R("btnUpdateDataText")).PerformClick();
+            Pump(200);
+            var wrapper = (LayoutPropertyControl.LayoutItemWrapper)Form().Items.FindByName("area").Tag;
+            wrapper.TextDisplayFormat.FormatString = "0.000";
+            Select(1);
+            Assert.Equal(12.5.ToString("0.000"), Editor<TextEdit>("area").Text);
+        }
+
+        /// <summary>Typed text becomes a value of the field's type (in the user's culture).</summary>
+        [Theory]
+        [InlineData(LayoutPropertyControl.FieldType.Integer, "1 234", 1234L)]
+        [InlineData(LayoutPropertyControl.FieldType.Float, "12,5", 12.5)]
+        [InlineData(LayoutPropertyControl.FieldType.Logical, "true", true)]
+        [InlineData(LayoutPropertyControl.FieldType.Integer, "abc", "abc")]
+        public void TextEditor_ParsesTypedTextByFieldType(LayoutPropertyControl.FieldType type, string text, object value)
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("ru-RU") { NumberFormat = { NumberGroupSeparator = " " } };
+            try
+            {
+                var editor = new LayoutPropertyControl.MyTextEditor { FieldType = type };
+                editor.Editor.Text = text;
+                Assert.Equal(value, editor.Editor.EditValue);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        /// <summary>Dictionary items sort numbers as numbers, before dates, and dates as dates.</summary>
+        [Theory]
+        [InlineData("9", "10", -1)]
+        [InlineData("2", "01.01.2020", -1)]
+        [InlineData("01.02.2020", "2", 1)]
+        [InlineData("b", "a", 1)]
+        public void ComboItems_OrderBySortKey(string a, string b, int sign)
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("ru-RU");
+            try
+            {
+                Assert.Equal(sign, Math.Sign(new LayoutPropertyControl.ComboDataVal(a, a).CompareTo(new LayoutPropertyControl.ComboDataVal(b, b))));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
     }
 }
