@@ -15,7 +15,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using Microsoft.Runtime.CompilerServices;
 using Microsoft.Win32;
 
 namespace MiProfiles
@@ -719,7 +718,7 @@ namespace MiProfiles
             {
                 fi_list = di
                     .GetFiles("mires*.dll", SearchOption.TopDirectoryOnly)
-                    .Where(fn => fn.Extension == ".dll")
+                    .Where(fn => fn.Extension.Equals(".dll", StringComparison.OrdinalIgnoreCase))
                     .ToList();
             }
             else if (ver < 1250)

@@ -437,19 +437,19 @@ namespace Suite.Tests
 
             dict.Rows.Add(new object[] { "G", "Гараж" });
             Button(R("btnUpdateDicsText")).PerformClick();
-            Assert.Equal(new[] { "Гараж", "Дом" }, combo.Items.Cast<object>().Select(o => o.ToString()));
+            Assert.Equal(new[] { "Гараж", "Дом" }, combo.Properties.Items.Cast<object>().Select(o => o.ToString()));
 
             Select(1);
             Assert.Equal("Дом", combo.Text);
             Button(R("btnAllowEditText")).PerformClick();
-            typeof(ComboBox).GetProperty("SelectedIndex").SetValue(combo, 0);   // as the user picks it
+            combo.Controls.OfType<ComboBox>().Single().SelectedIndex = 0;   // as the user picks it
             Pump(100);
             Assert.Equal("G", t.Rows[0][0]);
 
             // The value column as key and sort column too: the list is the values, sorted.
             wrapper.MiCol_Key = "TITLE";
             wrapper.MiCol_Sort = "TITLE";
-            Assert.Equal(new[] { "Гараж", "Дом" }, combo.Items.Cast<object>().Select(o => o.ToString()));
+            Assert.Equal(new[] { "Гараж", "Дом" }, combo.Properties.Items.Cast<object>().Select(o => o.ToString()));
         }
 
         [Fact]
@@ -504,7 +504,7 @@ namespace Suite.Tests
             Assert.Equal("Дом", combo.Text);
 
             Button(R("btnAllowEditText")).PerformClick();
-            typeof(ComboBox).GetProperty("SelectedIndex").SetValue(combo, combo.Items.IndexOf(new LayoutPropertyControl.ComboDataKey("", "G", null)));
+            combo.Controls.OfType<ComboBox>().Single().SelectedIndex = combo.Properties.Items.IndexOf(new LayoutPropertyControl.ComboDataKey("", "G", null));
             Pump(100);
             Assert.Equal("G", t.Rows[0][0]);
         }

@@ -1,173 +1,159 @@
-// Stand-in for DevExpress.XtraBars.BarItem, BarButtonItem, BarCheckItem, BarSubItem, their enums and
-// ItemClickEventArgs/Handler: toolbar commands. Each is shown as a ToolStrip item (a submenu as a
-// drop-down button); a check-style button or check item toggles its state before ItemClick.
+// Stand-in for DevExpress.XtraBars.BarItem, BarButtonItem, BarSubItem, BarShortcut, BarItemLink and
+// ItemClickEventArgs: a command with caption, image index, enabled state and shortcut, shown by the
+// ribbon, menus and popup menus as tool strip items (its links) that follow its state and raise
+// ItemClick.
 using System;
-using System.ComponentModel;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.XtraBars.Ribbon;
 
 namespace DevExpress.XtraBars
 {
-    public enum BarItemPaintStyle { Standard, Caption, CaptionInMenu, CaptionGlyph }
-    public enum BarItemLinkAlignment { Default, Left, Right }
-    public enum BarButtonStyle { Default, Check, DropDown, CheckDropDown }
+    public enum MenuDrawMode { Default, LargeImagesText, SmallImagesText }
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
 
     public class ItemClickEventArgs : EventArgs
     {
-        public ItemClickEventArgs(BarItem item, BarItemLink link)
-        {
-            Item = item;
-            Link = link;
-        }
-
+        public ItemClickEventArgs(BarItem item, BarItemLink link) { Item = item; Link = link; }
         public BarItem Item { get; }
         public BarItemLink Link { get; }
     }
 
-    public abstract class BarItem : Component
+    public class BarShortcut
     {
-        readonly List<ToolStripItem> views = new List<ToolStripItem>();
-        bool enabled = true;
+        public BarShortcut(Keys key) { Key = key; }
+        public Keys Key { get; }
+    }
 
-        protected BarItem() { }
+    /// <summary>The image of an item from the DevExpress image gallery; the stand-in has no gallery.</summary>
+    public class ImageUri
+    {
+        public string Uri { get; set; }
+    }
 
-        protected BarItem(BarManager manager, string caption, int imageIndex)
+    /// <summary>One place where an item is shown: a tool strip item.</summary>
+    public partial class BarItemLink
+    {
+        internal BarItemLink(BarItem item, ToolStripItem strip) { Item = item; StripItem = strip; }
+        public BarItem Item { get; }
+        internal ToolStripItem StripItem { get; }
+
+        public Rectangle ScreenBounds
         {
-            Manager = manager;
-            Caption = caption;
-            ImageIndex = imageIndex;
+            get
+            {
+                var owner = StripItem.Owner;
+                if (owner == null || !owner.IsHandleCreated)
+                    return Rectangle.Empty;
+                return owner.RectangleToScreen(StripItem.Bounds);
+            }
         }
+    }
 
-        public BarManager Manager { get; set; }
-        public string Caption { get; set; }
+    public partial class BarItem : Component
+    {
+        string caption;
+        bool enabled = true;
+        internal readonly List<BarItemLink> links = new List<BarItemLink>();
+
+        public string Caption { get { return caption; } set { caption = value; Update(); } }
+        public bool Enabled { get { return enabled; } set { enabled = value; Update(); } }
+        public string Description { get; set; }
         public string Hint { get; set; }
         public int Id { get; set; }
-        public int ImageIndex { get; set; } = -1;
         public string Name { get; set; }
-        public BarItemPaintStyle PaintStyle { get; set; }
-        public BarItemLinkAlignment Alignment { get; set; }
+        public int ImageIndex { get; set; } = -1;
+        public int LargeImageIndex { get; set; } = -1;
+        public ImageUri ImageUri { get; } = new ImageUri();
+        public BarShortcut ItemShortcut { get; set; }
+        public bool CausesValidation { get; set; }
+        public RibbonItemStyles RibbonStyle { get; set; }
+        public IList<BarItemLink> Links => links;
+
         public event ItemClickEventHandler ItemClick;
 
-        public bool Enabled
-        {
-            get { return enabled; }
-            set { enabled = value; foreach (var v in views) v.Enabled = value; }
-        }
-
-        /// <summary>Runs the item's command, as a click on it does.</summary>
+        /// <summary>Runs the item's command as a click on it does.</summary>
         public void PerformClick()
         {
-            OnClick();
-            ItemClick?.Invoke(this, new ItemClickEventArgs(this, null));
+            if (enabled)
+                ItemClick?.Invoke(this, new ItemClickEventArgs(this, links.Count > 0 ? links[0] : null));
         }
 
-        protected virtual void OnClick() { }
-
-        internal ToolStripItem CreateView()
+        /// <summary>Makes a tool strip item that shows this item; images from the given list.</summary>
+        internal ToolStripItem CreateLink(Utils.ImageCollection images, bool large)
         {
-            var view = NewView();
-            view.ToolTipText = Hint;
-            view.Enabled = enabled;
-            view.Image = Manager?.Image(ImageIndex);
-            bool caption = PaintStyle == BarItemPaintStyle.Caption || PaintStyle == BarItemPaintStyle.CaptionGlyph || view.Image == null;
-            view.Text = caption ? Caption : "";
-            view.DisplayStyle = caption && view.Image != null ? ToolStripItemDisplayStyle.ImageAndText
-                : caption ? ToolStripItemDisplayStyle.Text : ToolStripItemDisplayStyle.Image;
-            view.Alignment = Alignment == BarItemLinkAlignment.Right ? ToolStripItemAlignment.Right : ToolStripItemAlignment.Left;
-            views.Add(view);
-            view.Disposed += (s, e) => views.Remove(view);
-            return view;
-        }
-
-        protected virtual ToolStripItem NewView()
-        {
-            var button = new ToolStripButton();
-            button.Click += (s, e) => PerformClick();
-            return button;
-        }
-
-        protected IEnumerable<ToolStripItem> Views { get { return views; } }
-    }
-
-    public class BarButtonItem : BarItem
-    {
-        bool down;
-
-        public BarButtonItem() { }
-        public BarButtonItem(BarManager manager, string caption) : base(manager, caption, -1) { }
-        public BarButtonItem(BarManager manager, string caption, int imageIndex) : base(manager, caption, imageIndex) { }
-
-        public BarButtonStyle ButtonStyle { get; set; }
-
-        /// <summary>Whether a check-style button is pressed.</summary>
-        public bool Down
-        {
-            get { return down; }
-            set { down = value; foreach (ToolStripButton v in Views) v.Checked = value; }
-        }
-
-        protected override void OnClick()
-        {
-            if (ButtonStyle == BarButtonStyle.Check)
-                Down = !Down;
-        }
-    }
-
-    public class BarCheckItem : BarItem
-    {
-        bool isChecked;
-
-        public BarCheckItem(BarManager manager) : base(manager, "", -1) { }
-
-        public bool Checked
-        {
-            get { return isChecked; }
-            set { isChecked = value; foreach (ToolStripButton v in Views) v.Checked = value; }
-        }
-
-        protected override void OnClick()
-        {
-            Checked = !Checked;
-        }
-    }
-
-    public class BarSubItem : BarItem
-    {
-        public BarSubItem(BarManager manager, string caption) : base(manager, caption, -1) { Init(); }
-        public BarSubItem(BarManager manager, string caption, int imageIndex) : base(manager, caption, imageIndex) { Init(); }
-
-        void Init()
-        {
-            ItemLinks = new BarItemLinkCollection(() => Manager?.Rebuild());
-        }
-
-        public BarItemLinkCollection ItemLinks { get; private set; }
-
-        public BarItemLink AddItem(BarItem item) { return ItemLinks.Add(item); }
-        public BarItemLink InsertItem(BarItemLink before, BarItem item) { return ItemLinks.Insert(before, item); }
-        public void RemoveLink(BarItemLink link) { ItemLinks.Remove(link); }
-
-        public void AddItems(BarItem[] items)
-        {
-            foreach (var item in items)
-                ItemLinks.Add(item);
-        }
-
-        protected override ToolStripItem NewView()
-        {
-            var button = new ToolStripDropDownButton();
-            foreach (var link in ItemLinks.Links) {
-                if (link.BeginGroup && button.DropDownItems.Count > 0)
-                    button.DropDownItems.Add(new ToolStripSeparator());
-                link.Item.Manager = link.Item.Manager ?? Manager;
-                var view = link.Item.CreateView();
-                view.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
-                view.Text = link.Item.Caption;
-                button.DropDownItems.Add(view);
+            var strip = new ToolStripButton();
+            var link = new BarItemLink(this, strip);
+            strip.Tag = images;
+            if (large) {
+                strip.TextImageRelation = TextImageRelation.ImageAboveText;
+                strip.ImageScaling = ToolStripItemImageScaling.None;
             }
-            return button;
+            strip.Click += (s, e) => { if (enabled) ItemClick?.Invoke(this, new ItemClickEventArgs(this, link)); };
+            links.Add(link);
+            Update(link, large);
+            return strip;
+        }
+
+        internal ToolStripMenuItem CreateMenuLink(Utils.ImageCollection images)
+        {
+            var strip = new ToolStripMenuItem();
+            var link = new BarItemLink(this, strip);
+            strip.Tag = images;
+            strip.Click += (s, e) => { if (enabled) ItemClick?.Invoke(this, new ItemClickEventArgs(this, link)); };
+            if (ItemShortcut != null && ItemShortcut.Key != Keys.None)
+                strip.ShortcutKeyDisplayString = new KeysConverter().ConvertToString(ItemShortcut.Key);
+            links.Add(link);
+            Update(link, false);
+            return strip;
+        }
+
+        void Update()
+        {
+            foreach (var l in links)
+                Update(l, l.StripItem.TextImageRelation == TextImageRelation.ImageAboveText);
+        }
+
+        void Update(BarItemLink l, bool large)
+        {
+            l.StripItem.Text = caption;
+            l.StripItem.Enabled = enabled;
+            l.StripItem.ToolTipText = Hint ?? caption;
+            var images = l.StripItem.Tag as Utils.ImageCollection;
+            int ix = large ? LargeImageIndex : ImageIndex;
+            if (images != null && ix >= 0 && ix < images.Images.Count)
+                l.StripItem.Image = images.Images[ix];
+        }
+    }
+
+    public partial class BarButtonItem : BarItem
+    {
+    }
+
+    public partial class BarSubItem : BarItem
+    {
+    }
+
+    /// <summary>Links of items in a ribbon group, a menu or a popup menu, in order; a true beginGroup
+    /// puts a separator before the item.</summary>
+    public partial class BarItemLinkCollection
+    {
+        internal readonly List<Tuple<BarItem, bool>> items = new List<Tuple<BarItem, bool>>();
+
+        public BarItemLink Add(BarItem item) { return Add(item, false); }
+        public BarItemLink Add(BarItem item, bool beginGroup) { return Insert(items.Count, item, beginGroup); }
+
+        /// <summary>Fills a menu with links of the items.</summary>
+        internal void FillMenu(ToolStripItemCollection target, Utils.ImageCollection images)
+        {
+            foreach (var t in items) {
+                if (t.Item2 && target.Count > 0)
+                    target.Add(new ToolStripSeparator());
+                target.Add(t.Item1.CreateMenuLink(images));
+            }
         }
     }
 }

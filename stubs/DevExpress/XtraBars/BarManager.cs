@@ -48,12 +48,6 @@ namespace DevExpress.XtraBars
                     dock.Show(bar.CreateToolStrip());
             }
         }
-
-        internal System.Drawing.Image Image(int index)
-        {
-            var images = Images as ImageCollection;
-            return images != null && index >= 0 && index < images.Images.Count ? images.Images[index] : null;
-        }
     }
 
     public class BarCollection : List<Bar>

@@ -1,139 +1,92 @@
-// Stand-in for DevExpress.XtraEditors.ComboBoxEdit and RepositoryItemComboBox/ComboBoxItemCollection:
-// a Windows Forms ComboBox whose list is Properties.Items (in the items' own order, IComparable, when
-// Sorted is set). With TextEditStyle DisableTextEditor the text cannot be typed, only picked; text set in
-// code may be a value outside the list. ReadOnly keeps the value from being changed.
+// Stand-in for DevExpress.XtraEditors.ComboBoxEdit (with RepositoryItemComboBox): a drop-down list of
+// Properties.Items with the editor's other buttons beside it (ButtonClick tells which one was pressed).
+// EditValueChanging may cancel a choice (the old item stays selected), EditValueChanged follows an
+// accepted one.
 using System;
-using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
-using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
+
+namespace DevExpress.XtraEditors.Repository
+{
+    public partial class RepositoryItemComboBox : RepositoryItem
+    {
+        internal RepositoryItemComboBox(ComboBox owner) { this.owner = owner; Items = new ComboBoxItemCollection(owner, this); }
+
+        public ComboBoxItemCollection Items { get; }
+        public TextEditStyles TextEditStyle { get; set; }
+    }
+}
 
 namespace DevExpress.XtraEditors
 {
-    public class ComboBoxEdit : ComboBox, BaseEdit
+    public partial class ComboBoxEdit : UserControl
     {
-        bool byCode;
+        readonly ComboBox combo = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList };
+        object value;
+        bool reverting;
 
         public ComboBoxEdit()
         {
-            Properties = new RepositoryItemComboBox(this);
-            DropDownStyle = ComboBoxStyle.DropDown;
+            Properties = new Repository.RepositoryItemComboBox(combo);
+            Controls.Add(combo);
+            combo.SelectedIndexChanged += Combo_SelectedIndexChanged;
+            Height = combo.PreferredHeight;
         }
 
-        public RepositoryItemComboBox Properties { get; }
-        public bool IsModified { get; set; }
-        public object OldEditValue { get; private set; }
+        public Repository.RepositoryItemComboBox Properties { get; }
 
-        public object EditValue
+        public event ChangingEventHandler EditValueChanging;
+        public event EventHandler EditValueChanged;
+        public event ButtonPressedEventHandler ButtonClick;
+
+        public int SelectedIndex { get { return combo.SelectedIndex; } set { InCode(() => combo.SelectedIndex = value); } }
+        public object SelectedItem { get { return combo.SelectedItem; } set { InCode(() => combo.SelectedItem = value); } }
+        public object EditValue { get { return value; } set { InCode(() => combo.SelectedItem = value); } }
+
+        /// <summary>The selected item's text; setting null or empty clears the choice.</summary>
+        public override string Text
         {
-            get { return SelectedIndex >= 0 ? SelectedItem : (Text == "" ? null : Text); }
+            get { return value?.ToString() ?? ""; }
             set
             {
-                int index = value == null ? -1 : Items.IndexOf(value);
-                InCode(() => { SelectedIndex = index; if (index < 0) Text = Convert.ToString(value); });
+                if (string.IsNullOrEmpty(value))
+                    InCode(() => combo.SelectedIndex = -1);
+                else
+                    InCode(() => combo.SelectedItem = value);
             }
         }
 
-        public new int SelectedIndex
+        void Combo_SelectedIndexChanged(object sender, EventArgs e)
         {
-            get { return base.SelectedIndex; }
-            set { InCode(() => base.SelectedIndex = value); }
+            if (reverting)
+                return;
+            var args = new ChangingEventArgs(value, combo.SelectedItem);
+            EditValueChanging?.Invoke(this, args);
+            if (args.Cancel) {
+                reverting = true;
+                combo.SelectedIndex = value == null ? -1 : combo.Items.IndexOf(value);
+                reverting = false;
+                return;
+            }
+            value = combo.SelectedItem;
+            EditValueChanged?.Invoke(this, EventArgs.Empty);
         }
 
-        public new string Text
+        /// <summary>Adds a button for each editor button other than the drop-down.</summary>
+        protected override void OnCreateControl()
         {
-            get { return base.Text; }
-            set { InCode(() => base.Text = value); }
+            base.OnCreateControl();
+            foreach (var eb in Properties.Buttons) {
+                if (eb.Kind == ButtonPredefines.Combo || eb.Kind == ButtonPredefines.DropDown)
+                    continue;
+                var b = new Button { Dock = DockStyle.Right, Width = Height, Visible = eb.Visible, Text = eb.Kind == ButtonPredefines.Close ? "×" : eb.Caption };
+                var button = eb;
+                b.Click += (s, e) => ButtonClick?.Invoke(this, new ButtonPressedEventArgs(button));
+                eb.Changed += (s, e) => b.Visible = button.Visible;
+                Controls.Add(b);
+            }
         }
-
-        void InCode(Action action)
-        {
-            bool was = byCode;
-            byCode = true;
-            try { action(); IsModified = false; }
-            finally { byCode = was; }
-        }
-
-        protected override void OnSelectedIndexChanged(EventArgs e)
-        {
-            if (!byCode)
-                IsModified = true;
-            base.OnSelectedIndexChanged(e);
-        }
-
-        protected override void OnDropDown(EventArgs e)
-        {
-            OldEditValue = EditValue;
-            base.OnDropDown(e);
-        }
-
-        protected override void OnKeyPress(KeyPressEventArgs e)
-        {
-            if (Properties.ReadOnly || Properties.TextEditStyle != TextEditStyles.Standard)
-                e.Handled = true;
-            base.OnKeyPress(e);
-        }
-
-        internal ObjectCollection List { get { return base.Items; } }
-    }
-
-    public class RepositoryItemComboBox
-    {
-        readonly ComboBoxEdit owner;
-        bool readOnly;
-
-        public RepositoryItemComboBox(ComboBoxEdit owner)
-        {
-            this.owner = owner;
-            Items = new ComboBoxItemCollection(owner, this);
-        }
-
-        public ComboBoxItemCollection Items { get; }
-        /// <summary>Items are kept in the order of their own comparison (IComparable).</summary>
-        public bool Sorted { get; set; }
-        public TextEditStyles TextEditStyle { get; set; }
-        public ShowDropDown ShowDropDown { get; set; }
-        public DefaultBoolean AllowNullInput { get; set; }
-
-        /// <summary>A read-only combo box keeps its value: its list does not open.</summary>
-        public bool ReadOnly
-        {
-            get { return readOnly; }
-            set { readOnly = value; owner.Enabled = !value; }
-        }
-
-        public void BeginUpdate() { owner.BeginUpdate(); }
-        public void EndUpdate() { owner.EndUpdate(); }
-    }
-
-    /// <summary>The list of a ComboBoxEdit; a sorted list puts each added item in its place.</summary>
-    public class ComboBoxItemCollection
-    {
-        readonly ComboBoxEdit owner;
-        readonly RepositoryItemComboBox properties;
-
-        internal ComboBoxItemCollection(ComboBoxEdit owner, RepositoryItemComboBox properties)
-        {
-            this.owner = owner;
-            this.properties = properties;
-        }
-
-        public int Count { get { return owner.List.Count; } }
-        public object this[int index] { get { return owner.List[index]; } }
-
-        public int Add(object item)
-        {
-            int index = owner.List.Count;
-            if (properties.Sorted)
-                while (index > 0 && Comparer.Default.Compare(owner.List[index - 1], item) > 0)
-                    index--;
-            owner.List.Insert(index, item);
-            return index;
-        }
-
-        public void Clear() { owner.List.Clear(); }
-        public int IndexOf(object item) { return owner.List.IndexOf(item); }
-        public void BeginUpdate() { owner.BeginUpdate(); }
-        public void EndUpdate() { owner.EndUpdate(); }
     }
 }

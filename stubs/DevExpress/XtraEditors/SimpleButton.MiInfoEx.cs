@@ -1,11 +1,10 @@
-// Stand-in for DevExpress.XtraEditors.SimpleButton (members used by MiInfoEx) and ImageLocation: where
+// Stand-in for DevExpress.XtraEditors.SimpleButton (members used by MiInfoEx): where
 // the image stands on the button, and a button left out of the tab order.
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors
 {
-    public enum ImageLocation { Default, TopCenter, TopLeft, TopRight, MiddleCenter, MiddleLeft, MiddleRight, BottomCenter, BottomLeft, BottomRight }
 
     public partial class SimpleButton
     {

@@ -23,6 +23,5 @@ namespace DevExpress.XtraEditors.Controls
         public ExceptionMode ExceptionMode { get; set; }
     }
 
-    public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
     public enum ShowDropDown { SingleClick, DoubleClick, Never }
 }

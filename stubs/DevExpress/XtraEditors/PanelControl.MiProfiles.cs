@@ -1,5 +1,4 @@
-// Stand-in for DevExpress.XtraEditors.PanelControl (member used by MiInfoEx): its border style in the
-// DevExpress terms (NoBorder: no border, any other: a single line).
+// Stand-in for DevExpress.XtraEditors.PanelControl.BorderStyle: the panel's border in DevExpress terms.
 using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors
