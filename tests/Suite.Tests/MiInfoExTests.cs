@@ -214,6 +214,7 @@ namespace Suite.Tests
             Editor<CheckEdit>("used").Checked = false;
             Pump(100);
             Assert.Equal(false, t.Rows[0][3]);
+            Assert.Empty(boxes);
         }
 
         /// <summary>Opens the form's customization window from its context menu.</summary>
@@ -286,6 +287,7 @@ namespace Suite.Tests
             Click(ContextMenu("built"), "Hide Item");
             Assert.True(Form().Items.FindByName("built").IsHidden);
             customization.Close();
+            Assert.Empty(boxes);
         }
 
         /// <summary>Which properties the grid shows for a field with the given editor settings.</summary>

@@ -9,6 +9,7 @@ using System.IO;
 
 using RalveVio;
 using DevExpress.XtraLayout;
+using DevExpress.Data;
 using DevExpress.XtraEditors;
 using DevExpress.Utils.Menu;
 using System.Runtime.InteropServices;

@@ -9,6 +9,7 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.Utils;
 using DevExpress.XtraLayout;
 using DevExpress.XtraBars;
+using DevExpress.XtraBars.Ribbon;
 using DaldaTix.Data;
 using DaldaTix.MifStyle;
 using RalveVio;
