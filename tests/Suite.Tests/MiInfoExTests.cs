@@ -214,7 +214,13 @@ namespace Suite.Tests
             Editor<CheckEdit>("used").Checked = false;
             Pump(100);
             Assert.Equal(false, t.Rows[0][3]);
+
+            // The edit mode is kept in the plug-in's settings for the next session.
+            host.Close();
             Assert.Empty(boxes);
+            XmlDocument doc = MiHost.LoadSettingsFile(wait);
+            Assert.Equal("True", doc.SelectSingleNode(string.Format("{0}/{1}/{2}[@{3}='4a3d7fc1-507a-4ceb-ae02-10118f030635']/@editmode",
+                Res.Node_SmartPanels, Res.Node_PluginsData, Res.Node_Plugin, Res.Attribute_UID)).Value);
         }
 
         /// <summary>Opens the form's customization window from its context menu.</summary>
@@ -281,8 +287,10 @@ namespace Suite.Tests
             TypeDescriptor.GetProperties(wrapper)["Text"].SetValue(wrapper, "Площадь");
             Assert.Equal("Площадь", Form().Items.FindByName("area").Text);
 
-            // In customization the menu of a field offers its default format.
+            // In customization the menu of a field offers its default format (for its column's type).
+            wrapper.TextDisplayFormat.FormatString = "0.000";
             Click(ContextMenu("area"), R("menuFormDefaultFormat"));
+            Assert.Equal("#,##0.##", wrapper.TextDisplayFormat.FormatString);
             Assert.Equal("Площадь", Form().Items.FindByName("area").Text);
             Click(ContextMenu("built"), "Hide Item");
             Assert.True(Form().Items.FindByName("built").IsHidden);
