@@ -1,8 +1,9 @@
 // Stand-in for DevExpress.XtraLayout.LayoutControl (members used by MiInfoEx): items added in code,
 // hidden items and fixed item types, updates, the context menu (PopupMenuShowing; its first item opens
-// the customization form registered with RegisterUserCustomizationForm), tab page headers, and the
-// layout saved to and restored from a stream as XML: one <Item> per item (type, name, parent, caption
-// settings, row, [XtraSerializableProperty] properties), matched by name when restored.
+// the customization form registered with RegisterUserCustomizationForm), the page headers of a tabbed
+// group made in code, and the layout saved to and restored from a stream as XML: one <Item> per item
+// (type, name, parent, caption settings, row, [XtraSerializableProperty] properties), matched by name
+// when restored.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -179,7 +180,7 @@ namespace DevExpress.XtraLayout
         protected override void OnPaintBackground(PaintEventArgs e)
         {
             base.OnPaintBackground(e);
-            foreach (var tabbed in ShownItems.OfType<TabbedControlGroup>())
+            foreach (var tabbed in ShownItems.OfType<TabbedControlGroup>().Where(t => t.Auto))
                 foreach (var header in tabbed.Headers(Font)) {
                     bool selected = header.Key == tabbed.SelectedTabPage;
                     var r = header.Value;
@@ -193,7 +194,7 @@ namespace DevExpress.XtraLayout
         {
             base.OnMouseDown(e);
             if (e.Button == MouseButtons.Left)
-                foreach (var tabbed in ShownItems.OfType<TabbedControlGroup>().ToList())
+                foreach (var tabbed in ShownItems.OfType<TabbedControlGroup>().Where(t => t.Auto).ToList())
                     foreach (var header in tabbed.Headers(Font))
                         if (header.Value.Contains(e.Location))
                             tabbed.SelectedTabPage = (LayoutControlGroup)header.Key;
