@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraEditors.TextEdit (members used by MiInfoEx): typed edit values shown
 // through the display format, the text parsed back on validation (ParseEditValue; unparsed text stays
-// a string, empty text gives null when AllowNullInput allows it), OldEditValue.
+// a string), OldEditValue.
 using System;
 using System.ComponentModel;
 using DevExpress.Utils;
@@ -20,8 +20,6 @@ namespace DevExpress.XtraEditors
 
         object ParseText()
         {
-            if (Text == "" && properties.AllowNullInput != DefaultBoolean.False)
-                return null;
             var e = new ConvertEditValueEventArgs(Text);
             ParseEditValue?.Invoke(this, e);
             return e.Value;
