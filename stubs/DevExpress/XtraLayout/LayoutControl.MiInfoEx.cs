@@ -29,6 +29,7 @@ namespace DevExpress.XtraLayout
         Type customizationFormType;
         int updateCount;
         int nameCounter;
+        ContextMenuStrip openMenu;
 
         public HiddenItemsCollection HiddenItems { get { return hiddenItems ?? (hiddenItems = new HiddenItemsCollection()); } }
         public OptionsSerialization OptionsSerialization { get; } = new OptionsSerialization();
@@ -222,7 +223,16 @@ namespace DevExpress.XtraLayout
             else
                 menu.Items.Add(new DXMenuItem("Customize Layout", (s, a) => ShowCustomizationForm()));
             PopupMenuShowing?.Invoke(this, new PopupMenuShowingEventArgs(menu, new BaseLayoutItemHitInfo(hit)));
-            menu.CreateContextMenu().Show(this, pt);
+            openMenu?.Dispose();
+            openMenu = menu.CreateContextMenu();
+            openMenu.Show(this, pt);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                openMenu?.Dispose();
+            base.Dispose(disposing);
         }
 
         public void SaveLayoutToStream(Stream stream)
