@@ -161,7 +161,7 @@ public static class T { public static void Run() { System.AppDomain.CurrentDomai
                 Assert.Equal(Snippet, ((CodeInfo)b3.Control.Tag).Code);
 
                 // A layout that does not restore leaves the panel as it was.
-                doc.DocumentElement["Layout"].InnerXml = "<Other/>";
+                doc.DocumentElement["Layout"].InnerText = "не макет";
                 sp.LoadSettings(doc.DocumentElement);
                 Assert.Equal(new[] { "B1", "G", "B2" }, Names(root.Items));
             }
@@ -238,10 +238,11 @@ public static class T { public static void Run() { System.AppDomain.CurrentDomai
             var layout = Field<LayoutControl>(sp, "layout");
             sp.AddButton(null, Button("B1"));
             sp.AddButton(null, Button("B2"));
-            var menu = (PopupMenuShowingEventArgs)typeof(LayoutControl).GetMethod("MenuAt", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(layout, new object[] { new Point(1, layout.Height - 2) });
+            PopupMenuShowingEventArgs menu = null;
+            layout.PopupMenuShowing += (s, e) => menu = e;
+            typeof(LayoutControl).GetMethod("ShowContextMenu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(layout, new object[] { new Point(1, layout.Height - 2) });
             Assert.Equal("Настроить инструменты", menu.Menu.Items[0].Caption);
-            typeof(DevExpress.Utils.Menu.DXMenuItem).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(menu.Menu.Items[0], null);
+            menu.Menu.Items[0].OnClick();
             Pump(200);
             var designer = Assert.IsType<LayoutDesigner>(layout.CustomizationForm);
             Assert.True(designer.Visible);

@@ -15,9 +15,9 @@ using DevExpress.Utils.Menu;
 using System.Runtime.InteropServices;
 using DevExpress.Utils;
 using DevExpress.XtraLayout.Utils;
-using RalveVio.MbCommands;
-using RalveVio.Data.MBClient;
-using MiInfoEx.LayoutPropertyControl;
+using static RalveVio.MbCommands;
+using LayoutPropertyControl;
+using static MiInfoEx.MiInfoEx;
 
 namespace MiInfoEx
 {

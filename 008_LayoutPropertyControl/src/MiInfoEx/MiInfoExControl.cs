@@ -13,7 +13,7 @@ using DevExpress.XtraBars.Ribbon;
 using DaldaTix.Data;
 using DaldaTix.MifStyle;
 using RalveVio;
-using RalveVio.MbCommands;
+using static RalveVio.MbCommands;
 
 namespace MiInfoEx
 {

@@ -6,6 +6,6 @@ namespace DevExpress.Utils
 {
     public partial class ImageCollection
     {
-        public List<Image> Images { get; } = new List<Image>();
+        public ImageCollectionImages Images { get; } = new ImageCollectionImages();
     }
 }

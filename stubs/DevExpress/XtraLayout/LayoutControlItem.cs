@@ -19,6 +19,8 @@ namespace DevExpress.XtraLayout
             if (Control == null)
                 return;
             bool visible = shown && ShownAtRuntime;
+            if (Control.Parent == null)
+                owner.Controls.Add(Control);
             Control.Visible = visible;
             if (!visible)
                 return;

@@ -1,69 +1,55 @@
-// Stand-in for DevExpress.Utils.Menu.DXMenuItem and DXSubMenuItem (the base of DXPopupMenu): menu items with
-// caption, image, click handler, visibility and group line, shown as a Windows Forms context menu.
+// Stand-in for DevExpress.Utils.Menu.DXMenuItem (and the added members of DXMenuItemCollection and
+// DXPopupMenu): a menu command with caption, image and click handler; a popup menu is shown as a
+// Windows Forms ContextMenuStrip, BeginGroup putting a separator before an item.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace DevExpress.Utils.Menu
 {
-    public class DXMenuItem
+    public partial class DXMenuItem
     {
-        public DXMenuItem(string caption, EventHandler click = null, Image image = null)
+        public DXMenuItem(string caption, EventHandler click)
         {
             Caption = caption;
-            Image = image;
-            if (click != null)
-                Click += click;
+            Click += click;
         }
 
         public string Caption { get; set; }
-        internal Image Image;
-        public bool Visible { get; set; } = true;
-        internal bool Enabled = true;
-        /// <summary>A separator line above the item.</summary>
-        public bool BeginGroup { get; set; }
         public object Tag { get; set; }
+        public Image Image { get; set; }
+        public bool Enabled { get; set; } = true;
+        public bool BeginGroup { get; set; }
         public event EventHandler Click;
 
-        internal void OnClick() { Click?.Invoke(this, EventArgs.Empty); }
-    }
-
-    public class DXSubMenuItem : DXMenuItem
-    {
-        public DXSubMenuItem() : base(null) { }
-
-        public DXMenuItemCollection Items { get; } = new DXMenuItemCollection();
-
-        /// <summary>The visible items as a context menu (sub-menus nested).</summary>
-        internal ContextMenuStrip ToContextMenu()
+        /// <summary>Runs the item's command, as a click on it does.</summary>
+        public void OnClick()
         {
-            var menu = new ContextMenuStrip();
-            Fill(menu.Items);
-            return menu;
-        }
-
-        void Fill(ToolStripItemCollection target)
-        {
-            foreach (DXMenuItem item in Items)
-            {
-                if (!item.Visible)
-                    continue;
-                if (item.BeginGroup && target.Count > 0)
-                    target.Add(new ToolStripSeparator());
-                var mi = new ToolStripMenuItem(item.Caption, item.Image) { Enabled = item.Enabled };
-                if (item is DXSubMenuItem)
-                    ((DXSubMenuItem)item).Fill(mi.DropDownItems);
-                else
-                    mi.Click += (s, e) => item.OnClick();
-                target.Add(mi);
-            }
+            Click?.Invoke(this, EventArgs.Empty);
         }
     }
 
     public partial class DXMenuItemCollection
     {
-        public DXMenuItem this[int index] { get { return (DXMenuItem)List[index]; } }
         public int Add(DXMenuItem item) { return List.Add(item); }
-        public void Insert(int index, DXMenuItem item) { List.Insert(index, item); }
+        public DXMenuItem this[int index] { get { return (DXMenuItem)List[index]; } }
+    }
+
+    public partial class DXPopupMenu
+    {
+        internal ContextMenuStrip CreateContextMenu()
+        {
+            var strip = new ContextMenuStrip();
+            foreach (DXMenuItem item in Items) {
+                if (!item.Visible)
+                    continue;
+                if (item.BeginGroup && strip.Items.Count > 0)
+                    strip.Items.Add(new ToolStripSeparator());
+                var menuItem = new ToolStripMenuItem(item.Caption, item.Image) { Enabled = item.Enabled };
+                menuItem.Click += (s, e) => item.OnClick();
+                strip.Items.Add(menuItem);
+            }
+            return strip;
+        }
     }
 }

@@ -4,7 +4,7 @@ using System.Collections;
 
 namespace DevExpress.Utils.Menu
 {
-    public class DXPopupMenu : DXSubMenuItem
+    public partial class DXPopupMenu : DXSubMenuItem
     {
     }
 

@@ -1,40 +1,37 @@
-// Stand-in for DevExpress.XtraLayout.Customization.UserCustomizationForm: the base of a customization form
-// registered with LayoutControl.RegisterUserCustomizationForm; the layout opens it beside itself, with the
-// size and place that the form works out.
+// Stand-in for DevExpress.XtraLayout.Customization.UserCustomizationForm: the base of a layout
+// control's own customization window (LayoutControl.RegisterUserCustomizationForm). When it loads it
+// fills its LayoutTreeView with the owner's items and sets up its ButtonsPanel, then takes its size
+// and place from CalcCustomizationFormSize/CalcLocation; the tree follows items added to the owner.
+using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using DevExpress.XtraLayout.Customization.Controls;
 
 namespace DevExpress.XtraLayout.Customization
 {
     public class UserCustomizationForm : XtraForm
     {
-        public UserCustomizationForm()
-        {
-            FormBorderStyle = FormBorderStyle.SizableToolWindow;
-            ShowInTaskbar = false;
-            StartPosition = FormStartPosition.Manual;
-        }
+        public LayoutControl OwnerControl { get; internal set; }
 
-        /// <summary>The LayoutControl being customized.</summary>
-        public Control OwnerControl { get; internal set; }
+        protected virtual Point CalcLocation(Point location) { return location; }
+        protected virtual Size CalcCustomizationFormSize() { return Size; }
 
-        /// <summary>Where the form opens; location is right of the layout control.</summary>
-        protected virtual Point CalcLocation(Point location)
+        protected override void OnLoad(EventArgs e)
         {
-            return location;
-        }
-
-        protected virtual Size CalcCustomizationFormSize()
-        {
-            return Size;
-        }
-
-        internal void Place()
-        {
+            var trees = Controls.OfType<LayoutTreeView>().ToList();
+            foreach (var tree in trees)
+                tree.Fill(OwnerControl);
+            foreach (var panel in Controls.OfType<ButtonsPanel>())
+                panel.InitPanel(OwnerControl);
+            EventHandler refill = (s, a) => trees.ForEach(t => t.Fill(OwnerControl));
+            OwnerControl.ItemAdded += refill;
+            FormClosed += (s, a) => OwnerControl.ItemAdded -= refill;
             Size = CalcCustomizationFormSize();
-            var r = OwnerControl.RectangleToScreen(OwnerControl.ClientRectangle);
-            Location = CalcLocation(new Point(r.Right, r.Top));
+            StartPosition = FormStartPosition.Manual;
+            Location = CalcLocation(Location);
+            base.OnLoad(e);
         }
     }
 }
