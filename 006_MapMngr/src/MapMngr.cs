@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Xml;
 
 using RalveVio;
-using MapMngr.Columns;
 using DevExpress.XtraBars;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;

@@ -1844,17 +1844,17 @@ namespace MapMngr
                 {
                     switch (MiHost.DBConnection.ProviderType)
                     {
-                        case RalveVio.DBConnectionNet.DBProviderType.ORACLE:
+                        case RalveVio.DBConnectionNet.DBProviderType.Oracle:
                             {
                                 type = MngrConnectionType.OracleBlob;
                                 previewProv = new ProviderOra(MiHost.DBConnection.Provider, MiHost.MainHandle);
                                 break;
                             }
-                        case RalveVio.DBConnectionNet.DBProviderType.SQLSERVER:
+                        case RalveVio.DBConnectionNet.DBProviderType.Odbc:
                             {
                                 // The product name reported by the connection's schema decides
                                 // between SQL Server and PostgreSQL, because both come through the
-                                // same SQLSERVER provider type. Any other product name leaves the
+                                // same Odbc provider type. Any other product name leaves the
                                 // provider null, and the connection is then treated as unusable.
                                 switch (MiHost.DBConnection.GetSchema("DataSourceInformation").Rows[0]["DataSourceProductName"].ToString().ToLower())
                                 {
@@ -1873,7 +1873,7 @@ namespace MapMngr
                                 }
                                 break;
                             }
-                        case RalveVio.DBConnectionNet.DBProviderType.SQLITE:
+                        case RalveVio.DBConnectionNet.DBProviderType.SQLite:
                             {
                                 type = MngrConnectionType.SqLite;
                                 previewProv = new ProviderSqLie(MiHost.DBConnection.Provider, MiHost.MainHandle);

@@ -55,6 +55,10 @@ namespace MapMngr
             Linked = 1,
             Registred = 2,
             OracleSaved = 4,
+            /// <summary>
+            /// Таблицы каталога, метаданные которых сохраняются на сервер (подключённые и зарегистрированные)
+            /// </summary>
+            ForEdit = Linked | Registred,
         }
         #endregion
 

@@ -6,7 +6,7 @@ using System.Data.Odbc;
 using System.Windows.Forms;
 using System.IO;
 using DevExpress.XtraEditors;
-using MapMngrCtrl;
+using static MapMngr.MapMngrCtrl;
 
 namespace MapMngr
 {

@@ -5,7 +5,7 @@ using System.Data;
 using System.Text;
 using System.Windows.Forms;
 using System.Data.Odbc;
-using MapMngrCtrl;
+using static MapMngr.MapMngrCtrl;
 using RalveVio;
 using DevExpress.XtraEditors;
 

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using MapMngrCtrl;
+using static MapMngr.MapMngrCtrl;
 using System.Data.SQLite;
 using System.Collections.Generic;
 using System.Data;

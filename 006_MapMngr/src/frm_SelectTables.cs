@@ -56,7 +56,7 @@ namespace MapMngr
 				DataTable dt = MiHost.MB.GetTables(new RalveVio.MbCommands.GetTablesParameters(
 					new RalveVio.MbCommands.GetTablesParameters.TableFilter(
 					RalveVio.MbCommands.GetTablesParameters.TableCondition.TAB_INFO_TEMP(false)),
-					RalveVio.MbCommands.GetTablesParameters.TableInfoColumns.TAB_TABLE_NAME,
+					RalveVio.MbCommands.GetTablesParameters.TableInfoColumns.TAB_INFO_NAME,
 					RalveVio.MbCommands.GetTablesParameters.TableInfoColumns.TAB_FILE));
 
 				//для всех нормальных таблиц добавить информацию с таблице

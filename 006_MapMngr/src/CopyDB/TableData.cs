@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using MapMngr.DB;
-using MapCatalogInit;
 
 namespace MapMngr.CopyDB {
 	public class TableData {

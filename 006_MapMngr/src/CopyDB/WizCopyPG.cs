@@ -11,7 +11,8 @@ using System.Data.Odbc;
 using DevExpress.XtraEditors;
 using DevExpress.XtraWizard;
 
-using RalveVio.MiHost;
+using static RalveVio.MiHost;
+using RalveVio.Connection;
 using System.Threading.Tasks;
 
 namespace MapMngr.CopyDB

@@ -33,7 +33,7 @@ namespace DevExpress.Utils
         public bool UseTextOptions { get; set; }
     }
 
-    public class TextOptions
+    public partial class TextOptions
     {
         public WordWrap WordWrap { get; set; }
     }

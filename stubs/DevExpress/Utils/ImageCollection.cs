@@ -4,8 +4,8 @@ using System.Drawing;
 
 namespace DevExpress.Utils
 {
-    public class ImageCollection
+    public partial class ImageCollection
     {
-        public List<Image> Images { get; } = new List<Image>();
+        public ImageCollectionImages Images { get; } = new ImageCollectionImages();
     }
 }

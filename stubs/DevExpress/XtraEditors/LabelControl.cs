@@ -11,7 +11,7 @@ namespace DevExpress.XtraEditors
 {
     public enum ImageAlignToText { None, LeftTop, LeftCenter, LeftBottom, RightTop, RightCenter, RightBottom, TopLeft, TopCenter, TopRight, BottomLeft, BottomCenter, BottomRight }
 
-    public class LabelControl : LinkLabel
+    public partial class LabelControl : LinkLabel
     {
         static readonly Regex rxTag = new Regex(@"<href\s*=\s*([^>]*)>(.*?)</href>|<br\s*/?>|<[^>]*>",
             RegexOptions.IgnoreCase | RegexOptions.Singleline);

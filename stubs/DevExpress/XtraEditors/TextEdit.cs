@@ -7,7 +7,7 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-    public class TextEdit : TextBox
+    public partial class TextEdit : TextBox
     {
         readonly RepositoryItemTextEdit properties;
         string value = "";

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors
 {
-    public static class XtraMessageBox
+    public static partial class XtraMessageBox
     {
         /// <summary>Set only by tests: gets (text, caption, buttons) and returns the user's answer.</summary>
         public static Func<string, string, MessageBoxButtons, DialogResult> Answer;

@@ -6,7 +6,7 @@ using System.Data.Common;
 
 namespace Oracle.ManagedDataAccess.Client
 {
-    public sealed class OracleConnection : DbConnection
+    public sealed partial class OracleConnection : DbConnection
     {
         private string connectionString = "";
 

@@ -12,7 +12,7 @@ namespace RalveVio.Connection
 	/// names and frees the handles again. The properties are a snapshot, and no ODBC handle stays
 	/// open afterwards.
 	/// </summary>
-	class ODBCConnect : IDisposable
+	public class ODBCConnect : IDisposable
 	{
 		#region Static Members
 		[DllImport("odbc32.dll")]
@@ -60,6 +60,7 @@ namespace RalveVio.Connection
 		public string ServerName { get; private set; }
 		public string DbName { get; private set; }
 		public string UserName { get; private set; }
+		public string DriverName { get; private set; }
 
 		IntPtr connectionHandle = IntPtr.Zero;
 		IntPtr environmentHandle = IntPtr.Zero;
@@ -90,11 +91,33 @@ namespace RalveVio.Connection
 				ServerName = odbcInfo(OdbcInfo.ServerName);
 				DbName = odbcInfo(OdbcInfo.DatabaseName);
 				UserName = odbcInfo(OdbcInfo.UserName);
+				DriverName = odbcInfo(OdbcInfo.DriverName);
 			}
 
 			finally
 			{
 				// The handles are freed even when the dialog fails or odbcInfo throws.
+				terminate();
+			}
+		}
+
+		/// <summary>
+		/// Выбор нового подключения в диалоге драйвера ODBC, владелец диалога - окно hWnd
+		/// </summary>
+		public ODBCConnect(IntPtr hWnd)
+		{
+			init();
+			try
+			{
+				ConnectionString = driverConnect(hWnd, "", SQL_DRIVER_COMPLETE);
+				DsName = odbcInfo(OdbcInfo.DataSourceName);
+				ServerName = odbcInfo(OdbcInfo.ServerName);
+				DbName = odbcInfo(OdbcInfo.DatabaseName);
+				UserName = odbcInfo(OdbcInfo.UserName);
+				DriverName = odbcInfo(OdbcInfo.DriverName);
+			}
+			finally
+			{
 				terminate();
 			}
 		}

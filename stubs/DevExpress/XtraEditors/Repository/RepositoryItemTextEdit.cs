@@ -7,7 +7,7 @@ using DevExpress.XtraEditors.Mask;
 
 namespace DevExpress.XtraEditors.Repository
 {
-    public class RepositoryItemTextEdit : ISupportInitialize
+    public partial class RepositoryItemTextEdit : ISupportInitialize
     {
         protected readonly TextBox Owner;
 

@@ -1,0 +1,95 @@
+// Stand-in for DevExpress.XtraEditors.ButtonEdit and its Repository.RepositoryItemButtonEdit: a text box with
+// an ellipsis button at its right edge that raises ButtonClick (HideTextEditor: the text is read-only).
+// The repository item alone (in a bar) attaches the same button to the text box that shows it.
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+    public class ButtonEdit : TextEdit
+    {
+        public ButtonEdit()
+        {
+            Properties = new RepositoryItemButtonEdit();
+            Properties.Attach(this);
+        }
+
+        public new RepositoryItemButtonEdit Properties { get; }
+
+        public event ButtonPressedEventHandler ButtonClick
+        {
+            add { Properties.ButtonClick += value; }
+            remove { Properties.ButtonClick -= value; }
+        }
+    }
+}
+
+namespace DevExpress.XtraEditors.Repository
+{
+    public class RepositoryItemButtonEdit : RepositoryItem
+    {
+        public List<EditorButton> Buttons { get; } = new List<EditorButton>();
+
+        public TextEditStyles TextEditStyle { get; set; }
+
+        public event ButtonPressedEventHandler ButtonClick;
+        public event ChangingEventHandler EditValueChanging;
+
+        /// <summary>Puts the button into the box and passes on its clicks and text changes.</summary>
+        internal void Attach(TextBox box)
+        {
+            var btn = new Button { Text = "…", Dock = DockStyle.Right, Width = 22, Cursor = Cursors.Default, TabStop = false };
+            box.Controls.Add(btn);
+            string old = box.Text;
+            btn.Click += (s, e) => ButtonClick?.Invoke(box, new ButtonPressedEventArgs(Buttons.Count > 0 ? Buttons[0] : new EditorButton()));
+            box.TextChanged += (s, e) => {
+                EditValueChanging?.Invoke(box, new ChangingEventArgs(old, box.Text));
+                old = box.Text;
+            };
+            box.HandleCreated += (s, e) => {
+                if (TextEditStyle == TextEditStyles.HideTextEditor)
+                    box.ReadOnly = true;
+                if (Buttons.Count > 0 && Buttons[0].Kind == ButtonPredefines.Glyph)
+                    btn.Text = "×";
+            };
+        }
+    }
+}
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public enum ButtonPredefines { Ellipsis, Combo, Close, Delete, OK, Search, Glyph }
+    public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
+
+    public class EditorButtonImageOptions
+    {
+    }
+
+    public class EditorButton
+    {
+        public EditorButton() : this(ButtonPredefines.Ellipsis) { }
+        public EditorButton(ButtonPredefines kind) { Kind = kind; }
+        public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft,
+            EditorButtonImageOptions imageOptions, Utils.KeyShortcut shortcut, Utils.SerializableAppearanceObject appearance,
+            Utils.SerializableAppearanceObject appearanceHovered, Utils.SerializableAppearanceObject appearancePressed,
+            Utils.SerializableAppearanceObject appearanceDisabled, string toolTip, object tag, Utils.SuperToolTip superTip, Utils.ToolTipAnchor toolTipAnchor)
+        {
+            Kind = kind;
+            Caption = caption;
+        }
+
+        public ButtonPredefines Kind { get; }
+        public string Caption { get; }
+    }
+
+    public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
+
+    public class ButtonPressedEventArgs : EventArgs
+    {
+        public ButtonPressedEventArgs(EditorButton button) { Button = button; }
+        public EditorButton Button { get; }
+    }
+}

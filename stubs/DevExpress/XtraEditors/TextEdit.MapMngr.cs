@@ -1,0 +1,27 @@
+// Stand-in for DevExpress.XtraEditors.TextEdit.ToolTip and the editor Properties MaxLength and
+// UseReadOnlyAppearance (a read-only memo keeps the look of an editable one).
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors
+{
+    public partial class TextEdit
+    {
+        readonly ToolTip tip = new ToolTip();
+
+        public string ToolTip { get { return tip.GetToolTip(this); } set { tip.SetToolTip(this, value); } }
+    }
+}
+
+namespace DevExpress.XtraEditors.Repository
+{
+    public partial class RepositoryItemTextEdit
+    {
+        public int MaxLength { get { return Owner.MaxLength; } set { Owner.MaxLength = value; } }
+
+        public bool UseReadOnlyAppearance
+        {
+            get { return Owner.BackColor != System.Drawing.SystemColors.Window; }
+            set { if (!value) Owner.BackColor = System.Drawing.SystemColors.Window; }
+        }
+    }
+}
