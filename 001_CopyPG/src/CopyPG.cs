@@ -163,10 +163,14 @@ namespace CopyPG
                                                     }
                                                     else
                                                     {
-                                                        writer.Write(v, t.Item1);
+                                                        // EWKB goes as plain bytes: binary COPY does not check the
+                                                        // type, and PostGIS reads geometry in binary as EWKB.
+                                                        writer.Write(v, t.Item1 == NpgsqlDbType.Geometry ? NpgsqlDbType.Bytea : t.Item1);
                                                     }
                                                 }
                                             }
+                                            // without Complete the import is rolled back on Dispose
+                                            writer.Complete();
                                         }
                                     }
                                 }
