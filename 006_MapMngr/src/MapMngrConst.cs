@@ -151,12 +151,12 @@ namespace MapMngr
         }
         public static string GetQuery(string OwnerName, string TableName)
         {
-            return string.Format("Select *  From \"\"{0}\"\".\"\"{1}\"\""
+            return string.Format("Select *  From \"{0}\".\"{1}\""
                    , OwnerName, TableName);
         }
         public static string GetQuery( string TableName)
         {
-            return string.Format("Select *  From \"\"{0}\"\"", TableName);
+            return string.Format("Select *  From \"{0}\"", TableName);
         }
         /// <summary>
         /// 16 hash bytes become 32 uppercase hex characters.

@@ -88,6 +88,7 @@ namespace MapInfoHost
             // sp_GetOraConnection(user, password, data source, hdbc): MapInfo connects through the Oracle
             // client (OCI), which is not here.
             commands["sp_GetOraConnection"] = p => { throw new MbError(1505, "Oracle client (OCI) is not installed."); };
+            RegisterMapMngr();
         }
 
         int Connect(int hdbc, string database, Func<IDbConnection> open)
