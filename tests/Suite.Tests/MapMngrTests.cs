@@ -25,8 +25,8 @@ namespace Suite.Tests
         // The catalogue tables as the SQLite provider reads and writes them (ProviderSqLiteCMD), and a DBMS table.
         const string CatalogueDdl = @"
 CREATE TABLE MAPMNGR_ITEMS (ID_ITEM INTEGER PRIMARY KEY AUTOINCREMENT);
-CREATE TABLE MAPMNGR_FOLDER (ID_ITEM INTEGER PRIMARY KEY, ID_PARENT INTEGER NOT NULL, NAME TEXT NOT NULL);
-CREATE TABLE MAPMNGR_MAP (ID_ITEM INTEGER PRIMARY KEY, ID_FOLDER INTEGER NOT NULL, NAME TEXT, OWNERNAME TEXT, TABLENAME TEXT, METADATA TEXT);
+CREATE TABLE MAPMNGR_FOLDER (ID_ITEM INTEGER PRIMARY KEY, ID_PARENT INTEGER NOT NULL, NAME TEXT NOT NULL, UNIQUE (ID_PARENT, NAME));
+CREATE TABLE MAPMNGR_MAP (ID_ITEM INTEGER PRIMARY KEY, ID_FOLDER INTEGER NOT NULL, NAME TEXT, OWNERNAME TEXT, TABLENAME TEXT, METADATA BLOB);
 CREATE TABLE MAPMNGR_XWOR (ID_ITEM INTEGER PRIMARY KEY, ID_FOLDER INTEGER NOT NULL, NAME TEXT, ISGROUP INTEGER, B BLOB);
 CREATE TABLE MAPMNGR_ITEMFILE (ID_ITEM INTEGER PRIMARY KEY, ID_FOLDER INTEGER NOT NULL, NAME TEXT, FILENAME TEXT, B BLOB);
 CREATE TABLE MAPMNGR_ITEMSUBFILE (ID_ITEM INTEGER, FILENAME TEXT, B BLOB);
@@ -37,6 +37,8 @@ CREATE VIEW MAPMNGR_V_ITEM AS
   UNION ALL SELECT ID_ITEM, NAME, CASE WHEN EXISTS (SELECT 1 FROM MAPINFO_MAPCATALOG C WHERE C.TABLENAME = M.TABLENAME) THEN 2 ELSE 5 END,
     ID_FOLDER, TABLENAME FROM MAPMNGR_MAP M
   UNION ALL SELECT ID_ITEM, NAME, 3, ID_FOLDER, FILENAME FROM MAPMNGR_ITEMFILE;
+CREATE TRIGGER MAPMNGR_FOLDER_DEL BEFORE DELETE ON MAPMNGR_FOLDER
+  WHEN EXISTS (SELECT 1 FROM MAPMNGR_V_ITEM WHERE ID_FOLDER = OLD.ID_ITEM) BEGIN SELECT RAISE(ABORT, 'folder is not empty'); END;
 CREATE TABLE roads (id INTEGER PRIMARY KEY, name TEXT);
 INSERT INTO MAPINFO_MAPCATALOG VALUES ('OWNER', 'roads');";
 
@@ -109,6 +111,22 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES ('OWNER', 'roads');";
 
         IMapMngrProvider Prov { get { return MapMngrCtrl.Prov; } }
 
+        MbModel Model { get { return host.Model; } }
+
+        string LocalTab(string name)
+        {
+            string path = Path.Combine(dir, name + ".TAB");
+            File.WriteAllText(path, "!table\r\n!version 300\r\n!charset WindowsCyrillic\r\n\r\nDefinition Table\r\n  Fields 1\r\n    id Integer ;\r\n");
+            return path;
+        }
+
+        static string XWorText(string file)
+        {
+            var doc = new XmlDocument();
+            doc.Load(file);
+            return doc.DocumentElement[MapMngrConst.xml_WorNode].InnerText;
+        }
+
         [Fact]
         public void Catalogue_ConnectsAndBrowsesFoldersLazily()
         {
@@ -126,6 +144,132 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES ('OWNER', 'roads');";
             Pump(50);
             Assert.Equal("Район", Texts(projects.Nodes.Cast<TreeListNode>()));
             Assert.Empty(boxes);
+        }
+    
+        [Fact]
+        public void Folders_CreateMoveRenameDelete_BehindTheLicenceCheck()
+        {
+            // Limited mode (the licence library's answer here): nothing is written.
+            Assert.Equal(-1, new MiFolder(host).Insert(-1, "Папка"));
+            Assert.Empty(Prov.GetFolder(-1));
+
+            int a = Prov.PutFolder(null, -1, "А"), b = Prov.PutFolder(null, -1, "Б");
+            Assert.Equal(-1, Prov.PutFolder(null, -1, "А"));
+            Assert.Contains("уже существует", boxes.Single());
+            Assert.Equal(b, Prov.PutFolder(b, a, null));
+            Assert.Equal(b, Prov.PutFolder(b, null, "В"));
+            Assert.Equal("В", Prov.GetFolder(a).Single().Name);
+            Assert.False(Prov.DelFolder(a));
+            Assert.Contains("Удаление невозможно", boxes.Last());
+            Assert.True(Prov.DelFolder(b) && Prov.DelFolder(a));
+            Assert.Empty(Prov.GetFolder(-1));
+        }
+
+        [Fact]
+        public void Workspace_SavedAsXWor_StoredOpenedExportedReplaced()
+        {
+            string tab = LocalTab("Реки");
+            MiHost.MB.OpenTable(tab, "");
+            MiHost.MB.CreateMap("Реки");
+            var mw = new MiWor(host, MiHost.MiConnection, true);
+            string xwor = Path.Combine(dir, "session.xwor");
+            Assert.NotNull(mw.SaveWorkspaceAsXWor(xwor));
+            // The map's table is coded (local paths are coded only in Windows form, "C:\\..."; here they stay as they are).
+            Assert.Contains("%map \"Реки\" %", XWorText(xwor));
+            Assert.Equal(-1, mw.InsertXWor(new FileInfo(xwor), "Набор", -1));
+
+            int id = Prov.PutXWor(null, -1, "Набор", new FileInfo(xwor), false);
+            Assert.True(mw.LoadXWor(id));
+            Assert.Equal(new[] { "Реки", "Реки" }, Model.Windows.Where(w => w.Type == MbModel.WinMapper).Select(w => w.Tables.Single()));
+            FileInfo export = mw.DownloadFile(id, new DirectoryInfo(dir), "export.xwor");
+            Assert.Equal(File.ReadAllText(xwor), File.ReadAllText(export.FullName));
+
+            string wor = Path.Combine(dir, "other.wor");
+            File.WriteAllText(wor, "!Workspace\r\n!Version 950\r\nOpen Table \"" + tab + "\" As Притоки Interactive\r\nBrowse * From Притоки\r\n");
+            FileInfo other = mw.SaveWorAsXWor(new FileInfo(wor), Path.Combine(dir, "other.xwor"));
+            Assert.Equal(id, Prov.PutXWor(id, null, "Набор 2", other, null));
+            Assert.True(mw.LoadXWor(id));
+            Assert.Equal(new[] { "Притоки" }, Model.Windows.Last(w => w.Type == MbModel.WinBrowser).Tables);
+        }
+
+        [Fact]
+        public void MapWindow_SavedAsLayerGroup_OpensInANewMap()
+        {
+            MiHost.MB.OpenTable(LocalTab("Озёра"), "");
+            MiHost.MB.OpenTable(LocalTab("Реки"), "");
+            MiHost.MB.EvalCommand("Map From Реки, Озёра");
+            int win = Model.FrontWindow;
+            var mw = new MiWor(host, MiHost.MiConnection, true);
+            Assert.Equal(-1, mw.SaveWindowAsGroup(-1, "Группа", win));
+
+            int id = Prov.PutXWor(null, -1, "Группа", null, true);
+            Assert.Equal(id, mw.ReplaceGroupByWindow(id, "Группа", win));
+            Assert.Equal(MapMngrCtrl.ItemTypes.XGroup, Prov.GetFolder(-1).Single().ItemType);
+            Assert.True(mw.LoadGWor(id, true));
+            Assert.Equal(2, Model.Windows.Count);
+            Assert.Equal(new[] { "Реки", "Озёра" }, Model.Windows.Last().Tables);
+        }
+
+        [Theory]
+        [InlineData(MiTab.OpenTabType.Linked, "lnk")]
+        [InlineData(MiTab.OpenTabType.Registred, "reg")]
+        public void CatalogueTable_OpensFromTheDatabaseWithItsStoredMetadata(MiTab.OpenTabType how, string folder)
+        {
+            var mt = new MiTab(host, MiHost.MiConnection, true);
+            Assert.Equal(-1, mt.InsertMap(-1, "OWNER", "roads", "Дороги", false));
+            int id = Prov.PutMap(null, -1, "Дороги", "OWNER", "roads", "\"\\Theme\" = \"Дороги\"", false);
+            Assert.Equal(MapMngrCtrl.ItemTypes.Map, Prov.GetFolder(-1).Single().ItemType);
+
+            Assert.Equal("Дороги", mt.TableOpen(id, "", how, MiTab.OpenWindowType.NewWindow));
+            string path = Model.Table("Дороги").Path;
+            Assert.Equal(Path.Combine(MapMngrConst.dir.FullName, id.ToString(), folder, "Дороги.tab"), path);
+            Assert.Equal(new[] { "Дороги" }, Model.Windows.Single().Tables);
+            string tabText = File.ReadAllText(path);
+            Assert.Contains("\"\\Theme\" = \"Дороги\"", tabText);
+            Assert.Contains("\"\\DATALINK\\Query\" = \"Select *  From \"\"roads\"\"\"", tabText);
+            Assert.Empty(boxes);
+        }
+
+        [Fact]
+        public void FileSet_UploadedAndOpenedFromTheCache()
+        {
+            string tab = LocalTab("Озёра");
+            string dat = Path.Combine(dir, "Озёра.DAT");
+            File.WriteAllBytes(dat, new byte[] { 3, 1, 4, 1, 5 });
+            var mt = new MiTab(host, MiHost.MiConnection, true);
+            Assert.Equal(-1, mt.InsertSf(new[] { tab, dat }, tab, "Озёра", -1));
+
+            var files = new Dictionary<string, FileInfo> { { "Озёра.TAB", new FileInfo(tab) }, { "Озёра.DAT", new FileInfo(dat) } };
+            int id = Prov.PutFiles(null, -1, "Озёра", "Озёра.TAB", files, null, "");
+            Assert.Equal(MapMngrCtrl.ItemTypes.Files, Prov.GetFolder(-1).Single().ItemType);
+            Assert.Equal("Озёра", mt.TableOpen(id, "", MiTab.OpenTabType.OracleSaved, MiTab.OpenWindowType.List));
+            string cached = Path.Combine(MapMngrConst.dir.FullName, id.ToString(), "fil");
+            Assert.Equal(Path.Combine(cached, "Озёра.TAB"), Model.Table("Озёра").Path);
+            Assert.Equal(File.ReadAllBytes(dat), File.ReadAllBytes(Path.Combine(cached, "Озёра.DAT")));
+            Assert.Equal(MbModel.WinBrowser, Model.Windows.Single().Type);
+        }
+
+        [Fact]
+        public void TabMetadata_OnlyCatalogueTablesAreOffered_SavingIsBehindTheLicenceCheck()
+        {
+            var mt = new MiTab(host, MiHost.MiConnection, true);
+            int id = Prov.PutMap(null, -1, "Дороги", "OWNER", "roads", null, false);
+            mt.TableOpen(id, "", MiTab.OpenTabType.Linked, MiTab.OpenWindowType.Hidden);
+            string linked = Model.Table("Дороги").Path;
+            // Cache paths are recognised in Windows form (folders joined by "\\").
+            string dir_id = MapMngrConst.dir.FullName + "\\" + id + "\\";
+            Assert.Equal(id, mt.GetMapId(dir_id + "lnk\\Дороги.tab", MiTab.OpenTabType.ForEdit));
+            Assert.Equal(id, mt.GetMapId(dir_id + "reg\\Дороги.tab", MiTab.OpenTabType.ForEdit));
+            Assert.Equal(-1, mt.GetMapId(dir_id + "fil\\Дороги.tab", MiTab.OpenTabType.ForEdit));
+            Assert.Equal(-1, mt.GetMapId(LocalTab("Дороги"), MiTab.OpenTabType.ForEdit));
+            Assert.False(mt.PutMeta(linked));
+
+            // Behind the check: the stored metadata replaces all but the file's own keys on the next open.
+            Assert.Equal(id, Prov.PutMap(id, null, null, null, null, "\"\\Theme\" = \"Новая\"", null));
+            Assert.True(mt.WriteMetaToFile("\"\\Theme\" = \"Новая\"", linked));
+            string text = File.ReadAllText(linked);
+            Assert.Contains("\"\\Theme\" = \"Новая\"", text);
+            Assert.Contains("\"\\DATALINK\\Toolkit\" = \"FDO\"", text);
         }
     }
 }

@@ -140,24 +140,24 @@ namespace MapInfoHost
                 WriteServerTab(Int(m.Groups[2]), Unquote(m.Groups[4]), Unquote(m.Groups[3]), Unquote(m.Groups[5]), "ODBC");
                 return null;
             });
-            Statement(@"Map From ((?:\w+)(?:\s*,\s*\w+)*)", m =>
+            Statement(@"Map\s+From\s+(" + Name + @"(?:\s*,\s*" + Name + ")*)", m =>
             {
-                string[] tables = Regex.Split(m.Groups[1].Value, @"\s*,\s*").Select(t => Table(t).Name).ToArray();
+                string[] tables = Regex.Split(m.Groups[1].Value, @"\s*,\s*").Select(t => Table(Unname(t)).Name).ToArray();
                 OpenWindow(WinMapper, tables[0] + " Map", tables);
                 return null;
             });
-            Statement(@"Browse \* From (\w+)", m =>
+            Statement(@"Browse\s+\*\s+From\s+" + Name, m =>
             {
-                string t = Table(m.Groups[1].Value).Name;
+                string t = Table(Unname(m.Groups[1].Value)).Name;
                 OpenWindow(WinBrowser, t + " Browser", t);
                 return null;
             });
-            Statement(@"Add Map(?: Window (\d+))?( Auto)? Layer (\w+)", m =>
+            Statement(@"Add Map(?: Window (\d+))?( Auto)? Layer " + Name, m =>
             {
                 MbWindow w = Window(m.Groups[1].Success ? Int(m.Groups[1]) : FrontWindow);
                 if (w.Type != WinMapper)
                     throw new MbError(1121, "Window " + w.Id + " is not a Map window.");
-                w.Tables.Insert(0, Table(m.Groups[3].Value).Name);
+                w.Tables.Insert(0, Table(Unname(m.Groups[3].Value)).Name);
                 return null;
             });
             // Display settings of windows and layers: the model keeps none.
