@@ -152,7 +152,9 @@ namespace CopyPG
                                                     // The converter chosen by the target type name may
                                                     // throw for an unsupported type, which aborts the
                                                     // table.
-                                                    var v = t.Item2.Invoke(record_r[i++]);
+                                                    // NULL stays NULL: the converters do not take DBNull.
+                                                    var v = record_r[i] == DBNull.Value ? null : t.Item2.Invoke(record_r[i]);
+                                                    i++;
                                                     if (v == null || v == DBNull.Value)
                                                     {
                                                         writer.WriteNull();

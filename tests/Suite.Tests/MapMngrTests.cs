@@ -271,5 +271,69 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES ('OWNER', 'roads');";
             Assert.Contains("\"\\Theme\" = \"Новая\"", text);
             Assert.Contains("\"\\DATALINK\\Toolkit\" = \"FDO\"", text);
         }
+    
+        static T Call<T>(object o, string method)
+        {
+            return (T)o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, null);
+        }
+
+        static void Set(object o, string field, object value)
+        {
+            o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
+        }
+
+        [Fact]
+        public void DatabaseWizard_ReadsTheTerplanSQLite_CopiesItsRowsIntoPostgreSQL()
+        {
+            string src = Path.Combine(dir, "terplan.sqlite");
+            using (var cn = new SQLiteConnection(new SQLiteConnectionStringBuilder { DataSource = src }.ToString()))
+            {
+                cn.Open();
+                new SQLiteCommand(@"CREATE TABLE fdo_columns (f_table_name TEXT, f_column_name TEXT, fdo_data_type INTEGER, fdo_data_length INTEGER);
+CREATE TABLE geometry_columns (f_table_name TEXT, f_geometry_column TEXT, geometry_format TEXT, srid INTEGER);
+CREATE TABLE MAPINFO_MAPCATALOG (TABLENAME TEXT, SPATIALCOLUMN TEXT, COORDINATESYSTEM TEXT, SYMBOL TEXT, RENDITIONTYPE INTEGER, RENDITIONCOLUMN TEXT);
+CREATE TABLE zones (id INTEGER PRIMARY KEY, name TEXT, area REAL);
+INSERT INTO zones VALUES (1, 'Жилая', 12.5), (2, 'Промышленная', NULL), (3, NULL, 0.25);", cn).ExecuteNonQuery();
+            }
+            string schema = "tp" + Guid.NewGuid().ToString("N");
+            const string pg = "Host=localhost;Port=5432;Database=postgres;Username=postgres;Password=postgres";
+            using (var cn = new Npgsql.NpgsqlConnection(pg))
+            {
+                cn.Open();
+                new Npgsql.NpgsqlCommand("CREATE SCHEMA " + schema + "; CREATE TABLE " + schema + ".zones (id integer, name varchar(254), area float8)", cn).ExecuteNonQuery();
+                try
+                {
+                    using (var wiz = new MapMngr.CopyDB.WizCopyPG())
+                    {
+                        wiz.Show(); // loads CopyPG.dll from beside MapMngr.dll
+                        wiz.fName = src;
+                        Assert.True(Call<bool>(wiz, "LoadSqliteData"));
+                        Assert.Equal(new[] { "id", "name", "area" }, wiz.bd["zones"].Columns.Select(c => c.Key));
+                        Assert.Equal("id", wiz.bd["zones"].PK);
+
+                        // The PostgreSQL connection as the ODBC dialog gives it.
+                        var odbc = (RalveVio.Connection.ODBCConnect)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(RalveVio.Connection.ODBCConnect));
+                        foreach (var kv in new Dictionary<string, string> { { "ConnectionString", "DRIVER={PostgreSQL Unicode};SERVER=localhost;PORT=5432;DATABASE=postgres;UID=postgres;PWD=postgres" },
+                            { "ServerName", "localhost" }, { "DbName", "postgres" }, { "UserName", "postgres" } })
+                            typeof(RalveVio.Connection.ODBCConnect).GetProperty(kv.Key).SetValue(odbc, kv.Value);
+                        Set(wiz, "connect", odbc);
+                        Set(wiz, "terplan", schema);
+                        int errors = Call<int>(wiz, "UploadTerplanAsync");
+                        Assert.True(errors == 0, ((Control)wiz.GetType().GetField("txt_copy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wiz)).Text);
+                    }
+                    using (var r = new Npgsql.NpgsqlCommand("SELECT id, coalesce(name, '-'), coalesce(area, -1) FROM " + schema + ".zones ORDER BY id", cn).ExecuteReader())
+                    {
+                        var rows = new List<string>();
+                        while (r.Read())
+                            rows.Add(r.GetInt32(0) + " " + r.GetString(1) + " " + r.GetDouble(2).ToString(System.Globalization.CultureInfo.InvariantCulture));
+                        Assert.Equal(new[] { "1 Жилая 12.5", "2 Промышленная -1", "3 - 0.25" }, rows);
+                    }
+                }
+                finally
+                {
+                    new Npgsql.NpgsqlCommand("DROP SCHEMA " + schema + " CASCADE", cn).ExecuteNonQuery();
+                }
+            }
+        }
     }
 }
