@@ -100,3 +100,6 @@ int GetModuleFileName(void *hModule, char *name, int size)
     snprintf(name, size, "%s", info.dli_fname);
     return (int)strlen(name);
 }
+
+/* shell32 (MapMngr's FileIconLoader): the shell has no file-type icons here; the info block stays empty. */
+void *SHGetFileInfo(const char *path, unsigned attrs, void *psfi, unsigned cb, unsigned flags) { return NULL; }

@@ -1,8 +1,8 @@
 // Stands in for the MapBasic that the map catalogue (MapMngr) sends: opening, linking and registering
 // tables (.TAB files written as MapInfo writes them for a DBMS table), map and browser windows, workspaces
 // (Save Workspace As writes the session, Run Application runs a workspace's statements; the model keeps no
-// display settings, so Set statements change nothing), window and layer information, the table list and the
-// MBX procedure sp_getnexttablename.
+// display settings, so Set statements and sp_ShadeMeta change nothing), window and layer information, the table
+// list and the MBX procedures sp_getnexttablename and sp_ShadeMeta.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -225,6 +225,9 @@ namespace MapInfoHost
                     throw new MbError(1123, "Layer " + n + " is not in window " + w.Id + ".");
                 return m.Groups[3].Value == "1" ? (object)w.Tables[n - 1] : 0;
             });
+            // sp_ShadeMeta(t): the thematic shading kept in the table's metadata is display, which the model does not keep;
+            // the table must be open.
+            commands["sp_ShadeMeta"] = p => { Table(p[0]); return null; };
             // sp_getnexttablename(name): the name a table opened now under this name gets.
             commands["sp_getnexttablename"] = p =>
             {
