@@ -642,7 +642,7 @@ public class MiWor
 					if (int.TryParse(m.Groups["num"].Value, out n)){
 						string _name = mtab.GetNextTableName(RemoveTrailingQuotas(m.Groups["table"].Value));
 						if (tabs.ContainsKey(n)) 
-							return "";
+							return '"'+tabs[n]+'"';
 						tabs.Add(n, _name);
 						return '"'+_name+'"';
 					}

@@ -223,9 +223,7 @@ namespace MapMngr
                         name = rdr[1].ToString();
                         int blen = rdr.GetInt32(2);
                         
-                        // The stored name gets the .xwor extension here; the name column holds it
-                        // without one.
-                        return DownloadFile(di, name + ".xwor", pr, LabelText, rdr, 3, blen);
+                        return DownloadFile(di, FileName, pr, LabelText, rdr, 3, blen);
                     }
                 }
             }

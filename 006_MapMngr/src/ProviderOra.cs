@@ -244,9 +244,7 @@ namespace MapMngr
           Name = pName.Value.ToString();
           BData = (OracleBlob)pBData.Value;
         }
-        // The local file is always named after the NAME$ value plus ".xwor"; the FileName argument
-        // is not used.
-        return DownloadFile(di, Name + ".xwor", pr, LabelText, BData);
+        return DownloadFile(di, FileName, pr, LabelText, BData);
       }
       catch (OracleException Ex)
       {

@@ -193,6 +193,19 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES ('OWNER', 'roads');";
         }
 
         [Fact]
+        public void Workspace_SelectingIntoTheSameQueryTwice_Reloads()
+        {
+            string tab = LocalTab("Реки");
+            string wor = Path.Combine(dir, "select.wor");
+            File.WriteAllText(wor, "!Workspace\r\n!Version 950\r\nOpen Table \"" + tab + "\" As Реки Interactive\r\n" +
+                "Select * From Реки Into Выборка NoSelect\r\nSelect * From Реки Where id > 1 Into Выборка NoSelect\r\nBrowse * From Выборка\r\n");
+            var mw = new MiWor(host, MiHost.MiConnection, true);
+            FileInfo xwor = mw.SaveWorAsXWor(new FileInfo(wor), Path.Combine(dir, "select.xwor"));
+            Assert.True(mw.LoadXWor(xwor, new DirectoryInfo(dir), false));
+            Assert.Equal(new[] { "Выборка" }, Model.Windows.Single().Tables);
+        }
+
+        [Fact]
         public void MapWindow_SavedAsLayerGroup_OpensInANewMap()
         {
             MiHost.MB.OpenTable(LocalTab("Озёра"), "");

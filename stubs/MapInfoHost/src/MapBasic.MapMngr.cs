@@ -160,6 +160,16 @@ namespace MapInfoHost
                 w.Tables.Insert(0, Table(Unname(m.Groups[3].Value)).Name);
                 return null;
             });
+            // Select ... From t [Where ...] Into q [NoSelect]: the query table q (rows are not evaluated).
+            Statement(@"Select\s+.+?\s+From\s+" + Name + @"(?:\s+.*?)?\s+Into\s+(?!NoSelect\b)" + Name + @"(?:\s+NoSelect)?", m =>
+            {
+                Table(Unname(m.Groups[1].Value));
+                string q = Unname(m.Groups[2].Value);
+                Tables.RemoveAll(t => string.Equals(t.Name, q, StringComparison.OrdinalIgnoreCase));
+                Tables.Add(new MbTable { Name = q });
+                tableType[q] = 2;
+                return null;
+            });
             // Display settings of windows and layers: the model keeps none.
             Statement(@"Set (?:Map|Window|Legend)\b.*", m => null);
             Statement(@"Set ProgressBars (?:On|Off)", m => null);
