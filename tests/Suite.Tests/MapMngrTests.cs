@@ -348,5 +348,81 @@ INSERT INTO zones VALUES (1, 'Жилая', 12.5), (2, 'Промышленная'
                 }
             }
         }
+    
+        [Fact]
+        public void PostgreSqlCatalogue_SchemaFromTheWizard_KeepsFoldersWorkspacesMapsAndFiles()
+        {
+            string db = "mm" + Guid.NewGuid().ToString("N");
+            const string pg = "Host=localhost;Port=5432;Username=postgres;Password=postgres;Database=";
+            using (var cn = new Npgsql.NpgsqlConnection(pg + "postgres"))
+            {
+                cn.Open();
+                new Npgsql.NpgsqlCommand("CREATE DATABASE " + db, cn).ExecuteNonQuery();
+            }
+            try
+            {
+                // What the wizard's earlier steps make: the MapInfo catalogue, the roles and the MAPMNGR schema.
+                using (var cn = new Npgsql.NpgsqlConnection(pg + db))
+                {
+                    cn.Open();
+                    new Npgsql.NpgsqlCommand(@"CREATE SCHEMA mapinfo; CREATE TABLE mapinfo.mapinfo_mapcatalog (ownername varchar, tablename varchar);
+INSERT INTO mapinfo.mapinfo_mapcatalog VALUES ('terplan', 'roads'); CREATE SCHEMA ""MAPMNGR"";
+DO $$ BEGIN IF NOT EXISTS (SELECT FROM pg_roles WHERE rolname = 'TERPLAN_USER') THEN CREATE ROLE ""TERPLAN_USER""; END IF;
+IF NOT EXISTS (SELECT FROM pg_roles WHERE rolname = 'TERPLAN_ADMIN') THEN CREATE ROLE ""TERPLAN_ADMIN""; END IF; END $$", cn).ExecuteNonQuery();
+                }
+                string odbc = "DRIVER={PostgreSQL Unicode};SERVER=localhost;PORT=5432;DATABASE=" + db + ";UID=postgres;PWD=postgres";
+                using (var wiz = new MapMngr.CopyDB.WizCopyPG())
+                {
+                    var connect = (RalveVio.Connection.ODBCConnect)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(RalveVio.Connection.ODBCConnect));
+                    typeof(RalveVio.Connection.ODBCConnect).GetProperty("ConnectionString").SetValue(connect, odbc);
+                    Set(wiz, "connect", connect);
+                    Set(wiz, "terplan", "terplan");
+                    Assert.True(Call<bool>(wiz, "CreateMapMngrDB"));
+                }
+
+                using (var cn = new System.Data.Odbc.OdbcConnection(odbc))
+                {
+                    cn.Open();
+                    var prov = (IMapMngrProvider)Activator.CreateInstance(typeof(MapMngrCtrl).Assembly.GetType("MapMngr.ProviderPgSql"), cn, host);
+                    Assert.False(prov.TestProvider()); // the licence library allows no database
+
+                    int folder = prov.PutFolder(null, -1, "Папка");
+                    Assert.Equal(-1, prov.PutFolder(null, -1, "Папка"));
+                    string xwor = Path.Combine(dir, "set.xwor");
+                    File.WriteAllText(xwor, "<WORX><XWOR>Map From Реки</XWOR></WORX>");
+                    int set = prov.PutXWor(null, folder, "Набор", new FileInfo(xwor), false);
+                    int map = prov.PutMap(null, -1, "Дороги", "terplan", "roads", "\"\\Theme\" = \"1\"", false);
+                    var files = new Dictionary<string, FileInfo> { { "Реки.TAB", new FileInfo(LocalTab("Реки")) }, { "x.DAT", new FileInfo(xwor) } };
+                    var pr = new Progress("Загрузка", 100);
+                    int fs = prov.PutFiles(null, folder, "Файлы", "Реки.TAB", files, pr, "");
+
+                    Assert.Equal("Папка 0 True, Дороги 2 False", string.Join(", ", prov.GetFolder(null).Select(i => i.Name + " " + (int)i.ItemType + " " + i.HasChildren)));
+                    Assert.Equal(new[] { set, fs }, prov.GetFolder(folder).Select(i => i.ID_Item));
+                    bool isGroup;
+                    var back = new DirectoryInfo(Path.Combine(dir, "back"));
+                    back.Create();
+                    Assert.Equal(File.ReadAllText(xwor), File.ReadAllText(prov.GetXWor(pr, null, back, "set.xwor", set, out isGroup).FullName));
+                    Assert.False(isGroup);
+                    int f; string name, owner, table, meta; bool autoKey;
+                    Assert.True(prov.GetMap(map, out f, out name, out owner, out table, out meta, out autoKey));
+                    Assert.Equal("Дороги terplan roads \"\\Theme\" = \"1\"", string.Join(" ", name, owner, table, meta));
+                    Assert.Equal("Реки.TAB", prov.GetFiles(pr, null, back, fs).Name);
+                    Assert.Equal(File.ReadAllText(xwor), File.ReadAllText(Path.Combine(back.FullName, "x.DAT")));
+
+                    Assert.False(prov.DelFolder(folder));
+                    Assert.True(prov.DelXWor(set) && prov.DelFiles(fs) && prov.DelFolder(folder));
+                    Assert.Equal(new[] { "Дороги" }, prov.GetFolder(null).Select(i => i.Name));
+                }
+            }
+            finally
+            {
+                System.Data.Odbc.OdbcConnection.ReleaseObjectPool();
+                using (var cn = new Npgsql.NpgsqlConnection(pg + "postgres"))
+                {
+                    cn.Open();
+                    new Npgsql.NpgsqlCommand("DROP DATABASE " + db + " WITH (FORCE)", cn).ExecuteNonQuery();
+                }
+            }
+        }
     }
 }
