@@ -17,6 +17,8 @@ using Res = SmartPanelsRes.Properties.Resources;
 
 namespace Suite.Tests
 {
+    using MiTab = MapMngr.MiTab;
+
     /// <summary>The map catalogue (MapMngr) in the stand-in host, on a SQLite catalogue database.</summary>
     public class MapMngrTests : IDisposable
     {

@@ -1,19 +1,17 @@
-// Stand-in for DevExpress.XtraBars.BarItem, BarButtonItem, BarSubItem, BarEditItem, BarItemLink, LinkPersistInfo
-// and ItemClickEventArgs: each link of an item becomes a Windows Forms ToolStrip item (a button on a bar, a menu
-// item in a popup or submenu) that follows the item's Enabled/Visibility and raises its ItemClick.
+// Stand-in for DevExpress.XtraBars.BarItem, BarButtonItem, BarSubItem, BarShortcut, BarItemLink and
+// ItemClickEventArgs: a command with caption, image index, enabled state and shortcut, shown by the
+// ribbon, menus and popup menus as tool strip items (its links) that follow its state and raise
+// ItemClick.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using DevExpress.Utils;
-using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraBars.Ribbon;
 
 namespace DevExpress.XtraBars
 {
-    public enum BarItemLinkAlignment { Default, Left, Right }
-    public enum BarItemPaintStyle { Standard, Caption, CaptionInMenu, CaptionGlyph }
-    public enum BarItemVisibility { Always, Never, OnlyInCustomizing, OnlyInRuntime }
-    public enum BarLinkUserDefines { None, Caption, Glyph, PaintStyle }
+    public enum MenuDrawMode { Default, LargeImagesText, SmallImagesText }
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
 
@@ -24,97 +22,110 @@ namespace DevExpress.XtraBars
         public BarItemLink Link { get; }
     }
 
-    public class BarItemImageOptions
+    public class BarShortcut
     {
-        public int ImageIndex { get; set; } = -1;
+        public BarShortcut(Keys key) { Key = key; }
+        public Keys Key { get; }
     }
 
-    public class BarItemLink
+    /// <summary>The image of an item from the DevExpress image gallery; the stand-in has no gallery.</summary>
+    public class ImageUri
     {
-        internal BarItemLink(BarItem item, ToolStripItem toolItem) { Item = item; ToolItem = toolItem; }
-        public BarItem Item { get; }
-        internal ToolStripItem ToolItem { get; }
+        public string Uri { get; set; }
+    }
 
-        public void Focus()
+    /// <summary>One place where an item is shown: a tool strip item.</summary>
+    public partial class BarItemLink
+    {
+        internal BarItemLink(BarItem item, ToolStripItem strip) { Item = item; StripItem = strip; }
+        public BarItem Item { get; }
+        internal ToolStripItem StripItem { get; }
+
+        public Rectangle ScreenBounds
         {
-            var host = ToolItem as ToolStripControlHost;
-            if (host != null)
-                host.Control.Focus();
-            else
-                ToolItem.Select();
+            get
+            {
+                var owner = StripItem.Owner;
+                if (owner == null || !owner.IsHandleCreated)
+                    return Rectangle.Empty;
+                return owner.RectangleToScreen(StripItem.Bounds);
+            }
         }
     }
 
-    public class LinkPersistInfo
+    public partial class BarItem : Component
     {
-        public LinkPersistInfo(BarItem item) : this(item, false) { }
-        public LinkPersistInfo(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; }
-        public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, BarItemPaintStyle paintStyle)
-        {
-            Item = item;
-            PaintStyle = paintStyle;
-        }
-
-        public BarItem Item { get; }
-        public bool BeginGroup { get; }
-        public BarItemPaintStyle PaintStyle { get; }
-    }
-
-    public class BarItem : System.ComponentModel.Component
-    {
+        string caption;
         bool enabled = true;
-        BarItemVisibility visibility;
+        internal readonly List<BarItemLink> links = new List<BarItemLink>();
 
-        public string Caption { get; set; }
+        public string Caption { get { return caption; } set { caption = value; Update(); } }
+        public bool Enabled { get { return enabled; } set { enabled = value; Update(); } }
+        public string Description { get; set; }
+        public string Hint { get; set; }
         public int Id { get; set; }
         public string Name { get; set; }
-        public string Hint { get; set; }
-        public string Description { get; set; }
-        public Guid CategoryGuid { get; set; }
-        public BarItemLinkAlignment Alignment { get; set; }
-        public BarItemImageOptions ImageOptions { get; } = new BarItemImageOptions();
-        public int ImageIndex { get { return ImageOptions.ImageIndex; } set { ImageOptions.ImageIndex = value; } }
-        public KeyShortcut ItemShortcut { get; set; }
-        public List<BarItemLink> Links { get; } = new List<BarItemLink>();
+        public int ImageIndex { get; set; } = -1;
+        public int LargeImageIndex { get; set; } = -1;
+        public ImageUri ImageUri { get; } = new ImageUri();
+        public BarShortcut ItemShortcut { get; set; }
+        public bool CausesValidation { get; set; }
+        public RibbonItemStyles RibbonStyle { get; set; }
+        public IList<BarItemLink> Links => links;
 
         public event ItemClickEventHandler ItemClick;
 
-        public bool Enabled
+        /// <summary>Runs the item's command as a click on it does.</summary>
+        public void PerformClick()
         {
-            get { return enabled; }
-            set { enabled = value; foreach (BarItemLink l in Links) l.ToolItem.Enabled = value; }
+            if (enabled)
+                ItemClick?.Invoke(this, new ItemClickEventArgs(this, links.Count > 0 ? links[0] : null));
         }
 
-        public BarItemVisibility Visibility
+        /// <summary>Makes a tool strip item that shows this item; images from the given list.</summary>
+        internal ToolStripItem CreateLink(Utils.ImageCollection images, bool large)
         {
-            get { return visibility; }
-            set { visibility = value; foreach (BarItemLink l in Links) l.ToolItem.Available = value != BarItemVisibility.Never; }
+            var strip = new ToolStripButton();
+            var link = new BarItemLink(this, strip);
+            strip.Tag = images;
+            if (large) {
+                strip.TextImageRelation = TextImageRelation.ImageAboveText;
+                strip.ImageScaling = ToolStripItemImageScaling.None;
+            }
+            strip.Click += (s, e) => { if (enabled) ItemClick?.Invoke(this, new ItemClickEventArgs(this, link)); };
+            links.Add(link);
+            Update(link, large);
+            return strip;
         }
 
-        public void PerformClick() { OnClick(Links.Count > 0 ? Links[0] : null); }
-
-        internal void OnClick(BarItemLink link) { ItemClick?.Invoke(this, new ItemClickEventArgs(this, link)); }
-
-        /// <summary>A new Windows Forms item for one more link of this item (on a bar or in a menu).</summary>
-        internal ToolStripItem CreateToolItem(BarManager manager, bool onBar)
+        internal virtual ToolStripMenuItem CreateMenuLink(Utils.ImageCollection images)
         {
-            ToolStripItem ti = CreateToolItemCore(manager, onBar);
-            ti.Text = Caption;
-            ti.ToolTipText = Hint ?? Caption;
-            ti.Image = manager?.GetImage(ImageIndex);
-            if (onBar && ti.Image != null && !(this is BarSubItem))
-                ti.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            ti.Enabled = enabled;
-            ti.Available = visibility != BarItemVisibility.Never;
-            var link = new BarItemLink(this, ti);
-            Links.Add(link);
-            ti.Click += (s, e) => OnClick(link);
-            return ti;
+            var strip = new ToolStripMenuItem();
+            var link = new BarItemLink(this, strip);
+            strip.Tag = images;
+            strip.Click += (s, e) => { if (enabled) ItemClick?.Invoke(this, new ItemClickEventArgs(this, link)); };
+            if (ItemShortcut != null && ItemShortcut.Key != Keys.None)
+                strip.ShortcutKeyDisplayString = new KeysConverter().ConvertToString(ItemShortcut.Key);
+            links.Add(link);
+            Update(link, false);
+            return strip;
         }
 
-        internal virtual ToolStripItem CreateToolItemCore(BarManager manager, bool onBar)
+        void Update()
         {
-            return onBar ? (ToolStripItem)new ToolStripButton() : new ToolStripMenuItem();
+            foreach (var l in links)
+                Update(l, l.StripItem.TextImageRelation == TextImageRelation.ImageAboveText);
+        }
+
+        void Update(BarItemLink l, bool large)
+        {
+            l.StripItem.Text = caption;
+            l.StripItem.Enabled = enabled;
+            l.StripItem.ToolTipText = Hint ?? caption;
+            var images = l.StripItem.Tag as Utils.ImageCollection;
+            int ix = large ? LargeImageIndex : ImageIndex;
+            if (images != null && ix >= 0 && ix < images.Images.Count)
+                l.StripItem.Image = images.Images[ix];
         }
     }
 
@@ -122,28 +133,27 @@ namespace DevExpress.XtraBars
     {
     }
 
-    public class BarSubItem : BarItem
+    public partial class BarSubItem : BarItem
     {
-        public List<LinkPersistInfo> LinksPersistInfo { get; } = new List<LinkPersistInfo>();
-
-        internal override ToolStripItem CreateToolItemCore(BarManager manager, bool onBar)
-        {
-            ToolStripDropDownItem ti = onBar ? (ToolStripDropDownItem)new ToolStripDropDownButton() : new ToolStripMenuItem();
-            PopupMenu.AddLinks(ti.DropDownItems, LinksPersistInfo, manager);
-            return ti;
-        }
     }
 
-    public class BarEditItem : BarItem
+    /// <summary>Links of items in a ribbon group, a menu or a popup menu, in order; a true beginGroup
+    /// puts a separator before the item.</summary>
+    public class BarItemLinkCollection
     {
-        public RepositoryItem Edit { get; set; }
-        public bool AutoFillWidth { get; set; }
+        internal readonly List<Tuple<BarItem, bool>> items = new List<Tuple<BarItem, bool>>();
 
-        internal override ToolStripItem CreateToolItemCore(BarManager manager, bool onBar)
+        public void Add(BarItem item) { Add(item, false); }
+        public void Add(BarItem item, bool beginGroup) { items.Add(Tuple.Create(item, beginGroup)); }
+
+        /// <summary>Fills a menu with links of the items.</summary>
+        internal void FillMenu(ToolStripItemCollection target, Utils.ImageCollection images)
         {
-            var box = new ToolStripTextBox { AutoSize = !AutoFillWidth, Width = 200 };
-            (Edit as RepositoryItemButtonEdit)?.Attach(box.TextBox);
-            return box;
+            foreach (var t in items) {
+                if (t.Item2 && target.Count > 0)
+                    target.Add(new ToolStripSeparator());
+                target.Add(t.Item1.CreateMenuLink(images));
+            }
         }
     }
 }

@@ -28,11 +28,6 @@ namespace DevExpress.XtraBars
         public int MaxItemId { get; set; }
         public bool AllowCustomization { get; set; }
 
-        internal Image GetImage(int index)
-        {
-            var images = (Images as ImageCollection)?.Images;
-            return images != null && index >= 0 && index < images.Count ? images[index] : null;
-        }
 
         public void BeginInit() { }
 
