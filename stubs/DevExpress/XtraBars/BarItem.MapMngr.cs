@@ -1,19 +1,59 @@
-// Stand-in for the DevExpress.XtraBars members of bar items that MapMngr's bars and popup menus use: links kept
-// by the designer (LinkPersistInfo), the item's category, alignment, visibility and image options, sub-items
-// showing their links as a drop-down (on a bar) or a submenu, an edit item (a text box on a bar), the bar
-// manager of a popup menu, and focusing a link.
+// Stand-in for the DevExpress.XtraBars members that MapMngr's bars and popup menus use: the bar manager made in a
+// container with its items, categories and repository items; a bar's designer links (LinkPersistInfo) and
+// visibility; an item's category, visibility and image options; sub-items shown as submenus in a popup menu; an
+// edit item (a text box on a bar); the bar manager and designer links of a popup menu; focusing a link.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraBars
 {
-    public enum BarItemLinkAlignment { Default, Left, Right }
-    public enum BarItemPaintStyle { Standard, Caption, CaptionInMenu, CaptionGlyph }
     public enum BarItemVisibility { Always, Never, OnlyInCustomizing, OnlyInRuntime }
     public enum BarLinkUserDefines { None, Caption, Glyph, PaintStyle }
+
+    public partial class BarManager
+    {
+        public BarManager(IContainer container) : this() { container?.Add(this); }
+
+        public List<BarManagerCategory> Categories { get; } = new List<BarManagerCategory>();
+        public List<BarItem> Items { get; } = new List<BarItem>();
+        public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();
+    }
+
+    public class BarManagerCategory
+    {
+        public BarManagerCategory(string name, Guid guid) { Name = name; Guid = guid; }
+        public string Name { get; }
+        public Guid Guid { get; }
+    }
+
+    public partial class BarDockControl
+    {
+        public BarManager Manager { get; set; }
+    }
+
+    public partial class OptionsBar
+    {
+        public bool AllowQuickCustomization { get; set; } = true;
+        public bool DisableClose { get; set; }
+    }
+
+    public partial class Bar
+    {
+        bool visible = true;
+
+        /// <summary>The designer's links of the bar's items.</summary>
+        public LinkPersistInfoCollection LinksPersistInfo { get { return new LinkPersistInfoCollection(ItemLinks); } }
+
+        public bool Visible
+        {
+            get { return visible; }
+            set { visible = value; Manager?.Rebuild(); }
+        }
+    }
 
     public class BarItemImageOptions
     {
@@ -22,7 +62,8 @@ namespace DevExpress.XtraBars
         public int ImageIndex { get { return item.ImageIndex; } set { item.ImageIndex = value; } }
     }
 
-    /// <summary>A link of an item on a bar or in a menu as the designer keeps it; beginGroup puts a separator before it.</summary>
+    /// <summary>A link of an item on a bar or in a menu as the designer keeps it; beginGroup puts a separator before
+    /// it; a paint style given with it becomes the item's.</summary>
     public class LinkPersistInfo
     {
         public LinkPersistInfo(BarItem item) : this(item, false) { }
@@ -30,12 +71,23 @@ namespace DevExpress.XtraBars
         public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, BarItemPaintStyle paintStyle)
         {
             Item = item;
-            PaintStyle = paintStyle;
+            item.PaintStyle = paintStyle;
         }
 
         public BarItem Item { get; }
         public bool BeginGroup { get; }
-        public BarItemPaintStyle PaintStyle { get; }
+    }
+
+    public class LinkPersistInfoCollection
+    {
+        readonly BarItemLinkCollection links;
+        internal LinkPersistInfoCollection(BarItemLinkCollection links) { this.links = links; }
+
+        public void AddRange(LinkPersistInfo[] infos)
+        {
+            foreach (LinkPersistInfo info in infos)
+                links.Add(info.Item, info.BeginGroup);
+        }
     }
 
     public partial class BarItemLink
@@ -56,7 +108,6 @@ namespace DevExpress.XtraBars
         BarItemImageOptions imageOptions;
 
         public Guid CategoryGuid { get; set; }
-        public BarItemLinkAlignment Alignment { get; set; }
         public BarItemImageOptions ImageOptions { get { return imageOptions ?? (imageOptions = new BarItemImageOptions(this)); } }
 
         public BarItemVisibility Visibility
@@ -69,57 +120,19 @@ namespace DevExpress.XtraBars
                     l.StripItem.Available = value != BarItemVisibility.Never;
             }
         }
-
-        /// <summary>A new tool strip item for one more link of this item, on a bar or in a menu.</summary>
-        internal ToolStripItem CreateToolItem(BarManager manager, bool onBar)
-        {
-            var images = manager?.Images as ImageCollection;
-            ToolStripItem ti = onBar ? CreateBarLink(images) : CreateMenuLink(images);
-            ti.Available = visibility != BarItemVisibility.Never;
-            return ti;
-        }
-
-        internal virtual ToolStripItem CreateBarLink(ImageCollection images)
-        {
-            return CreateLink(images, false);
-        }
-
-        /// <summary>Keeps a tool strip item that a kind of item made itself as one more link of it.</summary>
-        internal ToolStripItem AddLink(ToolStripItem strip, ImageCollection images)
-        {
-            var link = new BarItemLink(this, strip);
-            strip.Tag = images;
-            links.Add(link);
-            Update(link, false);
-            return strip;
-        }
     }
 
     public partial class BarSubItem
     {
-        public List<LinkPersistInfo> LinksPersistInfo { get; } = new List<LinkPersistInfo>();
+        /// <summary>The designer's links of the submenu.</summary>
+        public LinkPersistInfoCollection LinksPersistInfo { get { return new LinkPersistInfoCollection(ItemLinks); } }
 
-        internal override ToolStripItem CreateBarLink(ImageCollection images)
-        {
-            var button = new ToolStripDropDownButton();
-            Fill(button.DropDownItems, images);
-            return AddLink(button, images);
-        }
-
+        /// <summary>In a popup menu the sub-item is a submenu of its links.</summary>
         internal override ToolStripMenuItem CreateMenuLink(ImageCollection images)
         {
             ToolStripMenuItem item = base.CreateMenuLink(images);
-            Fill(item.DropDownItems, images);
+            ItemLinks.FillMenu(item.DropDownItems, images);
             return item;
-        }
-
-        void Fill(ToolStripItemCollection items, ImageCollection images)
-        {
-            foreach (LinkPersistInfo info in LinksPersistInfo) {
-                if (info.BeginGroup && items.Count > 0)
-                    items.Add(new ToolStripSeparator());
-                items.Add(info.Item.CreateMenuLink(images));
-            }
         }
     }
 
@@ -128,12 +141,11 @@ namespace DevExpress.XtraBars
         public RepositoryItem Edit { get; set; }
         public bool AutoFillWidth { get; set; }
 
-        internal override ToolStripItem CreateBarLink(ImageCollection images)
+        protected override ToolStripItem NewView()
         {
             var box = new ToolStripTextBox { AutoSize = !AutoFillWidth, Width = 200 };
             (Edit as RepositoryItemButtonEdit)?.Attach(box.TextBox);
-            AddLink(box, images);
-            box.Text = "";
+            box.TextChanged += (s, e) => { };
             return box;
         }
     }
@@ -144,17 +156,5 @@ namespace DevExpress.XtraBars
 
         /// <summary>The designer's links: each becomes a link of the menu.</summary>
         public LinkPersistInfoCollection LinksPersistInfo { get { return new LinkPersistInfoCollection(ItemLinks); } }
-    }
-
-    public class LinkPersistInfoCollection
-    {
-        readonly BarItemLinkCollection links;
-        internal LinkPersistInfoCollection(BarItemLinkCollection links) { this.links = links; }
-
-        public void AddRange(LinkPersistInfo[] infos)
-        {
-            foreach (LinkPersistInfo info in infos)
-                links.Add(info.Item, info.BeginGroup);
-        }
     }
 }

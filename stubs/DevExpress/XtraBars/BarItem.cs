@@ -129,7 +129,7 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class BarButtonItem : BarItem
+    public partial class BarButtonItem : BarItem
     {
     }
 
@@ -139,12 +139,12 @@ namespace DevExpress.XtraBars
 
     /// <summary>Links of items in a ribbon group, a menu or a popup menu, in order; a true beginGroup
     /// puts a separator before the item.</summary>
-    public class BarItemLinkCollection
+    public partial class BarItemLinkCollection
     {
         internal readonly List<Tuple<BarItem, bool>> items = new List<Tuple<BarItem, bool>>();
 
-        public void Add(BarItem item) { Add(item, false); }
-        public void Add(BarItem item, bool beginGroup) { items.Add(Tuple.Create(item, beginGroup)); }
+        public BarItemLink Add(BarItem item) { return Add(item, false); }
+        public BarItemLink Add(BarItem item, bool beginGroup) { return Insert(items.Count, item, beginGroup); }
 
         /// <summary>Fills a menu with links of the items.</summary>
         internal void FillMenu(ToolStripItemCollection target, Utils.ImageCollection images)

@@ -1,105 +1,81 @@
-// Stand-in for DevExpress.XtraBars.BarManager, Bar, BarDockControl and BarManagerCategory: the manager
-// builds one Windows Forms ToolStrip per visible bar (its links in order, right-aligned links at the right end)
-// inside the top bar dock control of its form, when its initialisation ends; hiding a bar hides its strip.
-using System;
+// Stand-in for DevExpress.XtraBars.BarManager and BarDockControl: the toolbars of a form or user
+// control. Each visible Bar is shown as a Windows Forms ToolStrip inside the dock control of its side (by
+// row); the toolbars are built again after EndInit/EndUpdate and whenever their links or visibility change.
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
-using DevExpress.Utils;
-using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraBars
 {
-    public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
-
-    public class BarManager : Component, ISupportInitialize
+    public partial class BarManager : Component, ISupportInitialize
     {
-        public BarManager() { }
-        public BarManager(IContainer container) { container?.Add(this); }
+        int updateCount;
 
-        public List<Bar> Bars { get; } = new List<Bar>();
-        public List<BarManagerCategory> Categories { get; } = new List<BarManagerCategory>();
+        public BarManager()
+        {
+            Bars = new BarCollection(this);
+        }
+
+        public bool AllowCustomization { get; set; }
+        public bool AllowMoveBarOnToolbar { get; set; }
+        public bool AllowQuickCustomization { get; set; }
+        public bool AllowShowToolbarsPopup { get; set; }
+        public BarCollection Bars { get; }
         public List<BarDockControl> DockControls { get; } = new List<BarDockControl>();
-        public List<BarItem> Items { get; } = new List<BarItem>();
-        public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();
         public Control Form { get; set; }
         public object Images { get; set; }
         public int MaxItemId { get; set; }
-        public bool AllowCustomization { get; set; }
 
+        public void BeginInit() { BeginUpdate(); }
+        public void EndInit() { EndUpdate(); }
+        public void BeginUpdate() { updateCount++; }
 
-        public void BeginInit() { }
-
-        public void EndInit()
+        public void EndUpdate()
         {
-            BarDockControl top = DockControls.Find(d => d.Dock == DockStyle.Top);
-            if (top == null)
+            if (updateCount > 0 && --updateCount == 0)
+                Rebuild();
+        }
+
+        internal void Rebuild()
+        {
+            if (updateCount > 0)
                 return;
-            top.Controls.Clear();
-            var bars = new List<Bar>(Bars);
-            bars.Sort((a, b) => b.DockRow.CompareTo(a.DockRow));
-            foreach (Bar bar in bars)
-                if (bar.DockStyle == BarDockStyle.Top)
-                    top.Controls.Add(bar.CreateStrip(this));
+            foreach (var dock in DockControls)
+                dock.Show(Bars.Where(b => b.Visible && (DockStyle)b.DockStyle == dock.Dock).OrderBy(b => b.DockRow).Select(b => b.CreateToolStrip()).ToList());
         }
     }
 
-    public class BarManagerCategory
+    public class BarCollection : List<Bar>
     {
-        public BarManagerCategory(string name, Guid guid) { Name = name; Guid = guid; }
-        public string Name { get; }
-        public Guid Guid { get; }
-    }
+        readonly BarManager manager;
 
-    public class BarOptions
-    {
-        public bool AllowQuickCustomization { get; set; }
-        public bool DisableClose { get; set; }
-        public bool DrawDragBorder { get; set; }
-        public bool UseWholeRow { get; set; }
-    }
-
-    public class Bar
-    {
-        ToolStrip strip;
-        bool visible = true;
-
-        public string BarName { get; set; }
-        public string Text { get; set; }
-        public int DockCol { get; set; }
-        public int DockRow { get; set; }
-        public BarDockStyle DockStyle { get; set; }
-        public BarOptions OptionsBar { get; } = new BarOptions();
-        public List<LinkPersistInfo> LinksPersistInfo { get; } = new List<LinkPersistInfo>();
-
-        public bool Visible
+        internal BarCollection(BarManager manager)
         {
-            get { return visible; }
-            set { visible = value; if (strip != null) strip.Visible = value; }
+            this.manager = manager;
         }
 
-        internal ToolStrip CreateStrip(BarManager manager)
+        public new void AddRange(IEnumerable<Bar> bars)
         {
-            strip = new ToolStrip { Dock = System.Windows.Forms.DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden, Text = Text, Visible = visible };
-            foreach (LinkPersistInfo info in LinksPersistInfo) {
-                if (info.BeginGroup && strip.Items.Count > 0)
-                    strip.Items.Add(new ToolStripSeparator());
-                ToolStripItem ti = info.Item.CreateToolItem(manager, true);
-                if (info.Item.Alignment == BarItemLinkAlignment.Right)
-                    ti.Alignment = ToolStripItemAlignment.Right;
-                if (info.PaintStyle == BarItemPaintStyle.CaptionGlyph)
-                    ti.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
-                strip.Items.Add(ti);
+            foreach (var bar in bars) {
+                bar.Manager = manager;
+                Add(bar);
             }
-            return strip;
         }
     }
 
-    /// <summary>The strip of a form side on which the manager puts its bars.</summary>
-    public class BarDockControl : Panel
+    public partial class BarDockControl : Panel
     {
-        public BarDockControl() { AutoSize = true; AutoSizeMode = AutoSizeMode.GrowAndShrink; }
-        public BarManager Manager { get; set; }
+        /// <summary>Shows the toolbars of this side, the first row on top.</summary>
+        internal void Show(IList<ToolStrip> strips)
+        {
+            foreach (Control c in Controls.Cast<Control>().ToList())
+                c.Dispose();
+            foreach (var strip in strips.Reverse()) {
+                strip.Dock = DockStyle.Top;
+                Controls.Add(strip);
+            }
+            Height = strips.Sum(s => s.PreferredSize.Height);
+        }
     }
 }

@@ -12,9 +12,9 @@ namespace DevExpress.XtraEditors.Repository
 {
     public partial class RepositoryItemComboBox : RepositoryItem
     {
-        internal RepositoryItemComboBox(ComboBox owner) { Items = owner.Items; }
+        internal RepositoryItemComboBox(ComboBox owner) { this.owner = owner; Items = new ComboBoxItemCollection(owner, this); }
 
-        public ComboBox.ObjectCollection Items { get; }
+        public ComboBoxItemCollection Items { get; }
         public TextEditStyles TextEditStyle { get; set; }
     }
 }
@@ -41,9 +41,9 @@ namespace DevExpress.XtraEditors
         public event EventHandler EditValueChanged;
         public event ButtonPressedEventHandler ButtonClick;
 
-        public int SelectedIndex { get { return combo.SelectedIndex; } set { combo.SelectedIndex = value; } }
-        public object SelectedItem { get { return combo.SelectedItem; } set { combo.SelectedItem = value; } }
-        public object EditValue { get { return value; } set { combo.SelectedItem = value; } }
+        public int SelectedIndex { get { return combo.SelectedIndex; } set { InCode(() => combo.SelectedIndex = value); } }
+        public object SelectedItem { get { return combo.SelectedItem; } set { InCode(() => combo.SelectedItem = value); } }
+        public object EditValue { get { return value; } set { InCode(() => combo.SelectedItem = value); } }
 
         /// <summary>The selected item's text; setting null or empty clears the choice.</summary>
         public override string Text
@@ -52,9 +52,9 @@ namespace DevExpress.XtraEditors
             set
             {
                 if (string.IsNullOrEmpty(value))
-                    combo.SelectedIndex = -1;
+                    InCode(() => combo.SelectedIndex = -1);
                 else
-                    combo.SelectedItem = value;
+                    InCode(() => combo.SelectedItem = value);
             }
         }
 

@@ -1,7 +1,7 @@
 // Stand-ins for the DevExpress.XtraEditors editors that MapMngr's dialogs use, each over the Windows Forms
-// control of the same kind: CheckEdit (CheckBox), RadioGroup (radio buttons stacked in a panel, EditValue is
+// control of the same kind: RadioGroup (radio buttons stacked in a panel, EditValue is
 // the chosen item's value), LookUpEdit (drop-down list over Properties.DataSource, EditValue is the chosen
-// value), ListBoxControl (ListBox); and ComboBoxEdit's ToolTip, SelectedIndexChanged and Properties.Sorted.
+// value), ListBoxControl (ListBox); ComboBoxEdit.ToolTip; CheckEdit's Properties initialised by the designer.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,15 +13,6 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-    public class CheckEdit : CheckBox
-    {
-        public CheckEdit() { Properties = new RepositoryItemCheckEdit(this); }
-
-        public RepositoryItemCheckEdit Properties { get; }
-
-        public object EditValue { get { return Checked; } set { Checked = Convert.ToBoolean(value); } }
-    }
-
     public class RadioGroup : Panel
     {
         object value;
@@ -62,18 +53,12 @@ namespace DevExpress.XtraEditors
         readonly ToolTip tip = new ToolTip();
 
         public string ToolTip { get { return tip.GetToolTip(combo); } set { tip.SetToolTip(combo, value); } }
+    }
 
-        public event EventHandler SelectedIndexChanged
-        {
-            add { combo.SelectedIndexChanged += value; }
-            remove { combo.SelectedIndexChanged -= value; }
-        }
-
-        protected override void OnHandleCreated(EventArgs e)
-        {
-            base.OnHandleCreated(e);
-            combo.Sorted = Properties.Sorted;
-        }
+    public partial class RepositoryItemCheckEdit : ISupportInitialize
+    {
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 
     public class LookUpEdit : ComboBox
@@ -131,21 +116,9 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Repository
 {
-    public partial class RepositoryItemComboBox
-    {
-        public bool Sorted { get; set; }
-    }
-
     public partial class RepositoryItemLookUpEdit
     {
         public bool PopupSizeable { get; set; } = true;
-    }
-
-    public class RepositoryItemCheckEdit : RepositoryItem
-    {
-        readonly CheckBox owner;
-        internal RepositoryItemCheckEdit(CheckBox owner) { this.owner = owner; }
-        public string Caption { get { return owner.Text; } set { owner.Text = value; } }
     }
 
     public class RepositoryItemRadioGroup : RepositoryItem

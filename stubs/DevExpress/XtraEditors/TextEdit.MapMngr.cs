@@ -1,4 +1,4 @@
-// Stand-in for DevExpress.XtraEditors.TextEdit.ToolTip and the editor Properties MaxLength and
+// Stand-in for DevExpress.XtraEditors.TextEdit.ToolTip and the editor Properties'
 // UseReadOnlyAppearance (a read-only memo keeps the look of an editable one).
 using System.Windows.Forms;
 
@@ -16,8 +16,6 @@ namespace DevExpress.XtraEditors.Repository
 {
     public partial class RepositoryItemTextEdit
     {
-        public int MaxLength { get { return Owner.MaxLength; } set { Owner.MaxLength = value; } }
-
         public bool UseReadOnlyAppearance
         {
             get { return Owner.BackColor != System.Drawing.SystemColors.Window; }
