@@ -152,7 +152,9 @@ namespace CopyPG
                                                     // The converter chosen by the target type name may
                                                     // throw for an unsupported type, which aborts the
                                                     // table.
-                                                    var v = t.Item2.Invoke(record_r[i++]);
+                                                    // NULL stays NULL: the converters do not take DBNull.
+                                                    var v = record_r[i] == DBNull.Value ? null : t.Item2.Invoke(record_r[i]);
+                                                    i++;
                                                     if (v == null || v == DBNull.Value)
                                                     {
                                                         writer.WriteNull();
@@ -163,10 +165,14 @@ namespace CopyPG
                                                     }
                                                     else
                                                     {
-                                                        writer.Write(v, t.Item1);
+                                                        // EWKB goes as plain bytes: binary COPY does not check the
+                                                        // type, and PostGIS reads geometry in binary as EWKB.
+                                                        writer.Write(v, t.Item1 == NpgsqlDbType.Geometry ? NpgsqlDbType.Bytea : t.Item1);
                                                     }
                                                 }
                                             }
+                                            // without Complete the import is rolled back on Dispose
+                                            writer.Complete();
                                         }
                                     }
                                 }

@@ -39,6 +39,14 @@ namespace Suite.Tests
         {
             if (host != null && !host.IsDisposed)
                 host.Close();
+            // The engine's static events outlive the session in this process: the plug-in of a closed one must not hear the next.
+            foreach (FieldInfo f in typeof(MiHost).GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+            {
+                var d = (Delegate)f.GetValue(null);
+                foreach (var h in d?.GetInvocationList().Where(h => h.Target?.GetType().FullName == "SmartButtons.SmartButtons") ?? Enumerable.Empty<Delegate>())
+                    d = Delegate.Remove(d, h);
+                f.SetValue(null, d);
+            }
             if (saved != null)
                 MiHost.SaveSettingsFile(saved, wait);
             XtraMessageBox.Answer = null;

@@ -9,7 +9,7 @@ namespace DevExpress.XtraBars
     public enum BarItemLinkAlignment { Default, Left, Right }
     public enum BarButtonStyle { Default, Check, DropDown, CheckDropDown }
 
-    public class Bar
+    public partial class Bar
     {
         public Bar()
         {
@@ -44,7 +44,7 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class OptionsBar
+    public partial class OptionsBar
     {
         public bool DrawDragBorder { get; set; } = true;
         public bool UseWholeRow { get; set; }

@@ -98,7 +98,7 @@ namespace DevExpress.XtraBars
             return strip;
         }
 
-        internal ToolStripMenuItem CreateMenuLink(Utils.ImageCollection images)
+        internal virtual ToolStripMenuItem CreateMenuLink(Utils.ImageCollection images)
         {
             var strip = new ToolStripMenuItem();
             var link = new BarItemLink(this, strip);

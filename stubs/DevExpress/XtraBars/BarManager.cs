@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraBars.BarManager and BarDockControl: the toolbars of a form or user
-// control. Each Bar is shown as a Windows Forms ToolStrip inside the dock control of its side; the
-// toolbars are built again after EndInit/EndUpdate and whenever their links change.
+// control. Each visible Bar is shown as a Windows Forms ToolStrip inside the dock control of its side (by
+// row); the toolbars are built again after EndInit/EndUpdate and whenever their links or visibility change.
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraBars
 {
-    public class BarManager : Component, ISupportInitialize
+    public partial class BarManager : Component, ISupportInitialize
     {
         int updateCount;
 
@@ -41,11 +41,8 @@ namespace DevExpress.XtraBars
         {
             if (updateCount > 0)
                 return;
-            foreach (var bar in Bars) {
-                var dock = DockControls.FirstOrDefault(d => d.Dock == (DockStyle)bar.DockStyle);
-                if (dock != null)
-                    dock.Show(bar.CreateToolStrip());
-            }
+            foreach (var dock in DockControls)
+                dock.Show(Bars.Where(b => b.Visible && (DockStyle)b.DockStyle == dock.Dock).OrderBy(b => b.DockRow).Select(b => b.CreateToolStrip()).ToList());
         }
     }
 
@@ -67,15 +64,18 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class BarDockControl : Panel
+    public partial class BarDockControl : Panel
     {
-        internal void Show(ToolStrip strip)
+        /// <summary>Shows the toolbars of this side, the first row on top.</summary>
+        internal void Show(IList<ToolStrip> strips)
         {
             foreach (Control c in Controls.Cast<Control>().ToList())
                 c.Dispose();
-            strip.Dock = DockStyle.Fill;
-            Controls.Add(strip);
-            Height = strip.PreferredSize.Height;
+            foreach (var strip in strips.Reverse()) {
+                strip.Dock = DockStyle.Top;
+                Controls.Add(strip);
+            }
+            Height = strips.Sum(s => s.PreferredSize.Height);
         }
     }
 }

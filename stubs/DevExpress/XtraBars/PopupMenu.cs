@@ -9,7 +9,7 @@ using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraBars
 {
-    public class PopupMenu : Component, ISupportInitialize
+    public partial class PopupMenu : Component, ISupportInitialize
     {
         ContextMenuStrip menu;
 

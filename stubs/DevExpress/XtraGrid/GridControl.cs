@@ -29,7 +29,7 @@ namespace DevExpress.XtraGrid
         public List<GridLevelNode> Nodes { get; } = new List<GridLevelNode>();
     }
 
-    public class GridControl : DataGridView
+    public partial class GridControl : DataGridView
     {
         public const int InvalidRowHandle = int.MinValue;
         BaseView mainView;

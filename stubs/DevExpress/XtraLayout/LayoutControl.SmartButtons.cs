@@ -202,12 +202,3 @@ namespace DevExpress.Utils.Menu
         public void Insert(int index, DXMenuItem item) { List.Insert(index, item); }
     }
 }
-
-namespace DevExpress.XtraEditors
-{
-    public partial class RepositoryItemCheckEdit : System.ComponentModel.ISupportInitialize
-    {
-        public void BeginInit() { }
-        public void EndInit() { }
-    }
-}

@@ -31,9 +31,8 @@ namespace DevExpress.XtraEditors.Repository
         public bool ShowMenu { get; set; } = true;
     }
 
-    public class RepositoryItemLookUpEdit : RepositoryItem
+    public partial class RepositoryItemLookUpEdit : RepositoryItem
     {
-        public bool PopupSizeable { get; set; } = true;
         public object DataSource { get; set; }
         public string DisplayMember { get; set; }
         public string ValueMember { get; set; }
@@ -64,6 +63,7 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemGridLookUpEdit : RepositoryItemLookUpEdit
     {
+        public bool PopupSizeable { get; set; } = true;
         public Size PopupFormSize { get; set; }
         public GridView View { get; set; }
         public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();

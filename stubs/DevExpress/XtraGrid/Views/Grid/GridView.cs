@@ -16,7 +16,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 {
     public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
 
-    public class GridOptionsCustomization
+    public partial class GridOptionsCustomization
     {
         public bool AllowColumnMoving { get; set; } = true;
         public bool AllowFilter { get; set; } = true;
@@ -25,18 +25,18 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool AllowSort { get; set; } = true;
     }
 
-    public class GridOptionsMenu
+    public partial class GridOptionsMenu
     {
         public bool EnableColumnMenu { get; set; } = true;
     }
 
-    public class GridOptionsSelection
+    public partial class GridOptionsSelection
     {
         public bool MultiSelect { get; set; }
         public bool EnableAppearanceFocusedCell { get; set; } = true;
     }
 
-    public class GridOptionsView
+    public partial class GridOptionsView
     {
         internal GridView View;
         bool rowAutoHeight;
@@ -75,7 +75,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public ObjectPainter Painter { get; } = new ObjectPainter();
     }
 
-    public class GridView : BaseView
+    public partial class GridView : BaseView
     {
         public GridView() { OptionsView.View = this; }
 
