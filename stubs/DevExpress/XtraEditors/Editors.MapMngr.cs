@@ -1,7 +1,7 @@
 // Stand-ins for the DevExpress.XtraEditors editors that MapMngr's dialogs use, each over the Windows Forms
 // control of the same kind: RadioGroup (radio buttons stacked in a panel, EditValue is
-// the chosen item's value), LookUpEdit (drop-down list over Properties.DataSource, EditValue is the chosen
-// value), ListBoxControl (ListBox); ComboBoxEdit.ToolTip; CheckEdit's Properties initialised by the designer.
+// the chosen item's value), ListBoxControl (ListBox); ComboBoxEdit.ToolTip; CheckEdit's Properties initialised
+// by the designer. LookUpEdit is in LookUpEdit.cs.
 using System;
 using System.Collections;
 using System.Collections.Generic;
