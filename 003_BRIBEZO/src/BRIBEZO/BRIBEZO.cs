@@ -90,16 +90,13 @@ namespace BRIBEZO
                 MiHost.MBMenuEvent += new MBMenuEventHandler(MiHost_MBMenuEvent);
                 // The panel is created at startup so the host can restore it from a saved layout.
                 pnl = MiHost.AddDockPanel("Проверка ФГИС ТП", pnlID);
-                // Relative resource URI into this assembly. The icon is a WPF vector drawing, not
-                // a bitmap.
-                var source = (System.Windows.Media.DrawingImage)System.Windows.Application.LoadComponent(new Uri("BRIBEZO;component/WPFImages/Check_16.xaml", UriKind.Relative));
-                pnl.Icon = new System.Windows.Media.ImageBrush(source);
-                pnl.Dock = MiDockPanel.MiDockingStyle.MiDF_Fill;
+                try { SetPanelIcon(); } catch { }
+                pnl.Dock = MiDockPanel.MiDockingStyle.Fill;
 
                 // After the host restores its panels, this one is hidden until an export shows it.
                 EventHandler eventDelegate = (s, e) =>
                 {
-                    pnl.Visibility = MiDockPanel.MiDockVisibility.MiDHidden;
+                    pnl.Visibility = MiDockPanel.MiDockVisibility.Hidden;
                 };
                 MiHost.AfterLoadPanels += eventDelegate;
                 // Добавление ЭУ плагина
@@ -139,51 +136,16 @@ namespace BRIBEZO
             try
             {
                 // Добавить ЭУ в меню SmartPanels
-                IntPtr hBitmap = Properties.Resources.bribezo.GetHbitmap();
-                try
-                {
-                    System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                                  hBitmap,
-                                  IntPtr.Zero,
-                                  System.Windows.Int32Rect.Empty,
-                                  BitmapSizeOptions.FromEmptyOptions());
-                }
-                finally
-                {
-                    DeleteObject(hBitmap);
-                }
-                System.Windows.Controls.Image im = new System.Windows.Controls.Image()
-                {
-                    Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                                  Properties.Resources.bribezo.GetHbitmap(),
-                                  IntPtr.Zero,
-                                  System.Windows.Int32Rect.Empty,
-                                  BitmapSizeOptions.FromEmptyOptions())
-                };
                 menu_updateTableStyle = MiHost.MB.AddMenuItem(MbCommands.MenuNameSmartPanels, MbCommands.MenuItem.CreateMenuItem("Обновить стили в таблицах"), "Обновить стили в таблицах");
-                MiHost.MB.SetMenuItemIcon(menu_updateTableStyle, im);
-
-                im = new System.Windows.Controls.Image()
-                {
-                    Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                                 Properties.Resources.bribezo.GetHbitmap(),
-                                 IntPtr.Zero,
-                                 System.Windows.Int32Rect.Empty,
-                                 BitmapSizeOptions.FromEmptyOptions())
-                };
                 menu_loadTable = MiHost.MB.AddMenuItem(MbCommands.MenuNameSmartPanels, MbCommands.MenuItem.CreateMenuItem("Загрузить таблицу"), "Загрузить таблицу MapInfo в базу Террпланирования");
-                MiHost.MB.SetMenuItemIcon(menu_loadTable, im);
-
-                im = new System.Windows.Controls.Image()
-                {
-                    Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                                 Properties.Resources.bribezo.GetHbitmap(),
-                                 IntPtr.Zero,
-                                 System.Windows.Int32Rect.Empty,
-                                 BitmapSizeOptions.FromEmptyOptions())
-                };
                 menu_exportGML = MiHost.MB.AddMenuItem(MbCommands.MenuNameSmartPanels, MbCommands.MenuItem.CreateMenuItem("Экспорт в ФГИС ТП"), "Сохранить карту в формате GML ФГИС ТП");
-                MiHost.MB.SetMenuItemIcon(menu_exportGML, im);
+                try { SetMenuIcons(); } catch { }
+                menu_testXSD_ID = MiHost.MB.AddMenuItem(MbCommands.MenuNameSmartPanels, MbCommands.MenuItem.CreateMenuItem("Проверить базу по XSD схеме"), "Отчёт соответствия XSD схемы и базы");
+                menu_exportXSD_ID = MiHost.MB.AddMenuItem(MbCommands.MenuNameSmartPanels, MbCommands.MenuItem.CreateMenuItem("Экспорт XSD схемы"), "Сохранить XSD схему в базу SQLite");
+                menu_testDOC_ID = MiHost.MB.AddMenuItem(MbCommands.MenuNameSmartPanels, MbCommands.MenuItem.CreateMenuItem("Проверить базу по документу"), "Отчёт соответствия DOC схемы и базы");
+                menu_validateSQLiteDB = MiHost.MB.AddMenuItem(MbCommands.MenuNameSmartPanels, MbCommands.MenuItem.CreateMenuItem("Проверить базу SQLite"), "Отчёт корректности базы SQLite");
+                menu_generateTerrMaps = MiHost.MB.AddMenuItem(MbCommands.MenuNameSmartPanels, MbCommands.MenuItem.CreateMenuItem("Создать карты"), "Создать карты Терпланирования в менеджере карт");
+                menu_selectTerrGroups = MiHost.MB.AddMenuItem(MbCommands.MenuNameSmartPanels, MbCommands.MenuItem.CreateMenuItem("Выбрать группы"), "Выбрать группы слоёв Терпланирования");
 
                 // In limited mode the three commands are added but disabled. The check panel is
                 // still offered in the menu.
@@ -213,6 +175,62 @@ namespace BRIBEZO
                     ex.Message, "Террпланирование", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
+        }
+
+        // The panel icon is a WPF vector drawing: where WPF is absent the call fails and the panel keeps no icon.
+        void SetPanelIcon()
+        {
+            // Relative resource URI into this assembly. The icon is a WPF vector drawing, not
+            // a bitmap.
+            var source = (System.Windows.Media.DrawingImage)System.Windows.Application.LoadComponent(new Uri("BRIBEZO;component/WPFImages/Check_16.xaml", UriKind.Relative));
+            pnl.Icon = new System.Windows.Media.ImageBrush(source);
+        }
+
+        // The menu icons are WPF images: where WPF is absent the call fails and the items keep no icon.
+        void SetMenuIcons()
+        {
+                IntPtr hBitmap = Properties.Resources.bribezo.GetHbitmap();
+                try
+                {
+                    System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+                                  hBitmap,
+                                  IntPtr.Zero,
+                                  System.Windows.Int32Rect.Empty,
+                                  BitmapSizeOptions.FromEmptyOptions());
+                }
+                finally
+                {
+                    DeleteObject(hBitmap);
+                }
+                System.Windows.Controls.Image im = new System.Windows.Controls.Image()
+                {
+                    Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+                                  Properties.Resources.bribezo.GetHbitmap(),
+                                  IntPtr.Zero,
+                                  System.Windows.Int32Rect.Empty,
+                                  BitmapSizeOptions.FromEmptyOptions())
+                };
+                MiHost.MB.SetMenuItemIcon(menu_updateTableStyle, im);
+
+                im = new System.Windows.Controls.Image()
+                {
+                    Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+                                 Properties.Resources.bribezo.GetHbitmap(),
+                                 IntPtr.Zero,
+                                 System.Windows.Int32Rect.Empty,
+                                 BitmapSizeOptions.FromEmptyOptions())
+                };
+                MiHost.MB.SetMenuItemIcon(menu_loadTable, im);
+
+                im = new System.Windows.Controls.Image()
+                {
+                    Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+                                 Properties.Resources.bribezo.GetHbitmap(),
+                                 IntPtr.Zero,
+                                 System.Windows.Int32Rect.Empty,
+                                 BitmapSizeOptions.FromEmptyOptions())
+                };
+                MiHost.MB.SetMenuItemIcon(menu_exportGML, im);
         }
 
         // Обработка события "Выбрана команда в меню"
@@ -306,7 +324,7 @@ namespace BRIBEZO
             {
                 switch (connection.ProviderType)
                 {
-                    case DBConnectionNet.DBProviderType.Sqlite:
+                    case DBConnectionNet.DBProviderType.SQLite:
                         {
                             {
                                 // Lists user tables only. Spatial and FDO metadata, the map
@@ -953,7 +971,7 @@ namespace BRIBEZO
             {
                 switch (connection.ProviderType)
                 {
-                    case DBConnectionNet.DBProviderType.Sqlite:
+                    case DBConnectionNet.DBProviderType.SQLite:
                         {
                             {
                                 // тестирование fdo_columns
@@ -1208,7 +1226,7 @@ namespace BRIBEZO
                 {
                     switch (connection.ProviderType)
                     {
-                        case DBConnectionNet.DBProviderType.Sqlite:
+                        case DBConnectionNet.DBProviderType.SQLite:
                             {
                                 var cmd = connection.CreateCommand(@"SELECT tbl_name FROM sqlite_master 
                             where 
@@ -1548,7 +1566,7 @@ namespace BRIBEZO
             {
                 switch (connection.ProviderType)
                 {
-                    case DBConnectionNet.DBProviderType.Sqlite:
+                    case DBConnectionNet.DBProviderType.SQLite:
                         {
                             {
                                 // The name is passed as a string literal with single quotes
@@ -1679,11 +1697,11 @@ namespace BRIBEZO
             vpnl.SetData(data);
             // The panel is set back to fill only when it was hidden, so a layout the user chose
             // for a visible panel is kept.
-            if (pnl.Visibility == global::RalveVio.MiDockPanel.MiDockVisibility.MiDHidden)
+            if (pnl.Visibility == global::RalveVio.MiDockPanel.MiDockVisibility.Hidden)
             {
-                pnl.Dock = global::RalveVio.MiDockPanel.MiDockingStyle.MiDF_Fill;
+                pnl.Dock = global::RalveVio.MiDockPanel.MiDockingStyle.Fill;
             }
-            pnl.Visibility = global::RalveVio.MiDockPanel.MiDockVisibility.MiDVisible;
+            pnl.Visibility = global::RalveVio.MiDockPanel.MiDockVisibility.Visible;
             pnl.DoVisiblePanel();
         }
 

@@ -19,7 +19,8 @@ using DevExpress.XtraEditors.Controls;
 using CopyPG;
 using System.Threading.Tasks;
 using NetTopologySuite.IO;
-using GeoAPI.Geometries;
+using NetTopologySuite.Geometries;
+using MapMngr.CopyDB;
 using NetTopologySuite.Operation.Valid;
 using MapMngr;
 
@@ -962,7 +963,7 @@ namespace BRIBEZO
                                         var Wkb = new FgfHelper(b).WKB;
                                         if (Wkb != null)
                                         {
-                                            IGeometry wkb = wr.Read(new FgfHelper(b).WKB);
+                                            Geometry wkb = wr.Read(new FgfHelper(b).WKB);
                                             if (wkb != null)
                                             {
                                                 IsValidOp isValidOp = new IsValidOp(wkb);

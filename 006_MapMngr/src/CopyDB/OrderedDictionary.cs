@@ -9,6 +9,8 @@ namespace MapMngr.CopyDB {
 
 		public int Count { get { return items.Count; } }
 
+		public List<TKey> Keys { get { return items.ConvertAll(i => i.Key); } }
+
 		public TValue this[TKey key] { get { return index[key]; } }
 
 		public void Add(TKey key, TValue value) {

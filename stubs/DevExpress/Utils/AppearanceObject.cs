@@ -7,7 +7,7 @@ namespace DevExpress.Utils
 {
     public enum WordWrap { Default, Wrap, NoWrap }
 
-    public class AppearanceObject
+    public partial class AppearanceObject
     {
         public Color BackColor { get; set; }
         public int FontSizeDelta { get; set; }
@@ -26,7 +26,7 @@ namespace DevExpress.Utils
         }
     }
 
-    public class AppearanceOptions
+    public partial class AppearanceOptions
     {
         public bool UseBackColor { get; set; }
         public bool UseImage { get; set; }

@@ -29,7 +29,7 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Repository
 {
-    public class RepositoryItemButtonEdit : RepositoryItem
+    public partial class RepositoryItemButtonEdit : RepositoryItem
     {
         public List<EditorButton> Buttons { get; } = new List<EditorButton>();
 

@@ -16,7 +16,7 @@ namespace DevExpress.XtraEditors
 {
     public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
 
-    public class CheckEdit : CheckBox
+    public partial class CheckEdit : CheckBox
     {
         public CheckEdit() { Properties = new RepositoryItemCheckEdit(this); }
 
@@ -60,7 +60,7 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class ComboBoxEdit : ComboBox
+    public partial class ComboBoxEdit : ComboBox
     {
         public ComboBoxEdit() { Properties = new RepositoryItemComboBox(this); }
 
@@ -93,7 +93,7 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class ListBoxControl : ListBox, ISupportInitialize
+    public partial class ListBoxControl : ListBox, ISupportInitialize
     {
         public SortOrder SortOrder { get { return Sorted ? SortOrder.Ascending : SortOrder.None; } set { Sorted = value != SortOrder.None; } }
 
@@ -101,7 +101,7 @@ namespace DevExpress.XtraEditors
         public void EndInit() { }
     }
 
-    public class MarqueeProgressBarControl : ProgressBar
+    public partial class MarqueeProgressBarControl : ProgressBar
     {
         public MarqueeProgressBarControl() { Style = ProgressBarStyle.Marquee; }
 
@@ -112,7 +112,7 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Repository
 {
-    public class RepositoryItem : Component, ISupportInitialize
+    public partial class RepositoryItem : Component, ISupportInitialize
     {
         public string Name { get; set; }
         public bool AutoHeight { get; set; } = true;
@@ -137,7 +137,7 @@ namespace DevExpress.XtraEditors.Repository
         public override void EndInit() { owner.Rebuild(); }
     }
 
-    public class RepositoryItemComboBox : RepositoryItem
+    public partial class RepositoryItemComboBox : RepositoryItem
     {
         readonly ComboBox owner;
         internal RepositoryItemComboBox(ComboBox owner) { this.owner = owner; }
@@ -151,7 +151,7 @@ namespace DevExpress.XtraEditors.Repository
         }
     }
 
-    public class RepositoryItemLookUpEdit : RepositoryItem
+    public partial class RepositoryItemLookUpEdit : RepositoryItem
     {
         readonly ComboBox owner;
         internal RepositoryItemLookUpEdit(ComboBox owner) { this.owner = owner; }

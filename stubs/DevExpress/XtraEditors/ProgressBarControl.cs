@@ -6,7 +6,7 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-    public class ProgressBarControl : ProgressBar
+    public partial class ProgressBarControl : ProgressBar
     {
         public ProgressBarControl()
         {

@@ -21,7 +21,7 @@ namespace DevExpress.Data
 
 namespace DevExpress.XtraGrid
 {
-    public class GridControl : DataGridView, ISupportInitialize
+    public partial class GridControl : DataGridView, ISupportInitialize
     {
         BaseView mainView;
         object dataSource;
@@ -83,7 +83,7 @@ namespace DevExpress.XtraGrid.Columns
         public bool ShowCaption { get; set; } = true;
     }
 
-    public class GridColumn
+    public partial class GridColumn
     {
         public string Caption { get; set; }
         public string FieldName { get; set; }
@@ -163,7 +163,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool EnableColumnMenu { get; set; }
         public bool ShowAutoFilterRowItem { get; set; }
     }
-    public class GridOptionsView
+    public partial class GridOptionsView
     {
         public bool ShowAutoFilterRow { get; set; }
         public bool ShowGroupPanel { get; set; }
@@ -171,7 +171,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     }
 
     /// <summary>Whether the focused row is highlighted (the grid shows the highlight only while both are on).</summary>
-    public class GridOptionsSelection
+    public partial class GridOptionsSelection
     {
         readonly GridView view;
         bool focusedRow = true;
@@ -181,7 +181,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool EnableAppearanceHideSelection { get; set; }
     }
 
-    public class GridView : BaseView
+    public partial class GridView : BaseView
     {
         DrawFocusRectStyle focusRectStyle = DrawFocusRectStyle.RowFocus;
 

@@ -6,7 +6,7 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraLayout
 {
-    public class LayoutControlGroup : BaseLayoutItem
+    public partial class LayoutControlGroup : BaseLayoutItem
     {
         public List<BaseLayoutItem> Items { get; } = new List<BaseLayoutItem>();
         public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraLayout
 {
-    public class LayoutControlItem : BaseLayoutItem
+    public partial class LayoutControlItem : BaseLayoutItem
     {
         const int Indent = 2;
 

@@ -78,7 +78,7 @@ namespace Oracle.ManagedDataAccess.Client
         public void Dispose() { }
     }
 
-    public sealed class OracleDataAdapter
+    public sealed partial class OracleDataAdapter
     {
         public OracleDataAdapter(string selectCommandText, OracleConnection connection)
         {

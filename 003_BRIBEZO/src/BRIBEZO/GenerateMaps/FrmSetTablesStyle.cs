@@ -18,9 +18,6 @@ namespace BRIBEZO.GenerateMaps
     using DevExpress.XtraGrid.Columns;
     using DevExpress.XtraGrid.Views.Base;
     using DevExpress.XtraGrid.Views.Grid;
-    using GeoAPI.Geometries;
-    using DaldaTix.GraphicUtils;
-    using DaldaTix.GraphicUtils.Extentions;
     using DaldaTix.MifStyle;
     using MapMngr;
     using PointF = DaldaTix.Data.KPointXY;
@@ -254,15 +251,15 @@ namespace BRIBEZO.GenerateMaps
                 DataTable schema = RalveVio.MiHost.DBConnection.GetSchema("Tables");
                 switch (RalveVio.MiHost.DBConnection.ProviderType)
                 {
-                    case DBProviderType.DB_ODBC:
+                    case DBProviderType.Odbc:
                         da_tables = new OdbcDataAdapter(@"SELECT ""TABLENAM"", ""STLTABLENAM"", ""STLFIELD"" FROM ""MAPMNGR"".""UST_TABLES""", RalveVio.MiHost.DBConnection.Provider as OdbcConnection);
                         da_fields = new OdbcDataAdapter(@"SELECT ""ID"", ""TABLENAM"", ""DSTCOL"", ""SRCCOL"" FROM ""MAPMNGR"".""UST_FIELDS""", RalveVio.MiHost.DBConnection.Provider as OdbcConnection);
                         break;
-                    case DBProviderType.SQLITEDATABASE:
+                    case DBProviderType.SQLite:
                         da_tables = new SQLiteDataAdapter(@"SELECT TABLENAM, STLTABLENAM, STLFIELD FROM MAPMNGR_UST_TABLES", RalveVio.MiHost.DBConnection.Provider as SQLiteConnection);
                         da_fields = new SQLiteDataAdapter(@"SELECT ID, TABLENAM, DSTCOL, SRCCOL FROM MAPMNGR_UST_FIELDS", RalveVio.MiHost.DBConnection.Provider as SQLiteConnection);
                         break;
-                    case DBProviderType.DB_ORACLE:
+                    case DBProviderType.Oracle:
 
                         da_tables = new OracleDataAdapter(@"SELECT TABLENAM, STLTABLENAM, STLFIELD FROM MAPMNGR.UST_TABLES", RalveVio.MiHost.DBConnection.Provider as OracleConnection);
                         da_fields = new OracleDataAdapter(@"SELECT ID, TABLENAM, DSTCOL, SRCCOL FROM MAPMNGR.UST_FIELDS", RalveVio.MiHost.DBConnection.Provider as OracleConnection);
@@ -299,14 +296,14 @@ namespace BRIBEZO.GenerateMaps
                 var tables = RalveVio.MiHost.MB.GetTables(new RalveVio.MbCommands.GetTablesParameters(
                     new RalveVio.MbCommands.GetTablesParameters.TableFilter(RalveVio.MbCommands.GetTablesParameters.TableCondition.TAB_INFO_TEMP(false)),
                     new RalveVio.MbCommands.GetTablesParameters.TableInfoColumns[] { 
-                                RalveVio.MbCommands.GetTablesParameters.TableInfoColumns.TempWorkSpace, 
-                                RalveVio.MbCommands.GetTablesParameters.TableInfoColumns.TAB_INFO_NAME }));
+                                RalveVio.MbCommands.GetTablesParameters.TableInfoColumns.TAB_INFO_NAME, 
+                                RalveVio.MbCommands.GetTablesParameters.TableInfoColumns.TAB_FILE }));
                 Dictionary<int, string> dicMaps = new Dictionary<int, string>();
                 foreach (DataRow table in tables.Rows)
                 {
                     // Several open tables can map to the same map id; only the first title seen
                     // for an id is listed.
-                    int mapId = tab.GetMapId((string)table[2], MapMngr.MiTab.OpenTabType.OPEN_BY_ID_RO);
+                    int mapId = tab.GetMapId((string)table[2], MiTab.OpenTabType.ForEdit);
                     if (mapId > 0)
                     {
                         if (!dicMaps.ContainsKey(mapId))
@@ -557,14 +554,14 @@ namespace BRIBEZO.GenerateMaps
                 return true;
             }
         }
-        MapMngr.MiTab GetMiTab()
+        MiTab GetMiTab()
         {
             if(!Connected) 
                 return null;
             int connection = RalveVio.MiHost.MiConnection;
             if(connection < 0) 
                 return null;
-            return new MapMngr.MiTab(RalveVio.MiHost.MainHandle, connection);
+            return new MiTab(RalveVio.MiHost.MainHandle, connection);
         }
 
         protected override void Dispose(bool disposing)

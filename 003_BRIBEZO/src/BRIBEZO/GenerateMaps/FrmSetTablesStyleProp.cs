@@ -11,7 +11,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraEditors;
 using System.Text.RegularExpressions;
 using System.Data.Odbc;
-using RalveVio.DBConnectionNet;
+using static RalveVio.DBConnectionNet;
 using System.Data.Common;
 using Oracle.ManagedDataAccess.Client;
 using System.Dynamic;
@@ -306,7 +306,7 @@ namespace BRIBEZO.GenerateMaps {
                             MiHost.DBConnection.Provider as SQLiteConnection);
                         col_builder = new SQLiteCommandBuilder(da_fields as SQLiteDataAdapter);
                         break;
-                    case DBProviderType.PgSql:
+                    case DBProviderType.Odbc:
                         tNameTables = "\"MAPMNGR\".\"UST_TABLES\"";
                         da_tables = new OdbcDataAdapter(string.Format("SELECT \"TABLENAM\", \"STLTABLENAM\", \"STLFIELD\" FROM {0}", tNameTables),
                             MiHost.DBConnection.Provider as OdbcConnection);

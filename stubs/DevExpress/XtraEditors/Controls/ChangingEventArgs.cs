@@ -15,6 +15,6 @@ namespace DevExpress.XtraEditors.Controls
         }
 
         public object OldValue { get; }
-        public object NewValue { get; }
+        public object NewValue { get; set; }
     }
 }

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors.Repository
 {
-    public class RepositoryItemProgressBar : ISupportInitialize
+    public partial class RepositoryItemProgressBar : ISupportInitialize
     {
         readonly ProgressBar owner;
 
