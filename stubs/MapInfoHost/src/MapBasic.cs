@@ -89,6 +89,7 @@ namespace MapInfoHost
             // client (OCI), which is not here.
             commands["sp_GetOraConnection"] = p => { throw new MbError(1505, "Oracle client (OCI) is not installed."); };
             RegisterMapMngr();
+            RegisterBribezo();
         }
 
         int Connect(int hdbc, string database, Func<IDbConnection> open)

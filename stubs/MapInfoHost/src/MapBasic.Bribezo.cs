@@ -1,0 +1,144 @@
+// Stands in for the MapBasic that the territorial-planning plug-in (BRIBEZO) sends: the session's coordinate system
+// (SessionInfo(1), Set CoordSys) and a map window's (MapperInfo 17: the session's; its extent, MapperInfo 5-8, is 0, as
+// the model holds no objects), ChooseProjection$ (no dialog: the projection it is given, else the session's), FDO
+// connections to SQLite files (Server_Connect("FDO", ...), Server n Disconnect) with Server n Create Table and
+// Server n Create Map For, which write the table, its geometry_columns row (the SRID of the coordinate system) and its
+// MAPINFO_MAPCATALOG row as MapInfo's FDO provider does, and the MBX procedures sp_GetTableData (values of columns or
+// RowID, row by row, with progress) and sp_SetObjStyle (the style parameters of a row, kept in ObjStyles).
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SQLite;
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
+using RalveVio;
+
+namespace MapInfoHost
+{
+    internal partial class MbModel
+    {
+        string sessionCoordSys = "CoordSys Earth Projection 1, 104";
+
+        /// <summary>Styles set by sp_SetObjStyle: table, row id, the style's update parameters.</summary>
+        public readonly Dictionary<string, Dictionary<int, string[]>> ObjStyles =
+            new Dictionary<string, Dictionary<int, string[]>>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>The SRIDs that MapInfo's FDO provider writes for the coordinate systems the plug-in offers.</summary>
+        static readonly Dictionary<string, int> srids = new Dictionary<string, int>
+        {
+            { "Earth Projection 1, 104", 4326 },
+            { "Earth Projection 10, 157, \"m\", 0", 3857 },
+            { "Earth Projection 1, 9999, 56, 0.013, -0.092, -0.03, 0.001738, -0.003559, 0.004263, 0.0074, 0", 7683 },
+        };
+
+        /// <summary>A CoordSys clause without its keyword and bounds: "Earth Projection 1, 104".</summary>
+        static string CoordSysBody(string coordSys)
+        {
+            string s = Regex.Replace(coordSys.Trim(), @"^CoordSys\s+", "", RegexOptions.IgnoreCase);
+            s = Regex.Replace(s, @"\s+Bounds\s*\(.*$", "", RegexOptions.IgnoreCase);
+            return Regex.Replace(s, @"\s*,\s*", ", ");
+        }
+
+        SQLiteConnection Fdo(Group hdbc)
+        {
+            IDbConnection cn;
+            if (!Connections.TryGetValue(Int(hdbc), out cn) || !(cn is SQLiteConnection))
+                throw new MbError(1511, "Invalid connection handle " + hdbc.Value + ".");
+            return (SQLiteConnection)cn;
+        }
+
+        static void Exec(SQLiteConnection cn, string sql, params object[] values)
+        {
+            using (var cmd = new SQLiteCommand(sql, cn))
+            {
+                for (int i = 0; i < values.Length; i++)
+                    cmd.Parameters.AddWithValue("@p" + i, values[i]);
+                try { cmd.ExecuteNonQuery(); }
+                catch (SQLiteException ex) { throw new MbError(1514, ex.Message); }
+            }
+        }
+
+        void RegisterBribezo()
+        {
+            Expression(@"SessionInfo\(1\)", m => sessionCoordSys);
+            Statement(@"Set\s+(CoordSys\s.*)", m => { sessionCoordSys = m.Groups[1].Value.Trim(); return null; });
+            // MapperInfo(w, MAPPER_INFO_MINX..MAXY = 5..8 | MAPPER_INFO_COORDSYS_CLAUSE = 17)
+            Expression(@"MapperInfo\((\d+),\s*(5|6|7|8|17)\)", m =>
+            {
+                Window(Int(m.Groups[1]));
+                return m.Groups[2].Value == "17" ? (object)sessionCoordSys : 0.0;
+            });
+            Expression(@"ChooseProjection\$\(" + Str + @",\s*\d\)", m =>
+            {
+                string prj = Unquote(m.Groups[1]);
+                return prj.Length > 0 ? prj : sessionCoordSys;
+            });
+
+            // Server_Connect("FDO", "File=...;PROVIDER=OSGeo.SQLite;...")
+            Expression(@"Server_Connect\(""FDO"",\s*""File=([^;""]+);[^""]*""\)", m =>
+                Connect(0, m.Groups[1].Value, () => new SQLiteConnection(new SQLiteConnectionStringBuilder { DataSource = m.Groups[1].Value }.ToString())));
+            Statement(@"Server (\d+) Disconnect", m =>
+            {
+                Fdo(m.Groups[1]).Close();
+                Connections.Remove(Int(m.Groups[1]));
+                return null;
+            });
+            // Server n Create Table t (columns) KeyColumn k ObjectColumn o StyleColumn s CoordSys ...
+            Statement(@"Server (\d+) Create Table (\w+) \((.*)\) KeyColumn (\w+) ObjectColumn (\w+) StyleColumn (\w+) (CoordSys\s.*)", m =>
+            {
+                SQLiteConnection cn = Fdo(m.Groups[1]);
+                string t = m.Groups[2].Value, obj = m.Groups[5].Value, body = CoordSysBody(m.Groups[7].Value);
+                int srid;
+                srids.TryGetValue(body, out srid);
+                Exec(cn, string.Format("CREATE TABLE \"{0}\" (\"{1}\" INTEGER PRIMARY KEY, {2}, \"{3}\" BLOB, \"{4}\" TEXT)", t, m.Groups[4].Value, m.Groups[3].Value, obj, m.Groups[6].Value));
+                Exec(cn, "CREATE TABLE IF NOT EXISTS geometry_columns (f_table_name TEXT, f_geometry_column TEXT, geometry_format TEXT, geometry_type INTEGER, coord_dimension INTEGER, srid INTEGER)");
+                Exec(cn, "INSERT INTO geometry_columns VALUES (@p0, @p1, 'FGF', 0, 2, @p2)", t, obj, srid);
+                return null;
+            });
+            // Server n Create Map For "t" Type FDO "column" CoordSys ...
+            Statement(@"Server (\d+) Create Map For " + Str + " Type FDO " + Str + @" (CoordSys\s.*)", m =>
+            {
+                SQLiteConnection cn = Fdo(m.Groups[1]);
+                Exec(cn, "CREATE TABLE IF NOT EXISTS MAPINFO_MAPCATALOG (SPATIALTYPE REAL, TABLENAME TEXT, OWNERNAME TEXT, SPATIALCOLUMN TEXT, COORDINATESYSTEM TEXT)");
+                Exec(cn, "INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, @p0, '', @p1, @p2)", Unquote(m.Groups[2]), Unquote(m.Groups[3]), CoordSysBody(m.Groups[4].Value));
+                return null;
+            });
+
+            // sp_GetTableData(t, pgs, expr...): RowID or a column per expression, row by row.
+            commands["sp_GetTableData"] = p =>
+            {
+                MbTable t = Table(p[0]);
+                int pgs = int.Parse(p[1], CultureInfo.InvariantCulture);
+                int[] cols = p.Skip(2).Select(e => e.Equals("RowID", StringComparison.OrdinalIgnoreCase) ? -1 :
+                    t.Columns.FindIndex(c => string.Equals(c.Name, e, StringComparison.OrdinalIgnoreCase))).ToArray();
+                for (int i = 0; i < cols.Length; i++)
+                    if (cols[i] == -1 && !p[i + 2].Equals("RowID", StringComparison.OrdinalIgnoreCase))
+                        throw new MbError(1, "Variable or Field " + p[i + 2] + " not defined.");
+                NetClass.ProgressSetMax(pgs, t.Rows.Count);
+                var res = new List<string>();
+                for (int r = 0; r < t.Rows.Count; r++)
+                {
+                    if (!NetClass.ProgressSetVal(pgs, r + 1))
+                        break;
+                    foreach (int c in cols)
+                        res.Add(c < 0 ? (r + 1).ToString(CultureInfo.InvariantCulture) : Convert.ToString(t.Rows[r][c], CultureInfo.InvariantCulture));
+                }
+                return res.ToArray();
+            };
+            // sp_SetObjStyle(t, rowID, key, values..., key, values...)
+            commands["sp_SetObjStyle"] = p =>
+            {
+                MbTable t = Table(p[0]);
+                int row = int.Parse(p[1], CultureInfo.InvariantCulture);
+                if (row < 1 || row > t.Rows.Count)
+                    throw new MbError(405, "Row " + row + " is not in table " + t.Name + ".");
+                Dictionary<int, string[]> rows;
+                if (!ObjStyles.TryGetValue(t.Name, out rows))
+                    ObjStyles.Add(t.Name, rows = new Dictionary<int, string[]>());
+                rows[row] = p.Skip(2).ToArray();
+                return null;
+            };
+        }
+    }
+}
