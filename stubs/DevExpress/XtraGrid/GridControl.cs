@@ -54,7 +54,7 @@ namespace DevExpress.XtraGrid
         }
 
         public void BeginInit() { }
-        public void EndInit() { }
+        public void EndInit() { ForceInitialize(); }
 
         /// <summary>Builds the columns of the main view and binds the data source.</summary>
         public void ForceInitialize()

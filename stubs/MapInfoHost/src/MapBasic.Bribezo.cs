@@ -1,5 +1,5 @@
-// Stands in for the MapBasic that the territorial-planning plug-in (BRIBEZO) sends: the session's coordinate system
-// (SessionInfo(1), Set CoordSys) and a map window's (MapperInfo 17: the session's; its extent, MapperInfo 5-8, is 0, as
+// Stands in for the MapBasic that the territorial-planning plug-in (BRIBEZO) sends: enabling menu items, a table's
+// columns (TableInfo 4, ColumnInfo), the session's coordinate system (SessionInfo(1), Set CoordSys) and a map window's (MapperInfo 17: the session's; its extent, MapperInfo 5-8, is 0, as
 // the model holds no objects), ChooseProjection$ (no dialog: the projection it is given, else the session's), FDO
 // connections to SQLite files (Server_Connect("FDO", ...), Server n Disconnect) with Server n Create Table and
 // Server n Create Map For, which write the table, its geometry_columns row (the SRID of the coordinate system) and its
@@ -23,6 +23,13 @@ namespace MapInfoHost
         /// <summary>Styles set by sp_SetObjStyle: table, row id, the style's update parameters.</summary>
         public readonly Dictionary<string, Dictionary<int, string[]>> ObjStyles =
             new Dictionary<string, Dictionary<int, string[]>>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>MapBasic column type codes (COL_TYPE_*) by the model's type names.</summary>
+        static readonly Dictionary<string, int> columnTypes = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "Char", 1 }, { "Decimal", 2 }, { "Float", 3 }, { "Integer", 4 }, { "SmallInt", 5 }, { "Date", 6 },
+            { "Logical", 7 }, { "LargeInt", 9 }, { "Time", 37 }, { "DateTime", 38 },
+        };
 
         /// <summary>The SRIDs that MapInfo's FDO provider writes for the coordinate systems the plug-in offers.</summary>
         static readonly Dictionary<string, int> srids = new Dictionary<string, int>
@@ -61,6 +68,30 @@ namespace MapInfoHost
 
         void RegisterBribezo()
         {
+            Statement(@"Alter Menu Item ID (\d+) (Enable|Disable)", m =>
+            {
+                MenuItem(Int(m.Groups[1])).Enabled = m.Groups[2].Value.Equals("Enable", StringComparison.OrdinalIgnoreCase);
+                MenusChanged?.Invoke();
+                return null;
+            });
+            // TableInfo(t, TAB_INFO_NCOLS = 4); ColumnInfo(t, "COLn", COL_INFO_NAME = 1 | TYPE = 3 | WIDTH = 4 | DECPLACES = 5 | EDITABLE = 7)
+            Expression(@"TableInfo\(" + Str + @",\s*4\)", m => Table(Unquote(m.Groups[1])).Columns.Count);
+            Expression(@"ColumnInfo\(" + Str + @",\s*""COL(\d+)"",\s*(1|3|4|5|7)\)", m =>
+            {
+                MbTable t = Table(Unquote(m.Groups[1]));
+                int n = Int(m.Groups[2]);
+                if (n < 1 || n > t.Columns.Count)
+                    throw new MbError(1, "Column COL" + n + " is not in table " + t.Name + ".");
+                MbColumn c = t.Columns[n - 1];
+                switch (m.Groups[3].Value)
+                {
+                    case "1": return c.Name;
+                    case "3": return columnTypes.TryGetValue(c.Type ?? "", out int type) ? type : 1;
+                    case "4": return c.Width;
+                    case "5": return c.Decimals;
+                    default: return true;
+                }
+            });
             Expression(@"SessionInfo\(1\)", m => sessionCoordSys);
             Statement(@"Set\s+(CoordSys\s.*)", m => { sessionCoordSys = m.Groups[1].Value.Trim(); return null; });
             // MapperInfo(w, MAPPER_INFO_MINX..MAXY = 5..8 | MAPPER_INFO_COORDSYS_CLAUSE = 17)
