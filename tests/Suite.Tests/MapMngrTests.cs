@@ -17,6 +17,8 @@ using Res = SmartPanelsRes.Properties.Resources;
 
 namespace Suite.Tests
 {
+    using MiTab = MapMngr.MiTab;
+
     /// <summary>The map catalogue (MapMngr) in the stand-in host, on a SQLite catalogue database.</summary>
     public class MapMngrTests : IDisposable
     {
@@ -25,8 +27,8 @@ namespace Suite.Tests
         // The catalogue tables as the SQLite provider reads and writes them (ProviderSqLiteCMD), and a DBMS table.
         const string CatalogueDdl = @"
 CREATE TABLE MAPMNGR_ITEMS (ID_ITEM INTEGER PRIMARY KEY AUTOINCREMENT);
-CREATE TABLE MAPMNGR_FOLDER (ID_ITEM INTEGER PRIMARY KEY, ID_PARENT INTEGER NOT NULL, NAME TEXT NOT NULL);
-CREATE TABLE MAPMNGR_MAP (ID_ITEM INTEGER PRIMARY KEY, ID_FOLDER INTEGER NOT NULL, NAME TEXT, OWNERNAME TEXT, TABLENAME TEXT, METADATA TEXT);
+CREATE TABLE MAPMNGR_FOLDER (ID_ITEM INTEGER PRIMARY KEY, ID_PARENT INTEGER NOT NULL, NAME TEXT NOT NULL, UNIQUE (ID_PARENT, NAME));
+CREATE TABLE MAPMNGR_MAP (ID_ITEM INTEGER PRIMARY KEY, ID_FOLDER INTEGER NOT NULL, NAME TEXT, OWNERNAME TEXT, TABLENAME TEXT, METADATA BLOB);
 CREATE TABLE MAPMNGR_XWOR (ID_ITEM INTEGER PRIMARY KEY, ID_FOLDER INTEGER NOT NULL, NAME TEXT, ISGROUP INTEGER, B BLOB);
 CREATE TABLE MAPMNGR_ITEMFILE (ID_ITEM INTEGER PRIMARY KEY, ID_FOLDER INTEGER NOT NULL, NAME TEXT, FILENAME TEXT, B BLOB);
 CREATE TABLE MAPMNGR_ITEMSUBFILE (ID_ITEM INTEGER, FILENAME TEXT, B BLOB);
@@ -37,6 +39,8 @@ CREATE VIEW MAPMNGR_V_ITEM AS
   UNION ALL SELECT ID_ITEM, NAME, CASE WHEN EXISTS (SELECT 1 FROM MAPINFO_MAPCATALOG C WHERE C.TABLENAME = M.TABLENAME) THEN 2 ELSE 5 END,
     ID_FOLDER, TABLENAME FROM MAPMNGR_MAP M
   UNION ALL SELECT ID_ITEM, NAME, 3, ID_FOLDER, FILENAME FROM MAPMNGR_ITEMFILE;
+CREATE TRIGGER MAPMNGR_FOLDER_DEL BEFORE DELETE ON MAPMNGR_FOLDER
+  WHEN EXISTS (SELECT 1 FROM MAPMNGR_V_ITEM WHERE ID_FOLDER = OLD.ID_ITEM) BEGIN SELECT RAISE(ABORT, 'folder is not empty'); END;
 CREATE TABLE roads (id INTEGER PRIMARY KEY, name TEXT);
 INSERT INTO MAPINFO_MAPCATALOG VALUES ('OWNER', 'roads');";
 
@@ -109,6 +113,22 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES ('OWNER', 'roads');";
 
         IMapMngrProvider Prov { get { return MapMngrCtrl.Prov; } }
 
+        MbModel Model { get { return host.Model; } }
+
+        string LocalTab(string name)
+        {
+            string path = Path.Combine(dir, name + ".TAB");
+            File.WriteAllText(path, "!table\r\n!version 300\r\n!charset WindowsCyrillic\r\n\r\nDefinition Table\r\n  Fields 1\r\n    id Integer ;\r\n");
+            return path;
+        }
+
+        static string XWorText(string file)
+        {
+            var doc = new XmlDocument();
+            doc.Load(file);
+            return doc.DocumentElement[MapMngrConst.xml_WorNode].InnerText;
+        }
+
         [Fact]
         public void Catalogue_ConnectsAndBrowsesFoldersLazily()
         {
@@ -126,6 +146,285 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES ('OWNER', 'roads');";
             Pump(50);
             Assert.Equal("Район", Texts(projects.Nodes.Cast<TreeListNode>()));
             Assert.Empty(boxes);
+        }
+    
+        [Fact]
+        public void Folders_CreateMoveRenameDelete_BehindTheLicenceCheck()
+        {
+            // Limited mode (the licence library's answer here): nothing is written.
+            Assert.Equal(-1, new MiFolder(host).Insert(-1, "Папка"));
+            Assert.Empty(Prov.GetFolder(-1));
+
+            int a = Prov.PutFolder(null, -1, "А"), b = Prov.PutFolder(null, -1, "Б");
+            Assert.Equal(-1, Prov.PutFolder(null, -1, "А"));
+            Assert.Contains("уже существует", boxes.Single());
+            Assert.Equal(b, Prov.PutFolder(b, a, null));
+            Assert.Equal(b, Prov.PutFolder(b, null, "В"));
+            Assert.Equal("В", Prov.GetFolder(a).Single().Name);
+            Assert.False(Prov.DelFolder(a));
+            Assert.Contains("Удаление невозможно", boxes.Last());
+            Assert.True(Prov.DelFolder(b) && Prov.DelFolder(a));
+            Assert.Empty(Prov.GetFolder(-1));
+        }
+
+        [Fact]
+        public void Workspace_SavedAsXWor_StoredOpenedExportedReplaced()
+        {
+            string tab = LocalTab("Реки");
+            MiHost.MB.OpenTable(tab, "");
+            MiHost.MB.CreateMap("Реки");
+            var mw = new MiWor(host, MiHost.MiConnection, true);
+            string xwor = Path.Combine(dir, "session.xwor");
+            Assert.NotNull(mw.SaveWorkspaceAsXWor(xwor));
+            // The map's table is coded (local paths are coded only in Windows form, "C:\\..."; here they stay as they are).
+            Assert.Contains("%map \"Реки\" %", XWorText(xwor));
+            Assert.Equal(-1, mw.InsertXWor(new FileInfo(xwor), "Набор", -1));
+
+            int id = Prov.PutXWor(null, -1, "Набор", new FileInfo(xwor), false);
+            Assert.True(mw.LoadXWor(id));
+            Assert.Equal(new[] { "Реки", "Реки" }, Model.Windows.Where(w => w.Type == MbModel.WinMapper).Select(w => w.Tables.Single()));
+            FileInfo export = mw.DownloadFile(id, new DirectoryInfo(dir), "export.xwor");
+            Assert.Equal(File.ReadAllText(xwor), File.ReadAllText(export.FullName));
+
+            string wor = Path.Combine(dir, "other.wor");
+            File.WriteAllText(wor, "!Workspace\r\n!Version 950\r\nOpen Table \"" + tab + "\" As Притоки Interactive\r\nBrowse * From Притоки\r\n");
+            FileInfo other = mw.SaveWorAsXWor(new FileInfo(wor), Path.Combine(dir, "other.xwor"));
+            Assert.Equal(id, Prov.PutXWor(id, null, "Набор 2", other, null));
+            Assert.True(mw.LoadXWor(id));
+            Assert.Equal(new[] { "Притоки" }, Model.Windows.Last(w => w.Type == MbModel.WinBrowser).Tables);
+        }
+
+        [Fact]
+        public void Workspace_SelectingIntoTheSameQueryTwice_Reloads()
+        {
+            string tab = LocalTab("Реки");
+            string wor = Path.Combine(dir, "select.wor");
+            File.WriteAllText(wor, "!Workspace\r\n!Version 950\r\nOpen Table \"" + tab + "\" As Реки Interactive\r\n" +
+                "Select * From Реки Into Выборка NoSelect\r\nSelect * From Реки Where id > 1 Into Выборка NoSelect\r\nBrowse * From Выборка\r\n");
+            var mw = new MiWor(host, MiHost.MiConnection, true);
+            FileInfo xwor = mw.SaveWorAsXWor(new FileInfo(wor), Path.Combine(dir, "select.xwor"));
+            Assert.True(mw.LoadXWor(xwor, new DirectoryInfo(dir), false));
+            Assert.Equal(new[] { "Выборка" }, Model.Windows.Single().Tables);
+        }
+
+        [Fact]
+        public void MapWindow_SavedAsLayerGroup_OpensInANewMap()
+        {
+            MiHost.MB.OpenTable(LocalTab("Озёра"), "");
+            MiHost.MB.OpenTable(LocalTab("Реки"), "");
+            MiHost.MB.EvalCommand("Map From Реки, Озёра");
+            int win = Model.FrontWindow;
+            var mw = new MiWor(host, MiHost.MiConnection, true);
+            Assert.Equal(-1, mw.SaveWindowAsGroup(-1, "Группа", win));
+
+            int id = Prov.PutXWor(null, -1, "Группа", null, true);
+            Assert.Equal(id, mw.ReplaceGroupByWindow(id, "Группа", win));
+            Assert.Equal(MapMngrCtrl.ItemTypes.XGroup, Prov.GetFolder(-1).Single().ItemType);
+            Assert.True(mw.LoadGWor(id, true));
+            Assert.Equal(2, Model.Windows.Count);
+            Assert.Equal(new[] { "Реки", "Озёра" }, Model.Windows.Last().Tables);
+        }
+
+        [Theory]
+        [InlineData(MiTab.OpenTabType.Linked, "lnk")]
+        [InlineData(MiTab.OpenTabType.Registred, "reg")]
+        public void CatalogueTable_OpensFromTheDatabaseWithItsStoredMetadata(MiTab.OpenTabType how, string folder)
+        {
+            var mt = new MiTab(host, MiHost.MiConnection, true);
+            Assert.Equal(-1, mt.InsertMap(-1, "OWNER", "roads", "Дороги", false));
+            int id = Prov.PutMap(null, -1, "Дороги", "OWNER", "roads", "\"\\Theme\" = \"Дороги\"", false);
+            Assert.Equal(MapMngrCtrl.ItemTypes.Map, Prov.GetFolder(-1).Single().ItemType);
+
+            Assert.Equal("Дороги", mt.TableOpen(id, "", how, MiTab.OpenWindowType.NewWindow));
+            string path = Model.Table("Дороги").Path;
+            Assert.Equal(Path.Combine(MapMngrConst.dir.FullName, id.ToString(), folder, "Дороги.tab"), path);
+            Assert.Equal(new[] { "Дороги" }, Model.Windows.Single().Tables);
+            string tabText = File.ReadAllText(path);
+            Assert.Contains("\"\\Theme\" = \"Дороги\"", tabText);
+            Assert.Contains("\"\\DATALINK\\Query\" = \"Select *  From \"\"roads\"\"\"", tabText);
+            Assert.Empty(boxes);
+        }
+
+        [Fact]
+        public void FileSet_UploadedAndOpenedFromTheCache()
+        {
+            string tab = LocalTab("Озёра");
+            string dat = Path.Combine(dir, "Озёра.DAT");
+            File.WriteAllBytes(dat, new byte[] { 3, 1, 4, 1, 5 });
+            var mt = new MiTab(host, MiHost.MiConnection, true);
+            Assert.Equal(-1, mt.InsertSf(new[] { tab, dat }, tab, "Озёра", -1));
+
+            var files = new Dictionary<string, FileInfo> { { "Озёра.TAB", new FileInfo(tab) }, { "Озёра.DAT", new FileInfo(dat) } };
+            int id = Prov.PutFiles(null, -1, "Озёра", "Озёра.TAB", files, null, "");
+            Assert.Equal(MapMngrCtrl.ItemTypes.Files, Prov.GetFolder(-1).Single().ItemType);
+            Assert.Equal("Озёра", mt.TableOpen(id, "", MiTab.OpenTabType.OracleSaved, MiTab.OpenWindowType.List));
+            string cached = Path.Combine(MapMngrConst.dir.FullName, id.ToString(), "fil");
+            Assert.Equal(Path.Combine(cached, "Озёра.TAB"), Model.Table("Озёра").Path);
+            Assert.Equal(File.ReadAllBytes(dat), File.ReadAllBytes(Path.Combine(cached, "Озёра.DAT")));
+            Assert.Equal(MbModel.WinBrowser, Model.Windows.Single().Type);
+        }
+
+        [Fact]
+        public void TabMetadata_OnlyCatalogueTablesAreOffered_SavingIsBehindTheLicenceCheck()
+        {
+            var mt = new MiTab(host, MiHost.MiConnection, true);
+            int id = Prov.PutMap(null, -1, "Дороги", "OWNER", "roads", null, false);
+            mt.TableOpen(id, "", MiTab.OpenTabType.Linked, MiTab.OpenWindowType.Hidden);
+            string linked = Model.Table("Дороги").Path;
+            // Cache paths are recognised in Windows form (folders joined by "\\").
+            string dir_id = MapMngrConst.dir.FullName + "\\" + id + "\\";
+            Assert.Equal(id, mt.GetMapId(dir_id + "lnk\\Дороги.tab", MiTab.OpenTabType.ForEdit));
+            Assert.Equal(id, mt.GetMapId(dir_id + "reg\\Дороги.tab", MiTab.OpenTabType.ForEdit));
+            Assert.Equal(-1, mt.GetMapId(dir_id + "fil\\Дороги.tab", MiTab.OpenTabType.ForEdit));
+            Assert.Equal(-1, mt.GetMapId(LocalTab("Дороги"), MiTab.OpenTabType.ForEdit));
+            Assert.False(mt.PutMeta(linked));
+
+            // Behind the check: the stored metadata replaces all but the file's own keys on the next open.
+            Assert.Equal(id, Prov.PutMap(id, null, null, null, null, "\"\\Theme\" = \"Новая\"", null));
+            Assert.True(mt.WriteMetaToFile("\"\\Theme\" = \"Новая\"", linked));
+            string text = File.ReadAllText(linked);
+            Assert.Contains("\"\\Theme\" = \"Новая\"", text);
+            Assert.Contains("\"\\DATALINK\\Toolkit\" = \"FDO\"", text);
+        }
+    
+        static T Call<T>(object o, string method)
+        {
+            return (T)o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, null);
+        }
+
+        static void Set(object o, string field, object value)
+        {
+            o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
+        }
+
+        [Fact]
+        public void DatabaseWizard_ReadsTheTerplanSQLite_CopiesItsRowsIntoPostgreSQL()
+        {
+            string src = Path.Combine(dir, "terplan.sqlite");
+            using (var cn = new SQLiteConnection(new SQLiteConnectionStringBuilder { DataSource = src }.ToString()))
+            {
+                cn.Open();
+                new SQLiteCommand(@"CREATE TABLE fdo_columns (f_table_name TEXT, f_column_name TEXT, fdo_data_type INTEGER, fdo_data_length INTEGER);
+CREATE TABLE geometry_columns (f_table_name TEXT, f_geometry_column TEXT, geometry_format TEXT, srid INTEGER);
+CREATE TABLE MAPINFO_MAPCATALOG (TABLENAME TEXT, SPATIALCOLUMN TEXT, COORDINATESYSTEM TEXT, SYMBOL TEXT, RENDITIONTYPE INTEGER, RENDITIONCOLUMN TEXT);
+CREATE TABLE zones (id INTEGER PRIMARY KEY, name TEXT, area REAL);
+INSERT INTO zones VALUES (1, 'Жилая', 12.5), (2, 'Промышленная', NULL), (3, NULL, 0.25);", cn).ExecuteNonQuery();
+            }
+            string schema = "tp" + Guid.NewGuid().ToString("N");
+            const string pg = "Host=localhost;Port=5432;Database=postgres;Username=postgres;Password=postgres";
+            using (var cn = new Npgsql.NpgsqlConnection(pg))
+            {
+                cn.Open();
+                new Npgsql.NpgsqlCommand("CREATE SCHEMA " + schema + "; CREATE TABLE " + schema + ".zones (id integer, name varchar(254), area float8)", cn).ExecuteNonQuery();
+                try
+                {
+                    using (var wiz = new MapMngr.CopyDB.WizCopyPG())
+                    {
+                        wiz.Show(); // loads CopyPG.dll from beside MapMngr.dll
+                        wiz.fName = src;
+                        Assert.True(Call<bool>(wiz, "LoadSqliteData"));
+                        Assert.Equal(new[] { "id", "name", "area" }, wiz.bd["zones"].Columns.Select(c => c.Key));
+                        Assert.Equal("id", wiz.bd["zones"].PK);
+
+                        // The PostgreSQL connection as the ODBC dialog gives it.
+                        var odbc = (RalveVio.Connection.ODBCConnect)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(RalveVio.Connection.ODBCConnect));
+                        foreach (var kv in new Dictionary<string, string> { { "ConnectionString", "DRIVER={PostgreSQL Unicode};SERVER=localhost;PORT=5432;DATABASE=postgres;UID=postgres;PWD=postgres" },
+                            { "ServerName", "localhost" }, { "DbName", "postgres" }, { "UserName", "postgres" } })
+                            typeof(RalveVio.Connection.ODBCConnect).GetProperty(kv.Key).SetValue(odbc, kv.Value);
+                        Set(wiz, "connect", odbc);
+                        Set(wiz, "terplan", schema);
+                        int errors = Call<int>(wiz, "UploadTerplanAsync");
+                        Assert.True(errors == 0, ((Control)wiz.GetType().GetField("txt_copy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wiz)).Text);
+                    }
+                    using (var r = new Npgsql.NpgsqlCommand("SELECT id, coalesce(name, '-'), coalesce(area, -1) FROM " + schema + ".zones ORDER BY id", cn).ExecuteReader())
+                    {
+                        var rows = new List<string>();
+                        while (r.Read())
+                            rows.Add(r.GetInt32(0) + " " + r.GetString(1) + " " + r.GetDouble(2).ToString(System.Globalization.CultureInfo.InvariantCulture));
+                        Assert.Equal(new[] { "1 Жилая 12.5", "2 Промышленная -1", "3 - 0.25" }, rows);
+                    }
+                }
+                finally
+                {
+                    new Npgsql.NpgsqlCommand("DROP SCHEMA " + schema + " CASCADE", cn).ExecuteNonQuery();
+                }
+            }
+        }
+    
+        [Fact]
+        public void PostgreSqlCatalogue_SchemaFromTheWizard_KeepsFoldersWorkspacesMapsAndFiles()
+        {
+            string db = "mm" + Guid.NewGuid().ToString("N");
+            const string pg = "Host=localhost;Port=5432;Username=postgres;Password=postgres;Database=";
+            using (var cn = new Npgsql.NpgsqlConnection(pg + "postgres"))
+            {
+                cn.Open();
+                new Npgsql.NpgsqlCommand("CREATE DATABASE " + db, cn).ExecuteNonQuery();
+            }
+            try
+            {
+                // What the wizard's earlier steps make: the MapInfo catalogue, the roles and the MAPMNGR schema.
+                using (var cn = new Npgsql.NpgsqlConnection(pg + db))
+                {
+                    cn.Open();
+                    new Npgsql.NpgsqlCommand(@"CREATE SCHEMA mapinfo; CREATE TABLE mapinfo.mapinfo_mapcatalog (ownername varchar, tablename varchar);
+INSERT INTO mapinfo.mapinfo_mapcatalog VALUES ('terplan', 'roads'); CREATE SCHEMA ""MAPMNGR"";
+DO $$ BEGIN IF NOT EXISTS (SELECT FROM pg_roles WHERE rolname = 'TERPLAN_USER') THEN CREATE ROLE ""TERPLAN_USER""; END IF;
+IF NOT EXISTS (SELECT FROM pg_roles WHERE rolname = 'TERPLAN_ADMIN') THEN CREATE ROLE ""TERPLAN_ADMIN""; END IF; END $$", cn).ExecuteNonQuery();
+                }
+                string odbc = "DRIVER={PostgreSQL Unicode};SERVER=localhost;PORT=5432;DATABASE=" + db + ";UID=postgres;PWD=postgres";
+                using (var wiz = new MapMngr.CopyDB.WizCopyPG())
+                {
+                    var connect = (RalveVio.Connection.ODBCConnect)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(RalveVio.Connection.ODBCConnect));
+                    typeof(RalveVio.Connection.ODBCConnect).GetProperty("ConnectionString").SetValue(connect, odbc);
+                    Set(wiz, "connect", connect);
+                    Set(wiz, "terplan", "terplan");
+                    Assert.True(Call<bool>(wiz, "CreateMapMngrDB"));
+                }
+
+                using (var cn = new System.Data.Odbc.OdbcConnection(odbc))
+                {
+                    cn.Open();
+                    var prov = (IMapMngrProvider)Activator.CreateInstance(typeof(MapMngrCtrl).Assembly.GetType("MapMngr.ProviderPgSql"), cn, host);
+                    Assert.False(prov.TestProvider()); // the licence library allows no database
+
+                    int folder = prov.PutFolder(null, -1, "Папка");
+                    Assert.Equal(-1, prov.PutFolder(null, -1, "Папка"));
+                    string xwor = Path.Combine(dir, "set.xwor");
+                    File.WriteAllText(xwor, "<WORX><XWOR>Map From Реки</XWOR></WORX>");
+                    int set = prov.PutXWor(null, folder, "Набор", new FileInfo(xwor), false);
+                    int map = prov.PutMap(null, -1, "Дороги", "terplan", "roads", "\"\\Theme\" = \"1\"", false);
+                    var files = new Dictionary<string, FileInfo> { { "Реки.TAB", new FileInfo(LocalTab("Реки")) }, { "x.DAT", new FileInfo(xwor) } };
+                    var pr = new Progress("Загрузка", 100);
+                    int fs = prov.PutFiles(null, folder, "Файлы", "Реки.TAB", files, pr, "");
+
+                    Assert.Equal("Папка 0 True, Дороги 2 False", string.Join(", ", prov.GetFolder(null).Select(i => i.Name + " " + (int)i.ItemType + " " + i.HasChildren)));
+                    Assert.Equal(new[] { set, fs }, prov.GetFolder(folder).Select(i => i.ID_Item));
+                    bool isGroup;
+                    var back = new DirectoryInfo(Path.Combine(dir, "back"));
+                    back.Create();
+                    Assert.Equal(File.ReadAllText(xwor), File.ReadAllText(prov.GetXWor(pr, null, back, "set.xwor", set, out isGroup).FullName));
+                    Assert.False(isGroup);
+                    int f; string name, owner, table, meta; bool autoKey;
+                    Assert.True(prov.GetMap(map, out f, out name, out owner, out table, out meta, out autoKey));
+                    Assert.Equal("Дороги terplan roads \"\\Theme\" = \"1\"", string.Join(" ", name, owner, table, meta));
+                    Assert.Equal("Реки.TAB", prov.GetFiles(pr, null, back, fs).Name);
+                    Assert.Equal(File.ReadAllText(xwor), File.ReadAllText(Path.Combine(back.FullName, "x.DAT")));
+
+                    Assert.False(prov.DelFolder(folder));
+                    Assert.True(prov.DelXWor(set) && prov.DelFiles(fs) && prov.DelFolder(folder));
+                    Assert.Equal(new[] { "Дороги" }, prov.GetFolder(null).Select(i => i.Name));
+                }
+            }
+            finally
+            {
+                System.Data.Odbc.OdbcConnection.ReleaseObjectPool();
+                using (var cn = new Npgsql.NpgsqlConnection(pg + "postgres"))
+                {
+                    cn.Open();
+                    new Npgsql.NpgsqlCommand("DROP DATABASE " + db + " WITH (FORCE)", cn).ExecuteNonQuery();
+                }
+            }
         }
     }
 }

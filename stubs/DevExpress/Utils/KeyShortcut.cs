@@ -1,10 +1,10 @@
-// Stand-in for DevExpress.Utils.KeyShortcut, SerializableAppearanceObject, SuperToolTip and ToolTipAnchor
-// (designer settings of editor buttons and bar items; a shortcut only keeps its keys).
+// Stand-in for DevExpress.Utils.KeyShortcut, SerializableAppearanceObject and VertAlignment: a key
+// combination, a stored appearance, a vertical alignment.
 using System.Windows.Forms;
 
 namespace DevExpress.Utils
 {
-    public enum ToolTipAnchor { Default, BottomRight, Cursor, Object }
+    public enum VertAlignment { Default, Top, Center, Bottom }
 
     public class KeyShortcut
     {
@@ -13,10 +13,6 @@ namespace DevExpress.Utils
     }
 
     public class SerializableAppearanceObject : AppearanceObject
-    {
-    }
-
-    public class SuperToolTip
     {
     }
 }

@@ -1,41 +1,50 @@
-// Stand-in for DevExpress.XtraBars.PopupMenu: its links shown as a Windows Forms context menu at a screen point.
-using System.Collections.Generic;
+// Stand-in for DevExpress.XtraBars.PopupMenu and PopupControlContainer: a context menu of item links
+// shown at a screen point, and a panel that a menu shows beside its items.
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.XtraBars.Ribbon;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraBars
 {
-    public class PopupMenu : Component, ISupportInitialize
+    public partial class PopupMenu : Component, ISupportInitialize
     {
         ContextMenuStrip menu;
 
         public PopupMenu() { }
-        public PopupMenu(IContainer container) { container?.Add(this); }
+        public PopupMenu(IContainer container) { container.Add(this); }
 
-        public BarManager Manager { get; set; }
+        public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
         public string Name { get; set; }
-        public List<LinkPersistInfo> LinksPersistInfo { get; } = new List<LinkPersistInfo>();
+        public RibbonControl Ribbon { get; set; }
+
+        public void ShowPopup(Point screenPoint)
+        {
+            if (menu == null) {
+                menu = new ContextMenuStrip();
+                ItemLinks.FillMenu(menu.Items, Ribbon?.Images);
+            }
+            menu.Show(screenPoint);
+        }
 
         public void BeginInit() { }
         public void EndInit() { }
 
-        public void ShowPopup(Point p)
+        protected override void Dispose(bool disposing)
         {
-            if (menu == null) {
-                menu = new ContextMenuStrip();
-                AddLinks(menu.Items, LinksPersistInfo, Manager);
-            }
-            menu.Show(p);
+            if (disposing)
+                menu?.Dispose();
+            base.Dispose(disposing);
         }
+    }
 
-        internal static void AddLinks(ToolStripItemCollection items, List<LinkPersistInfo> links, BarManager manager)
-        {
-            foreach (LinkPersistInfo info in links) {
-                if (info.BeginGroup && items.Count > 0)
-                    items.Add(new ToolStripSeparator());
-                items.Add(info.Item.CreateToolItem(manager, false));
-            }
-        }
+    public class PopupControlContainer : PanelControl
+    {
+        public PopupControlContainer() { }
+        public PopupControlContainer(IContainer container) { container.Add(this); }
+
+        public RibbonControl Ribbon { get; set; }
     }
 }

@@ -31,8 +31,6 @@ namespace DevExpress.XtraEditors.Repository
 {
     public partial class RepositoryItemButtonEdit : RepositoryItem
     {
-        public List<EditorButton> Buttons { get; } = new List<EditorButton>();
-
         public TextEditStyles TextEditStyle { get; set; }
 
         public event ButtonPressedEventHandler ButtonClick;
@@ -61,35 +59,25 @@ namespace DevExpress.XtraEditors.Repository
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum ButtonPredefines { Ellipsis, Combo, Close, Delete, OK, Search, Glyph }
-    public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
-
     public class EditorButtonImageOptions
     {
     }
 
-    public class EditorButton
+    public partial class EditorButton
     {
         public EditorButton() : this(ButtonPredefines.Ellipsis) { }
-        public EditorButton(ButtonPredefines kind) { Kind = kind; }
+
         public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft,
             EditorButtonImageOptions imageOptions, Utils.KeyShortcut shortcut, Utils.SerializableAppearanceObject appearance,
             Utils.SerializableAppearanceObject appearanceHovered, Utils.SerializableAppearanceObject appearancePressed,
             Utils.SerializableAppearanceObject appearanceDisabled, string toolTip, object tag, Utils.SuperToolTip superTip, Utils.ToolTipAnchor toolTipAnchor)
+            : this(kind)
         {
-            Kind = kind;
             Caption = caption;
+            Enabled = enabled;
+            Visible = visible;
+            ToolTip = toolTip;
+            Tag = tag;
         }
-
-        public ButtonPredefines Kind { get; }
-        public string Caption { get; }
-    }
-
-    public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
-
-    public class ButtonPressedEventArgs : EventArgs
-    {
-        public ButtonPressedEventArgs(EditorButton button) { Button = button; }
-        public EditorButton Button { get; }
     }
 }

@@ -15,52 +15,7 @@ namespace DevExpress.XtraEditors
 {
     public partial class ComboBoxEdit
     {
-        object editValue;
-        bool showing;
-
         public object StyleController { get; set; }
-
-        public event ChangingEventHandler EditValueChanging;
-        public event EventHandler EditValueChanged;
-
-        public object EditValue
-        {
-            get { return editValue; }
-            set
-            {
-                if (Equals(value, editValue))
-                    return;
-                var e = new ChangingEventArgs(editValue, value);
-                EditValueChanging?.Invoke(this, e);
-                if (!e.Cancel)
-                {
-                    editValue = e.NewValue;
-                    ShowValue();
-                    EditValueChanged?.Invoke(this, EventArgs.Empty);
-                }
-                else
-                    ShowValue();
-            }
-        }
-
-        void ShowValue()
-        {
-            showing = true;
-            try
-            {
-                if (editValue != null && !Items.Contains(editValue))
-                    Items.Add(editValue);
-                SelectedIndex = editValue == null ? -1 : Items.IndexOf(editValue);
-            }
-            finally { showing = false; }
-        }
-
-        protected override void OnSelectedIndexChanged(EventArgs e)
-        {
-            base.OnSelectedIndexChanged(e);
-            if (!showing && SelectedIndex >= 0)
-                EditValue = SelectedItem;
-        }
     }
 
     public partial class TextEdit
@@ -162,23 +117,12 @@ namespace DevExpress.XtraEditors.Repository
     {
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public AppearanceObject AppearanceDropDown { get; } = new AppearanceObject();
-        public int DropDownRows { get { return owner.MaxDropDownItems; } set { owner.MaxDropDownItems = value; } }
+        public int DropDownRows { get; set; } = 7;
     }
 
     public partial class RepositoryItemLookUpEdit
     {
-        /// <summary>A lookup of a grid column (not shown by itself).</summary>
-        public RepositoryItemLookUpEdit() : this(new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList }) { }
-
-        public string DisplayMember { get { return owner.DisplayMember; } set { owner.DisplayMember = value; } }
-        public string ValueMember { get { return owner.ValueMember; } set { owner.ValueMember = value; } }
-        public bool ShowFooter { get; set; } = true;
-        public bool ShowHeader { get; set; } = true;
-        public bool ShowLines { get; set; } = true;
         public List<LookUpColumnInfo> Columns { get; } = new List<LookUpColumnInfo>();
-
-        public event ChangingEventHandler EditValueChanging;
-        public event EventHandler EditValueChanged;
     }
 
     public partial class RepositoryItemTextEdit : RepositoryItem
@@ -186,7 +130,6 @@ namespace DevExpress.XtraEditors.Repository
         /// <summary>An in-place text editor of a grid column.</summary>
         public RepositoryItemTextEdit() : this(new TextBox()) { }
 
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
         public FormatInfo EditFormat { get; } = new FormatInfo();
     }
 

@@ -1,8 +1,7 @@
 // Stand-ins for the DevExpress.XtraEditors editors that MapMngr's dialogs use, each over the Windows Forms
 // control of the same kind: CheckEdit (CheckBox), RadioGroup (radio buttons stacked in a panel, EditValue is
-// the chosen item's value), ComboBoxEdit (ComboBox with Properties.Items), LookUpEdit (drop-down list over
-// Properties.DataSource, EditValue is the chosen value), ListBoxControl (ListBox), MarqueeProgressBarControl
-// (a marquee ProgressBar).
+// the chosen item's value), LookUpEdit (drop-down list over Properties.DataSource, EditValue is the chosen
+// value), ListBoxControl (ListBox); and ComboBoxEdit's ToolTip, SelectedIndexChanged and Properties.Sorted.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,8 +13,6 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-    public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
-
     public partial class CheckEdit : CheckBox
     {
         public CheckEdit() { Properties = new RepositoryItemCheckEdit(this); }
@@ -60,12 +57,23 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public partial class ComboBoxEdit : ComboBox
+    public partial class ComboBoxEdit
     {
-        public ComboBoxEdit() { Properties = new RepositoryItemComboBox(this); }
+        readonly ToolTip tip = new ToolTip();
 
-        public RepositoryItemComboBox Properties { get; }
-        public string ToolTip { get; set; }
+        public string ToolTip { get { return tip.GetToolTip(combo); } set { tip.SetToolTip(combo, value); } }
+
+        public event EventHandler SelectedIndexChanged
+        {
+            add { combo.SelectedIndexChanged += value; }
+            remove { combo.SelectedIndexChanged -= value; }
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            combo.Sorted = Properties.Sorted;
+        }
     }
 
     public class LookUpEdit : ComboBox
@@ -73,17 +81,36 @@ namespace DevExpress.XtraEditors
         public LookUpEdit()
         {
             DropDownStyle = ComboBoxStyle.DropDownList;
-            Properties = new RepositoryItemLookUpEdit(this);
         }
 
-        public RepositoryItemLookUpEdit Properties { get; }
+        public RepositoryItemLookUpEdit Properties { get; } = new RepositoryItemLookUpEdit();
 
         public event EventHandler EditValueChanged;
 
         public object EditValue
         {
             get { return SelectedItem; }
-            set { SelectedItem = value; }
+            set { FillItems(); SelectedItem = value; }
+        }
+
+        object source;
+
+        /// <summary>The list takes the values of Properties.DataSource when it was set anew.</summary>
+        void FillItems()
+        {
+            if (source == Properties.DataSource)
+                return;
+            source = Properties.DataSource;
+            Items.Clear();
+            if (source is IEnumerable values)
+                foreach (object o in values)
+                    Items.Add(o);
+        }
+
+        protected override void OnDropDown(EventArgs e)
+        {
+            FillItems();
+            base.OnDropDown(e);
         }
 
         protected override void OnSelectedIndexChanged(EventArgs e)
@@ -100,26 +127,18 @@ namespace DevExpress.XtraEditors
         public void BeginInit() { }
         public void EndInit() { }
     }
-
-    public partial class MarqueeProgressBarControl : ProgressBar
-    {
-        public MarqueeProgressBarControl() { Style = ProgressBarStyle.Marquee; }
-
-        public object EditValue { get; set; }
-        public RepositoryItem Properties { get; } = new RepositoryItem();
-    }
 }
 
 namespace DevExpress.XtraEditors.Repository
 {
-    public partial class RepositoryItem : Component, ISupportInitialize
+    public partial class RepositoryItemComboBox
     {
-        public string Name { get; set; }
-        public bool AutoHeight { get; set; } = true;
-        public bool ReadOnly { get; set; }
+        public bool Sorted { get; set; }
+    }
 
-        public virtual void BeginInit() { }
-        public virtual void EndInit() { }
+    public partial class RepositoryItemLookUpEdit
+    {
+        public bool PopupSizeable { get; set; } = true;
     }
 
     public class RepositoryItemCheckEdit : RepositoryItem
@@ -137,46 +156,6 @@ namespace DevExpress.XtraEditors.Repository
         public override void EndInit() { owner.Rebuild(); }
     }
 
-    public partial class RepositoryItemComboBox : RepositoryItem
-    {
-        readonly ComboBox owner;
-        internal RepositoryItemComboBox(ComboBox owner) { this.owner = owner; }
-        public ComboBox.ObjectCollection Items { get { return owner.Items; } }
-        public List<EditorButton> Buttons { get; } = new List<EditorButton>();
-        public bool Sorted { get { return owner.Sorted; } set { owner.Sorted = value; } }
-        public TextEditStyles TextEditStyle
-        {
-            get { return owner.DropDownStyle == ComboBoxStyle.DropDownList ? TextEditStyles.HideTextEditor : TextEditStyles.Standard; }
-            set { owner.DropDownStyle = value == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList; }
-        }
-    }
-
-    public partial class RepositoryItemLookUpEdit : RepositoryItem
-    {
-        readonly ComboBox owner;
-        internal RepositoryItemLookUpEdit(ComboBox owner) { this.owner = owner; }
-        public List<EditorButton> Buttons { get; } = new List<EditorButton>();
-        public string NullText { get; set; }
-        public bool PopupSizeable { get; set; }
-
-        public object DataSource
-        {
-            get { return owner.DataSource; }
-            set
-            {
-                owner.Items.Clear();
-                foreach (object o in (IEnumerable)value)
-                    owner.Items.Add(o);
-            }
-        }
-    }
-
-    public class RepositoryItemImageComboBox : RepositoryItem
-    {
-        public List<EditorButton> Buttons { get; } = new List<EditorButton>();
-        public List<ImageComboBoxItem> Items { get; } = new List<ImageComboBoxItem>();
-        public object SmallImages { get; set; }
-    }
 }
 
 namespace DevExpress.XtraEditors.Controls
@@ -188,11 +167,4 @@ namespace DevExpress.XtraEditors.Controls
         public string Description { get; }
     }
 
-    public class ImageComboBoxItem
-    {
-        public ImageComboBoxItem(string description, object value, int imageIndex) { Description = description; Value = value; ImageIndex = imageIndex; }
-        public string Description { get; }
-        public object Value { get; }
-        public int ImageIndex { get; }
-    }
 }

@@ -11,28 +11,10 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 
-namespace DevExpress.XtraGrid
-{
-    public partial class GridControl
-    {
-        public event KeyEventHandler ProcessGridKey;
-
-        public BaseView FocusedView { get { return MainView; } }
-
-        protected override void OnKeyDown(KeyEventArgs e)
-        {
-            ProcessGridKey?.Invoke(this, e);
-            if (!e.Handled)
-                base.OnKeyDown(e);
-        }
-    }
-}
-
 namespace DevExpress.XtraGrid.Columns
 {
     public partial class GridColumn
     {
-        public int MinWidth { get; set; }
         public Data.ColumnSortOrder SortOrder { get; set; }
     }
 }
@@ -68,12 +50,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public partial class GridOptionsSelection
     {
-        public bool MultiSelect
-        {
-            get { return view.GridControl?.MultiSelect ?? false; }
-            set { if (view.GridControl != null) view.GridControl.MultiSelect = value; }
-        }
-
         public GridMultiSelectMode MultiSelectMode { get; set; }
     }
 
@@ -82,32 +58,9 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event InitNewRowEventHandler InitNewRow;
         public event CustomRowCellEditEventHandler CustomRowCellEdit;
 
-        public event EventHandler SelectionChanged
-        {
-            add { GridControl.SelectionChanged += value; }
-            remove { GridControl.SelectionChanged -= value; }
-        }
-
-        public DataRow GetDataRow(int rowHandle)
-        {
-            return (GetRow(rowHandle) as DataRowView)?.Row;
-        }
-
         public DataRow GetFocusedDataRow()
         {
             return GetDataRow(FocusedRowHandle);
-        }
-
-        public int SelectedRowsCount { get { return GridControl?.SelectedRows.Count ?? 0; } }
-
-        public int[] GetSelectedRows()
-        {
-            return GridControl == null ? new int[0] : GridControl.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).OrderBy(i => i).ToArray();
-        }
-
-        public void ClearSelection()
-        {
-            GridControl?.ClearSelection();
         }
 
         public void DeleteSelectedRows()

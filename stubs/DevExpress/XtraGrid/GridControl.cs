@@ -1,275 +1,245 @@
-// Stand-in for DevExpress.XtraGrid.GridControl with its GridView, GridColumn and sort info: a Windows Forms
-// DataGridView that shows the visible columns of its main view (by VisibleIndex, bound by FieldName) over the
-// DataSource, a DataTable shown through its DefaultView sorted by the view's SortInfo. Row handles are row
-// positions in the grid; no grouping, filter row or in-place editors.
+// Stand-in for DevExpress.XtraGrid.GridControl (with GridLevelNode and ColumnSortMode): a Windows Forms
+// DataGridView that shows the rows of its DataSource in the columns of its MainView (a GridView):
+// pictures for RepositoryItemPictureEdit columns, a drop-down list for RepositoryItemLookUpEdit
+// columns (its EditValueChanging may cancel a choice), text otherwise. Whole rows are selected; row
+// handles are row indexes. Mouse, key, selection, row height, header drawing and context menu events
+// go to the view.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.Utils.Drawing;
+using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 
-namespace DevExpress.Data
-{
-    public enum ColumnSortOrder { None, Ascending, Descending }
-}
-
 namespace DevExpress.XtraGrid
 {
-    public partial class GridControl : DataGridView, ISupportInitialize
+    public enum ColumnSortMode { Default, Value, DisplayText, Custom }
+
+    public class GridLevelNode
     {
+        public string RelationName { get; set; }
+        public List<GridLevelNode> Nodes { get; } = new List<GridLevelNode>();
+    }
+
+    public partial class GridControl : DataGridView
+    {
+        public const int InvalidRowHandle = int.MinValue;
         BaseView mainView;
-        object dataSource;
+        ComboBox editCombo;
 
         public GridControl()
         {
             AutoGenerateColumns = false;
-            ReadOnly = true;
+            SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             AllowUserToAddRows = false;
             AllowUserToDeleteRows = false;
+            AllowUserToResizeRows = false;
             RowHeadersVisible = false;
-            MultiSelect = false;
-            SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             BackgroundColor = SystemColors.Window;
+            EditMode = DataGridViewEditMode.EditOnEnter;
         }
+
+        public GridLevelNode LevelTree { get; } = new GridLevelNode();
+        public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();
+        public List<BaseView> ViewCollection { get; } = new List<BaseView>();
+        public BaseView FocusedView => mainView;
 
         public BaseView MainView
         {
             get { return mainView; }
-            set { mainView = value; if (value != null) value.GridControl = this; }
+            set { mainView = value; if (value != null) value.GridControl = this; BuildColumns(); }
         }
 
-        public List<BaseView> ViewCollection { get; } = new List<BaseView>();
-        public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();
+        GridView View => mainView as GridView;
 
-        public new object DataSource
+        /// <summary>Raised for each key before the grid handles it; Handled stops it.</summary>
+        public event KeyEventHandler ProcessGridKey;
+
+        /// <summary>Makes the DataGridView columns from the view's visible columns.</summary>
+        internal void BuildColumns()
         {
-            get { return dataSource; }
-            set { dataSource = value; ForceInitialize(); }
-        }
-
-        public void BeginInit() { }
-        public void EndInit() { ForceInitialize(); }
-
-        /// <summary>Builds the columns of the main view and binds the data source.</summary>
-        public void ForceInitialize()
-        {
-            var view = mainView as GridView;
+            var view = View;
             if (view == null)
                 return;
-            if (Columns.Count == 0)
-                foreach (GridColumn c in view.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex))
-                    Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = c.FieldName, HeaderText = c.OptionsColumn.ShowCaption ? c.Caption : "", Width = c.Width, Name = c.FieldName });
-            var table = dataSource as DataTable;
-            if (table != null)
-                table.DefaultView.Sort = string.Join(", ", view.SortInfo.Select(s => "[" + s.Column.FieldName + "]" + (s.SortOrder == Data.ColumnSortOrder.Descending ? " DESC" : "")));
-            object source = table != null ? table.DefaultView : dataSource;
-            if (base.DataSource != source)
-                base.DataSource = source;
-        }
-    }
-}
-
-namespace DevExpress.XtraGrid.Columns
-{
-    public class OptionsColumn
-    {
-        public bool FixedWidth { get; set; }
-        public bool ShowCaption { get; set; } = true;
-    }
-
-    public partial class GridColumn
-    {
-        public string Caption { get; set; }
-        public string FieldName { get; set; }
-        public string Name { get; set; }
-        public bool Visible { get; set; }
-        public int VisibleIndex { get; set; } = -1;
-        public int Width { get; set; } = 75;
-        public int MaxWidth { get; set; }
-        public RepositoryItem ColumnEdit { get; set; }
-        public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
-    }
-
-    public class GridColumnSortInfo
-    {
-        public GridColumnSortInfo(GridColumn column, Data.ColumnSortOrder sortOrder) { Column = column; SortOrder = sortOrder; }
-        public GridColumn Column { get; }
-        public Data.ColumnSortOrder SortOrder { get; }
-    }
-}
-
-namespace DevExpress.XtraGrid.Views.Base
-{
-    public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
-
-    public class FocusedRowChangedEventArgs : EventArgs
-    {
-        public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle)
-        {
-            PrevFocusedRowHandle = prevFocusedRowHandle;
-            FocusedRowHandle = focusedRowHandle;
-        }
-        public int PrevFocusedRowHandle { get; }
-        public int FocusedRowHandle { get; }
-    }
-
-    public class BaseView : Component, ISupportInitialize
-    {
-        GridControl grid;
-
-        public GridControl GridControl
-        {
-            get { return grid; }
-            set { if (grid != value) { grid = value; OnGridChanged(); } }
+            Columns.Clear();
+            MultiSelect = view.OptionsSelection.MultiSelect;
+            ColumnHeadersVisible = view.OptionsView.ShowColumnHeaders;
+            foreach (var col in view.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex)) {
+                DataGridViewColumn dc;
+                if (col.ColumnEdit is RepositoryItemPictureEdit)
+                    dc = new DataGridViewImageColumn { ImageLayout = DataGridViewImageCellLayout.Normal, DefaultCellStyle = { NullValue = null } };
+                else if (col.ColumnEdit is RepositoryItemLookUpEdit)
+                    dc = new DataGridViewComboBoxColumn { DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing };
+                else
+                    dc = new DataGridViewTextBoxColumn();
+                dc.DataPropertyName = col.FieldName;
+                dc.HeaderText = col.Caption ?? col.FieldName;
+                dc.Name = col.Name;
+                dc.Tag = col;
+                dc.SortMode = DataGridViewColumnSortMode.NotSortable;
+                dc.Width = col.Width;
+                if (col.MinWidth > 0)
+                    dc.MinimumWidth = col.MinWidth;
+                dc.Resizable = col.OptionsColumn.AllowSize && !col.OptionsColumn.FixedWidth ? DataGridViewTriState.True : DataGridViewTriState.False;
+                col.GridColumnView = dc;
+                col.Apply();
+                Columns.Add(dc);
+            }
+            if (Columns.Count > 0)
+                Columns[Columns.Count - 1].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
         }
 
-        public string Name { get; set; }
-
-        protected virtual void OnGridChanged() { }
-
-        public void BeginInit() { }
-        public void EndInit() { }
-    }
-}
-
-namespace DevExpress.XtraGrid.Views.Grid
-{
-    public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
-
-    public class GridOptionsBehavior { public bool Editable { get; set; } = true; }
-    public class GridOptionsCustomization
-    {
-        public bool AllowColumnMoving { get; set; }
-        public bool AllowColumnResizing { get; set; }
-        public bool AllowFilter { get; set; }
-        public bool AllowGroup { get; set; }
-        public bool AllowQuickHideColumns { get; set; }
-    }
-    public class GridOptionsFilter
-    {
-        public bool AllowColumnMRUFilterList { get; set; }
-        public bool AllowFilterEditor { get; set; }
-        public bool AllowMRUFilterList { get; set; }
-    }
-    public class GridOptionsFind { public bool AllowFindPanel { get; set; } }
-    public class GridOptionsMenu
-    {
-        public bool EnableColumnMenu { get; set; }
-        public bool ShowAutoFilterRowItem { get; set; }
-    }
-    public partial class GridOptionsView
-    {
-        public bool ShowAutoFilterRow { get; set; }
-        public bool ShowGroupPanel { get; set; }
-        public bool ShowIndicator { get; set; }
-    }
-
-    /// <summary>Whether the focused row is highlighted (the grid shows the highlight only while both are on).</summary>
-    public partial class GridOptionsSelection
-    {
-        readonly GridView view;
-        bool focusedRow = true;
-        internal GridOptionsSelection(GridView view) { this.view = view; }
-        public bool EnableAppearanceFocusedCell { get; set; }
-        public bool EnableAppearanceFocusedRow { get { return focusedRow; } set { focusedRow = value; view.UpdateHighlight(); } }
-        public bool EnableAppearanceHideSelection { get; set; }
-    }
-
-    public partial class GridView : BaseView
-    {
-        DrawFocusRectStyle focusRectStyle = DrawFocusRectStyle.RowFocus;
-
-        public GridView() { OptionsSelection = new GridOptionsSelection(this); }
-
-        public List<GridColumn> Columns { get; } = new List<GridColumn>();
-        public List<GridColumnSortInfo> SortInfo { get; } = new List<GridColumnSortInfo>();
-        public Rectangle CustomizationFormBounds { get; set; }
-        public GridOptionsBehavior OptionsBehavior { get; } = new GridOptionsBehavior();
-        public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
-        public GridOptionsFilter OptionsFilter { get; } = new GridOptionsFilter();
-        public GridOptionsFind OptionsFind { get; } = new GridOptionsFind();
-        public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
-        public GridOptionsSelection OptionsSelection { get; }
-        public GridOptionsView OptionsView { get; } = new GridOptionsView();
-
-        public event FocusedRowChangedEventHandler FocusedRowChanged;
-
-        public DrawFocusRectStyle FocusRectStyle
+        /// <summary>With RowAutoHeight each row is as high as its pictures, as the view's CalcRowHeight allows.</summary>
+        internal void UpdateRowHeights()
         {
-            get { return focusRectStyle; }
-            set { focusRectStyle = value; UpdateHighlight(); }
-        }
-
-        protected override void OnGridChanged()
-        {
-            int prev = -1;
-            GridControl.SelectionChanged += (s, e) => {
-                int cur = FocusedRowHandle;
-                if (cur == prev)
-                    return;
-                int p = prev;
-                prev = cur;
-                FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(p, cur));
-            };
-        }
-
-        internal void UpdateHighlight()
-        {
-            if (GridControl == null)
+            var view = View;
+            if (view == null || !view.OptionsView.RowAutoHeight)
                 return;
-            bool on = focusRectStyle != DrawFocusRectStyle.None && OptionsSelection.EnableAppearanceFocusedRow;
-            GridControl.DefaultCellStyle.SelectionBackColor = on ? SystemColors.Highlight : SystemColors.Window;
-            GridControl.DefaultCellStyle.SelectionForeColor = on ? SystemColors.HighlightText : SystemColors.WindowText;
-        }
-
-        public int RowCount { get { return GridControl?.Rows.Count ?? 0; } }
-
-        public int FocusedRowHandle
-        {
-            get { return GridControl?.CurrentRow?.Index ?? -1; }
-            set
-            {
-                if (GridControl != null && value >= 0 && value < GridControl.Rows.Count && GridControl.Columns.Count > 0)
-                    GridControl.CurrentCell = GridControl.Rows[value].Cells[0];
+            for (int r = 0; r < Rows.Count; r++) {
+                int h = RowTemplate.Height;
+                foreach (DataGridViewCell cell in Rows[r].Cells)
+                    if (cell.Value is Image img)
+                        h = Math.Max(h, img.Height + 4);
+                h = view.RaiseCalcRowHeight(r, h);
+                if (Rows[r].Height != h)
+                    Rows[r].Height = h;
             }
         }
 
-        /// <summary>The value of the focused cell, null without a focused row.</summary>
-        public object FocusedValue { get { return GridControl?.CurrentCell?.Value; } }
-
-        public object GetRow(int rowHandle)
+        protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
         {
-            return rowHandle >= 0 && rowHandle < RowCount ? GridControl.Rows[rowHandle].DataBoundItem : null;
+            base.OnDataBindingComplete(e);
+            UpdateRowHeights();
         }
 
-        /// <summary>The row handle of the data source's row number dataSourceIndex (DataTable sources).</summary>
-        public int GetRowHandle(int dataSourceIndex)
+        protected override void OnRowsAdded(DataGridViewRowsAddedEventArgs e)
         {
-            var table = GridControl?.DataSource as DataTable;
-            if (table == null)
-                return dataSourceIndex;
-            DataRow row = table.Rows[dataSourceIndex];
-            for (int i = 0; i < RowCount; i++)
-                if ((GetRow(i) as DataRowView)?.Row == row)
-                    return i;
-            return -1;
+            base.OnRowsAdded(e);
+            UpdateRowHeights();
         }
 
-        public string GetRowCellDisplayText(int rowHandle, GridColumn column)
+        protected override void OnSelectionChanged(EventArgs e)
         {
-            var rv = GetRow(rowHandle) as DataRowView;
-            return rv == null ? "" : Convert.ToString(rv[column.FieldName]);
+            base.OnSelectionChanged(e);
+            View?.RaiseSelectionChanged();
         }
 
-        public void BestFitColumns()
+        protected override void OnKeyDown(KeyEventArgs e)
         {
-            GridControl?.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
+            ProcessGridKey?.Invoke(this, e);
+            if (!e.Handled)
+                base.OnKeyDown(e);
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            View?.RaiseMouseDown(e);
+            base.OnMouseDown(e);
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            View?.RaiseMouseMove(e);
+            base.OnMouseMove(e);
+            ToolTipController.DefaultController.Check(this, e.Location);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            if (e.Button == MouseButtons.Right && View != null)
+                View.RaisePopupMenuShowing(new PopupMenuShowingEventArgs(View.CalcHitInfo(e.Location), e.Location));
+        }
+
+        protected override void OnDataError(bool displayErrorDialogIfNoHandler, DataGridViewDataErrorEventArgs e)
+        {
+            // A value that the lookup list does not hold is shown empty.
+            e.ThrowException = false;
+        }
+
+        protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e)
+        {
+            var view = View;
+            if (e.RowIndex == -1 && e.ColumnIndex >= 0 && view != null) {
+                var col = (GridColumn)Columns[e.ColumnIndex].Tag;
+                var sort = view.SortInfo.FirstOrDefault(s => s.Column == col);
+                var info = new HeaderObjectInfoArgs { Bounds = e.CellBounds };
+                if (sort != null)
+                    info.InnerElements.Add(new DrawElementInfo(new SortedShapeObjectInfoArgs()));
+                view.RaiseCustomDrawColumnHeader(new ColumnHeaderCustomDrawEventArgs(col, info, e.Graphics));
+                var glyph = sort != null && info.InnerElements.Any(i => i.ElementInfo is SortedShapeObjectInfoArgs)
+                    ? (sort.SortOrder == Data.ColumnSortOrder.Descending ? SortOrder.Descending : SortOrder.Ascending)
+                    : SortOrder.None;
+                if (Columns[e.ColumnIndex].HeaderCell.SortGlyphDirection != glyph)
+                    Columns[e.ColumnIndex].HeaderCell.SortGlyphDirection = glyph;
+            }
+            else if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && PaintCell(e))
+                return;
+            base.OnCellPainting(e);
+        }
+
+        /// <summary>A lookup cell shows the display text of its value's item, a picture cell nothing for no picture.</summary>
+        bool PaintCell(DataGridViewCellPaintingEventArgs e)
+        {
+            var edit = ((GridColumn)Columns[e.ColumnIndex].Tag).ColumnEdit;
+            string text = null;
+            if (edit is RepositoryItemLookUpEdit lookUp && lookUp.DataSource is IEnumerable items) {
+                var item = items.Cast<object>().FirstOrDefault(i => Equals(TypeDescriptor.GetProperties(i)[lookUp.ValueMember]?.GetValue(i), e.Value));
+                text = Convert.ToString(item == null ? null : TypeDescriptor.GetProperties(item)[lookUp.DisplayMember]?.GetValue(item));
+            }
+            else if (!(edit is RepositoryItemPictureEdit && e.Value == null))
+                return false;
+            bool selected = Rows[e.RowIndex].Selected;
+            using (var back = new SolidBrush(selected ? SystemColors.Highlight : e.CellStyle.BackColor))
+                e.Graphics.FillRectangle(back, e.CellBounds);
+            e.Paint(e.CellBounds, DataGridViewPaintParts.Border);
+            if (!string.IsNullOrEmpty(text))
+                TextRenderer.DrawText(e.Graphics, text, e.CellStyle.Font, e.CellBounds,
+                    selected ? SystemColors.HighlightText : e.CellStyle.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
+            e.Handled = true;
+            return true;
+        }
+
+        protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
+        {
+            base.OnEditingControlShowing(e);
+            if (editCombo != null)
+                editCombo.SelectionChangeCommitted -= EditCombo_SelectionChangeCommitted;
+            editCombo = e.Control as ComboBox;
+            var cell = CurrentCell;
+            if (editCombo != null && cell != null && ((GridColumn)Columns[cell.ColumnIndex].Tag).ColumnEdit is RepositoryItemLookUpEdit lookUp
+                && lookUp.DataSource is IEnumerable items) {
+                // The drop-down lists the lookup's items and starts at the cell's value.
+                editCombo.DataSource = null;
+                editCombo.DisplayMember = lookUp.DisplayMember;
+                editCombo.ValueMember = lookUp.ValueMember;
+                editCombo.DataSource = items.Cast<object>().ToList();
+                if (cell.Value != null)
+                    editCombo.SelectedValue = cell.Value;
+                editCombo.SelectionChangeCommitted += EditCombo_SelectionChangeCommitted;
+            }
+        }
+
+        void EditCombo_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            var cell = CurrentCell;
+            if (cell == null || !(((GridColumn)Columns[cell.ColumnIndex].Tag).ColumnEdit is RepositoryItemLookUpEdit lookUp))
+                return;
+            var args = new ChangingEventArgs(cell.Value, editCombo.SelectedValue);
+            lookUp.RaiseEditValueChanging(args);
+            if (args.Cancel) {
+                CancelEdit();
+                return;
+            }
+            lookUp.RaiseEditValueChanged();
         }
     }
 }

@@ -1,8 +1,8 @@
 // Stands in for the MapBasic that the map catalogue (MapMngr) sends: opening, linking and registering
 // tables (.TAB files written as MapInfo writes them for a DBMS table), map and browser windows, workspaces
 // (Save Workspace As writes the session, Run Application runs a workspace's statements; the model keeps no
-// display settings, so Set statements change nothing), window and layer information, the table list and the
-// MBX procedure sp_getnexttablename.
+// display settings, so Set statements and sp_ShadeMeta change nothing), window and layer information, the table
+// list and the MBX procedures sp_getnexttablename and sp_ShadeMeta.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -140,24 +140,34 @@ namespace MapInfoHost
                 WriteServerTab(Int(m.Groups[2]), Unquote(m.Groups[4]), Unquote(m.Groups[3]), Unquote(m.Groups[5]), "ODBC");
                 return null;
             });
-            Statement(@"Map From ((?:\w+)(?:\s*,\s*\w+)*)", m =>
+            Statement(@"Map\s+From\s+(" + Name + @"(?:\s*,\s*" + Name + ")*)", m =>
             {
-                string[] tables = Regex.Split(m.Groups[1].Value, @"\s*,\s*").Select(t => Table(t).Name).ToArray();
+                string[] tables = Regex.Split(m.Groups[1].Value, @"\s*,\s*").Select(t => Table(Unname(t)).Name).ToArray();
                 OpenWindow(WinMapper, tables[0] + " Map", tables);
                 return null;
             });
-            Statement(@"Browse \* From (\w+)", m =>
+            Statement(@"Browse\s+\*\s+From\s+" + Name, m =>
             {
-                string t = Table(m.Groups[1].Value).Name;
+                string t = Table(Unname(m.Groups[1].Value)).Name;
                 OpenWindow(WinBrowser, t + " Browser", t);
                 return null;
             });
-            Statement(@"Add Map(?: Window (\d+))?( Auto)? Layer (\w+)", m =>
+            Statement(@"Add Map(?: Window (\d+))?( Auto)? Layer " + Name, m =>
             {
                 MbWindow w = Window(m.Groups[1].Success ? Int(m.Groups[1]) : FrontWindow);
                 if (w.Type != WinMapper)
                     throw new MbError(1121, "Window " + w.Id + " is not a Map window.");
-                w.Tables.Insert(0, Table(m.Groups[3].Value).Name);
+                w.Tables.Insert(0, Table(Unname(m.Groups[3].Value)).Name);
+                return null;
+            });
+            // Select ... From t [Where ...] Into q [NoSelect]: the query table q (rows are not evaluated).
+            Statement(@"Select\s+.+?\s+From\s+" + Name + @"(?:\s+.*?)?\s+Into\s+(?!NoSelect\b)" + Name + @"(?:\s+NoSelect)?", m =>
+            {
+                Table(Unname(m.Groups[1].Value));
+                string q = Unname(m.Groups[2].Value);
+                Tables.RemoveAll(t => string.Equals(t.Name, q, StringComparison.OrdinalIgnoreCase));
+                Tables.Add(new MbTable { Name = q });
+                tableType[q] = 2;
                 return null;
             });
             // Display settings of windows and layers: the model keeps none.
@@ -225,6 +235,9 @@ namespace MapInfoHost
                     throw new MbError(1123, "Layer " + n + " is not in window " + w.Id + ".");
                 return m.Groups[3].Value == "1" ? (object)w.Tables[n - 1] : 0;
             });
+            // sp_ShadeMeta(t): the thematic shading kept in the table's metadata is display, which the model does not keep;
+            // the table must be open.
+            commands["sp_ShadeMeta"] = p => { Table(p[0]); return null; };
             // sp_getnexttablename(name): the name a table opened now under this name gets.
             commands["sp_getnexttablename"] = p =>
             {
