@@ -221,7 +221,7 @@ namespace DevExpress.XtraGrid
                 editCombo.DataSource = null;
                 editCombo.DisplayMember = lookUp.DisplayMember;
                 editCombo.ValueMember = lookUp.ValueMember;
-                editCombo.DataSource = items.Cast<object>().ToList();
+                editCombo.DataSource = items as IList ?? items.Cast<object>().ToList(); // a binding source keeps its rows' properties
                 if (cell.Value != null)
                     editCombo.SelectedValue = cell.Value;
                 editCombo.SelectionChangeCommitted += EditCombo_SelectionChangeCommitted;
