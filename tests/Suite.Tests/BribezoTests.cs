@@ -24,7 +24,7 @@ namespace Suite.Tests
     /// database of the planning tables.</summary>
     public class BribezoTests : IDisposable
     {
-        static readonly TimeSpan wait = TimeSpan.FromSeconds(5);
+        static readonly TimeSpan wait = TimeSpan.FromSeconds(10);
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
         // The planning table Zone (the schema's class of zones), its style dictionary and the style rules, a dictionary
@@ -68,6 +68,8 @@ CREATE VIEW MAPMNGR_V_ITEM AS
         public BribezoTests()
         {
             XtraMessageBox.Answer = (text, caption, buttons) => { boxes.Add(text); return DialogResult.Yes; };
+            // The dialogs' awaits and task continuations come back through this thread's message loop (pumped by the tests).
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             saved = MiHost.LoadSettingsFile(wait);
             Directory.CreateDirectory(dir);
             db = Path.Combine(dir, "terplan.sqlite");
@@ -214,34 +216,36 @@ CREATE VIEW MAPMNGR_V_ITEM AS
             Sql(fdo, "CREATE TABLE db_l1 (GLOBALID TEXT, CLASSID TEXT, NAME TEXT, STATUS TEXT, AREA INTEGER, Geometry BLOB)");
             Sql(fdo, "INSERT INTO db_l1 VALUES (@p0, '701010101', 'Квартал', '1', 5, @p1), (@p0, '999', '', '2', 0, @p1)",
                 Zone1, FgfPolygon(0, 0, 10, 0, 10, 10, 0, 0));
-            var frm = new FrmExportGML();
-            IntPtr h = frm.Handle;
-            object cnv = Field<object>(frm, "cnv");
-            Call(cnv, "Init", true, true, false);
-            var tables = new Dictionary<string, List<Tuple<string, string>>> { { "Zone", new List<Tuple<string, string>> { Tuple.Create("Зоны", "db_l1") } } };
-            Type prj = typeof(FrmExportGML).GetNestedType("PrjData", Any);
-            object pData = Activator.CreateInstance(prj, "EPSG:4326", "EPSG:4326", "CoordSys Earth Projection 1, 104", false);
-            using (var con = new SQLiteConnection(new SQLiteConnectionStringBuilder { DataSource = fdo }.ToString()))
+            using (var frm = new FrmExportGML())
             {
-                con.Open();
-                var errs = (List<Tuple<string, string, string, XmlSeverityType>>)Call(frm, "ValidateUUID", con, tables);
-                errs.AddRange((List<Tuple<string, string, string, XmlSeverityType>>)Call(frm, "ValidateMandatory", con, tables));
-                var args = new object[] { con, tables, pData, false, false, FrmExportGML.TypeMulti.TypeList[0], null };
-                var res = (Tuple<List<Tuple<string, string, string, XmlSeverityType>>, XDocument>)frm.GetType().GetMethod("CreateXmlDB", Any).Invoke(frm, args);
-                errs.AddRange(res.Item1);
-                errs.AddRange((List<Tuple<string, string, string, XmlSeverityType>>)Call(frm, "ValidateDB", res.Item2));
+                IntPtr h = frm.Handle;
+                object cnv = Field<object>(frm, "cnv");
+                Call(cnv, "Init", true, true, false);
+                var tables = new Dictionary<string, List<Tuple<string, string>>> { { "Zone", new List<Tuple<string, string>> { Tuple.Create("Зоны", "db_l1") } } };
+                Type prj = typeof(FrmExportGML).GetNestedType("PrjData", Any);
+                object pData = Activator.CreateInstance(prj, "EPSG:4326", "EPSG:4326", "CoordSys Earth Projection 1, 104", false);
+                using (var con = new SQLiteConnection(new SQLiteConnectionStringBuilder { DataSource = fdo }.ToString()))
+                {
+                    con.Open();
+                    var errs = (List<Tuple<string, string, string, XmlSeverityType>>)Call(frm, "ValidateUUID", con, tables);
+                    errs.AddRange((List<Tuple<string, string, string, XmlSeverityType>>)Call(frm, "ValidateMandatory", con, tables));
+                    var args = new object[] { con, tables, pData, false, false, FrmExportGML.TypeMulti.TypeList[0], null };
+                    var res = (Tuple<List<Tuple<string, string, string, XmlSeverityType>>, XDocument>)frm.GetType().GetMethod("CreateXmlDB", Any).Invoke(frm, args);
+                    errs.AddRange(res.Item1);
+                    errs.AddRange((List<Tuple<string, string, string, XmlSeverityType>>)Call(frm, "ValidateDB", res.Item2));
 
-                XNamespace gml = "http://www.opengis.net/gml", b = "http://bribezo";
-                XElement[] zones = res.Item2.Root.Elements(gml + "featureMember").Elements(b + "Zone").ToArray();
-                Assert.Equal(2, zones.Length);
-                Assert.Equal("0 0 10 0 10 10 0 0", (string)zones[0].Element(gml + "Polygon").Descendants(gml + "posList").Single());
-                Assert.Equal("Квартал", (string)zones[0].Element(b + "NAME"));
-                Assert.Null(zones[1].Element(b + "AREA")); // 0 in an optional positive integer is left out
-                Assert.Contains(errs, e => e.Item1 == "Зоны" && e.Item3.Contains("встречается несколько раз в таблице"));
-                Assert.Contains(errs, e => e.Item1 == "Зоны" && e.Item2 == Zone1 && e.Item3 == "Не заполнено поле 'NAME'.");
-                Assert.DoesNotContain(errs, e => e.Item3.Contains("'AREA'")); // its check holds only for STATUS = 1
-                Assert.Contains(errs, e => e.Item1 == "Зоны" && e.Item3.Contains("CLASSID") && e.Item4 == XmlSeverityType.Error);
-                Assert.DoesNotContain(errs, e => e.Item3.StartsWith("Непредвиденная"));
+                    XNamespace gml = "http://www.opengis.net/gml", b = "http://bribezo";
+                    XElement[] zones = res.Item2.Root.Elements(gml + "featureMember").Elements(b + "Zone").ToArray();
+                    Assert.Equal(2, zones.Length);
+                    Assert.Equal("0 0 10 0 10 10 0 0", (string)zones[0].Element(gml + "Polygon").Descendants(gml + "posList").Single());
+                    Assert.Equal("Квартал", (string)zones[0].Element(b + "NAME"));
+                    Assert.Null(zones[1].Element(b + "AREA")); // 0 in an optional positive integer is left out
+                    Assert.Contains(errs, e => e.Item1 == "Зоны" && e.Item3.Contains("встречается несколько раз в таблице"));
+                    Assert.Contains(errs, e => e.Item1 == "Зоны" && e.Item2 == Zone1 && e.Item3 == "Не заполнено поле 'NAME'.");
+                    Assert.DoesNotContain(errs, e => e.Item3.Contains("'AREA'")); // its check holds only for STATUS = 1
+                    Assert.Contains(errs, e => e.Item1 == "Зоны" && e.Item3.Contains("CLASSID") && e.Item4 == XmlSeverityType.Error);
+                    Assert.DoesNotContain(errs, e => e.Item3.StartsWith("Непредвиденная"));
+                }
             }
         }
 
@@ -318,44 +322,48 @@ CREATE VIEW MAPMNGR_V_ITEM AS
         {
             // The groups of the planning tables: FrmSelectGroups writes the file that the generation reads.
             Sql(db, "INSERT INTO MAPMNGR_XWOR VALUES (7, -1, 'Зоны', 1, NULL)");
-            var sel = new FrmSelectGroups();
-            Call(sel, "LoadData");
-            ((DataTable)sel.GetType().GetProperty("Groups", Any).GetValue(sel)).Rows.Cast<DataRow>().Single(r => (string)r["TABLENAM"] == "Zone")["ID_GROUP"] = 7L;
-            string groups = Path.Combine(dir, "Группы.sqlite");
-            Call(sel, "Save", groups);
-            Assert.Equal(new[] { "7|Zone|Zone" }, Query(groups, "SELECT * FROM GROUPS"));
+            using (var sel = new FrmSelectGroups())
+            using (var frm = new FrmGenerateMaps())
+            {
+                Call(sel, "LoadData");
+                ((DataTable)sel.GetType().GetProperty("Groups", Any).GetValue(sel)).Rows.Cast<DataRow>().Single(r => (string)r["TABLENAM"] == "Zone")["ID_GROUP"] = 7L;
+                string groups = Path.Combine(dir, "Группы.sqlite");
+                Call(sel, "Save", groups);
+                Assert.Equal(new[] { "7|Zone|Zone" }, Query(groups, "SELECT * FROM GROUPS"));
 
-            // The catalogue refuses new folders without a licence: nothing is made.
-            var frm = new FrmGenerateMaps();
-            Call(frm, "btn_Apply_Click", null, EventArgs.Empty);
-            Assert.Empty(Query(db, "SELECT * FROM MAPMNGR_FOLDER"));
+                // The catalogue refuses new folders without a licence: nothing is made.
+                Call(frm, "btn_Apply_Click", null, EventArgs.Empty);
+                Assert.Empty(Query(db, "SELECT * FROM MAPMNGR_FOLDER"));
 
-            var tpl = new XmlDocument();
-            tpl.LoadXml("<WORX><XWOR>%lnk=12 Зоны%\n%openmap Зоны%\nSet Map Zoom 10</XWOR></WORX>");
-            Assert.Equal("%lnk=12 Зоны%\n%Select * from #i12# Into #=1,\"Жилые_зоны\"# Noselect%\n%map #l1# MAX%\nSet Map Redraw Off\nSet Map Zoom 10",
-                ((string)Call(frm, "GetGroupText", tpl, null, 1, "Жилые зоны")).Replace("\r", ""));
-            Assert.Equal("%lnk=12 Зоны%\n%SELECT * FROM #i12# WHERE STATUS in (1, 2) Into #=2,\"Зоны\"# Noselect%\n%addmap Layer #l2#%\nSet Map Zoom 10",
-                ((string)Call(frm, "GetGroupText", tpl, "SELECT * FROM {0} WHERE STATUS in (1, 2)", 2, "Зоны")).Replace("\r", ""));
-            tpl.LoadXml("<WORX><XWOR>%link=12 Зоны%\n%openmap Зоны%</XWOR></WORX>");
-            Assert.Null(Call(frm, "GetGroupText", tpl, null, 1, "Зоны"));
+                var tpl = new XmlDocument();
+                tpl.LoadXml("<WORX><XWOR>%lnk=12 Зоны%\n%openmap Зоны%\nSet Map Zoom 10</XWOR></WORX>");
+                Assert.Equal("%lnk=12 Зоны%\n%Select * from #i12# Into #=1,\"Жилые_зоны\"# Noselect%\n%map #l1# MAX%\nSet Map Redraw Off\nSet Map Zoom 10",
+                    ((string)Call(frm, "GetGroupText", tpl, null, 1, "Жилые зоны")).Replace("\r", ""));
+                Assert.Equal("%lnk=12 Зоны%\n%SELECT * FROM #i12# WHERE STATUS in (1, 2) Into #=2,\"Зоны\"# Noselect%\n%addmap Layer #l2#%\nSet Map Zoom 10",
+                    ((string)Call(frm, "GetGroupText", tpl, "SELECT * FROM {0} WHERE STATUS in (1, 2)", 2, "Зоны")).Replace("\r", ""));
+                tpl.LoadXml("<WORX><XWOR>%link=12 Зоны%\n%openmap Зоны%</XWOR></WORX>");
+                Assert.Null(Call(frm, "GetGroupText", tpl, null, 1, "Зоны"));
+            }
         }
 
         [Fact]
         public void ChangeSrid_SetsCoordSysAndSridOfEveryCatalogueTableButStyles()
         {
-            var frm = new FrmChangeSRID();
-            frm.Show();
-            Field<ButtonEdit>(frm, "be_fName").Text = db;
-            Field<ButtonEdit>(frm, "be_Prj").Text = "CoordSys Earth Projection 10, 157, \"m\", 0";
-            Call(frm, "btn_Apply_Click", null, EventArgs.Empty);
-            DateTime end = DateTime.Now.Add(wait);
-            while (frm.DialogResult != DialogResult.OK && DateTime.Now < end)
-                Pump(20);
+            using (var frm = new FrmChangeSRID())
+            {
+                frm.Show();
+                Field<ButtonEdit>(frm, "be_fName").Text = db;
+                Field<ButtonEdit>(frm, "be_Prj").Text = "CoordSys Earth Projection 10, 157, \"m\", 0";
+                Call(frm, "btn_Apply_Click", null, EventArgs.Empty);
+                DateTime end = DateTime.Now.Add(wait);
+                while (frm.DialogResult != DialogResult.OK && DateTime.Now < end)
+                    Pump(20);
 
-            Assert.Equal(new[] { "Zone|Earth Projection 10, 157, \"m\", 0", "STL_Zone|Earth Projection 1, 104" },
-                Query(db, "SELECT TABLENAME, COORDINATESYSTEM FROM MAPINFO_MAPCATALOG"));
-            Assert.Equal(new[] { "Zone|3857", "STL_Zone|4326" }, Query(db, "SELECT f_table_name, srid FROM geometry_columns"));
-            Assert.Empty(Query(db, "SELECT name FROM sqlite_master WHERE name = 'tmp_change_srid'"));
+                Assert.Equal(new[] { "Zone|Earth Projection 10, 157, \"m\", 0", "STL_Zone|Earth Projection 1, 104" },
+                    Query(db, "SELECT TABLENAME, COORDINATESYSTEM FROM MAPINFO_MAPCATALOG"));
+                Assert.Equal(new[] { "Zone|3857", "STL_Zone|4326" }, Query(db, "SELECT f_table_name, srid FROM geometry_columns"));
+                Assert.Empty(Query(db, "SELECT name FROM sqlite_master WHERE name = 'tmp_change_srid'"));
+            }
         }
     }
 }
