@@ -73,7 +73,7 @@ namespace BRIBEZO.GenerateMaps
             col.DisplayMember = "NAME";
             dtGroups.Rows.Clear();
             foreach (string t in cn.GetSchema("Tables").AsEnumerable().Select(dr => dr["TABLE_NAME"].ToString())
-                .Where(s => !(s.Length >= 4 && s.Substring(3, 1) == "_") && !s.Contains(".") && s != "geometry_columns" && s != "spatial_ref_sys" && s != "MAPINFO_MAPCATALOG" && s != "fdo_columns" && s != "sqlite_sequence")
+                .Where(s => !(s.Length >= 4 && s.Substring(3, 1) == "_") && !s.StartsWith("MAPMNGR_") && !s.Contains(".") && s != "geometry_columns" && s != "spatial_ref_sys" && s != "MAPINFO_MAPCATALOG" && s != "fdo_columns" && s != "sqlite_sequence")
                 .OrderBy(s => s))
                 dtGroups.Rows.Add(t, DBNull.Value, t);
             grid.DataSource = dtGroups;
