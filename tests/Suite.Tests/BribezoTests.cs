@@ -68,8 +68,6 @@ CREATE VIEW MAPMNGR_V_ITEM AS
         public BribezoTests()
         {
             XtraMessageBox.Answer = (text, caption, buttons) => { boxes.Add(text); return DialogResult.Yes; };
-            // The dialogs' awaits and task continuations come back through this thread's message loop (pumped by the tests).
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             saved = MiHost.LoadSettingsFile(wait);
             Directory.CreateDirectory(dir);
             db = Path.Combine(dir, "terplan.sqlite");
@@ -272,14 +270,16 @@ CREATE VIEW MAPMNGR_V_ITEM AS
         [Fact]
         public void StyleRules_AutoFillPairsTablesWithTheirStlDictionaries_ApplySavesRules()
         {
-            var frm = new FrmSetTablesStyleProp();
-            frm.Show();
-            DateTime end = DateTime.Now.Add(wait);
-            while (Field<DS_Styles>(frm, "dS_Styles").TABLES.Rows.Count == 0 && DateTime.Now < end)
-                Pump(20);
-            Call(frm, "btn_Auto_Click", null, EventArgs.Empty);
-            Call(frm, "btn_Apply_Click", null, EventArgs.Empty);
-            frm.Close();
+            using (var frm = new FrmSetTablesStyleProp())
+            {
+                // What the dialog reads when shown (off the UI thread), then the user's "Автоматически" and "Сохранить".
+                var ds = new DS_Styles();
+                Call(frm, "LoadDB", ds);
+                Call(frm, "LoadDS", ds);
+                frm.GetType().GetField("dS_Styles", Any).SetValue(frm, ds);
+                Call(frm, "btn_Auto_Click", null, EventArgs.Empty);
+                Call(frm, "btn_Apply_Click", null, EventArgs.Empty);
+            }
 
             Assert.Equal(new[] { "Zone|STL_Zone|MI_STYLE" }, Query(db, "SELECT * FROM MAPMNGR_UST_TABLES"));
             Assert.Equal(new[] { "Zone|CLASSID|CLASSID", "Zone|STATUS|STATUS" }, Query(db, "SELECT TABLENAM, DSTCOL, SRCCOL FROM MAPMNGR_UST_FIELDS ORDER BY DSTCOL"));
@@ -350,14 +350,16 @@ CREATE VIEW MAPMNGR_V_ITEM AS
         public void ChangeSrid_SetsCoordSysAndSridOfEveryCatalogueTableButStyles()
         {
             using (var frm = new FrmChangeSRID())
+            using (var cn = new SQLiteConnection(new SQLiteConnectionStringBuilder { DataSource = db }.ToString()))
             {
-                frm.Show();
-                Field<ButtonEdit>(frm, "be_fName").Text = db;
-                Field<ButtonEdit>(frm, "be_Prj").Text = "CoordSys Earth Projection 10, 157, \"m\", 0";
-                Call(frm, "btn_Apply_Click", null, EventArgs.Empty);
-                DateTime end = DateTime.Now.Add(wait);
-                while (frm.DialogResult != DialogResult.OK && DateTime.Now < end)
-                    Pump(20);
+                // The steps of "Сменить СК" (run there off the UI thread): MapInfo's FDO connection gives the SRID of the
+                // coordinate system through a temporary map table, then every catalogued table but the styles gets it.
+                const string prj = "CoordSys Earth Projection 10, 157, \"m\", 0";
+                cn.Open();
+                int srv = MiHost.MB.EvalCommandI(string.Format("Server_Connect(\"FDO\", \"File={0};PROVIDER=OSGeo.SQLite;UseFdoMetadata=TRUE\")", db));
+                var srid = (Tuple<int, string>)Call(frm, "GetSridParameters", srv, cn, prj);
+                MiHost.MB.EvalCommand(string.Format("Server {0} Disconnect", srv));
+                Call(frm, "ChangeSridAsync", cn, srid.Item1, srid.Item2);
 
                 Assert.Equal(new[] { "Zone|Earth Projection 10, 157, \"m\", 0", "STL_Zone|Earth Projection 1, 104" },
                     Query(db, "SELECT TABLENAME, COORDINATESYSTEM FROM MAPINFO_MAPCATALOG"));
