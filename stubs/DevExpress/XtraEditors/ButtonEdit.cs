@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.XtraEditors.ButtonEdit and its Repository.RepositoryItemButtonEdit: a text box with
 // an ellipsis button at its right edge that raises ButtonClick (HideTextEditor: the text is read-only).
-// The repository item alone (in a bar) attaches the same button to the text box that shows it.
+// The repository item alone (in a bar) attaches the same button to the text box that shows it. Also the
+// designer's EditorButton constructors (no arguments; the full list with image options and appearances).
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
