@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
-# Builds the whole solution and runs every test under Mono (windows on a virtual display).
+# Builds the whole solution and runs every test under Mono (windows on a virtual display), one test class
+# per process (the plug-ins' tests start the engine, which keeps static state and window message loops).
 # Prints one line "N passed, N failed" and exits non-zero when the build breaks or a test fails.
 set -u
 cd "$(dirname "$0")"
@@ -7,13 +8,13 @@ export MONO_IOMAP=all
 dotnet build MiSuite.sln -c Debug -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 log=$(mktemp)
-xvfb-run -a mono "$runner" bin/Debug/Suite.Tests.dll -parallel none -noshadow 2>&1 | tee "$log"
-rc=${PIPESTATUS[0]}
-total=$(grep -Eo 'Total: [0-9]+' "$log" | tail -1 | grep -Eo '[0-9]+')
-failed=$(grep -Eo 'Failed: [0-9]+' "$log" | tail -1 | grep -Eo '[0-9]+')
-errors=$(grep -Eo 'Errors: [0-9]+' "$log" | tail -1 | grep -Eo '[0-9]+')
-skipped=$(grep -Eo 'Skipped: [0-9]+' "$log" | tail -1 | grep -Eo '[0-9]+')
-total=${total:-0}; failed=$(( ${failed:-0} + ${errors:-0} )); skipped=${skipped:-0}
+for class in $(grep -ho 'public class [A-Za-z0-9]*Tests\b' tests/Suite.Tests/*.cs | awk '{print $3}' | sort -u); do
+    out=$(timeout 900 xvfb-run -a mono "$runner" bin/Debug/Suite.Tests.dll -parallel none -noshadow -class "Suite.Tests.$class" 2>&1)
+    echo "$out"
+    grep -q 'Total: [0-9]' <<< "$out" && echo "$out" >> "$log" || echo "Total: 1, Errors: 1 ($class did not finish)" >> "$log"
+done
+sum() { grep -Eo "$1: [0-9]+" "$log" | awk '{s += $2} END {print s + 0}'; }
+total=$(sum Total); failed=$(( $(sum Failed) + $(sum Errors) )); skipped=$(sum Skipped)
 rm -f "$log"
 echo "$(( total - failed - skipped )) passed, $failed failed"
-[ "$rc" -eq 0 ] && [ "$total" -gt 0 ] && [ "$failed" -eq 0 ]
+[ "$total" -gt 0 ] && [ "$failed" -eq 0 ]

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors
 {
-    public class CheckEdit : CheckBox, BaseEdit
+    public partial class CheckEdit : CheckBox, BaseEdit
     {
         bool byCode;
 

@@ -98,7 +98,7 @@ namespace DevExpress.XtraEditors.Controls
             return index;
         }
 
-        public void AddRange(object[] items)
+        public void AddRange(ICollection items)
         {
             foreach (var item in items)
                 Add(item);

@@ -1,7 +1,7 @@
 // Stand-in for DevExpress.XtraEditors.ComboBoxEdit (with RepositoryItemComboBox): a drop-down list of
 // Properties.Items with the editor's other buttons beside it (ButtonClick tells which one was pressed).
-// EditValueChanging may cancel a choice (the old item stays selected), EditValueChanged follows an
-// accepted one.
+// EditValueChanging may cancel a choice (the old item stays selected) or give another value (shown as an item),
+// EditValueChanged follows an accepted one.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -70,7 +70,15 @@ namespace DevExpress.XtraEditors
                 reverting = false;
                 return;
             }
-            value = combo.SelectedItem;
+            value = args.NewValue;
+            if (value != combo.SelectedItem) {
+                // The handler gave another value: it is shown as an item of the list.
+                reverting = true;
+                if (!combo.Items.Contains(value))
+                    combo.Items.Add(value);
+                combo.SelectedItem = value;
+                reverting = false;
+            }
             EditValueChanged?.Invoke(this, EventArgs.Empty);
         }
 

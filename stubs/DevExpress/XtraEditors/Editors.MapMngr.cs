@@ -105,7 +105,7 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class ListBoxControl : ListBox, ISupportInitialize
+    public partial class ListBoxControl : ListBox, ISupportInitialize
     {
         public SortOrder SortOrder { get { return Sorted ? SortOrder.Ascending : SortOrder.None; } set { Sorted = value != SortOrder.None; } }
 

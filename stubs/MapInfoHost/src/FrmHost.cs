@@ -28,6 +28,7 @@ namespace MapInfoHost
             Text = "MapInfo Pro";
             Size = new Size(1200, 800);
             Model = new MbModel(StandardMenus);
+            Model.Post = a => BeginInvoke(a);
             Controls.Add(MdiArea);
             Controls.Add(MenuBar);
             MainMenuStrip = MenuBar;

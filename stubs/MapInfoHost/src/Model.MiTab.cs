@@ -1,7 +1,6 @@
 // Stands in for what the MiTab plug-in (010) asks of MapInfo about its document windows: each window's
 // handle (the bridge's getWindowHWND) and the MapBasic window (Open Window WIN_MAPBASIC).
 using System;
-using System.Threading;
 
 namespace MapInfoHost
 {
@@ -13,6 +12,9 @@ namespace MapInfoHost
 
     internal partial class MbModel
     {
+        /// <summary>Runs an action from the host's message loop (the main window's BeginInvoke).</summary>
+        public Action<Action> Post;
+
         // WindowInfo(id, WIN_INFO_TYPE) of the MapBasic window.
         public const int WinMapBasic = 1002;
 
@@ -23,14 +25,14 @@ namespace MapInfoHost
             // returned.
             Statement(@"Open Window 1002", m =>
             {
-                SynchronizationContext.Current.Post(_ =>
+                Post(() =>
                 {
                     MbWindow w = Windows.Find(x => x.Type == WinMapBasic);
                     if (w == null)
                         OpenWindow(WinMapBasic, "MapBasic");
                     else
                         SetFrontWindow(w.Id);
-                }, null);
+                });
                 return null;
             });
         }
