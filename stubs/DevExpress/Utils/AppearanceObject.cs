@@ -26,7 +26,7 @@ namespace DevExpress.Utils
         }
     }
 
-    public class AppearanceOptions
+    public partial class AppearanceOptions
     {
         public bool UseBackColor { get; set; }
         public bool UseImage { get; set; }

@@ -30,7 +30,7 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Repository
 {
-    public class RepositoryItemButtonEdit : RepositoryItem
+    public partial class RepositoryItemButtonEdit : RepositoryItem
     {
         public TextEditStyles TextEditStyle { get; set; }
 

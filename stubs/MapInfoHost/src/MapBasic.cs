@@ -91,6 +91,7 @@ namespace MapInfoHost
             commands["sp_GetOraConnection"] = p => { throw new MbError(1505, "Oracle client (OCI) is not installed."); };
             RegisterMapMngr();
             RegisterMiInfoExCommands();
+            RegisterBribezo();
             RegisterSmartButtons();
         }
 

@@ -23,7 +23,7 @@ namespace DevExpress.XtraGrid.Columns
         public bool FixedWidth { get; set; }
     }
 
-    public class GridColumn : Component
+    public partial class GridColumn : Component
     {
         public GridColumn() { OptionsColumn.Column = this; }
 
