@@ -185,7 +185,7 @@ namespace SmartButtons
                 }
 
                 // Присвоение
-                item.CustomizationFormText = item.Text = btn.Name = frm.CodeInfo.ButtonName;
+                item.Name = item.CustomizationFormText = item.Text = btn.Name = frm.CodeInfo.ButtonName;
                 btn.Tag = frm.CodeInfo;
                 SPControl.ApplyBtnPattern(btn, frm.CodeInfo.ButtonText, frm.CodeInfo.Img, frm.CodeInfo.BtnPattern);
             }

@@ -264,7 +264,6 @@ namespace SmartButtons
 			if (_cn == null)
 				return false;
 
-			SQLiteDataReader r;
 			List<CodeInfo> lci = new List<CodeInfo>();
 
 			if (!_mx.WaitOne(TimeSpan.FromMinutes(1.0)))
@@ -275,48 +274,50 @@ namespace SmartButtons
 				SQLiteCommand cmd;
 				cmd = _cn.CreateCommand();
 				cmd.CommandText = "SELECT PROP FROM PROPS WHERE ID = 'LAYOUT'";
-				// These readers are never disposed here; the connection is disposed along with the
-				// StateSaver.
-				r = cmd.ExecuteReader();
-				if (r.Read())
+				using (SQLiteDataReader r = cmd.ExecuteReader())
 				{
-					sLayout = r[0].ToString();
+					if (r.Read())
+					{
+						sLayout = r[0].ToString();
+					}
 				}
 
 				cmd = _cn.CreateCommand();
 				cmd.CommandText = "SELECT ID, BTN_TEXT, CLASS_NAME, METHOD_NAME, CODE_TEXT, CODE_COMPILE, IMG, PTRN FROM SmartButtons";
-				r = cmd.ExecuteReader();
-				while (r.Read())
+				using (SQLiteDataReader r = cmd.ExecuteReader())
 				{
-					byte[] buf = null;
-					if (r[5] != DBNull.Value)
-						buf = (byte[])r[5];
-					Image img = null;
-					if (r[6] != DBNull.Value)
+					while (r.Read())
 					{
-						byte[] buf_img = (byte[])r[6];
-						// An image that cannot be decoded is dropped and the button loads without
-						// it.
-						try
+						byte[] buf = null;
+						if (r[5] != DBNull.Value)
+							buf = (byte[])r[5];
+						Image img = null;
+						if (r[6] != DBNull.Value)
 						{
-							using (MemoryStream ms = new MemoryStream(buf_img))
+							byte[] buf_img = (byte[])r[6];
+							// An image that cannot be decoded is dropped and the button loads without
+							// it.
+							try
 							{
-								img = Image.FromStream(ms);
+								using (MemoryStream ms = new MemoryStream(buf_img))
+								{
+									img = Image.FromStream(ms);
+								}
 							}
+							catch (Exception)
+							{ }
 						}
-						catch (Exception)
-						{ }
+						lci.Add(new CodeInfo(
+							r[0].ToString(),
+							r[1].ToString(),
+							r[2].ToString(),
+							r[3].ToString(),
+							r[4].ToString(),
+							buf,
+							img,
+							(CodeInfo.ButtonPattern)(r.IsDBNull(7) ? 0 : r.GetInt32(7))
+						));
 					}
-					lci.Add(new CodeInfo(
-						r[0].ToString(),
-						r[1].ToString(),
-						r[2].ToString(),
-						r[3].ToString(),
-						r[4].ToString(),
-						buf,
-						img,
-						(CodeInfo.ButtonPattern)(r.IsDBNull(7) ? 0 : r.GetInt32(7))
-					));
 				}
 			}
 			finally
