@@ -287,6 +287,7 @@ namespace DevExpress.XtraLayout
                     item.Detach();
                 var byName = new Dictionary<string, BaseLayoutItem>();
                 var created = new List<BaseLayoutItem>();
+                var rows = new Dictionary<BaseLayoutItem, string>();
                 foreach (var e in doc.Root.Elements("Item")) {
                     string name = (string)e.Attribute("Name"), parent = (string)e.Attribute("Parent");
                     bool hidden = (bool?)e.Attribute("Hidden") ?? false;
@@ -314,10 +315,11 @@ namespace DevExpress.XtraLayout
                             ((LayoutGroup)parentItem).Items.Add(item);
                             item.Parent = (LayoutGroup)parentItem;
                         }
-                        string row = (string)e.Attribute("Row");
-                        item.SameRowAs = row != null && byName.ContainsKey(row) ? byName[row] : null;
+                        rows[item] = (string)e.Attribute("Row");
                     }
                 }
+                foreach (var row in rows) // the item beside which one stands may come after it
+                    row.Key.SameRowAs = row.Value != null && byName.ContainsKey(row.Value) ? byName[row.Value] : null;
                 foreach (var item in old)
                     HiddenItems.Add(item);
                 foreach (var e in doc.Root.Elements("Item").Where(x => x.Attribute("SelectedTabPageIndex") != null)) {

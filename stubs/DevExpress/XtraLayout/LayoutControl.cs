@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraLayout.LayoutControl: lays out the controls of its items as the
-// groups of Root place them (positions relative to each group, hidden items and unselected tab
-// pages hide their controls) and draws the items' captions.
+// groups of Root (which fills the control) place them (positions relative to each group, hidden items
+// and unselected tab pages hide their controls) and draws the items' captions.
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -46,8 +46,7 @@ namespace DevExpress.XtraLayout
             if (initializing || root == null)
                 return;
             ShownItems.Clear();
-            if (root.Auto)
-                root.Size = ClientSize;
+            root.Size = ClientSize;
             root.Arrange(this, Point.Empty, true);
             Invalidate();
         }

@@ -1,7 +1,7 @@
 // Stand-in for DevExpress.XtraLayout.LayoutGroup: a layout item holding other items. Items added with
 // AddItem are placed by the group itself (FlowItems): one under the other across the group's width,
-// items inserted Left/Right of another one share its row; a group with one row gives the row its
-// whole height.
+// items inserted Left/Right of another one share its row (in either order); a group with one row gives
+// the row its whole height.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -15,6 +15,8 @@ namespace DevExpress.XtraLayout
     {
         public List<BaseLayoutItem> Items { get; } = new List<BaseLayoutItem>();
         public TabbedControlGroup ParentTabbedGroup { get; internal set; }
+        /// <summary>Items added without a base item go to the right of the last one (a command bar), not below.</summary>
+        internal bool AddsToRow;
 
         public LayoutControlItem AddItem()
         {
@@ -48,6 +50,10 @@ namespace DevExpress.XtraLayout
         internal BaseLayoutItem Insert(BaseLayoutItem item, BaseLayoutItem baseItem, InsertType insertType)
         {
             item.Detach();
+            if (baseItem == null && AddsToRow && Items.Count > 0) {
+                baseItem = Items[Items.Count - 1];
+                insertType = InsertType.Right;
+            }
             int index = baseItem == null ? -1 : Items.IndexOf(baseItem);
             if (index < 0)
                 Items.Add(item);
@@ -62,14 +68,8 @@ namespace DevExpress.XtraLayout
 
         internal void FlowItems()
         {
-            var rows = new List<List<BaseLayoutItem>>();
-            foreach (var item in Items.Where(i => i.Auto && i.ShownAtRuntime)) {
-                var row = rows.LastOrDefault();
-                if (row != null && item.SameRowAs != null && row.Contains(item.SameRowAs))
-                    row.Add(item);
-                else
-                    rows.Add(new List<BaseLayoutItem> { item });
-            }
+            var shown = Items.Where(i => i.Auto && i.ShownAtRuntime).ToList();
+            var rows = shown.GroupBy(i => RowOf(i, shown)).Select(g => g.ToList()).ToList();
             int y = 0;
             foreach (var row in rows) {
                 int height = rows.Count == 1 ? Size.Height : row.Max(i => i.PreferredHeight);
@@ -85,6 +85,16 @@ namespace DevExpress.XtraLayout
                 }
                 y += height;
             }
+        }
+
+        /// <summary>The item that stands for item's row: the end of the chain of items each one was put beside,
+        /// whether that one comes before or after it.</summary>
+        static BaseLayoutItem RowOf(BaseLayoutItem item, List<BaseLayoutItem> shown)
+        {
+            var chain = new HashSet<BaseLayoutItem> { item };
+            while (item.SameRowAs != null && shown.Contains(item.SameRowAs) && chain.Add(item.SameRowAs))
+                item = item.SameRowAs;
+            return item;
         }
 
         internal override int PreferredHeight

@@ -1,7 +1,8 @@
 // Stand-in for DevExpress.XtraLayout.Customization.Controls.ButtonsPanel: the button row of a
 // customization window (a small layout control whose commandBarGroup holds the load and save layout
-// buttons). Init runs when the window loads (the panel then lies in its form); a click on the
-// buttons calls OnLoadLayoutButtonClick/OnSaveLayoutButtonClick.
+// buttons in a row; items added to it without a base item go at the row's right end). Init runs when
+// the window loads (the panel then lies in its form); a click on the buttons calls
+// OnLoadLayoutButtonClick/OnSaveLayoutButtonClick.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -33,6 +34,7 @@ namespace DevExpress.XtraLayout.Customization.Controls
             layout = new LayoutControl { Dock = DockStyle.Fill, AllowCustomization = false };
             Controls.Add(layout);
             layout.Root.TextVisible = false;
+            layout.Root.AddsToRow = true;
             hintManager = new ButtonsPanelHintManager();
             Init();
         }
@@ -60,9 +62,10 @@ namespace DevExpress.XtraLayout.Customization.Controls
         protected virtual void OnSaveLayoutButtonClick(object sender, EventArgs e) { }
     }
 
-    /// <summary>The tooltips of the panel's buttons.</summary>
+    /// <summary>The tooltips of the panel's buttons (shown also while no control of the panel has the focus:
+    /// its buttons take none).</summary>
     public partial class ButtonsPanelHintManager
     {
-        public ToolTip Owner { get; } = new ToolTip();
+        public ToolTip Owner { get; } = new ToolTip { ShowAlways = true };
     }
 }
