@@ -68,6 +68,8 @@ namespace DevExpress.XtraLayout
             ownerControl?.HiddenItems.Remove(this);
             Parent = null;
             SameRowAs = null;
+            if (ownerControl != null)
+                ownerControl.itemsChanged = true;
         }
 
         protected override void Dispose(bool disposing)

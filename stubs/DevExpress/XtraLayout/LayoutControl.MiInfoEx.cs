@@ -104,6 +104,7 @@ namespace DevExpress.XtraLayout
             }
             if (item is IFixedLayoutControlItem && ((LayoutControlItem)item).Control == null)
                 CreateFixedControl(item);
+            itemsChanged = true;
             DoLayout();
             ItemAdded?.Invoke(item, EventArgs.Empty);
         }

@@ -18,6 +18,9 @@ namespace DevExpress.XtraLayout
         LayoutControlGroup root;
         bool initializing;
         internal readonly List<BaseLayoutItem> ShownItems = new List<BaseLayoutItem>();
+        /// <summary>An item was put in or taken out since the last layout, which then raises ItemsChanged.</summary>
+        internal bool itemsChanged;
+        internal event System.EventHandler ItemsChanged;
 
         public LayoutControl()
         {
@@ -48,6 +51,10 @@ namespace DevExpress.XtraLayout
             ShownItems.Clear();
             root.Size = ClientSize;
             root.Arrange(this, Point.Empty, true);
+            if (itemsChanged) {
+                itemsChanged = false;
+                ItemsChanged?.Invoke(this, System.EventArgs.Empty);
+            }
             Invalidate();
         }
 

@@ -1,7 +1,8 @@
 // Stand-in for DevExpress.XtraLayout.Customization.UserCustomizationForm: the base of a layout
 // control's own customization window (LayoutControl.RegisterUserCustomizationForm). When it loads it
 // fills its LayoutTreeView with the owner's items and sets up its ButtonsPanel, then takes its size
-// and place from CalcCustomizationFormSize/CalcLocation; the tree follows items added to the owner.
+// and place from CalcCustomizationFormSize/CalcLocation; the tree follows items put in or taken out of
+// the owner.
 using System;
 using System.Drawing;
 using System.Linq;
@@ -26,8 +27,8 @@ namespace DevExpress.XtraLayout.Customization
             foreach (var panel in Controls.OfType<ButtonsPanel>())
                 panel.InitPanel(OwnerControl);
             EventHandler refill = (s, a) => trees.ForEach(t => t.Fill(OwnerControl));
-            OwnerControl.ItemAdded += refill;
-            FormClosed += (s, a) => OwnerControl.ItemAdded -= refill;
+            OwnerControl.ItemsChanged += refill;
+            FormClosed += (s, a) => OwnerControl.ItemsChanged -= refill;
             Size = CalcCustomizationFormSize();
             StartPosition = FormStartPosition.Manual;
             Location = CalcLocation(Location);
