@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -52,7 +51,7 @@ namespace Suite.Tests
         }
 
         /// <summary>MapInfo starts with the settings listing SmartButtons (the panel loads the database); the panel is
-        /// shown from the menu `Надстройки` > `Панели`.</summary>
+        /// shown (menu `Надстройки` > `Панели` > `Инструменты`) if it is not.</summary>
         LayoutControl Start()
         {
             saved = saved ?? MiHost.LoadSettingsFile(wait);
@@ -94,7 +93,7 @@ namespace Suite.Tests
             return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
         }
 
-        /// <summary>Right click on the panel's free space, then the menu's first item.</summary>
+        /// <summary>Right click on the panel's free space (the mouse-up that Windows Forms raises for it), then the menu's first item.</summary>
         static Form OpenDesigner(LayoutControl layout)
         {
             DevExpress.XtraLayout.PopupMenuShowingEventArgs menu = null;
