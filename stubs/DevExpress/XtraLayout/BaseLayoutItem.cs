@@ -18,7 +18,23 @@ namespace DevExpress.XtraLayout
         LayoutVisibility visibility;
         internal LayoutControl ownerControl;
 
-        public string Name { get; set; }
+        string name;
+
+        /// <summary>Changing it fills the customization tree anew (through the owning control's next layout).</summary>
+        public string Name
+        {
+            get { return name; }
+            set
+            {
+                if (name == value)
+                    return;
+                name = value;
+                if (ownerControl != null) {
+                    ownerControl.itemsChanged = true;
+                    ownerControl.DoLayout();
+                }
+            }
+        }
         public string Text { get; set; } = "";
         public Point Location { get; set; }
         public Size Size { get; set; }

@@ -1,8 +1,8 @@
 // Stand-in for DevExpress.XtraLayout.Customization.UserCustomizationForm: the base of a layout
 // control's own customization window (LayoutControl.RegisterUserCustomizationForm). When it loads it
 // fills its LayoutTreeView with the owner's items and sets up its ButtonsPanel, then takes its size
-// and place from CalcCustomizationFormSize/CalcLocation; the tree follows items put in or taken out of
-// the owner.
+// and place from CalcCustomizationFormSize/CalcLocation; the tree follows items put in, taken out of
+// or renamed in the owner.
 using System;
 using System.Drawing;
 using System.Linq;
