@@ -116,8 +116,7 @@ namespace DevExpress.XtraBars
             set
             {
                 visibility = value;
-                foreach (var l in links)
-                    l.StripItem.Available = value != BarItemVisibility.Never;
+                Update();
             }
         }
     }

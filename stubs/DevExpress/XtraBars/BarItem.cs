@@ -121,6 +121,7 @@ namespace DevExpress.XtraBars
         {
             l.StripItem.Text = caption;
             l.StripItem.Enabled = enabled;
+            l.StripItem.Available = visibility != BarItemVisibility.Never;
             l.StripItem.ToolTipText = Hint ?? caption;
             var images = l.StripItem.Tag as Utils.ImageCollection;
             int ix = large ? LargeImageIndex : ImageIndex;
