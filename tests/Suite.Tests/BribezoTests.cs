@@ -28,7 +28,7 @@ namespace Suite.Tests
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
         // The planning table Zone (the schema's class of zones), its style dictionary and the style rules, a dictionary
-        // of the schema (DIC_STATUS), the FDO metadata and the catalogue's group templates.
+        // of the schema (DIC_STATUS) and the FDO metadata; the map catalogue's tables are the shipped schema's.
         const string Ddl = @"
 CREATE TABLE Zone (MI_PRINX INTEGER PRIMARY KEY, GLOBALID TEXT, CLASSID TEXT, NAME TEXT, STATUS TEXT, Geometry BLOB);
 CREATE TABLE STL_Zone (CLASSID TEXT, STATUS TEXT, MI_STYLE TEXT, NAM TEXT);
@@ -43,18 +43,7 @@ INSERT INTO fdo_columns VALUES ('Zone', 'MI_PRINX', 'int32'), ('Zone', 'GLOBALID
 CREATE TABLE geometry_columns (f_table_name TEXT, f_geometry_column TEXT, geometry_format TEXT, geometry_type INTEGER, coord_dimension INTEGER, srid INTEGER);
 INSERT INTO geometry_columns VALUES ('Zone', 'Geometry', 'FGF', 3, 2, 4326), ('STL_Zone', 'Geometry', 'FGF', 3, 2, 4326);
 CREATE TABLE MAPINFO_MAPCATALOG (SPATIALTYPE REAL, TABLENAME TEXT, OWNERNAME TEXT, SPATIALCOLUMN TEXT, COORDINATESYSTEM TEXT);
-INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, 'Zone', '', 'Geometry', 'Earth Projection 1, 104'), (17.3, 'STL_Zone', '', 'Geometry', 'Earth Projection 1, 104');
-CREATE TABLE MAPMNGR_ITEMS (ID_ITEM INTEGER PRIMARY KEY AUTOINCREMENT);
-CREATE TABLE MAPMNGR_FOLDER (ID_ITEM INTEGER PRIMARY KEY, ID_PARENT INTEGER NOT NULL, NAME TEXT NOT NULL);
-CREATE TABLE MAPMNGR_MAP (ID_ITEM INTEGER PRIMARY KEY, ID_FOLDER INTEGER NOT NULL, NAME TEXT, OWNERNAME TEXT, TABLENAME TEXT, METADATA TEXT);
-CREATE TABLE MAPMNGR_XWOR (ID_ITEM INTEGER PRIMARY KEY, ID_FOLDER INTEGER NOT NULL, NAME TEXT, ISGROUP INTEGER, B BLOB);
-CREATE TABLE MAPMNGR_ITEMFILE (ID_ITEM INTEGER PRIMARY KEY, ID_FOLDER INTEGER NOT NULL, NAME TEXT, FILENAME TEXT, B BLOB);
-CREATE TABLE MAPMNGR_ITEMSUBFILE (ID_ITEM INTEGER, FILENAME TEXT, B BLOB);
-CREATE VIEW MAPMNGR_V_ITEM AS
-  SELECT ID_ITEM, NAME, 0 TYPE, ID_PARENT ID_FOLDER, NULL PRIM FROM MAPMNGR_FOLDER
-  UNION ALL SELECT ID_ITEM, NAME, CASE WHEN ISGROUP = 1 THEN 4 ELSE 1 END, ID_FOLDER, NULL FROM MAPMNGR_XWOR
-  UNION ALL SELECT ID_ITEM, NAME, 5, ID_FOLDER, TABLENAME FROM MAPMNGR_MAP
-  UNION ALL SELECT ID_ITEM, NAME, 3, ID_FOLDER, FILENAME FROM MAPMNGR_ITEMFILE;";
+INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, 'Zone', '', 'Geometry', 'Earth Projection 1, 104'), (17.3, 'STL_Zone', '', 'Geometry', 'Earth Projection 1, 104');";
 
         const string Zone1 = "11111111-1111-1111-1111-111111111111";
 
@@ -71,7 +60,7 @@ CREATE VIEW MAPMNGR_V_ITEM AS
             saved = MiHost.LoadSettingsFile(wait);
             Directory.CreateDirectory(dir);
             db = Path.Combine(dir, "terplan.sqlite");
-            Sql(db, Ddl);
+            Sql(db, Ddl + File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CopyDB", "SqLiteBD.sql")));
             var doc = new XmlDocument();
             doc.LoadXml(string.Format("<{0}><{1}><{2}>MapMngr.dll</{2}><{2}>BRIBEZO.dll</{2}></{1}><{3}><ConnectionType>SQLite</ConnectionType><ConnectionString/></{3}></{0}>",
                 Res.Node_SmartPanels, Res.Node_Plugins, Res.Node_Plugin, Res.Node_PropertyForm));

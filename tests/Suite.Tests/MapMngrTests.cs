@@ -24,25 +24,10 @@ namespace Suite.Tests
     {
         static readonly TimeSpan wait = TimeSpan.FromSeconds(5);
 
-        // The catalogue tables as the SQLite provider reads and writes them (ProviderSqLiteCMD), and a DBMS table.
-        const string CatalogueDdl = @"
-CREATE TABLE MAPMNGR_ITEMS (ID_ITEM INTEGER PRIMARY KEY AUTOINCREMENT);
-CREATE TABLE MAPMNGR_FOLDER (ID_ITEM INTEGER PRIMARY KEY, ID_PARENT INTEGER NOT NULL, NAME TEXT NOT NULL, UNIQUE (ID_PARENT, NAME));
-CREATE TABLE MAPMNGR_MAP (ID_ITEM INTEGER PRIMARY KEY, ID_FOLDER INTEGER NOT NULL, NAME TEXT, OWNERNAME TEXT, TABLENAME TEXT, METADATA BLOB);
-CREATE TABLE MAPMNGR_XWOR (ID_ITEM INTEGER PRIMARY KEY, ID_FOLDER INTEGER NOT NULL, NAME TEXT, ISGROUP INTEGER, B BLOB);
-CREATE TABLE MAPMNGR_ITEMFILE (ID_ITEM INTEGER PRIMARY KEY, ID_FOLDER INTEGER NOT NULL, NAME TEXT, FILENAME TEXT, B BLOB);
-CREATE TABLE MAPMNGR_ITEMSUBFILE (ID_ITEM INTEGER, FILENAME TEXT, B BLOB);
-CREATE TABLE MAPINFO_MAPCATALOG (OWNERNAME TEXT, TABLENAME TEXT);
-CREATE VIEW MAPMNGR_V_ITEM AS
-  SELECT ID_ITEM, NAME, 0 TYPE, ID_PARENT ID_FOLDER, NULL PRIM FROM MAPMNGR_FOLDER
-  UNION ALL SELECT ID_ITEM, NAME, CASE WHEN ISGROUP = 1 THEN 4 ELSE 1 END, ID_FOLDER, NULL FROM MAPMNGR_XWOR
-  UNION ALL SELECT ID_ITEM, NAME, CASE WHEN EXISTS (SELECT 1 FROM MAPINFO_MAPCATALOG C WHERE C.TABLENAME = M.TABLENAME) THEN 2 ELSE 5 END,
-    ID_FOLDER, TABLENAME FROM MAPMNGR_MAP M
-  UNION ALL SELECT ID_ITEM, NAME, 3, ID_FOLDER, FILENAME FROM MAPMNGR_ITEMFILE;
-CREATE TRIGGER MAPMNGR_FOLDER_DEL BEFORE DELETE ON MAPMNGR_FOLDER
-  WHEN EXISTS (SELECT 1 FROM MAPMNGR_V_ITEM WHERE ID_FOLDER = OLD.ID_ITEM) BEGIN SELECT RAISE(ABORT, 'folder is not empty'); END;
+        // A DBMS table in MapInfo's map catalogue of the database (after the shipped schema of the catalogue).
+        const string MapInfoDdl = @"
 CREATE TABLE roads (id INTEGER PRIMARY KEY, name TEXT);
-INSERT INTO MAPINFO_MAPCATALOG VALUES ('OWNER', 'roads');";
+INSERT INTO MAPINFO_MAPCATALOG (OWNERNAME, TABLENAME) VALUES ('OWNER', 'roads');";
 
         readonly List<string> boxes = new List<string>();
         readonly XmlDocument saved;
@@ -59,7 +44,7 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES ('OWNER', 'roads');";
             using (var cn = new SQLiteConnection(new SQLiteConnectionStringBuilder { DataSource = db }.ToString()))
             {
                 cn.Open();
-                using (var cmd = new SQLiteCommand(CatalogueDdl, cn))
+                using (var cmd = new SQLiteCommand(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CopyDB", "SqLiteBD.sql")) + MapInfoDdl, cn))
                     cmd.ExecuteNonQuery();
             }
             // Settings listing MapMngr with the catalogue as the default connection, then MapInfo starts (as in MapInfo 11.5+).

@@ -1,0 +1,62 @@
+-- База данных Менеджера карт в базе SQLite (ProviderSqLie): таблицы "MAPMNGR_*" и представление "MAPMNGR_V_ITEM".
+-- Папка -1 - корень каталога. Номера всех элементов выдаёт таблица "MAPMNGR_ITEMS".
+-- Каталог карт MapInfo в базе (MapInfo вносит в него свои карты) создаётся, если его ещё нет: его читает представление.
+CREATE TABLE IF NOT EXISTS "MAPINFO_MAPCATALOG" (
+    "SPATIALTYPE" REAL,
+    "TABLENAME" TEXT,
+    "OWNERNAME" TEXT,
+    "SPATIALCOLUMN" TEXT,
+    "COORDINATESYSTEM" TEXT);
+CREATE TABLE "MAPMNGR_ITEMS" (
+    "ID_ITEM" INTEGER PRIMARY KEY AUTOINCREMENT);
+CREATE TABLE "MAPMNGR_FOLDER" (
+    "ID_ITEM" INTEGER PRIMARY KEY,
+    "ID_PARENT" INTEGER NOT NULL,
+    "NAME" TEXT NOT NULL,
+    UNIQUE ("ID_PARENT", "NAME"));
+CREATE TABLE "MAPMNGR_MAP" (
+    "ID_ITEM" INTEGER PRIMARY KEY,
+    "ID_FOLDER" INTEGER NOT NULL,
+    "NAME" TEXT NOT NULL,
+    "OWNERNAME" TEXT,
+    "TABLENAME" TEXT NOT NULL,
+    "METADATA" BLOB,
+    UNIQUE ("ID_FOLDER", "NAME"));
+CREATE TABLE "MAPMNGR_XWOR" (
+    "ID_ITEM" INTEGER PRIMARY KEY,
+    "ID_FOLDER" INTEGER NOT NULL,
+    "NAME" TEXT NOT NULL,
+    "ISGROUP" INTEGER NOT NULL DEFAULT 0,
+    "B" BLOB,
+    UNIQUE ("ID_FOLDER", "NAME"));
+CREATE TABLE "MAPMNGR_ITEMFILE" (
+    "ID_ITEM" INTEGER PRIMARY KEY,
+    "ID_FOLDER" INTEGER NOT NULL,
+    "NAME" TEXT NOT NULL,
+    "FILENAME" TEXT,
+    "B" BLOB,
+    UNIQUE ("ID_FOLDER", "NAME"));
+CREATE TABLE "MAPMNGR_ITEMSUBFILE" (
+    "ID_ITEM" INTEGER NOT NULL,
+    "FILENAME" TEXT NOT NULL,
+    "B" BLOB,
+    PRIMARY KEY ("ID_ITEM", "FILENAME"));
+-- Элементы каталога: 0 - папка, 1 - рабочий набор, 2 - карта каталога MapInfo, 3 - набор файлов,
+-- 4 - группа слоёв, 5 - таблица вне каталога MapInfo
+CREATE VIEW "MAPMNGR_V_ITEM" AS
+    SELECT "ID_ITEM", "NAME", 0 AS "TYPE", "ID_PARENT" AS "ID_FOLDER", NULL AS "PRIM" FROM "MAPMNGR_FOLDER"
+    UNION ALL
+    SELECT "ID_ITEM", "NAME", CASE WHEN "ISGROUP" = 1 THEN 4 ELSE 1 END, "ID_FOLDER", NULL FROM "MAPMNGR_XWOR"
+    UNION ALL
+    SELECT m."ID_ITEM", m."NAME",
+        CASE WHEN EXISTS (SELECT 1 FROM "MAPINFO_MAPCATALOG" c WHERE lower(c."TABLENAME") = lower(m."TABLENAME")) THEN 2 ELSE 5 END,
+        m."ID_FOLDER", m."TABLENAME"
+    FROM "MAPMNGR_MAP" m
+    UNION ALL
+    SELECT "ID_ITEM", "NAME", 3, "ID_FOLDER", "FILENAME" FROM "MAPMNGR_ITEMFILE";
+-- Папку с элементами удалить нельзя (ошибка ограничения, как у внешнего ключа)
+CREATE TRIGGER "MAPMNGR_FOLDER_DEL" BEFORE DELETE ON "MAPMNGR_FOLDER"
+    WHEN EXISTS (SELECT 1 FROM "MAPMNGR_V_ITEM" WHERE "ID_FOLDER" = OLD."ID_ITEM")
+BEGIN
+    SELECT RAISE(ABORT, 'folder is not empty');
+END;
