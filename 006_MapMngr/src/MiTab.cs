@@ -459,7 +459,7 @@ namespace MapMngr
             // The path must start with MapMngrConst.dir, then a numeric id folder, then reg, lnk
             // or fil, then a file name; case is ignored. For example, <dir>\17\lnk\roads.tab gives
             // 17. Only the start is anchored, so trailing text is allowed. No match returns -1.
-            Regex rx = new Regex(string.Format(@"^{0}\\(?<id>\d+)\\(?<typ>({1}|{2}|{3}))\\{4}",
+            Regex rx = new Regex(string.Format(@"^{0}[\\/](?<id>\d+)[\\/](?<typ>({1}|{2}|{3}))[\\/]{4}",
                 Regex.Escape(MapMngrConst.dir.FullName), "reg", "lnk", "fil", @"[^/:*?""<>|\\\r\n]+")
                 , RegexOptions.ExplicitCapture | RegexOptions.IgnoreCase);
             var m = rx.Match(tablePath);
@@ -474,7 +474,7 @@ namespace MapMngr
             // ott is treated as a bit mask. Each kind that is not selected is replaced by a
             // literal "?", which cannot appear in a Windows folder name, so only the selected
             // kinds match. For example, Linked | Registred accepts reg and lnk paths but not fil.
-            Regex rx = new Regex(string.Format(@"^{0}\\(?<id>\d+)\\(?<typ>({1}|{2}|{3}))\\{4}",
+            Regex rx = new Regex(string.Format(@"^{0}[\\/](?<id>\d+)[\\/](?<typ>({1}|{2}|{3}))[\\/]{4}",
                 Regex.Escape(MapMngrConst.dir.FullName),
                 ((ott & OpenTabType.Registred) > 0) ? "reg" : @"\?",
                 ((ott & OpenTabType.Linked) > 0) ? "lnk" : @"\?",

@@ -90,7 +90,7 @@ public class MiWor
 				RegexOptions.IgnoreCase|RegexOptions.Multiline|RegexOptions.ExplicitCapture);
 			Regex rxFindPath=new Regex(
 				String.Format(
-				"Open\\s+Table\\s+(({0})\\\\(?<id>\\d+)\\\\(?<typ>({1}|{2}|{3}))\\\\{4}|\"({0})\\\\(?<id>\\d+)\\\\(?<typ>({1}|{2}|{3}))\\\\{5}\")",
+				"Open\\s+Table\\s+(({0})[\\\\/](?<id>\\d+)[\\\\/](?<typ>({1}|{2}|{3}))[\\\\/]{4}|\"({0})[\\\\/](?<id>\\d+)[\\\\/](?<typ>({1}|{2}|{3}))[\\\\/]{5}\")",
 				Regex.Escape(MapMngrConst.dir.FullName), "reg", "lnk", "fil", _fname, _fnameq),
 				RegexOptions.IgnoreCase|RegexOptions.Multiline|RegexOptions.ExplicitCapture);
 			Dictionary<string,int> rtables=new Dictionary<string,int>(StringComparer.InvariantCultureIgnoreCase);
@@ -871,7 +871,7 @@ public class MiWor
 							WorParser.OpenTable_Class opt=mc as WorParser.OpenTable_Class;
 							Regex rx2 = new Regex(
 							String.Format(
-							"(({0})\\\\(?<id>\\d+)\\\\(?<typ>({1}|{2}|{3}))\\\\{4}|\"({0})\\\\(?<id>\\d+)\\\\(?<typ>({1}|{2}|{3}))\\\\{5}\")",
+							"(({0})[\\\\/](?<id>\\d+)[\\\\/](?<typ>({1}|{2}|{3}))[\\\\/]{4}|\"({0})[\\\\/](?<id>\\d+)[\\\\/](?<typ>({1}|{2}|{3}))[\\\\/]{5}\")",
 							Regex.Escape(MapMngrConst.dir.FullName), "reg", "lnk", "fil", _fname, _fnameq),
 							RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.ExplicitCapture);
 							Match m2=rx2.Match(opt.ot_path[0].Match_Value);
@@ -996,7 +996,7 @@ public class MiWor
 					WorParser.OpenTable_Class opt=mc as WorParser.OpenTable_Class;
 					Regex rx2 = new Regex(
 					String.Format(
-					"(({0})\\\\(?<id>\\d+)\\\\(?<typ>({1}|{2}|{3}))\\\\{4}|\"({0})\\\\(?<id>\\d+)\\\\(?<typ>({1}|{2}|{3}))\\\\{5}\")",
+					"(({0})[\\\\/](?<id>\\d+)[\\\\/](?<typ>({1}|{2}|{3}))[\\\\/]{4}|\"({0})[\\\\/](?<id>\\d+)[\\\\/](?<typ>({1}|{2}|{3}))[\\\\/]{5}\")",
 					Regex.Escape(MapMngrConst.dir.FullName), "reg", "lnk", "fil", _fname, _fnameq),
 					RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.ExplicitCapture);
 					Match m2=rx2.Match(opt.ot_path[0].Match_Value);
@@ -1717,7 +1717,7 @@ public class MiWor
 //Операнд выражения состоит из любой последовательности не пробельных символов,
 //чем угодно может быть строка в скобках. перед строкой в скобках может быть
 //любая последовательность непробельных символов. а может и не быть.
-	static string _path = String.Format(@"(([a-z]:\\)?({0}|\\)+|""([a-z]:\\)?({1}|\\)+"")", _fname, _fnameq);
+	static string _path = String.Format(@"(([a-z]:\\)?({0}|[\\/])+|""([a-z]:\\)?({1}|[\\/])+"")", _fname, _fnameq);
 	static string sSelect=String.Format(
 				"Select\\s+(?<sel>([^\"]|{0})+?)\\bFrom\\s+(?<frm>({1}|{2})(\\s*,\\s*({1}|{2}))*)(\\s+(" +
 				"Where(?<whr>{3}*\\s*{4}({3}+\\s*{4})*)|" +

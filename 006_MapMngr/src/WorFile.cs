@@ -294,7 +294,7 @@ public ot_path_ClassGroup(int pos, System.Text.RegularExpressions.Capture[] cc) 
 /// Unquoted paths stop at whitespace, commas and parentheses. Quoted paths allow spaces and commas
 /// but not line breaks.
 /// </summary>
-private static readonly System.Text.RegularExpressions.Regex  _rx  = new System.Text.RegularExpressions.Regex(@"(?<ot_path>(?<path>([a-z]:\\)?((?<fname>[^/:*?""<>|\\,\)\(\s]+)|\\)+|""([a-z]:\\)?((?<fnameq>[^/:*?""<>|\\\r\n]+)|\\)+""))" , RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.ExplicitCapture | RegexOptions.Compiled );
+private static readonly System.Text.RegularExpressions.Regex  _rx  = new System.Text.RegularExpressions.Regex(@"(?<ot_path>(?<path>([a-z]:\\)?((?<fname>[^/:*?""<>|\\,\)\(\s]+)|[\\/])+|""([a-z]:\\)?((?<fnameq>[^/:*?""<>|\\\r\n]+)|[\\/])+""))" , RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.ExplicitCapture | RegexOptions.Compiled );
 }
 
 // ot_path CLASS

@@ -240,17 +240,22 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, 'Zone', '', 'Geometry', 'Earth Proj
         public void TableStyles_SetStyleOfDictionaryRowOrDefaultToEachObject()
         {
             Sql(db, "INSERT INTO MAPMNGR_UST_TABLES VALUES ('Zone', 'STL_Zone', 'MI_STYLE'); INSERT INTO MAPMNGR_UST_FIELDS VALUES (1, 'Zone', 'CLASSID', 'CLASSID'), (2, 'Zone', 'STATUS', 'STATUS')");
+            // The zones opened from the map catalogue, given the objects of the open MapInfo table; the dialog lists them.
+            int map = MapMngr.MapMngrCtrl.Prov.PutMap(null, -1, "Территории", "", "Zone", null, false);
+            string zones = new MapMngr.MiTab(host, MiHost.MiConnection, true).TableOpen(map, "", MapMngr.MiTab.OpenTabType.Linked, MapMngr.MiTab.OpenWindowType.Hidden);
+            host.Model.Table(zones).Columns = host.Model.Table("Зоны").Columns;
+            host.Model.Table(zones).Rows = host.Model.Table("Зоны").Rows;
             var frm = new FrmSetTablesStyle();
             frm.Show();
             Pump(50);
-            Field<DS_Table>(frm, "dS_Table").TABLES.LoadDataRow(new object[] { 1, "Zone", "Зоны" }, true);
+            Assert.Equal(new[] { map + "|Zone|" + zones }, Field<DS_Table>(frm, "dS_Table").TABLES.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)));
             var grid = Field<DataGridView>(frm, "grid");
             Pump(50);
             grid.Rows[0].Selected = true;
             Call(frm, "btn_OK_Click", null, EventArgs.Empty);
 
             Assert.Empty(boxes);
-            Dictionary<int, string[]> styles = host.Model.ObjStyles["Зоны"];
+            Dictionary<int, string[]> styles = host.Model.ObjStyles[zones];
             Assert.Contains("brush|2|255", string.Join("|", styles[1]));
             Assert.Contains("brush|51|16711935", string.Join("|", styles[2])); // no dictionary row: the default style
             frm.Close();

@@ -157,22 +157,25 @@ INSERT INTO MAPINFO_MAPCATALOG (OWNERNAME, TABLENAME) VALUES ('OWNER', 'roads');
         {
             string tab = LocalTab("Реки");
             MiHost.MB.OpenTable(tab, "");
-            MiHost.MB.CreateMap("Реки");
+            int road = Prov.PutMap(null, -1, "Дороги", "OWNER", "roads", null, false);
+            new MiTab(host, MiHost.MiConnection, true).TableOpen(road, "", MiTab.OpenTabType.Linked, MiTab.OpenWindowType.Hidden);
+            MiHost.MB.EvalCommand("Map From Реки, Дороги");
             var mw = new MiWor(host, MiHost.MiConnection, true);
             string xwor = Path.Combine(dir, "session.xwor");
             Assert.NotNull(mw.SaveWorkspaceAsXWor(xwor));
-            // The map's table is coded (local paths are coded only in Windows form, "C:\\..."; here they stay as they are).
-            Assert.Contains("%map \"Реки\" %", XWorText(xwor));
+            // The local table is numbered, the catalogue table coded by its id, the map names both codes.
+            Assert.Contains("%tab=1 \"" + tab + "\"", XWorText(xwor));
+            Assert.Contains("%lnk=" + road + " ", XWorText(xwor));
             Assert.Equal(-1, mw.InsertXWor(new FileInfo(xwor), "Набор", -1));
 
             int id = Prov.PutXWor(null, -1, "Набор", new FileInfo(xwor), false);
             Assert.True(mw.LoadXWor(id));
-            Assert.Equal(new[] { "Реки", "Реки" }, Model.Windows.Where(w => w.Type == MbModel.WinMapper).Select(w => w.Tables.Single()));
+            Assert.Equal(new[] { "Реки Дороги", "Реки Дороги" }, Model.Windows.Where(w => w.Type == MbModel.WinMapper).Select(w => string.Join(" ", w.Tables)));
             FileInfo export = mw.DownloadFile(id, new DirectoryInfo(dir), "export.xwor");
             Assert.Equal(File.ReadAllText(xwor), File.ReadAllText(export.FullName));
 
             string wor = Path.Combine(dir, "other.wor");
-            File.WriteAllText(wor, "!Workspace\r\n!Version 950\r\nOpen Table \"" + tab + "\" As Притоки Interactive\r\nBrowse * From Притоки\r\n");
+            File.WriteAllText(wor, "!Workspace\r\n!Version 950\r\nOpen Table \"" + LocalTab("Притоки") + "\" As Притоки Interactive\r\nBrowse * From Притоки\r\n");
             FileInfo other = mw.SaveWorAsXWor(new FileInfo(wor), Path.Combine(dir, "other.xwor"));
             Assert.Equal(id, Prov.PutXWor(id, null, "Набор 2", other, null));
             Assert.True(mw.LoadXWor(id));
@@ -196,18 +199,21 @@ INSERT INTO MAPINFO_MAPCATALOG (OWNERNAME, TABLENAME) VALUES ('OWNER', 'roads');
         public void MapWindow_SavedAsLayerGroup_OpensInANewMap()
         {
             MiHost.MB.OpenTable(LocalTab("Озёра"), "");
-            MiHost.MB.OpenTable(LocalTab("Реки"), "");
-            MiHost.MB.EvalCommand("Map From Реки, Озёра");
+            int road = Prov.PutMap(null, -1, "Дороги", "OWNER", "roads", null, false);
+            new MiTab(host, MiHost.MiConnection, true).TableOpen(road, "", MiTab.OpenTabType.Linked, MiTab.OpenWindowType.Hidden);
+            MiHost.MB.EvalCommand("Map From Дороги, Озёра");
             int win = Model.FrontWindow;
             var mw = new MiWor(host, MiHost.MiConnection, true);
             Assert.Equal(-1, mw.SaveWindowAsGroup(-1, "Группа", win));
 
             int id = Prov.PutXWor(null, -1, "Группа", null, true);
             Assert.Equal(id, mw.ReplaceGroupByWindow(id, "Группа", win));
-            Assert.Equal(MapMngrCtrl.ItemTypes.XGroup, Prov.GetFolder(-1).Single().ItemType);
+            Assert.Equal(MapMngrCtrl.ItemTypes.XGroup, Prov.GetFolder(-1).Single(i => i.ID_Item == id).ItemType);
+            // Opened in a new session: the catalogue table from its code, the local one from its path.
+            Model.Tables.Clear();
+            Model.Windows.Clear();
             Assert.True(mw.LoadGWor(id, true));
-            Assert.Equal(2, Model.Windows.Count);
-            Assert.Equal(new[] { "Реки", "Озёра" }, Model.Windows.Last().Tables);
+            Assert.Equal(new[] { "Дороги", "Озёра" }, Model.Windows.Single().Tables);
         }
 
         [Theory]
@@ -256,12 +262,18 @@ INSERT INTO MAPINFO_MAPCATALOG (OWNERNAME, TABLENAME) VALUES ('OWNER', 'roads');
             int id = Prov.PutMap(null, -1, "Дороги", "OWNER", "roads", null, false);
             mt.TableOpen(id, "", MiTab.OpenTabType.Linked, MiTab.OpenWindowType.Hidden);
             string linked = Model.Table("Дороги").Path;
-            // Cache paths are recognised in Windows form (folders joined by "\\").
-            string dir_id = MapMngrConst.dir.FullName + "\\" + id + "\\";
-            Assert.Equal(id, mt.GetMapId(dir_id + "lnk\\Дороги.tab", MiTab.OpenTabType.ForEdit));
-            Assert.Equal(id, mt.GetMapId(dir_id + "reg\\Дороги.tab", MiTab.OpenTabType.ForEdit));
-            Assert.Equal(-1, mt.GetMapId(dir_id + "fil\\Дороги.tab", MiTab.OpenTabType.ForEdit));
-            Assert.Equal(-1, mt.GetMapId(LocalTab("Дороги"), MiTab.OpenTabType.ForEdit));
+            MiHost.MB.OpenTable(LocalTab("Реки"), "");
+            // The dialog of "Сохранить метаданные" lists the open tables of the catalogue's cache, not the local ones.
+            using (var frm = new frm_SelectTables(ctrl, ""))
+            {
+                frm.Show();
+                Pump(50);
+                Assert.Equal(new[] { "Дороги" }, All(frm).OfType<ListBoxControl>().Single().Items.Cast<object>().Select(o => o.ToString()));
+            }
+            string cache = Path.Combine(MapMngrConst.dir.FullName, id.ToString());
+            Assert.Equal(id, mt.GetMapId(Path.Combine(cache, "reg", "Дороги.tab"), MiTab.OpenTabType.ForEdit));
+            Assert.Equal(-1, mt.GetMapId(Path.Combine(cache, "fil", "Дороги.tab"), MiTab.OpenTabType.ForEdit));
+            Assert.Equal(id, mt.GetMapId(linked));
             Assert.False(mt.PutMeta(linked));
 
             // Behind the check: the stored metadata replaces all but the file's own keys on the next open.
