@@ -31,6 +31,7 @@ namespace MapMngr
         private LayoutControlItem lci_CreateDB;
         private ButtonEdit txt_CacheDir;
         private SimpleButton btn_CreateDB;
+        private bool loading;
 
         public Props(MapMngr plugin, XtraTabPage page)
         {
@@ -55,7 +56,9 @@ namespace MapMngr
 
         private void SetCacheDir(string path)
         {
+            loading = true;
             txt_CacheDir.Text = path;
+            loading = false;
             MapMngrConst.InitDir(new DirectoryInfo(path));
         }
 
@@ -83,6 +86,12 @@ namespace MapMngr
                     MiHost.PropertyFormChanded = true;
                 }
             }
+        }
+
+        private void txt_CacheDir_EditValueChanged(object sender, EventArgs e)
+        {
+            if (!loading)
+                MiHost.PropertyFormChanded = true;
         }
 
         private void btn_CreateDB_Click(object sender, EventArgs e)
@@ -116,6 +125,7 @@ namespace MapMngr
             // 
             this.txt_CacheDir.Name = "txt_CacheDir";
             this.txt_CacheDir.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(this.txt_CacheDir_ButtonClick);
+            this.txt_CacheDir.EditValueChanged += new EventHandler(this.txt_CacheDir_EditValueChanged);
             // 
             // btn_CreateDB
             // 

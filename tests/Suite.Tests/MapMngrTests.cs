@@ -237,6 +237,29 @@ INSERT INTO MAPINFO_MAPCATALOG (OWNERNAME, TABLENAME) VALUES ('OWNER', 'roads');
         }
 
         [Fact]
+        public void CacheFolder_TypedOnThePropertiesPage_IsSavedAndUsedByTheNextTable()
+        {
+            string cache = Directory.CreateDirectory(Path.Combine(dir, "кэш")).FullName;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.GetType().Name == "FrmProperties");
+                if (f == null) return;
+                timer.Stop();
+                All(f).OfType<ButtonEdit>().Single().Text = cache;
+                All(f).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+            };
+            timer.Start();
+            ToolStripMenuItem menu = host.MenuBar.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == Res.SmartPanelsMenuName);
+            menu.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == Res.MBPropMenuString).PerformClick();
+
+            Assert.Contains("CACHE_DIR=\"" + cache + "\"", MiHost.LoadSettingsFile(wait).OuterXml);
+            int id = Prov.PutMap(null, -1, "Дороги", "OWNER", "roads", null, false);
+            Assert.Equal("Дороги", new MiTab(host, MiHost.MiConnection, true).TableOpen(id, "", MiTab.OpenTabType.Linked, MiTab.OpenWindowType.Hidden));
+            Assert.StartsWith(Path.Combine(cache, "MAPMNGR"), Model.Table("Дороги").Path);
+        }
+
+        [Fact]
         public void FileSet_UploadedAndOpenedFromTheCache()
         {
             string tab = LocalTab("Озёра");
