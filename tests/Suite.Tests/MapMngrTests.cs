@@ -24,25 +24,10 @@ namespace Suite.Tests
     {
         static readonly TimeSpan wait = TimeSpan.FromSeconds(5);
 
-        // The catalogue tables as the SQLite provider reads and writes them (ProviderSqLiteCMD), and a DBMS table.
-        const string CatalogueDdl = @"
-CREATE TABLE MAPMNGR_ITEMS (ID_ITEM INTEGER PRIMARY KEY AUTOINCREMENT);
-CREATE TABLE MAPMNGR_FOLDER (ID_ITEM INTEGER PRIMARY KEY, ID_PARENT INTEGER NOT NULL, NAME TEXT NOT NULL, UNIQUE (ID_PARENT, NAME));
-CREATE TABLE MAPMNGR_MAP (ID_ITEM INTEGER PRIMARY KEY, ID_FOLDER INTEGER NOT NULL, NAME TEXT, OWNERNAME TEXT, TABLENAME TEXT, METADATA BLOB);
-CREATE TABLE MAPMNGR_XWOR (ID_ITEM INTEGER PRIMARY KEY, ID_FOLDER INTEGER NOT NULL, NAME TEXT, ISGROUP INTEGER, B BLOB);
-CREATE TABLE MAPMNGR_ITEMFILE (ID_ITEM INTEGER PRIMARY KEY, ID_FOLDER INTEGER NOT NULL, NAME TEXT, FILENAME TEXT, B BLOB);
-CREATE TABLE MAPMNGR_ITEMSUBFILE (ID_ITEM INTEGER, FILENAME TEXT, B BLOB);
-CREATE TABLE MAPINFO_MAPCATALOG (OWNERNAME TEXT, TABLENAME TEXT);
-CREATE VIEW MAPMNGR_V_ITEM AS
-  SELECT ID_ITEM, NAME, 0 TYPE, ID_PARENT ID_FOLDER, NULL PRIM FROM MAPMNGR_FOLDER
-  UNION ALL SELECT ID_ITEM, NAME, CASE WHEN ISGROUP = 1 THEN 4 ELSE 1 END, ID_FOLDER, NULL FROM MAPMNGR_XWOR
-  UNION ALL SELECT ID_ITEM, NAME, CASE WHEN EXISTS (SELECT 1 FROM MAPINFO_MAPCATALOG C WHERE C.TABLENAME = M.TABLENAME) THEN 2 ELSE 5 END,
-    ID_FOLDER, TABLENAME FROM MAPMNGR_MAP M
-  UNION ALL SELECT ID_ITEM, NAME, 3, ID_FOLDER, FILENAME FROM MAPMNGR_ITEMFILE;
-CREATE TRIGGER MAPMNGR_FOLDER_DEL BEFORE DELETE ON MAPMNGR_FOLDER
-  WHEN EXISTS (SELECT 1 FROM MAPMNGR_V_ITEM WHERE ID_FOLDER = OLD.ID_ITEM) BEGIN SELECT RAISE(ABORT, 'folder is not empty'); END;
+        // A DBMS table in MapInfo's map catalogue of the database (after the shipped schema of the catalogue).
+        const string MapInfoDdl = @"
 CREATE TABLE roads (id INTEGER PRIMARY KEY, name TEXT);
-INSERT INTO MAPINFO_MAPCATALOG VALUES ('OWNER', 'roads');";
+INSERT INTO MAPINFO_MAPCATALOG (OWNERNAME, TABLENAME) VALUES ('OWNER', 'roads');";
 
         readonly List<string> boxes = new List<string>();
         readonly XmlDocument saved;
@@ -59,7 +44,7 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES ('OWNER', 'roads');";
             using (var cn = new SQLiteConnection(new SQLiteConnectionStringBuilder { DataSource = db }.ToString()))
             {
                 cn.Open();
-                using (var cmd = new SQLiteCommand(CatalogueDdl, cn))
+                using (var cmd = new SQLiteCommand(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CopyDB", "SqLiteBD.sql")) + MapInfoDdl, cn))
                     cmd.ExecuteNonQuery();
             }
             // Settings listing MapMngr with the catalogue as the default connection, then MapInfo starts (as in MapInfo 11.5+).
@@ -172,22 +157,25 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES ('OWNER', 'roads');";
         {
             string tab = LocalTab("Реки");
             MiHost.MB.OpenTable(tab, "");
-            MiHost.MB.CreateMap("Реки");
+            int road = Prov.PutMap(null, -1, "Дороги", "OWNER", "roads", null, false);
+            new MiTab(host, MiHost.MiConnection, true).TableOpen(road, "", MiTab.OpenTabType.Linked, MiTab.OpenWindowType.Hidden);
+            MiHost.MB.EvalCommand("Map From Реки, Дороги");
             var mw = new MiWor(host, MiHost.MiConnection, true);
             string xwor = Path.Combine(dir, "session.xwor");
             Assert.NotNull(mw.SaveWorkspaceAsXWor(xwor));
-            // The map's table is coded (local paths are coded only in Windows form, "C:\\..."; here they stay as they are).
-            Assert.Contains("%map \"Реки\" %", XWorText(xwor));
+            // The local table is numbered, the catalogue table coded by its id, the map names both codes.
+            Assert.Contains("%tab=1 \"" + tab + "\"", XWorText(xwor));
+            Assert.Contains("%lnk=" + road + " ", XWorText(xwor));
             Assert.Equal(-1, mw.InsertXWor(new FileInfo(xwor), "Набор", -1));
 
             int id = Prov.PutXWor(null, -1, "Набор", new FileInfo(xwor), false);
             Assert.True(mw.LoadXWor(id));
-            Assert.Equal(new[] { "Реки", "Реки" }, Model.Windows.Where(w => w.Type == MbModel.WinMapper).Select(w => w.Tables.Single()));
+            Assert.Equal(new[] { "Реки Дороги", "Реки Дороги" }, Model.Windows.Where(w => w.Type == MbModel.WinMapper).Select(w => string.Join(" ", w.Tables)));
             FileInfo export = mw.DownloadFile(id, new DirectoryInfo(dir), "export.xwor");
             Assert.Equal(File.ReadAllText(xwor), File.ReadAllText(export.FullName));
 
             string wor = Path.Combine(dir, "other.wor");
-            File.WriteAllText(wor, "!Workspace\r\n!Version 950\r\nOpen Table \"" + tab + "\" As Притоки Interactive\r\nBrowse * From Притоки\r\n");
+            File.WriteAllText(wor, "!Workspace\r\n!Version 950\r\nOpen Table \"" + LocalTab("Притоки") + "\" As Притоки Interactive\r\nBrowse * From Притоки\r\n");
             FileInfo other = mw.SaveWorAsXWor(new FileInfo(wor), Path.Combine(dir, "other.xwor"));
             Assert.Equal(id, Prov.PutXWor(id, null, "Набор 2", other, null));
             Assert.True(mw.LoadXWor(id));
@@ -211,18 +199,21 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES ('OWNER', 'roads');";
         public void MapWindow_SavedAsLayerGroup_OpensInANewMap()
         {
             MiHost.MB.OpenTable(LocalTab("Озёра"), "");
-            MiHost.MB.OpenTable(LocalTab("Реки"), "");
-            MiHost.MB.EvalCommand("Map From Реки, Озёра");
+            int road = Prov.PutMap(null, -1, "Дороги", "OWNER", "roads", null, false);
+            new MiTab(host, MiHost.MiConnection, true).TableOpen(road, "", MiTab.OpenTabType.Linked, MiTab.OpenWindowType.Hidden);
+            MiHost.MB.EvalCommand("Map From Дороги, Озёра");
             int win = Model.FrontWindow;
             var mw = new MiWor(host, MiHost.MiConnection, true);
             Assert.Equal(-1, mw.SaveWindowAsGroup(-1, "Группа", win));
 
             int id = Prov.PutXWor(null, -1, "Группа", null, true);
             Assert.Equal(id, mw.ReplaceGroupByWindow(id, "Группа", win));
-            Assert.Equal(MapMngrCtrl.ItemTypes.XGroup, Prov.GetFolder(-1).Single().ItemType);
+            Assert.Equal(MapMngrCtrl.ItemTypes.XGroup, Prov.GetFolder(-1).Single(i => i.ID_Item == id).ItemType);
+            // Opened in a new session: the catalogue table from its code, the local one from its path.
+            Model.Tables.Clear();
+            Model.Windows.Clear();
             Assert.True(mw.LoadGWor(id, true));
-            Assert.Equal(2, Model.Windows.Count);
-            Assert.Equal(new[] { "Реки", "Озёра" }, Model.Windows.Last().Tables);
+            Assert.Equal(new[] { "Дороги", "Озёра" }, Model.Windows.Single().Tables);
         }
 
         [Theory]
@@ -243,6 +234,29 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES ('OWNER', 'roads');";
             Assert.Contains("\"\\Theme\" = \"Дороги\"", tabText);
             Assert.Contains("\"\\DATALINK\\Query\" = \"Select *  From \"\"roads\"\"\"", tabText);
             Assert.Empty(boxes);
+        }
+
+        [Fact]
+        public void CacheFolder_TypedOnThePropertiesPage_IsSavedAndUsedByTheNextTable()
+        {
+            string cache = Directory.CreateDirectory(Path.Combine(dir, "кэш")).FullName;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.GetType().Name == "FrmProperties");
+                if (f == null) return;
+                timer.Stop();
+                All(f).OfType<ButtonEdit>().Single().Text = cache;
+                All(f).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+            };
+            timer.Start();
+            ToolStripMenuItem menu = host.MenuBar.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == Res.SmartPanelsMenuName);
+            menu.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == Res.MBPropMenuString).PerformClick();
+
+            Assert.Contains("CACHE_DIR=\"" + cache + "\"", MiHost.LoadSettingsFile(wait).OuterXml);
+            int id = Prov.PutMap(null, -1, "Дороги", "OWNER", "roads", null, false);
+            Assert.Equal("Дороги", new MiTab(host, MiHost.MiConnection, true).TableOpen(id, "", MiTab.OpenTabType.Linked, MiTab.OpenWindowType.Hidden));
+            Assert.StartsWith(Path.Combine(cache, "MAPMNGR"), Model.Table("Дороги").Path);
         }
 
         [Fact]
@@ -271,12 +285,18 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES ('OWNER', 'roads');";
             int id = Prov.PutMap(null, -1, "Дороги", "OWNER", "roads", null, false);
             mt.TableOpen(id, "", MiTab.OpenTabType.Linked, MiTab.OpenWindowType.Hidden);
             string linked = Model.Table("Дороги").Path;
-            // Cache paths are recognised in Windows form (folders joined by "\\").
-            string dir_id = MapMngrConst.dir.FullName + "\\" + id + "\\";
-            Assert.Equal(id, mt.GetMapId(dir_id + "lnk\\Дороги.tab", MiTab.OpenTabType.ForEdit));
-            Assert.Equal(id, mt.GetMapId(dir_id + "reg\\Дороги.tab", MiTab.OpenTabType.ForEdit));
-            Assert.Equal(-1, mt.GetMapId(dir_id + "fil\\Дороги.tab", MiTab.OpenTabType.ForEdit));
-            Assert.Equal(-1, mt.GetMapId(LocalTab("Дороги"), MiTab.OpenTabType.ForEdit));
+            MiHost.MB.OpenTable(LocalTab("Реки"), "");
+            // The dialog of "Сохранить метаданные" lists the open tables of the catalogue's cache, not the local ones.
+            using (var frm = new frm_SelectTables(ctrl, ""))
+            {
+                frm.Show();
+                Pump(50);
+                Assert.Equal(new[] { "Дороги" }, All(frm).OfType<ListBoxControl>().Single().Items.Cast<object>().Select(o => o.ToString()));
+            }
+            string cache = Path.Combine(MapMngrConst.dir.FullName, id.ToString());
+            Assert.Equal(id, mt.GetMapId(Path.Combine(cache, "reg", "Дороги.tab"), MiTab.OpenTabType.ForEdit));
+            Assert.Equal(-1, mt.GetMapId(Path.Combine(cache, "fil", "Дороги.tab"), MiTab.OpenTabType.ForEdit));
+            Assert.Equal(id, mt.GetMapId(linked));
             Assert.False(mt.PutMeta(linked));
 
             // Behind the check: the stored metadata replaces all but the file's own keys on the next open.
