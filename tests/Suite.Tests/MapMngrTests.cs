@@ -42,6 +42,7 @@ CREATE VIEW MAPMNGR_V_ITEM AS
 CREATE TRIGGER MAPMNGR_FOLDER_DEL BEFORE DELETE ON MAPMNGR_FOLDER
   WHEN EXISTS (SELECT 1 FROM MAPMNGR_V_ITEM WHERE ID_FOLDER = OLD.ID_ITEM) BEGIN SELECT RAISE(ABORT, 'folder is not empty'); END;
 CREATE TABLE roads (id INTEGER PRIMARY KEY, name TEXT);
+INSERT INTO roads VALUES (1, 'Тверская');
 INSERT INTO MAPINFO_MAPCATALOG VALUES ('OWNER', 'roads');";
 
         readonly List<string> boxes = new List<string>();
@@ -239,6 +240,9 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES ('OWNER', 'roads');";
             string path = Model.Table("Дороги").Path;
             Assert.Equal(Path.Combine(MapMngrConst.dir.FullName, id.ToString(), folder, "Дороги.tab"), path);
             Assert.Equal(new[] { "Дороги" }, Model.Windows.Single().Tables);
+            // The table keeps the query's columns, with their types, and rows.
+            Assert.Equal(new[] { "id LargeInt", "name Char" }, Model.Table("Дороги").Columns.Select(c => c.Name + " " + c.Type));
+            Assert.Equal(new object[] { 1L, "Тверская" }, Model.Table("Дороги").Rows.Single());
             string tabText = File.ReadAllText(path);
             Assert.Contains("\"\\Theme\" = \"Дороги\"", tabText);
             Assert.Contains("\"\\DATALINK\\Query\" = \"Select *  From \"\"roads\"\"\"", tabText);

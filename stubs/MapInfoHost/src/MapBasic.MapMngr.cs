@@ -34,7 +34,11 @@ namespace MapInfoHost
             if (t != null && !string.Equals(Path.GetFullPath(t.Path ?? ""), Path.GetFullPath(path), StringComparison.OrdinalIgnoreCase))
                 throw new MbError(366, "Table " + name + " is already open.");
             if (t == null)
-                Tables.Add(t = new MbTable { Name = name, Path = path });
+            {
+                t = new MbTable { Name = name, Path = path };
+                ReadTableFile(t);
+                Tables.Add(t);
+            }
             tableType[name] = type;
             lastOpened = name;
             return t;
@@ -46,25 +50,22 @@ namespace MapInfoHost
             IDbConnection cn;
             if (!Connections.TryGetValue(hdbc, out cn))
                 throw new MbError(1511, "Invalid connection handle " + hdbc + ".");
-            var fields = new StringBuilder();
-            int n;
+            MbTable data;
             try
             {
                 using (IDbCommand cmd = cn.CreateCommand())
                 {
                     cmd.CommandText = query;
-                    using (IDataReader r = cmd.ExecuteReader(CommandBehavior.SchemaOnly))
-                    {
-                        n = r.FieldCount;
-                        for (int i = 0; i < n; i++)
-                            fields.AppendFormat("    {0} Char (254) ;\r\n", r.GetName(i));
-                    }
+                    using (IDataReader r = cmd.ExecuteReader())
+                        data = ServerTable(r);
                 }
             }
             catch (Exception ex) { throw new MbError(1514, ex.Message); }
+            serverTables[Path.GetFullPath(file)] = data;
+            string fields = string.Concat(data.Columns.Select(c => "    " + c.Name + " " + TabType(c) + " ;\r\n"));
             Directory.CreateDirectory(Path.GetDirectoryName(file));
             File.WriteAllText(file, "!table\r\n!version 1000\r\n!charset WindowsCyrillic\r\n\r\nDefinition Table\r\n  Type " + kind +
-                " Charset \"WindowsCyrillic\"\r\n  Fields " + n + "\r\n" + fields +
+                " Charset \"WindowsCyrillic\"\r\n  Fields " + data.Columns.Count + "\r\n" + fields +
                 "begin_metadata\r\n\"\\IsReadOnly\" = \"FALSE\"\r\n\"\\DATALINK\" = \"\"\r\n\"\\DATALINK\\Query\" = \"" +
                 query.Replace("\"", "\"\"") + "\"\r\n\"\\DATALINK\\Toolkit\" = \"" + toolkit + "\"\r\nend_metadata\r\n", Encoding.Default);
         }
