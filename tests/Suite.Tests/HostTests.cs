@@ -247,6 +247,67 @@ public class HostTestPlugin : IMiPlugin {
             Assert.Single(one);
         }
 
+        /// <summary>Файл > Открыть таблицу... opens a .MIF/.MID pair with a map and a browser of its rows; a click on a row
+        /// selects it; the plug-ins' dialogs then offer the table (BRIBEZO's load, behind the licence, and the GUID filling).</summary>
+        [Fact]
+        public void OpenTableFromTheFileMenu_BrowserListsRows_ClickSelectsARow()
+        {
+            string mif = Path.Combine(Path.GetTempPath(), "mif" + Guid.NewGuid().ToString("N"), "Участки.mif");
+            Directory.CreateDirectory(Path.GetDirectoryName(mif));
+            System.Text.Encoding cp1251 = System.Text.Encoding.GetEncoding(1251);
+            File.WriteAllText(mif, "Version 300\nCharset \"WindowsCyrillic\"\nDelimiter \",\"\nColumns 4\n  NAME Char(20)\n  AREA Float\n  BUILT Date\n" +
+                "  GLOBALID Char(38)\nData\n\nPoint 10 20\n    Symbol (35,0,12)\nNone\nRegion 1\n  4\n0 0\n0 10\n10 10\n0 0\n    Brush (2,255,0)\n", cp1251);
+            File.WriteAllText(Path.ChangeExtension(mif, "mid"), "\"Первый\",12.5,20200305,\"\"\n\"Второй, \"\"с запятой\"\"\",0,,\"X\"\n\"Третий\",7,19991231,\"\"\n", cp1251);
+            Start();
+            var changed = new List<int>();
+            MiHost.MBSelChanged += (s, e) => changed.Add(MiHost.SelectionCount);
+            // The file dialog is answered as a user does: the file's name, then Open.
+            timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form dlg = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
+                if (dlg == null)
+                    return;
+                timer.Stop();
+                All(dlg).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = mif;
+                All(dlg).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+            };
+            timer.Start();
+            MenuItem(Res.mnuFile, "Открыть таблицу...").PerformClick();
+
+            MbTable t = host.Model.Table("Участки");
+            Assert.Equal(new[] { "NAME Char 20", "AREA Float 0", "BUILT Date 0", "GLOBALID Char 38" }, t.Columns.Select(c => c.Name + " " + c.Type + " " + c.Width));
+            Assert.Equal(new object[] { "Второй, \"с запятой\"", 0.0, null, "X" }, t.Rows[1]);
+            Assert.Equal(new DateTime(2020, 3, 5), t.Rows[0][2]);
+            Assert.Equal(new Dictionary<int, System.Drawing.PointF> { { 1, new System.Drawing.PointF(10, 20) }, { 3, new System.Drawing.PointF(5, 5) } }, host.Model.ObjectPoints["Участки"]);
+            Assert.Equal(new[] { MbModel.WinMapper, MbModel.WinBrowser }, host.Model.Windows.Select(w => w.Type));
+            DataGridView grid = All(host).OfType<DataGridView>().Single();
+            Assert.Equal(3, grid.RowCount);
+            Assert.Equal("Второй, \"с запятой\"", grid[0, 1].FormattedValue);
+
+            typeof(DataGridView).GetMethod("OnCellMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(0, 2, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
+            Assert.Equal(new[] { 3 }, host.Model.Selection);
+            Assert.Equal("Участки", host.Model.SelectionTable);
+            Assert.Equal(1, changed.Last());
+
+            using (var load = new BRIBEZO.FrmLoadTable())
+            {
+                load.Show();
+                Assert.Contains("Участки", Field<DevExpress.XtraEditors.ComboBoxEdit>(load, "cmb_Src").Properties.Items.Cast<object>());
+            }
+            using (var guid = new SmartButtons.UpdateGUID())
+            {
+                guid.Show();
+                Assert.Equal(new[] { "GLOBALID" }, (List<string>)Field<LookUpEdit>(guid, "cmb_Field").Properties.DataSource);
+            }
+        }
+
+        static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
         [Fact]
         public void DocumentWindows_RaiseWindowEvents_FrontWindowFromHost()
         {

@@ -9,7 +9,7 @@ using RalveVio;
 
 namespace MapInfoHost
 {
-    internal class FrmHost : Form
+    internal partial class FrmHost : Form
     {
         /// <summary>The id under which the host's MBX registers (regMbx).</summary>
         internal const string MbxUid = "MapInfoHost";
@@ -47,6 +47,7 @@ namespace MapInfoHost
                 }
             };
             Model.SelectionChanged += (type, cnt, row, table) => NetClass.OnSelChangedEvent(type, cnt, row, table);
+            AddUserCommands();
             BuildMenus();
             Bridge.Register(this);
         }
@@ -159,6 +160,7 @@ namespace MapInfoHost
         void OpenDoc(MbWindow w)
         {
             var f = new Form { TopLevel = false, Text = w.Title, Size = new Size(400, 300), Tag = w };
+            ShowContent(w, f);
             f.Activated += (s, e) => Model.SetFrontWindow(w.Id);
             f.Enter += (s, e) => Model.SetFrontWindow(w.Id);
             f.FormClosed += (s, e) => { if (docs.Remove(w.Id)) Model.CloseWindow(w.Id); };
