@@ -27,6 +27,7 @@ namespace Suite.Tests
         // A DBMS table in MapInfo's map catalogue of the database (after the shipped schema of the catalogue).
         const string MapInfoDdl = @"
 CREATE TABLE roads (id INTEGER PRIMARY KEY, name TEXT);
+INSERT INTO roads VALUES (1, 'Тверская');
 INSERT INTO MAPINFO_MAPCATALOG (OWNERNAME, TABLENAME) VALUES ('OWNER', 'roads');";
 
         readonly List<string> boxes = new List<string>();
@@ -230,6 +231,9 @@ INSERT INTO MAPINFO_MAPCATALOG (OWNERNAME, TABLENAME) VALUES ('OWNER', 'roads');
             string path = Model.Table("Дороги").Path;
             Assert.Equal(Path.Combine(MapMngrConst.dir.FullName, id.ToString(), folder, "Дороги.tab"), path);
             Assert.Equal(new[] { "Дороги" }, Model.Windows.Single().Tables);
+            // The table keeps the query's columns, with their types, and rows.
+            Assert.Equal(new[] { "id LargeInt", "name Char" }, Model.Table("Дороги").Columns.Select(c => c.Name + " " + c.Type));
+            Assert.Equal(new object[] { 1L, "Тверская" }, Model.Table("Дороги").Rows.Single());
             string tabText = File.ReadAllText(path);
             Assert.Contains("\"\\Theme\" = \"Дороги\"", tabText);
             Assert.Contains("\"\\DATALINK\\Query\" = \"Select *  From \"\"roads\"\"\"", tabText);
