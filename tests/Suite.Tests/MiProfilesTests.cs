@@ -304,6 +304,27 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void Delete_WithTheFormatEditorOpen_UndoPutsThePatternBackAndKeepsTheHistory()
+        {
+            var f = Start();
+            f.Call("OpenFile", SaveCollection(f, Patterns(1, 2, 3)));
+            var items = Data(f).ToArray();
+            var grid = f.Get<DataGridView>("grid");
+            grid.CurrentCell = grid.Rows[1].Cells[2]; // the click on the row's Формат cell opens its drop-down
+            Assert.True(grid.IsCurrentCellInEditMode);
+            Select(f, 1);
+
+            Button(f, "btn_Del").PerformClick();
+            Assert.False(grid.IsCurrentCellInEditMode); // closed when the rows changed
+            Button(f, "btn_Undo").PerformClick();
+            Assert.Empty(messages);
+            Assert.Equal(items, Data(f));
+            Assert.Equal(new[] { 1, 2, 3 }, Data(f).Select(d => d.ID));
+            Assert.Equal(3, grid.RowCount);
+            Assert.Equal("Вернуть: удаление штриховок", Button(f, "btn_Redo").Caption);
+        }
+
+        [Fact]
         public void MovePattern_TakesTheTargetsPlaceAndUndoMovesItBack()
         {
             var f = Start();

@@ -2,8 +2,8 @@
 // DataGridView that shows the rows of its DataSource in the columns of its MainView (a GridView):
 // pictures for RepositoryItemPictureEdit columns, a drop-down list for RepositoryItemLookUpEdit
 // columns (its EditValueChanging may cancel a choice), text otherwise. Whole rows are selected; row
-// handles are row indexes. Mouse, key, selection, row height, header drawing and context menu events
-// go to the view.
+// handles are row indexes. The open editor is closed when rows of the data source are added, deleted or
+// moved. Mouse, key, selection, row height, header drawing and context menu events go to the view.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -34,6 +34,8 @@ namespace DevExpress.XtraGrid
         public const int InvalidRowHandle = int.MinValue;
         BaseView mainView;
         ComboBox editCombo;
+        CurrencyManager dataManager;
+        bool rowsChanging;
 
         public GridControl()
         {
@@ -117,7 +119,38 @@ namespace DevExpress.XtraGrid
         protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
         {
             base.OnDataBindingComplete(e);
+            WatchDataManager();
             UpdateRowHeights();
+        }
+
+        /// <summary>Follows the rows of the bound list: its manager tells of them before the grid moves its own rows.</summary>
+        void WatchDataManager()
+        {
+            var manager = DataSource == null || BindingContext == null ? null : BindingContext[DataSource, DataMember] as CurrencyManager;
+            if (manager == dataManager)
+                return;
+            if (dataManager != null)
+                dataManager.ItemChanged -= DataManager_ItemChanged;
+            dataManager = manager;
+            if (manager != null)
+                manager.ItemChanged += DataManager_ItemChanged;
+        }
+
+        void DataManager_ItemChanged(object sender, ItemChangedEventArgs e)
+        {
+            // Index -1: rows were added, deleted or moved (not one row's values changed).
+            if (e.Index != -1 || !IsCurrentCellInEditMode)
+                return;
+            CancelEdit();
+            // The grid moves its current cell while it follows the change: the editor stays closed until the next click.
+            rowsChanging = true;
+            BeginInvoke((Action)(() => rowsChanging = false));
+        }
+
+        protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
+        {
+            e.Cancel = rowsChanging;
+            base.OnCellBeginEdit(e);
         }
 
         protected override void OnRowsAdded(DataGridViewRowsAddedEventArgs e)
