@@ -495,7 +495,9 @@ namespace Suite.Tests
                 d.Get<TextEdit>("txt_Icons").Text = icons;
                 d.Get<SimpleButton>("btn_OK").PerformClick();
             });
-            form.Call("UpdateProfiles", new object[] { null });
+            var list = form.Get<ComboBoxEdit>("cmb_Profile").Controls.OfType<ComboBox>().Single();
+            list.SelectedIndex = list.Items.Count - 1; // the user chooses "  создать ..."
+            Assert.NotEqual("  создать ...", form.Get<ComboBoxEdit>("cmb_Profile").EditValue); // the choice is cancelled
             var row = Rows("SELECT NAM, PEN, MIFP, length(ICONS) FROM MIPROFILES WHERE NAM = 'Лето'").Single();
             Assert.Equal(new byte[] { 5, 6 }, row[1]);
             Assert.Equal(new byte[] { 7 }, row[2]);
