@@ -304,6 +304,27 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void Delete_WithTheFormatEditorOpen_UndoPutsThePatternBackAndKeepsTheHistory()
+        {
+            var f = Start();
+            f.Call("OpenFile", SaveCollection(f, Patterns(1, 2, 3)));
+            var items = Data(f).ToArray();
+            var grid = f.Get<DataGridView>("grid");
+            grid.CurrentCell = grid.Rows[1].Cells[2]; // the click on the row's Формат cell opens its drop-down
+            Assert.True(grid.IsCurrentCellInEditMode);
+            Select(f, 1);
+
+            Button(f, "btn_Del").PerformClick();
+            Assert.False(grid.IsCurrentCellInEditMode); // closed when the rows changed
+            Button(f, "btn_Undo").PerformClick();
+            Assert.Empty(messages);
+            Assert.Equal(items, Data(f));
+            Assert.Equal(new[] { 1, 2, 3 }, Data(f).Select(d => d.ID));
+            Assert.Equal(3, grid.RowCount);
+            Assert.Equal("Вернуть: удаление штриховок", Button(f, "btn_Redo").Caption);
+        }
+
+        [Fact]
         public void MovePattern_TakesTheTargetsPlaceAndUndoMovesItBack()
         {
             var f = Start();
@@ -474,7 +495,9 @@ namespace Suite.Tests
                 d.Get<TextEdit>("txt_Icons").Text = icons;
                 d.Get<SimpleButton>("btn_OK").PerformClick();
             });
-            form.Call("UpdateProfiles", new object[] { null });
+            var list = form.Get<ComboBoxEdit>("cmb_Profile").Controls.OfType<ComboBox>().Single();
+            list.SelectedIndex = list.Items.Count - 1; // the user chooses "  создать ..."
+            Assert.NotEqual("  создать ...", form.Get<ComboBoxEdit>("cmb_Profile").EditValue); // the choice is cancelled
             var row = Rows("SELECT NAM, PEN, MIFP, length(ICONS) FROM MIPROFILES WHERE NAM = 'Лето'").Single();
             Assert.Equal(new byte[] { 5, 6 }, row[1]);
             Assert.Equal(new byte[] { 7 }, row[2]);
