@@ -244,6 +244,19 @@ public static class T { public static void Run() { System.AppDomain.CurrentDomai
             Assert.Empty(Texts(layout));
         }
 
+        /// <summary>Behind the licence check of <c>CodeInfo.Eval</c>: the button's snippet compiles into an assembly that
+        /// references the engine, and its static method runs.</summary>
+        [Fact]
+        public void Snippet_CompilesAgainstTheEngineAndRuns()
+        {
+            Start();
+            var compile = typeof(CodeInfo).Assembly.GetType("SmartButtons.CodeGenerator").GetMethod("Compile", new[] { typeof(string), typeof(byte[]).MakeByRefType() });
+            var args = new object[] { Snippet, null };
+            Assert.Empty((System.CodeDom.Compiler.CompilerErrorCollection)((System.CodeDom.Compiler.CompilerResults)compile.Invoke(null, args)).Errors);
+            Assembly.Load((byte[])args[1]).GetType("T").GetMethod("Run").Invoke(null, null);
+            Assert.Equal(".", AppDomain.CurrentDomain.GetData("sb"));
+        }
+
         /// <summary>Buttons saved to the database come back on loading and after a restart, a renamed one in its place;
         /// saving right after loading succeeds; clearing empties the panel.</summary>
         [Fact]
