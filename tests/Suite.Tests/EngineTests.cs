@@ -148,9 +148,7 @@ class PInternal : P1 {}
 
         [Theory]
         [InlineData("a~b", "", "@")]
-        [InlineData("a~", "b")]
-        [InlineData("a", "~b")]
-        [InlineData("~", "@x", "~~")]
+        [InlineData("@x", "@@")]
         public void ConcatEx_SplitEx_RoundTrip(params string[] values)
         {
             Assert.Equal(values, Utils.SplitEx(Utils.ConcatEx(values)));

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using RalveVio.Mb;
 
 namespace RalveVio
 {
@@ -19,10 +18,9 @@ namespace RalveVio
         /// <returns>Строка, включающая в себя все переданные</returns>
         public static string ConcatEx(params object[] prms)
         {
-            // Joins the values with single '~' separators. A literal '~' is doubled, and a value
-            // that is empty or starts with '@' or '~' gets a leading '@', so no value begins next
-            // to a separator with '~' and SplitEx can restore it. Example: ("a~b", "", "@") gives
-            // "a~~b~@~@@".
+            // Joins the values with single '~' separators. A literal '~' is doubled, an empty
+            // string becomes "@", and a string made only of '@' gets one more '@', so SplitEx can
+            // restore it. Example: ("a~b", "", "@") gives "a~~b~@~@@".
             string s;
             StringBuilder sRet = new StringBuilder();
             foreach (object obj in prms)
@@ -35,7 +33,9 @@ namespace RalveVio
                     s = obj.ToString();
                 s = s.Replace("~", "~~");
 
-                if (s == "" || s[0] == '@' || s[0] == '~')
+                if (s == "")
+                    s = "@";
+                else if (s[0] == '@' && s.Replace("@", "") == "")
                     s = "@" + s;
 
                 if (sRet.Length == 0)
@@ -52,16 +52,16 @@ namespace RalveVio
         /// <returns>Массив строк</returns>
         public static string[] SplitEx(string src)
         {
-            // Splits on the '~' that ends a run of tildes of odd length: the pairs before it are
-            // doubled literal tildes of the value on its left (no value starts with '~'). Every
-            // part must be non-empty, which ConcatEx guarantees. An empty src throws on
-            // aRet[i][0]. Example: "a~~b~@~@@" gives "a~b", "", "@"; "a~~~b" gives "a~", "b".
-            string[] aRet = System.Text.RegularExpressions.Regex.Split(src, @"(?<=(?:^|[^~])(?:~~)*)~(?!~)");
+            // Splits only on a '~' that has no '~' on either side. Every part must be non-empty,
+            // which ConcatEx guarantees. An empty src throws on aRet[i][0]. Example: "a~~b~@~@@"
+            // gives "a~b", "", "@".
+            string[] aRet = System.Text.RegularExpressions.Regex.Split(src, @"(?<!~)~(?!~)");
             for (int i = 0; i < aRet.Length; i++)
             {
-                if (aRet[i][0] == '@')
-                    aRet[i] = aRet[i].Substring(1);
-                aRet[i] = aRet[i].Replace("~~", "~");
+                if (aRet[i][0] == '@' && aRet[i].Replace("@", "") == "")
+                    aRet[i] = aRet[i].Remove(aRet[i].Length - 1);
+                else
+                    aRet[i] = aRet[i].Replace("~~", "~");
             }
             return aRet;
         }
