@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
 using System.Text.RegularExpressions;
+using DevExpress.XtraBars.Alerter;
 
 namespace MapMngr
 {

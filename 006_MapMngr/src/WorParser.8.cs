@@ -1,10 +1,18 @@
 using System;
 using System.Collections.Generic;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
+using DevExpress.XtraGrid.Columns;
 using System.Data;
 using System.Data.Odbc;
+using System.Data.SQLite;
 using System.Linq;
+using DevExpress.XtraTreeList.Columns;
+using DevExpress.XtraBars.Ribbon;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
+using DevExpress.XtraEditors;
+using Oracle.ManagedDataAccess.Client;
 
 namespace MapMngr
 {
