@@ -326,7 +326,7 @@ CREATE VIEW MAPMNGR_V_ITEM AS
             using (var frm = new FrmGenerateMaps())
             {
                 Call(sel, "LoadData");
-                ((DataTable)sel.GetType().GetProperty("Groups", Any).GetValue(sel)).Rows.Cast<DataRow>().Single(r => (string)r["TABLENAM"] == "Zone")["ID_GROUP"] = 7L;
+                Field<DataTable>(sel, "dtGroups").Rows.Cast<DataRow>().Single(r => (string)r["TABLENAM"] == "Zone")["ID_GROUP"] = 7L;
                 string groups = Path.Combine(dir, "Группы.sqlite");
                 Call(sel, "Save", groups);
                 Assert.Equal(new[] { "7|Zone|Zone" }, Query(groups, "SELECT * FROM GROUPS"));

@@ -102,8 +102,6 @@ namespace BRIBEZO.GenerateMaps
             }
         }
 
-        internal DataTable Groups { get { return dtGroups; } }
-
         private void InitializeComponent()
         {
             txt_group = new ButtonEdit();
