@@ -143,11 +143,10 @@ Multipoint 1
         [InlineData(ST.Collection, "Brush(51,16711935) Pen(1,2,16711935) BorderPen(1,2,16711935) Symbol (50,16711935,18)",
             "BorderPen (1, 2, 16711935) Brush (51, 16711935) Pen (1, 2, 16711935) Symbol (50, 16711935, 18)",
             "pen|1|2|16711935|smooth|0|bpen|1|2|16711935|brush|51|16711935|-1|sym30|50|16711935|18")]
-        public void StyleMbString_ParsedWrittenBackAndUpdateParams(ST type, string str, string mb, string update)
+        public void StyleMbString_ParsedLikeTheMifStringAndUpdateParams(ST type, string str, string mb, string update)
         {
             var style = MiObjStyleBase.Parse(type, str);
             Assert.Equal(type, style.StyleType);
-            Assert.Equal(mb, style.GetMbString());
             Assert.Equal(style, MiObjStyleBase.Parse(type, mb));
             Assert.Equal(update, string.Join("|", style.GetMBUpdateParams()));
         }
@@ -184,12 +183,11 @@ Multipoint 1
         {
             Assert.Equal("Create Point into variable o (1, 2)", ((MiDataTypeBase)MiObjBase.ParseMif("Point 1 2")).GetDataMBString("o"));
             Assert.Equal("1", new MiLogical(true).GetDataMBString(null));
+            Assert.Equal("\"He said \"\"hi\"\"\"", new MiString("He said \"hi\"").GetDataMBString(null));
             var cases = new Tuple<MiDataTypeBase, string, Func<string, MiDataTypeBase>>[]
             {
-                Tuple.Create<MiDataTypeBase, string, Func<string, MiDataTypeBase>>(new MiSmallInt(5), "5", MiSmallInt.Parse),
                 Tuple.Create<MiDataTypeBase, string, Func<string, MiDataTypeBase>>(new MiInteger(-7), "-7", MiInteger.Parse),
                 Tuple.Create<MiDataTypeBase, string, Func<string, MiDataTypeBase>>(new MiFloat(1.5), "1.5", MiFloat.Parse),
-                Tuple.Create<MiDataTypeBase, string, Func<string, MiDataTypeBase>>(new MiString("He said \"hi\""), "\"He said \"\"hi\"\"\"", MiString.Parse),
                 Tuple.Create<MiDataTypeBase, string, Func<string, MiDataTypeBase>>(new MiDate(new DateTime(2020, 3, 4, 5, 6, 7)), "20200304", MiDate.Parse),
                 Tuple.Create<MiDataTypeBase, string, Func<string, MiDataTypeBase>>(new MiDateTime(new DateTime(2020, 3, 4, 5, 6, 7, 8)), "20200304050607008", MiDateTime.Parse),
                 Tuple.Create<MiDataTypeBase, string, Func<string, MiDataTypeBase>>(new MiTime(new DateTime(2020, 3, 4, 13, 45, 1, 250)), "134501250", MiTime.Parse),

@@ -321,25 +321,6 @@ namespace DaldaTix.MiDataTypes
         {
             return val.GetHashCode();
         }
-        public static bool TryParse(string str, out MiSmallInt val)
-        {
-            short valshort;
-            // Same rule as MiInteger, in the range -32768 to 32767.
-            if (short.TryParse(str, out valshort))
-            {
-                val = new MiSmallInt(valshort);
-                return true;
-            }
-            val = null;
-            return false;
-        }
-        public static MiSmallInt Parse(string str)
-        {
-            MiSmallInt val;
-            if (!TryParse(str, out val))
-                throw new FormatException("Incorrect string");
-            return val;
-        }
     }
 
     public sealed class MiString : MiDataTypeBase
@@ -365,30 +346,6 @@ namespace DaldaTix.MiDataTypes
         public override int GetHashCode()
         {
             return val.GetHashCode();
-        }
-
-        /// <summary>
-        /// Reads the MB literal: the text in double quotes, with each doubled quote inside
-        /// standing for one. For example, "He said ""hi""" gives He said "hi".
-        /// </summary>
-        public static bool TryParse(string str, out MiString val)
-        {
-            if (str != null && str.Length >= 2 && str[0] == '"' && str[str.Length - 1] == '"'
-                && !str.Substring(1, str.Length - 2).Replace("\"\"", "").Contains("\""))
-            {
-                val = new MiString(str.Substring(1, str.Length - 2).Replace("\"\"", "\""));
-                return true;
-            }
-            val = null;
-            return false;
-        }
-
-        public static MiString Parse(string str)
-        {
-            MiString val;
-            if (!TryParse(str, out val))
-                throw new FormatException("Incorrect string");
-            return val;
         }
     }
 

@@ -64,12 +64,6 @@ namespace DaldaTix.MifStyle
 			return MiStyleMifStringCreator.GetMifString(this);
 		}
 
-		/// <summary>Style clauses in MapBasic form, e.g. "BorderPen (1, 2, 0) Brush (2, 255)".</summary>
-		public string GetMbString()
-		{
-			return MiStyleMbStringCreator.GetMbString(this);
-		}
-
 		/// <summary>The style as keyword/value parameters for updating an object's style in the host.</summary>
 		public IEnumerable<string> GetMBUpdateParams()
 		{
