@@ -38,8 +38,6 @@ namespace BRIBEZO
         }
 
         /// <summary>Строки проверки; null очищает список.</summary>
-        public DataTable Data { get { return dt; } }
-
         public void SetData(List<Tuple<string, string, string, XmlSeverityType>> data)
         {
             dt.Rows.Clear();

@@ -7,13 +7,12 @@ namespace MiInfoEx
 {
     /// <summary>
     /// Numbers the TabIndex of a container's controls, and of the controls inside them, by where
-    /// they stand: across first goes row by row from left to right, down first goes column by
-    /// column from top to bottom. Controls whose tops (lefts) lie within a few pixels count as one
-    /// row (column).
+    /// they stand: across first goes row by row from left to right. Controls whose tops lie within
+    /// a few pixels count as one row.
     /// </summary>
     internal class TabOrderHelper
     {
-        internal enum TabScheme { None, AcrossFirst, DownFirst }
+        internal enum TabScheme { AcrossFirst }
 
         private const int Tolerance = 5;
         private readonly Control container;
@@ -25,16 +24,13 @@ namespace MiInfoEx
 
         internal void SetTabOrder(TabScheme scheme)
         {
-            if (scheme == TabScheme.None) return;
             SetTabOrder(container, scheme);
         }
 
         private static void SetTabOrder(Control parent, TabScheme scheme)
         {
             List<Control> controls = parent.Controls.Cast<Control>().ToList();
-            IOrderedEnumerable<Control> ordered = scheme == TabScheme.AcrossFirst
-                ? controls.OrderBy(c => c.Top / Tolerance).ThenBy(c => c.Left)
-                : controls.OrderBy(c => c.Left / Tolerance).ThenBy(c => c.Top);
+            IOrderedEnumerable<Control> ordered = controls.OrderBy(c => c.Top / Tolerance).ThenBy(c => c.Left);
             int index = 0;
             foreach (Control c in ordered)
             {

@@ -16,7 +16,6 @@ using DevExpress.XtraBars;
 using DevExpress.XtraBars.Alerter;
 
 using RalveVio.Connection;
-using RalveVio.Mb;
 
 
 namespace RalveVio

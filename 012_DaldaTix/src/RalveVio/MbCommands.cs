@@ -234,8 +234,6 @@ public abstract class MbCommands
         public enum TableInfoColumns
         {
             TAB_INFO_NAME = 1,
-            /// <summary>TAB_INFO_TEMP: "T" for a temporary (query) table, "F" otherwise.</summary>
-            TempWorkSpace = 7,
             TAB_FILE = 19
         }
 

@@ -44,36 +44,19 @@ namespace RalveVio
 
         public enum GwlConstants
         {
-            GWL_WNDPROC = -4,
-            GWLP_HINSTANCE = -6,
             GWLP_HWNDPARENT = -8,
-            GWL_STYLE = -16,
-            GWL_EXSTYLE = -20,
-            GWLP_USERDATA = -21,
-            GWLP_ID = -12
+            GWL_STYLE = -16
         }
 
         public enum GWLParam
         {
-            GWL_WNDPROC = -4,
-            GWL_HINSTANCE = -6,
-            GWL_HWNDPARENT = -8,
-            GWL_STYLE = -16,
-            GWL_EXSTYLE = -20,
-            GWL_USERDATA = -21,
-            GWL_ID = -12
+            GWL_STYLE = -16
         }
 
         [Flags]
         public enum WindowStyles : uint
         {
-            WS_OVERLAPPED = 0x00000000,
-            WS_POPUP = 0x80000000,
-            WS_CHILD = 0x40000000,
-            WS_VISIBLE = 0x10000000,
-            WS_CAPTION = 0x00C00000,
-            WS_THICKFRAME = 0x00040000,
-            WS_MAXIMIZE = 0x01000000
+            WS_POPUP = 0x80000000
         }
 
         public const int WM_CLOSE = 0x0010;

@@ -28,7 +28,6 @@ namespace DaldaTix.MifGeo
 			set { points = value; OnPropertyChanged("Points"); }
 		}
 
-		public MiGeoMultipoint() : this(new List<KPointXY>()) { }
 		public MiGeoMultipoint(int capacity) : this(new List<KPointXY>(capacity)) { }
 
 		/// <summary>

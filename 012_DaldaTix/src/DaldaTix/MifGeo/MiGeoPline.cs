@@ -31,7 +31,6 @@ namespace DaldaTix.MifGeo
 			set { sections = value; OnPropertyChanged("Sections"); }
 		}
 
-		public MiGeoPline() : this(new List<KPointList<KPointXY>>()) { }
 		public MiGeoPline(int capacity) : this(new List<KPointList<KPointXY>>(capacity)) { }
 
 		/// <summary>
