@@ -3,8 +3,7 @@ using System.Drawing;
 namespace TalbeLix.Properties
 {
     /// <summary>
-    /// Ресурсы сборки дерева (исходное имя сборки TalbeLix): картинки для Drag&amp;Drop.
-    /// Исходные картинки утеряны, вместо них пустые заглушки 16x16.
+    /// Ресурсы сборки дерева: картинки для Drag&amp;Drop, пустые заглушки 16x16.
     /// </summary>
     internal class Resources
     {

@@ -96,7 +96,6 @@ namespace DaldaTix.MB
                             return true;
                         }
                         break;
-                    // Symbol styles are parsed as point styles.
                     case MiObjStyleBase.StyleTypes.Point:
                         if (TryParse(str, out pointstyle))
                         {
