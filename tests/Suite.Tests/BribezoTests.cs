@@ -325,10 +325,14 @@ CREATE VIEW MAPMNGR_V_ITEM AS
             using (var sel = new FrmSelectGroups())
             using (var frm = new FrmGenerateMaps())
             {
-                Call(sel, "LoadData");
-                Field<DataTable>(sel, "dtGroups").Rows.Cast<DataRow>().Single(r => (string)r["TABLENAM"] == "Zone")["ID_GROUP"] = 7L;
+                sel.Show();
+                var grid = Field<DataGridView>(sel, "grid");
+                grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["TABLENAM"].Value == "Zone").Cells["ID_GROUP"];
+                grid.BeginEdit(true);
+                ((ComboBox)grid.EditingControl).SelectedValue = 7L;
                 string groups = Path.Combine(dir, "Группы.sqlite");
-                Call(sel, "Save", groups);
+                Field<ButtonEdit>(sel, "txt_group").EditValue = groups;
+                Field<SimpleButton>(sel, "btn_Apply").PerformClick();
                 Assert.Equal(new[] { "7|Zone|Zone" }, Query(groups, "SELECT * FROM GROUPS"));
 
                 // The catalogue refuses new folders without a licence: nothing is made.
