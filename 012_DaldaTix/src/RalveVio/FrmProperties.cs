@@ -118,7 +118,7 @@ namespace RalveVio
             btn_Cancel.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             btn_Cancel.DialogResult = DialogResult.Cancel;
             pnl_Buttons.Dock = DockStyle.Bottom;
-            pnl_Buttons.Height = 41;
+            pnl_Buttons.Size = new System.Drawing.Size(466, 41);
             pnl_Buttons.Controls.AddRange(new Control[] { btn_OK, btn_Cancel });
 
             ClientSize = new System.Drawing.Size(466, 340);
@@ -297,7 +297,11 @@ namespace RalveVio
             // Cancelled: plug-ins drop their changes and the dialog gets the saved settings back.
             MiHost.OnPropertyFormCancel(new EventArgs());
             if (Changed)
+            {
+                // Before the first save the settings hold no node of the dialog: its default comes back.
+                chk_AskOnLoad.Checked = false;
                 NetClass.Engn.LoadFormSettings(null);
+            }
         }
     }
 }
