@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 using DevExpress.XtraTab;
@@ -28,7 +27,6 @@ namespace RalveVio
         private Button btn_Connect;
         private Button btn_Disconnect;
         private ListView lv_Plugins;
-        private Button btn_AddPlugin;
         private Button btn_RemovePlugin;
         private Panel pnl_Buttons;
         private Button btn_OK;
@@ -55,7 +53,6 @@ namespace RalveVio
             btn_Connect = new Button();
             btn_Disconnect = new Button();
             lv_Plugins = new ListView();
-            btn_AddPlugin = new Button();
             btn_RemovePlugin = new Button();
             pnl_Buttons = new Panel();
             btn_OK = new Button();
@@ -93,17 +90,13 @@ namespace RalveVio
             lv_Plugins.Columns.Add("Файл", 200);
             lv_Plugins.SetBounds(8, 8, 440, 220);
             lv_Plugins.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            btn_AddPlugin.Text = "Добавить...";
-            btn_AddPlugin.SetBounds(8, 236, 100, 25);
-            btn_AddPlugin.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-            btn_AddPlugin.Click += new EventHandler(btn_AddPlugin_Click);
             btn_RemovePlugin.Text = "Удалить";
-            btn_RemovePlugin.SetBounds(116, 236, 100, 25);
+            btn_RemovePlugin.SetBounds(8, 236, 100, 25);
             btn_RemovePlugin.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
             btn_RemovePlugin.Click += new EventHandler(btn_RemovePlugin_Click);
 
             tp_Plugins.Text = SmartPanelsRes.Properties.Resources.PluginManagerName;
-            tp_Plugins.Controls.AddRange(new Control[] { lv_Plugins, btn_AddPlugin, btn_RemovePlugin });
+            tp_Plugins.Controls.AddRange(new Control[] { lv_Plugins, btn_RemovePlugin });
 
             Tab.Dock = DockStyle.Fill;
             Tab.TabPages.Add(tp_General);
@@ -236,21 +229,6 @@ namespace RalveVio
                     res.Add(Engine.Dir == null ? path : Utils.RelativePathTo(Engine.Dir.FullName, path));
                 }
                 return res;
-            }
-        }
-
-        private void btn_AddPlugin_Click(object sender, EventArgs e)
-        {
-            using (OpenFileDialog dlg = new OpenFileDialog())
-            {
-                dlg.Filter = "Плагины (*.dll)|*.dll";
-                if (Engine.Dir != null)
-                    dlg.InitialDirectory = Engine.Dir.FullName;
-                if (dlg.ShowDialog(this) != DialogResult.OK)
-                    return;
-                // The plug-in is loaded on the next start.
-                AddPlugin(Path.GetFileNameWithoutExtension(dlg.FileName), "", "", dlg.FileName, Guid.Empty);
-                Changed = true;
             }
         }
 
