@@ -68,7 +68,20 @@ namespace RalveVio.Connection
 		private ODBCConnect()
 		{ }
 
+		// The visibility of NetClass.Engn.Prop decides which window owns the driver
+		// dialog.
 		public ODBCConnect(bool useDefault)
+			: this(useDefault, (NetClass.Engn.Prop.Visible  == false) ? MiHost.MainHWND : NetClass.Engn.Prop.Handle)
+		{ }
+
+		/// <summary>
+		/// A new connection chosen in the driver dialog, which the window hWnd owns.
+		/// </summary>
+		public ODBCConnect(IntPtr hWnd)
+			: this(false, hWnd)
+		{ }
+
+		private ODBCConnect(bool useDefault, IntPtr hWnd)
 		{
 			connectionHandle = IntPtr.Zero;
 			environmentHandle = IntPtr.Zero;
@@ -78,12 +91,10 @@ namespace RalveVio.Connection
 
 			try
 			{
-				// The visibility of NetClass.Engn.Prop decides which window owns the driver
-				// dialog.
 				if (useDefault)
-					ConnectionString = driverConnect((NetClass.Engn.Prop.Visible  == false) ? MiHost.MainHWND : NetClass.Engn.Prop.Handle, NetClass.Engn.Prop.DefaultConnectionString, SQL_DRIVER_COMPLETE);
+					ConnectionString = driverConnect(hWnd, NetClass.Engn.Prop.DefaultConnectionString, SQL_DRIVER_COMPLETE);
 				else
-					ConnectionString = driverConnect((NetClass.Engn.Prop.Visible  == false) ? MiHost.MainHWND : NetClass.Engn.Prop.Handle, "", SQL_DRIVER_COMPLETE);
+					ConnectionString = driverConnect(hWnd, "", SQL_DRIVER_COMPLETE);
 
 				// These reads need the live connection, so they must run before terminate
 				// disconnects in the finally block.
@@ -97,27 +108,6 @@ namespace RalveVio.Connection
 			finally
 			{
 				// The handles are freed even when the dialog fails or odbcInfo throws.
-				terminate();
-			}
-		}
-
-		/// <summary>
-		/// Выбор нового подключения в диалоге драйвера ODBC, владелец диалога - окно hWnd
-		/// </summary>
-		public ODBCConnect(IntPtr hWnd)
-		{
-			init();
-			try
-			{
-				ConnectionString = driverConnect(hWnd, "", SQL_DRIVER_COMPLETE);
-				DsName = odbcInfo(OdbcInfo.DataSourceName);
-				ServerName = odbcInfo(OdbcInfo.ServerName);
-				DbName = odbcInfo(OdbcInfo.DatabaseName);
-				UserName = odbcInfo(OdbcInfo.UserName);
-				DriverName = odbcInfo(OdbcInfo.DriverName);
-			}
-			finally
-			{
 				terminate();
 			}
 		}
