@@ -5,7 +5,8 @@
  * - SmartPanelsLib.dll (the licence library): it always refuses (limited mode on, trial off,
  *   database off, every key and serial rejected);
  * - the user32/kernel32 entry points that RalveVio.Win32Api declares: plain answers, the window
- *   ones answered by the host over its own windows.
+ *   ones answered by the host over its own windows;
+ * - odbc32.dll's SQLDriverConnect (the rest of odbc32.dll is unixODBC's).
  */
 #define _GNU_SOURCE
 #include <dlfcn.h>
@@ -103,3 +104,17 @@ int GetModuleFileName(void *hModule, char *name, int size)
 
 /* shell32 (MapMngr's FileIconLoader): the shell has no file-type icons here; the info block stays empty. */
 void *SHGetFileInfo(const char *path, unsigned attrs, void *psfi, unsigned cb, unsigned flags) { return NULL; }
+
+/* odbc32.dll SQLDriverConnect: on Windows the driver manager shows its connection dialog in the window
+   hWnd when the connection string lacks what it needs; unixODBC would take hWnd for its own prompt
+   structure. Here unixODBC gets no window: an empty string connects through the [Default] data source
+   of odbc.ini, which takes the dialog's place. */
+short MiSQLDriverConnect(void *hdbc, void *hWnd, const char *in, short inLen, char *out, short outMax,
+                         short *outLen, unsigned short completion)
+{
+    static short (*connect)(void *, void *, const char *, short, char *, short, short *, unsigned short);
+    void *odbc;
+    if (!connect && (!(odbc = dlopen("libodbc.so.2", RTLD_LAZY)) || !(connect = dlsym(odbc, "SQLDriverConnect"))))
+        return -1;   /* SQL_ERROR */
+    return connect(hdbc, NULL, in, inLen, out, outMax, outLen, completion);
+}
