@@ -99,8 +99,9 @@ namespace MapMngr.CopyDB
                     if (!string.IsNullOrWhiteSpace(conn.ConnectionString))
         			{
                         // Only the PostgreSQL ODBC driver is accepted. Any other choice raises an
-                        // error before the connection is stored.
-                        if (!conn.DriverName.StartsWith("PSQLODBC"))
+                        // error before the connection is stored. Its file name is compared without
+                        // case: PSQLODBC35W.DLL on Windows, psqlodbcw.so on Linux.
+                        if (!conn.DriverName.StartsWith("PSQLODBC", StringComparison.OrdinalIgnoreCase))
                             throw new Exception("Требуется подключение r PostgreSQL");
                         this.txt_dst.EditValue = conn.ConnectionString;
                         // The chosen connection object is kept in Tag. LoadWiz2Page reads it from

@@ -90,6 +90,7 @@ namespace MapInfoHost
             // client (OCI), which is not here.
             commands["sp_GetOraConnection"] = p => { throw new MbError(1505, "Oracle client (OCI) is not installed."); };
             RegisterMapMngr();
+            RegisterCopyDB();
             RegisterMiInfoExCommands();
             RegisterBribezo();
             RegisterSmartButtons();
