@@ -72,15 +72,19 @@ public class HostTestPlugin : IMiPlugin {
             XtraMessageBox.Answer = null;
         }
 
-        /// <summary>Settings listing the test plug-in (and a default connection), then MapInfo starts.</summary>
+        /// <summary>Settings listing the test plug-in (and a default connection; without one, no node of the properties
+        /// dialog, as before its first save), then MapInfo starts.</summary>
         void Start(string connectionType = "None", string connectionString = "", string otherPlugin = null)
         {
             var doc = new XmlDocument();
-            doc.LoadXml(string.Format("<{0}><{1}><{2}/></{1}><{3}><ConnectionType/><ConnectionString/></{3}></{0}>",
-                Res.Node_SmartPanels, Res.Node_Plugins, Res.Node_Plugin, Res.Node_PropertyForm));
+            doc.LoadXml(string.Format("<{0}><{1}><{2}/></{1}></{0}>", Res.Node_SmartPanels, Res.Node_Plugins, Res.Node_Plugin));
             doc.DocumentElement[Res.Node_Plugins][Res.Node_Plugin].InnerText = plugin.Value.Location;
-            doc.DocumentElement[Res.Node_PropertyForm]["ConnectionType"].InnerText = connectionType;
-            doc.DocumentElement[Res.Node_PropertyForm]["ConnectionString"].InnerText = connectionString;
+            if (connectionType != "None")
+            {
+                XmlNode prop = doc.DocumentElement.AppendChild(doc.CreateElement(Res.Node_PropertyForm));
+                prop.AppendChild(doc.CreateElement("ConnectionType")).InnerText = connectionType;
+                prop.AppendChild(doc.CreateElement("ConnectionString")).InnerText = connectionString;
+            }
             if (otherPlugin != null)
                 doc.DocumentElement[Res.Node_Plugins].AppendChild(doc.CreateElement(Res.Node_Plugin)).InnerText = otherPlugin;
             Assert.True(MiHost.SaveSettingsFile(doc, wait));
@@ -113,7 +117,8 @@ public class HostTestPlugin : IMiPlugin {
         }
 
         /// <summary>Answers the modal dialogs the engine opens, in turn, as a user: clicks the controls named by
-        /// their texts; the list items it sees are kept in <see cref="listed"/>.</summary>
+        /// their texts; the list items it sees are kept in <see cref="listed"/>, the controls it clicks though they lie
+        /// outside their dialog in <see cref="unseen"/>.</summary>
         void Answer(params string[][] steps)
         {
             var queue = new Queue<string[]>(steps);
@@ -122,13 +127,15 @@ public class HostTestPlugin : IMiPlugin {
             {
                 Form f = queue.Count == 0 ? null : Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible && x.GetType().Name == queue.Peek()[0]);
                 if (queue.Count == 0)
-                    timer.Stop();
+                    ((System.Windows.Forms.Timer)s).Stop(); // this answer's timer: a later Answer has its own
                 else if (f != null)
                 {
                     listed.AddRange(All(f).OfType<ListView>().SelectMany(l => l.Items.Cast<ListViewItem>()).Select(i => i.Text));
                     foreach (string text in queue.Dequeue().Skip(1))
                     {
                         Control c = All(f).First(x => x.Text == text);
+                        if (!f.ClientRectangle.Contains(f.RectangleToClient(c.RectangleToScreen(c.ClientRectangle))))
+                            unseen.Add(text);
                         if (c is RadioButton r) r.Checked = true;
                         else if (c is CheckBox b) b.Checked = !b.Checked;
                         else ((Button)c).PerformClick();
@@ -139,6 +146,7 @@ public class HostTestPlugin : IMiPlugin {
         }
 
         readonly List<string> listed = new List<string>();
+        readonly List<string> unseen = new List<string>();
 
         static IEnumerable<Control> All(Control parent)
         {
@@ -189,10 +197,14 @@ public class HostTestPlugin : IMiPlugin {
         public void PropertiesFromTheMbxMenu_ListPlugins_SaveToSettings()
         {
             Start();
+            // Отмена drops the change; the second time OK saves it (it would clear the box had Отмена kept it).
+            Answer(new[] { "FrmProperties", "Подключаться к базе данных при загрузке", "Отмена" });
+            MenuItem(Res.SmartPanelsMenuName, Res.MBPropMenuString).PerformClick();
             Answer(new[] { "FrmProperties", "Подключаться к базе данных при загрузке", "OK" });
             MenuItem(Res.SmartPanelsMenuName, Res.MBPropMenuString).PerformClick();
 
-            Assert.Equal(new[] { "Тест" }, listed);
+            Assert.Equal(new[] { "Тест", "Тест" }, listed);
+            Assert.Empty(unseen);
             XmlDocument doc = MiHost.LoadSettingsFile(wait);
             Assert.Equal("true", doc.SelectSingleNode(Res.Node_SmartPanels + "/" + Res.Node_PropertyForm + "/AskOnLoad").InnerText);
             Assert.EndsWith(Path.GetFileName(plugin.Value.Location), doc.SelectSingleNode(Res.Node_SmartPanels + "/" + Res.Node_Plugins + "/" + Res.Node_Plugin).InnerText);
@@ -283,7 +295,7 @@ public class HostTestPlugin : IMiPlugin {
                 cs = new SQLiteConnectionStringBuilder { DataSource = file }.ToString();
             }
             else if (type == "Odbc")
-                cs = "Driver={PostgreSQL Unicode};Server=localhost;Port=5432;Database=postgres;Uid=postgres;Pwd=postgres";
+                cs = ""; // the driver dialog's place: the data source [Default] (.ci/run), the local PostgreSQL
             else
                 SetEngineStatic("hasOracle", true);
             Start(type, cs);

@@ -20,8 +20,41 @@ namespace Suite.Tests
     using MiTab = MapMngr.MiTab;
 
     /// <summary>The map catalogue (MapMngr) in the stand-in host, on a SQLite catalogue database.</summary>
-    public class MapMngrTests : IDisposable
+    public class MapMngrTests : IDisposable, IClassFixture<MapMngrTests.PgDatabase>
     {
+        /// <summary>A PostgreSQL database of this run, named by the ODBC data source [Default] of a user DSN file of its
+        /// own (unixODBC reads the data sources once per process): what the database wizard's driver dialog gives.</summary>
+        public sealed class PgDatabase : IDisposable
+        {
+            public const string Server = "Host=localhost;Port=5432;Username=postgres;Password=postgres;Database=";
+            public readonly string Name = "mm" + Guid.NewGuid().ToString("N");
+            readonly string ini = Path.Combine(Path.GetTempPath(), "odbc" + Guid.NewGuid().ToString("N") + ".ini");
+
+            public PgDatabase()
+            {
+                Exec("postgres", "CREATE DATABASE " + Name);
+                File.WriteAllLines(ini, new[] { "[Default]", "Driver=PostgreSQL Unicode", "Servername=localhost", "Port=5432",
+                    "Database=" + Name, "Username=postgres", "Password=postgres" });
+                Environment.SetEnvironmentVariable("ODBCINI", ini);
+            }
+
+            public void Exec(string database, string sql)
+            {
+                using (var cn = new Npgsql.NpgsqlConnection(Server + database))
+                {
+                    cn.Open();
+                    new Npgsql.NpgsqlCommand(sql, cn).ExecuteNonQuery();
+                }
+            }
+
+            public void Dispose()
+            {
+                System.Data.Odbc.OdbcConnection.ReleaseObjectPool();
+                Exec("postgres", "DROP DATABASE " + Name + " WITH (FORCE)");
+                File.Delete(ini);
+            }
+        }
+
         static readonly TimeSpan wait = TimeSpan.FromSeconds(5);
 
         // The catalogue tables as the SQLite provider reads and writes them (ProviderSqLiteCMD), and a DBMS table.
@@ -49,9 +82,11 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES ('OWNER', 'roads');";
         readonly string dir = Path.Combine(Path.GetTempPath(), "mapmngr" + Guid.NewGuid().ToString("N"));
         readonly FrmHost host;
         readonly MapMngrCtrl ctrl;
+        readonly PgDatabase pg;
 
-        public MapMngrTests()
+        public MapMngrTests(PgDatabase pg)
         {
+            this.pg = pg;
             XtraMessageBox.Answer = (text, caption, buttons) => { boxes.Add(text); return DialogResult.Yes; };
             saved = MiHost.LoadSettingsFile(wait);
             Directory.CreateDirectory(dir);
@@ -297,87 +332,101 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES ('OWNER', 'roads');";
             o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
         }
 
+        /// <summary>Clicks the wizard's Далее and waits until the step's work lets the user go on.</summary>
+        static void Next(Button next)
+        {
+            Assert.True(next.Enabled);
+            next.PerformClick();
+            for (DateTime end = DateTime.Now.AddSeconds(60); !next.Enabled && DateTime.Now < end; )
+                Pump(50);
+        }
+
+        /// <summary>The wizard's PostgreSQL target as the user picks it: the button of its field (the driver dialog).</summary>
+        static ButtonEdit PickTarget(Form wiz)
+        {
+            ButtonEdit dst = All(wiz).OfType<ButtonEdit>().Single(c => c.Name == "txt_dst");
+            dst.Controls.OfType<Button>().Single().PerformClick();
+            return dst;
+        }
+
         [Fact]
-        public void DatabaseWizard_ReadsTheTerplanSQLite_CopiesItsRowsIntoPostgreSQL()
+        public void DatabaseWizard_FromTheTerplanSQLite_CreatesTheSchemasAndCopiesTheRowsIntoPostgreSQL()
         {
             string src = Path.Combine(dir, "terplan.sqlite");
             using (var cn = new SQLiteConnection(new SQLiteConnectionStringBuilder { DataSource = src }.ToString()))
             {
                 cn.Open();
-                new SQLiteCommand(@"CREATE TABLE fdo_columns (f_table_name TEXT, f_column_name TEXT, fdo_data_type INTEGER, fdo_data_length INTEGER);
+                var cmd = new SQLiteCommand(@"CREATE TABLE fdo_columns (f_table_name TEXT, f_column_name TEXT, fdo_data_type INTEGER, fdo_data_length INTEGER);
 CREATE TABLE geometry_columns (f_table_name TEXT, f_geometry_column TEXT, geometry_format TEXT, srid INTEGER);
 CREATE TABLE MAPINFO_MAPCATALOG (TABLENAME TEXT, SPATIALCOLUMN TEXT, COORDINATESYSTEM TEXT, SYMBOL TEXT, RENDITIONTYPE INTEGER, RENDITIONCOLUMN TEXT);
-CREATE TABLE zones (id INTEGER PRIMARY KEY, name TEXT, area REAL);
-INSERT INTO zones VALUES (1, 'Жилая', 12.5), (2, 'Промышленная', NULL), (3, NULL, 0.25);", cn).ExecuteNonQuery();
-            }
-            string schema = "tp" + Guid.NewGuid().ToString("N");
-            const string pg = "Host=localhost;Port=5432;Database=postgres;Username=postgres;Password=postgres";
-            using (var cn = new Npgsql.NpgsqlConnection(pg))
-            {
-                cn.Open();
-                new Npgsql.NpgsqlCommand("CREATE SCHEMA " + schema + "; CREATE TABLE " + schema + ".zones (id integer, name varchar(254), area float8)", cn).ExecuteNonQuery();
-                try
-                {
-                    using (var wiz = new MapMngr.CopyDB.WizCopyPG())
-                    {
-                        wiz.Show(); // loads CopyPG.dll from beside MapMngr.dll
-                        wiz.fName = src;
-                        Assert.True(Call<bool>(wiz, "LoadSqliteData"));
-                        Assert.Equal(new[] { "id", "name", "area" }, wiz.bd["zones"].Columns.Select(c => c.Key));
-                        Assert.Equal("id", wiz.bd["zones"].PK);
-
-                        // The PostgreSQL connection as the ODBC dialog gives it.
-                        var odbc = (RalveVio.Connection.ODBCConnect)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(RalveVio.Connection.ODBCConnect));
-                        foreach (var kv in new Dictionary<string, string> { { "ConnectionString", "DRIVER={PostgreSQL Unicode};SERVER=localhost;PORT=5432;DATABASE=postgres;UID=postgres;PWD=postgres" },
-                            { "ServerName", "localhost" }, { "DbName", "postgres" }, { "UserName", "postgres" } })
-                            typeof(RalveVio.Connection.ODBCConnect).GetProperty(kv.Key).SetValue(odbc, kv.Value);
-                        Set(wiz, "connect", odbc);
-                        Set(wiz, "terplan", schema);
-                        int errors = Call<int>(wiz, "UploadTerplanAsync");
-                        Assert.True(errors == 0, ((Control)wiz.GetType().GetField("txt_copy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wiz)).Text);
-                    }
-                    using (var r = new Npgsql.NpgsqlCommand("SELECT id, coalesce(name, '-'), coalesce(area, -1) FROM " + schema + ".zones ORDER BY id", cn).ExecuteReader())
-                    {
-                        var rows = new List<string>();
-                        while (r.Read())
-                            rows.Add(r.GetInt32(0) + " " + r.GetString(1) + " " + r.GetDouble(2).ToString(System.Globalization.CultureInfo.InvariantCulture));
-                        Assert.Equal(new[] { "1 Жилая 12.5", "2 Промышленная -1", "3 - 0.25" }, rows);
-                    }
-                }
-                finally
-                {
-                    new Npgsql.NpgsqlCommand("DROP SCHEMA " + schema + " CASCADE", cn).ExecuteNonQuery();
-                }
-            }
-        }
-    
-        [Fact]
-        public void PostgreSqlCatalogue_SchemaFromTheWizard_KeepsFoldersWorkspacesMapsAndFiles()
-        {
-            string db = "mm" + Guid.NewGuid().ToString("N");
-            const string pg = "Host=localhost;Port=5432;Username=postgres;Password=postgres;Database=";
-            using (var cn = new Npgsql.NpgsqlConnection(pg + "postgres"))
-            {
-                cn.Open();
-                new Npgsql.NpgsqlCommand("CREATE DATABASE " + db, cn).ExecuteNonQuery();
+CREATE TABLE zones (MI_PRINX INTEGER PRIMARY KEY, name TEXT, area REAL, geom BLOB);
+INSERT INTO geometry_columns VALUES ('zones', 'geom', 'FGF', 4326);
+INSERT INTO MAPINFO_MAPCATALOG VALUES ('zones', 'geom', 'Earth Projection 1, 104', '', 0, '');
+INSERT INTO zones VALUES (1, 'Жилая', 12.5, @point), (2, 'Промышленная', NULL, NULL), (3, NULL, 0.25, NULL);
+CREATE TABLE MAPMNGR_FOLDER (ID_ITEM INTEGER, ID_PARENT INTEGER, NAME TEXT);
+CREATE TABLE MAPMNGR_MAP (ID_ITEM INTEGER, ID_FOLDER INTEGER, TABLENAME TEXT, OWNERNAME TEXT, NAME TEXT, METADATA BLOB);
+CREATE TABLE MAPMNGR_XWOR (ID_ITEM INTEGER, ID_FOLDER INTEGER, NAME TEXT, ISGROUP INTEGER, B BLOB);
+CREATE TABLE MAPMNGR_ITEMFILE (ID_ITEM INTEGER, ID_FOLDER INTEGER, NAME TEXT, FILENAME TEXT, B BLOB);
+CREATE TABLE MAPMNGR_ITEMSUBFILE (ID_ITEM INTEGER, FILENAME TEXT, B BLOB);
+CREATE TABLE MAPMNGR_UST_TABLES (TABLENAM TEXT, STLTABLENAM TEXT, STLFIELD TEXT);
+CREATE TABLE MAPMNGR_UST_FIELDS (ID INTEGER, TABLENAM TEXT, DSTCOL TEXT, SRCCOL TEXT);
+INSERT INTO MAPMNGR_FOLDER VALUES (1, NULL, 'Генплан');", cn);
+                // FGF point (type 1, XY): 37.61 55.75
+                cmd.Parameters.AddWithValue("@point", BitConverter.GetBytes(1).Concat(BitConverter.GetBytes(0))
+                    .Concat(BitConverter.GetBytes(37.61)).Concat(BitConverter.GetBytes(55.75)).ToArray());
+                cmd.ExecuteNonQuery();
             }
             try
             {
-                // What the wizard's earlier steps make: the MapInfo catalogue, the roles and the MAPMNGR schema.
-                using (var cn = new Npgsql.NpgsqlConnection(pg + db))
-                {
-                    cn.Open();
-                    new Npgsql.NpgsqlCommand(@"CREATE SCHEMA mapinfo; CREATE TABLE mapinfo.mapinfo_mapcatalog (ownername varchar, tablename varchar);
-INSERT INTO mapinfo.mapinfo_mapcatalog VALUES ('terplan', 'roads'); CREATE SCHEMA ""MAPMNGR"";
-DO $$ BEGIN IF NOT EXISTS (SELECT FROM pg_roles WHERE rolname = 'TERPLAN_USER') THEN CREATE ROLE ""TERPLAN_USER""; END IF;
-IF NOT EXISTS (SELECT FROM pg_roles WHERE rolname = 'TERPLAN_ADMIN') THEN CREATE ROLE ""TERPLAN_ADMIN""; END IF; END $$", cn).ExecuteNonQuery();
-                }
-                string odbc = "DRIVER={PostgreSQL Unicode};SERVER=localhost;PORT=5432;DATABASE=" + db + ";UID=postgres;PWD=postgres";
                 using (var wiz = new MapMngr.CopyDB.WizCopyPG())
                 {
-                    var connect = (RalveVio.Connection.ODBCConnect)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(RalveVio.Connection.ODBCConnect));
-                    typeof(RalveVio.Connection.ODBCConnect).GetProperty("ConnectionString").SetValue(connect, odbc);
-                    Set(wiz, "connect", connect);
+                    wiz.Show(); // loads CopyPG.dll from beside MapMngr.dll
+                    Button next = All(wiz).OfType<Button>().Single(b => b.Text == "&Далее >");
+                    next.PerformClick();
+                    All(wiz).Single(c => c.Name == "txt_src").Text = src;
+                    Assert.StartsWith("DSN=DEFAULT;DATABASE=" + pg.Name + ";", PickTarget(wiz).Text);
+                    // read the source, the server's schemas, the summary, create the database, copy, check
+                    for (int page = 0; page < 7; page++)
+                        Next(next);
+                    Assert.True(next.Text == "&Завершить", string.Join(Environment.NewLine, All(wiz).OfType<MemoEdit>().Select(m => m.Text)));
+                }
+                using (var cn = new Npgsql.NpgsqlConnection(PgDatabase.Server + pg.Name))
+                {
+                    cn.Open();
+                    var rows = new List<string>();
+                    using (var r = new Npgsql.NpgsqlCommand(@"SELECT mi_prinx, coalesce(name, '-'), coalesce(area, -1), coalesce(ST_AsText(geom) || ' ' || ST_SRID(geom), '-')
+FROM terplan.zones ORDER BY 1", cn).ExecuteReader())
+                        while (r.Read())
+                            rows.Add(string.Join(" ", r.GetInt32(0), r.GetString(1), r.GetDouble(2).ToString(System.Globalization.CultureInfo.InvariantCulture), r.GetString(3)));
+                    Assert.Equal(new[] { "1 Жилая 12.5 POINT(37.61 55.75) 4326", "2 Промышленная -1 -", "3 - 0.25 -" }, rows);
+                    Assert.Equal("Генплан", new Npgsql.NpgsqlCommand(@"SELECT ""NAME"" FROM ""MAPMNGR"".""FOLDER""", cn).ExecuteScalar());
+                    Assert.Equal("terplan.zones.geom", new Npgsql.NpgsqlCommand("SELECT ownername || '.' || tablename || '.' || spatialcolumn FROM mapinfo.mapinfo_mapcatalog", cn).ExecuteScalar());
+                }
+            }
+            finally
+            {
+                pg.Exec(pg.Name, @"DROP SCHEMA IF EXISTS terplan, mapinfo, ""MAPMNGR"" CASCADE");
+            }
+        }
+
+        [Fact]
+        public void PostgreSqlCatalogue_SchemaFromTheWizard_KeepsFoldersWorkspacesMapsAndFiles()
+        {
+            try
+            {
+                // What the wizard's earlier steps make: the MapInfo catalogue, the roles and the MAPMNGR schema.
+                pg.Exec(pg.Name, @"CREATE SCHEMA mapinfo; CREATE TABLE mapinfo.mapinfo_mapcatalog (ownername varchar, tablename varchar);
+INSERT INTO mapinfo.mapinfo_mapcatalog VALUES ('terplan', 'roads'); CREATE SCHEMA ""MAPMNGR"";
+DO $$ BEGIN IF NOT EXISTS (SELECT FROM pg_roles WHERE rolname = 'TERPLAN_USER') THEN CREATE ROLE ""TERPLAN_USER""; END IF;
+IF NOT EXISTS (SELECT FROM pg_roles WHERE rolname = 'TERPLAN_ADMIN') THEN CREATE ROLE ""TERPLAN_ADMIN""; END IF; END $$");
+                string odbc;
+                using (var wiz = new MapMngr.CopyDB.WizCopyPG())
+                {
+                    wiz.Show();
+                    All(wiz).OfType<Button>().Single(b => b.Text == "&Далее >").PerformClick();
+                    var connect = (RalveVio.Connection.ODBCConnect)PickTarget(wiz).Tag;
+                    odbc = connect.ConnectionString;
+                    Set(wiz, "connect", connect); // as the wizard's next step takes it
                     Set(wiz, "terplan", "terplan");
                     Assert.True(Call<bool>(wiz, "CreateMapMngrDB"));
                 }
@@ -418,12 +467,7 @@ IF NOT EXISTS (SELECT FROM pg_roles WHERE rolname = 'TERPLAN_ADMIN') THEN CREATE
             }
             finally
             {
-                System.Data.Odbc.OdbcConnection.ReleaseObjectPool();
-                using (var cn = new Npgsql.NpgsqlConnection(pg + "postgres"))
-                {
-                    cn.Open();
-                    new Npgsql.NpgsqlCommand("DROP DATABASE " + db + " WITH (FORCE)", cn).ExecuteNonQuery();
-                }
+                pg.Exec(pg.Name, @"DROP SCHEMA IF EXISTS mapinfo, ""MAPMNGR"" CASCADE");
             }
         }
     }
