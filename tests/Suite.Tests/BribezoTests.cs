@@ -27,16 +27,14 @@ namespace Suite.Tests
         static readonly TimeSpan wait = TimeSpan.FromSeconds(10);
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
-        // The planning table Zone (the schema's class of zones), its style dictionary and the style rules, a dictionary
-        // of the schema (DIC_STATUS) and the FDO metadata; the map catalogue's tables are the shipped schema's.
+        // The planning table Zone (the schema's class of zones), its style dictionary, a dictionary of the schema
+        // (DIC_STATUS) and the FDO metadata; the map catalogue's tables (and the style rules') are the shipped schema's.
         const string Ddl = @"
 CREATE TABLE Zone (MI_PRINX INTEGER PRIMARY KEY, GLOBALID TEXT, CLASSID TEXT, NAME TEXT, STATUS TEXT, Geometry BLOB);
 CREATE TABLE STL_Zone (CLASSID TEXT, STATUS TEXT, MI_STYLE TEXT, NAM TEXT);
 INSERT INTO STL_Zone VALUES ('701010101', '1', 'Brush (2,255) Pen (3,2,0)', 'Жилая зона');
 CREATE TABLE DIC_STATUS (STATUS TEXT, NAM TEXT);
 INSERT INTO DIC_STATUS VALUES ('1', 'Существующий');
-CREATE TABLE MAPMNGR_UST_TABLES (TABLENAM TEXT PRIMARY KEY, STLTABLENAM TEXT, STLFIELD TEXT);
-CREATE TABLE MAPMNGR_UST_FIELDS (ID INTEGER PRIMARY KEY, TABLENAM TEXT, DSTCOL TEXT, SRCCOL TEXT);
 CREATE TABLE fdo_columns (f_table_name TEXT, f_column_name TEXT, fdo_data_type TEXT);
 INSERT INTO fdo_columns VALUES ('Zone', 'MI_PRINX', 'int32'), ('Zone', 'GLOBALID', 'string'), ('Zone', 'CLASSID', 'string'),
   ('Zone', 'NAME', 'string'), ('Zone', 'STATUS', 'string'), ('Zone', 'AREA', 'int32'), ('gone', 'X', 'string');

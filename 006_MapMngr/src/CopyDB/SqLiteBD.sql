@@ -41,6 +41,16 @@ CREATE TABLE "MAPMNGR_ITEMSUBFILE" (
     "FILENAME" TEXT NOT NULL,
     "B" BLOB,
     PRIMARY KEY ("ID_ITEM", "FILENAME"));
+-- Правила стилей BRIBEZO: таблица, её справочник стилей (STL_*) со столбцом стиля и пары столбцов таблицы и справочника
+CREATE TABLE "MAPMNGR_UST_TABLES" (
+    "TABLENAM" TEXT PRIMARY KEY,
+    "STLTABLENAM" TEXT,
+    "STLFIELD" TEXT);
+CREATE TABLE "MAPMNGR_UST_FIELDS" (
+    "ID" INTEGER PRIMARY KEY,
+    "TABLENAM" TEXT,
+    "DSTCOL" TEXT,
+    "SRCCOL" TEXT);
 -- Элементы каталога: 0 - папка, 1 - рабочий набор, 2 - карта каталога MapInfo, 3 - набор файлов,
 -- 4 - группа слоёв, 5 - таблица вне каталога MapInfo
 CREATE VIEW "MAPMNGR_V_ITEM" AS
