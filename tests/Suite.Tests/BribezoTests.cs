@@ -313,19 +313,23 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, 'Zone', '', 'Geometry', 'Earth Proj
         public void GenerateMaps_LimitedModeCreatesNoFolder_GroupTemplateBecomesTheMapsWorkspace()
         {
             // The groups of the planning tables: FrmSelectGroups writes the file that the generation reads.
-            Sql(db, "INSERT INTO MAPMNGR_XWOR VALUES (7, -1, 'Зоны', 1, NULL)");
+            Sql(db, "INSERT INTO MAPMNGR_XWOR VALUES (7, -1, 'Зоны', 1, NULL), (8, -1, 'Дороги', 1, NULL); CREATE TABLE Road (MI_PRINX INTEGER PRIMARY KEY)");
             using (var sel = new FrmSelectGroups())
             using (var frm = new FrmGenerateMaps())
             {
                 sel.Show();
                 var grid = Field<DataGridView>(sel, "grid");
-                grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["TABLENAM"].Value == "Zone").Cells["ID_GROUP"];
-                grid.BeginEdit(true);
-                ((ComboBox)grid.EditingControl).SelectedValue = 7L;
+                foreach (var pick in new[] { Tuple.Create("Zone", 7L), Tuple.Create("Road", 8L) })
+                {
+                    grid.EndEdit(); // what a click on another cell does first
+                    grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["TABLENAM"].Value == pick.Item1).Cells["ID_GROUP"];
+                    grid.BeginEdit(true);
+                    ((ComboBox)grid.EditingControl).SelectedValue = pick.Item2;
+                }
                 string groups = Path.Combine(dir, "Группы.sqlite");
                 Field<ButtonEdit>(sel, "txt_group").EditValue = groups;
                 Field<SimpleButton>(sel, "btn_Apply").PerformClick();
-                Assert.Equal(new[] { "7|Zone|Zone" }, Query(groups, "SELECT * FROM GROUPS"));
+                Assert.Equal(new[] { "8|Road|Road", "7|Zone|Zone" }, Query(groups, "SELECT * FROM GROUPS ORDER BY TABLENAM"));
 
                 // The catalogue refuses new folders without a licence: nothing is made.
                 Call(frm, "btn_Apply_Click", null, EventArgs.Empty);

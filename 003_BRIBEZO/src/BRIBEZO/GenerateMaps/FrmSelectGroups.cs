@@ -29,8 +29,9 @@ namespace BRIBEZO.GenerateMaps
             dtGroups.Columns.Add("TITLE", typeof(string));
             txt_group.ButtonClick += (s, e) => { if (sfd_file.ShowDialog(this) == DialogResult.OK) txt_group.EditValue = sfd_file.FileName; };
             txt_group.TextChanged += (s, e) => btn_Apply.Enabled = !string.IsNullOrWhiteSpace(txt_group.Text);
-            // Mono не переводит имя группы, выбранное в списке ячейки, в её ID_ITEM: значение берётся из списка.
-            grid.DataError += (s, e) => { var cb = grid.EditingControl as ComboBox; if (cb != null) grid[e.ColumnIndex, e.RowIndex].Value = cb.SelectedValue; };
+            // Mono не переводит имя группы, выбранное в списке ячейки, в её ID_ITEM: значение берётся из списка,
+            // и правка ячейки завершается (иначе каждая попытка уйти из ячейки снова приводит сюда).
+            grid.DataError += (s, e) => { var cb = grid.EditingControl as ComboBox; if (cb != null) { grid[e.ColumnIndex, e.RowIndex].Value = cb.SelectedValue; grid.CancelEdit(); } };
             btn_Apply.Click += (s, e) =>
             {
                 try
