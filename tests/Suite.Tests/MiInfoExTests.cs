@@ -469,7 +469,9 @@ namespace Suite.Tests
             Select(1);
             Form customization = Customize();
             var tree = All(customization).OfType<DevExpress.XtraLayout.Customization.Controls.LayoutTreeView>().Single();
-            // The item type that InfoExtension registers waits among the hidden items; a double click puts one on the form.
+            // The item type that InfoExtension registers waits among the hidden items, shown in the grid with its settings
+            // (a null there ended the host); a double click puts one on the form.
+            Assert.IsType<InfoExtension.HiderWrapper>(((LayoutPropertyControl.ExternalInvisibleItemWrapper)SelectInTree(customization, "Скрытие колонок")).ExtControl);
             TreeNode type = Nodes(tree.Nodes).Single(n => n.Text == "Скрытие колонок");
             typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(type, MouseButtons.Left, 2, 0, 0) });

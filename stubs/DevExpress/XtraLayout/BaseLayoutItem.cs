@@ -35,7 +35,20 @@ namespace DevExpress.XtraLayout
                 }
             }
         }
-        public string Text { get; set; } = "";
+        string text = "";
+
+        /// <summary>Changing it lays the owning control out again (the caption is drawn anew).</summary>
+        public string Text
+        {
+            get { return text; }
+            set
+            {
+                if (text == value)
+                    return;
+                text = value;
+                ownerControl?.DoLayout();
+            }
+        }
         public Point Location { get; set; }
         public Size Size { get; set; }
         public Size MinSize { get; set; }

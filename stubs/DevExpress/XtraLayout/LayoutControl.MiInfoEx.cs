@@ -119,11 +119,13 @@ namespace DevExpress.XtraLayout
             fixedItem.OnInitialize();
         }
 
+        /// <summary>The template is an item of the type like any other: it has made its control.</summary>
         public void RegisterFixedItemType(Type type)
         {
             var template = (BaseLayoutItem)Activator.CreateInstance(type);
             template.ownerControl = this;
             HiddenItems.FixedItems.Add(template);
+            CreateFixedControl(template);
         }
 
         /// <summary>Puts a hidden item back on the form; a fixed item template adds a new item of its type.</summary>
