@@ -283,10 +283,17 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, 'Zone', '', 'Geometry', 'Earth Proj
         [Fact]
         public void LoadTable_AddsRowsOfTheMapInfoTableToTheSameNamedColumns()
         {
-            var frm = new FrmLoadTable();
-            Assert.Equal(2, Call(frm, "Load", "Зоны", "Zone"));
+            // The command behind the licence check shows the form; the user picks the two tables and loads.
+            host.Model.Tables.Single(t => t.Name == "Зоны").Path = "/data/Зоны.TAB";   // opened from a file, no temporary one
+            Call(plugin, "loadTable");
+            var frm = Field<FrmLoadTable>(plugin, "frm_LoadTable");
+            var load = All(frm).OfType<SimpleButton>().Single(b => b.Text == "Загрузить");
+            All(frm).OfType<ComboBox>().First().SelectedItem = "Зоны";
+            All(frm).OfType<ComboBox>().Last().SelectedItem = "Zone";
+            Assert.True(load.Enabled);
+            load.PerformClick();
+            Assert.Equal(new[] { "Загружено строк: 2" }, boxes);
             Assert.Equal(new[] { "701010101|1|Жилой квартал", "701010201|2|Центр" }, Query(db, "SELECT CLASSID, STATUS, NAME FROM Zone ORDER BY CLASSID"));
-            frm.Dispose();
         }
 
         [Fact]

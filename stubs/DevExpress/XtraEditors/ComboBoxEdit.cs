@@ -1,7 +1,7 @@
 // Stand-in for DevExpress.XtraEditors.ComboBoxEdit (with RepositoryItemComboBox): a drop-down list of
 // Properties.Items with the editor's other buttons beside it (ButtonClick tells which one was pressed).
 // EditValueChanging may cancel a choice (the old item stays selected) or give another value (shown as an item),
-// EditValueChanged follows an accepted one.
+// EditValueChanged follows an accepted one (and TextChanged, when the text shown is another).
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -62,6 +62,7 @@ namespace DevExpress.XtraEditors
         {
             if (reverting)
                 return;
+            string text = Text;
             var args = new ChangingEventArgs(value, combo.SelectedItem);
             EditValueChanging?.Invoke(this, args);
             if (args.Cancel) {
@@ -80,6 +81,8 @@ namespace DevExpress.XtraEditors
                 reverting = false;
             }
             EditValueChanged?.Invoke(this, EventArgs.Empty);
+            if (Text != text)
+                OnTextChanged(EventArgs.Empty);
         }
 
         /// <summary>Adds a button for each editor button other than the drop-down.</summary>

@@ -5,6 +5,7 @@ using System;
 using System.ComponentModel;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Mask;
 
 namespace DevExpress.XtraEditors
 {
@@ -28,7 +29,10 @@ namespace DevExpress.XtraEditors
         string FormatValue(object value)
         {
             var format = properties.DisplayFormat;
-            string mask = properties.Mask.UseMaskAsDisplayFormat ? properties.Mask.EditMask : null;
+            // Only a numeric or date mask is a format string; a RegEx or simple one is a pattern of the input.
+            var type = properties.Mask.MaskType;
+            bool formatMask = type == MaskType.Numeric || type == MaskType.DateTime || type == MaskType.DateTimeAdvancingCaret;
+            string mask = properties.Mask.UseMaskAsDisplayFormat && formatMask ? properties.Mask.EditMask : null;
             string f = format.FormatType != FormatType.None && !string.IsNullOrEmpty(format.FormatString) ? format.FormatString : mask;
             if (value is IFormattable && !string.IsNullOrEmpty(f))
                 return ((IFormattable)value).ToString(f, null);
