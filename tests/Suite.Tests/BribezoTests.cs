@@ -345,6 +345,42 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, 'Zone', '', 'Geometry', 'Earth Proj
         }
 
         [Fact]
+        public void ExportGml_FromTheDialog_WritesTheShownLayerOfACatalogueMap()
+        {
+            // A zone in the catalogue's table, opened in a map; the dialog (its menu item is behind the licence check) is
+            // given a file name and OK: the layer goes into an FDO database, the GML is written from there.
+            Sql(db, "ALTER TABLE Zone ADD AREA INTEGER; INSERT INTO Zone VALUES (1, @p0, '701010101', 'Квартал', '1', @p1, 5)", Zone1, FgfPolygon(0, 0, 10, 0, 10, 10, 0, 0));
+            int map = MapMngr.MapMngrCtrl.Prov.PutMap(null, -1, "Территории", "", "Zone", null, false);
+            new MapMngr.MiTab(host, MiHost.MiConnection, true).TableOpen(map, "", MapMngr.MiTab.OpenTabType.Linked, MapMngr.MiTab.OpenWindowType.NewWindow);
+            string gml = Path.Combine(dir, "Территории.gml");
+            bool clicked = false;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                FrmExportGML f = Application.OpenForms.OfType<FrmExportGML>().FirstOrDefault(x => x.Visible);
+                if (f == null || clicked && boxes.Count == 0)
+                    return;
+                if (clicked)
+                {
+                    f.Close(); // the export failed and said why
+                    return;
+                }
+                clicked = true;
+                Field<ButtonEdit>(f, "be_Name").Text = gml;
+                Field<SimpleButton>(f, "btn_OK").PerformClick();
+            };
+            timer.Start();
+            Call(plugin, "exportGML");
+            timer.Stop();
+
+            Assert.True(File.Exists(gml), string.Join(" | ", boxes));
+            XNamespace g = "http://www.opengis.net/gml", b = "http://bribezo";
+            XElement zone = XDocument.Load(gml).Root.Element(g + "featureMember").Element(b + "Zone");
+            Assert.Equal("Квартал", (string)zone.Element(b + "NAME"));
+            Assert.Equal("0 0 10 0 10 10 0 0", (string)zone.Descendants(g + "posList").Single());
+        }
+
+        [Fact]
         public void ChangeSrid_SetsCoordSysAndSridOfEveryCatalogueTableButStyles()
         {
             using (var frm = new FrmChangeSRID())

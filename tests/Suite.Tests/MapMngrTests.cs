@@ -318,7 +318,7 @@ INSERT INTO MAPINFO_MAPCATALOG (OWNERNAME, TABLENAME) VALUES ('OWNER', 'roads');
         }
 
         [Fact]
-        public void TabMetadata_OnlyCatalogueTablesAreOffered_SavingIsBehindTheLicenceCheck()
+        public void TabMetadata_OnlyCatalogueTablesAreOffered_GoesFromTheTabToTheCatalogueAndBack()
         {
             var mt = new MiTab(host, MiHost.MiConnection, true);
             int id = Prov.PutMap(null, -1, "Дороги", "OWNER", "roads", null, false);
@@ -338,12 +338,18 @@ INSERT INTO MAPINFO_MAPCATALOG (OWNERNAME, TABLENAME) VALUES ('OWNER', 'roads');
             Assert.Equal(id, mt.GetMapId(linked));
             Assert.False(mt.PutMeta(linked));
 
-            // Behind the check: the stored metadata replaces all but the file's own keys on the next open.
-            Assert.Equal(id, Prov.PutMap(id, null, null, null, null, "\"\\Theme\" = \"Новая\"", null));
-            Assert.True(mt.WriteMetaToFile("\"\\Theme\" = \"Новая\"", linked));
-            string text = File.ReadAllText(linked);
-            Assert.Contains("\"\\Theme\" = \"Новая\"", text);
-            Assert.Contains("\"\\DATALINK\\Toolkit\" = \"FDO\"", text);
+            // A form that MiInfoEx saves into the table's metadata (behind its licence check) goes into the .TAB; behind
+            // the check of "Сохранить метаданные" its line is stored in the catalogue; the table closed and opened
+            // again from the catalogue has it, beside the file's own \DATALINK keys.
+            const string key = @"\SmartPanels\MiInfoEx\Form", form = "<Form Text=\"Дорога\"/>";
+            MiHost.MB.PutMeta("Дороги", key, form);
+            string line = File.ReadAllLines(linked).Single(l => l.StartsWith("\"" + key));
+            Assert.Equal("\"" + key + "\" = \"<Form Text=\"\"Дорога\"\"/>\"", line);
+            Assert.Equal(id, Prov.PutMap(id, null, null, null, null, line, null));
+            MiHost.MB.EvalCommand("Close Table Дороги");
+            Assert.Equal("Дороги", mt.TableOpen(id, "", MiTab.OpenTabType.Linked, MiTab.OpenWindowType.Hidden));
+            Assert.Equal(form, MiHost.MB.GetMeta("Дороги", key));
+            Assert.Contains("\"\\DATALINK\\Toolkit\" = \"FDO\"", File.ReadAllText(linked));
         }
     
         static T Call<T>(object o, string method)

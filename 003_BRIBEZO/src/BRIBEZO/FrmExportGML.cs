@@ -1391,8 +1391,8 @@ GROUP BY {0}", ukName, sb);
                                             // Only tables stored in the map manager folder under a
                                             // numeric map id and a reg or lnk subfolder are
                                             // exported; the id is used to look up the map's schema
-                                            // table name.
-                                            Regex rg = new Regex(String.Format(@"({0})\\(?<id>\d+)\\(?<typ>({1}|{2}))\\{3}", Regex.Escape(MapMngrConst.dir.FullName), "reg", "lnk", "[^/:*?\"<>|\\\\\\r\\n]+"), RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.ExplicitCapture);
+                                            // table name. "/" separates folders as well as "\".
+                                            Regex rg = new Regex(String.Format(@"({0})[\\/](?<id>\d+)[\\/](?<typ>({1}|{2}))[\\/]{3}", Regex.Escape(MapMngrConst.dir.FullName), "reg", "lnk", "[^/:*?\"<>|\\\\\\r\\n]+"), RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.ExplicitCapture);
                                             Match m = rg.Match(tablePath);
                                             Int32 mapId;
                                             if (m.Success && Int32.TryParse(m.Groups["id"].Value, out mapId))

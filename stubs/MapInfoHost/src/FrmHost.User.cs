@@ -86,11 +86,16 @@ namespace MapInfoHost
             }
         }
 
-        /// <summary>What a document window shows, by its type; the windows are placed two in a row.</summary>
+        /// <summary>What a document window shows, by its type; the windows are placed side by side in rows within the
+        /// document area, and each time the area is full, again one caption lower and to the right.</summary>
         void ShowContent(MbWindow w, Form f)
         {
             f.StartPosition = FormStartPosition.Manual;
-            f.Location = new Point(docs.Count % 2 * f.Width, docs.Count / 2 % 3 * f.Height);
+            Size area = MdiArea.ClientSize;
+            int cols = Math.Max(1, area.Width / f.Width), rows = Math.Max(1, area.Height / f.Height), n = docs.Count;
+            int shift = n / (cols * rows) * SystemInformation.CaptionHeight;
+            f.Location = new Point(Math.Max(0, Math.Min(n % cols * f.Width + shift, area.Width - f.Width)),
+                Math.Max(0, Math.Min(n / cols % rows * f.Height + shift, area.Height - f.Height)));
             Control view = null;
             if (w.Type == MbModel.WinBrowser && w.Tables.Count > 0)
                 view = new BrowserView(Model, Model.Table(w.Tables[0]));

@@ -164,10 +164,12 @@ namespace MapInfoHost
             f.Activated += (s, e) => Model.SetFrontWindow(w.Id);
             f.Enter += (s, e) => Model.SetFrontWindow(w.Id);
             f.FormClosed += (s, e) => { if (docs.Remove(w.Id)) Model.CloseWindow(w.Id); };
+            // A document maximized by its button becomes the front window.
             f.Resize += (s, e) =>
             {
                 bool max = f.WindowState == FormWindowState.Maximized;
                 if (max != MdiMaximized && f.Parent == MdiArea) NetClass.setDocumentMaximized(MdiMaximized = max);
+                if (max && f.Parent == MdiArea) Model.SetFrontWindow(w.Id);
             };
             f.TextChanged += (s, e) => NetClass.setDocumentWindowText(w.Id, f.Text);
             f.Move += (s, e) => NetClass.setDocumentWindowPos(w.Id);

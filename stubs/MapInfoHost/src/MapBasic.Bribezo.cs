@@ -3,14 +3,17 @@
 // the model holds no objects), ChooseProjection$ (no dialog: the projection it is given, else the session's), FDO
 // connections to SQLite files (Server_Connect("FDO", ...), Server n Disconnect) with Server n Create Table and
 // Server n Create Map For, which write the table, its geometry_columns row (the SRID of the coordinate system) and its
-// MAPINFO_MAPCATALOG row as MapInfo's FDO provider does, and the MBX procedures sp_GetTableData (values of columns or
-// RowID, row by row, with progress) and sp_SetObjStyle (the style parameters of a row, kept in ObjStyles).
+// MAPINFO_MAPCATALOG row as MapInfo's FDO provider does, Commit Table into such a connection or as a copy, and the
+// MBX procedures sp_GetTableData (values of columns or RowID, row by row, with progress) and sp_SetObjStyle (the style
+// parameters of a row, kept in ObjStyles).
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Text;
 using System.Text.RegularExpressions;
 using RalveVio;
 
@@ -100,7 +103,8 @@ namespace MapInfoHost
                 Window(Int(m.Groups[1]));
                 return m.Groups[2].Value == "17" ? (object)sessionCoordSys : 0.0;
             });
-            Expression(@"ChooseProjection\$\(" + Str + @",\s*\d\)", m =>
+            // ChooseProjection$(initial, earth only: a logical, written as True/False or a number)
+            Expression(@"ChooseProjection\$\(" + Str + @",\s*(?:\d|True|False)\)", m =>
             {
                 string prj = Unquote(m.Groups[1]);
                 return prj.Length > 0 ? prj : sessionCoordSys;
@@ -133,6 +137,29 @@ namespace MapInfoHost
                 SQLiteConnection cn = Fdo(m.Groups[1]);
                 Exec(cn, "CREATE TABLE IF NOT EXISTS MAPINFO_MAPCATALOG (SPATIALTYPE REAL, TABLENAME TEXT, OWNERNAME TEXT, SPATIALCOLUMN TEXT, COORDINATESYSTEM TEXT)");
                 Exec(cn, "INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, @p0, '', @p1, @p2)", Unquote(m.Groups[2]), Unquote(m.Groups[3]), CoordSysBody(m.Groups[4].Value));
+                return null;
+            });
+
+            // Commit Table t As "file" Type ODBC Connection n Table "name" [CoordSys ...]: a new table of the FDO database with
+            // the columns and rows of t and each row's object in Geometry (FGF, NULL without one).
+            Statement(@"Commit Table " + TRef + " As " + Str + @" Type ODBC Connection (\d+) Table " + Str + @"(?:\s+CoordSys\s.*)?", m =>
+            {
+                MbTable t = TableOf(m.Groups[1]);
+                SQLiteConnection cn = Fdo(m.Groups[3]);
+                string name = Unquote(m.Groups[4]).Replace("\"", "\"\"");
+                Exec(cn, string.Format("CREATE TABLE \"{0}\" ({1}\"Geometry\" BLOB)", name, string.Concat(t.Columns.Select(c => "\"" + c.Name + "\" " + TabType(c) + ", "))));
+                string insert = string.Format("INSERT INTO \"{0}\" VALUES ({1})", name, string.Join(", ", Enumerable.Range(0, t.Columns.Count + 1).Select(i => "@p" + i)));
+                for (int r = 0; r < t.Rows.Count; r++)
+                    Exec(cn, insert, t.Rows[r].Concat(new object[] { r < t.Objects.Count ? t.Objects[r] : null }).ToArray());
+                return null;
+            });
+            // Commit Table t As "file": a copy of t, its .TAB written, its columns, rows and objects kept for the session.
+            Statement(@"Commit Table " + TRef + " As " + Str, m =>
+            {
+                MbTable t = TableOf(m.Groups[1]);
+                string file = TabFile(Unquote(m.Groups[2]));
+                serverTables[Path.GetFullPath(file)] = new MbTable { Columns = t.Columns.ToList(), Rows = t.Rows.Select(r => (object[])r.Clone()).ToList(), Objects = t.Objects.ToList() };
+                File.WriteAllText(file, TabHeader(t, "NATIVE"), Encoding.Default);
                 return null;
             });
 

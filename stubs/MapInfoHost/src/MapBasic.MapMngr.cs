@@ -1,4 +1,4 @@
-// Stands in for the MapBasic that the map catalogue (MapMngr) sends: opening, linking and registering
+// Stands in for the MapBasic that the map catalogue (MapMngr) sends: opening, closing, linking and registering
 // tables (.TAB files written as MapInfo writes them for a DBMS table), map and browser windows, workspaces
 // (Save Workspace As writes the session, Run Application runs a workspace's statements; the model keeps no
 // display settings, so Set statements and sp_ShadeMeta change nothing), window and layer information, the table
@@ -24,9 +24,17 @@ namespace MapInfoHost
 
         static string Unname(string s) { return s.Trim('"'); }
 
-        /// <summary>Opens the table of a .TAB file under its alias (or file name) as Open Table does.</summary>
+        /// <summary>A table's file as MapBasic names it: a name without an extension is the .TAB's.</summary>
+        static string TabFile(string file)
+        {
+            return Path.HasExtension(file) ? file : file + ".TAB";
+        }
+
+        /// <summary>Opens the table of a .TAB file under its alias (or file name) as Open Table does; the metadata is
+        /// read from the file again when the table is open already.</summary>
         MbTable OpenTableFile(string path, string alias, int type)
         {
+            path = TabFile(path);
             if (!File.Exists(path))
                 throw new MbError(311, "File " + path + " not found.");
             string name = alias ?? Regex.Replace(Path.GetFileNameWithoutExtension(path), @"\W", "_");
@@ -39,6 +47,8 @@ namespace MapInfoHost
                 ReadTableFile(t);
                 Tables.Add(t);
             }
+            if (HasTabFile(t))
+                ReadTabMeta(t);
             tableType[name] = type;
             lastOpened = name;
             return t;
@@ -62,12 +72,16 @@ namespace MapInfoHost
             }
             catch (Exception ex) { throw new MbError(1514, ex.Message); }
             serverTables[Path.GetFullPath(file)] = data;
-            string fields = string.Concat(data.Columns.Select(c => "    " + c.Name + " " + TabType(c) + " ;\r\n"));
             Directory.CreateDirectory(Path.GetDirectoryName(file));
-            File.WriteAllText(file, "!table\r\n!version 1000\r\n!charset WindowsCyrillic\r\n\r\nDefinition Table\r\n  Type " + kind +
-                " Charset \"WindowsCyrillic\"\r\n  Fields " + data.Columns.Count + "\r\n" + fields +
-                "begin_metadata\r\n\"\\IsReadOnly\" = \"FALSE\"\r\n\"\\DATALINK\" = \"\"\r\n\"\\DATALINK\\Query\" = \"" +
+            File.WriteAllText(file, TabHeader(data, kind) + "begin_metadata\r\n\"\\IsReadOnly\" = \"FALSE\"\r\n\"\\DATALINK\" = \"\"\r\n\"\\DATALINK\\Query\" = \"" +
                 query.Replace("\"", "\"\"") + "\"\r\n\"\\DATALINK\\Toolkit\" = \"" + toolkit + "\"\r\nend_metadata\r\n", Encoding.Default);
+        }
+
+        /// <summary>A .TAB file's definition of a table of the type kind with its columns.</summary>
+        static string TabHeader(MbTable data, string kind)
+        {
+            return "!table\r\n!version 1000\r\n!charset WindowsCyrillic\r\n\r\nDefinition Table\r\n  Type " + kind + " Charset \"WindowsCyrillic\"\r\n  Fields " +
+                data.Columns.Count + "\r\n" + string.Concat(data.Columns.Select(c => "    " + c.Name + " " + TabType(c) + " ;\r\n"));
         }
 
         /// <summary>The statements of a workspace: a statement goes on over the lines that begin with a space.</summary>
@@ -125,6 +139,20 @@ namespace MapInfoHost
                 MbTable t = OpenTableFile(Unquote(m.Groups[1]), m.Groups[2].Success ? Unname(m.Groups[2].Value) : null, 1);
                 if (Regex.IsMatch(m.Groups[3].Value, @"View\s+Automatic", RegexOptions.IgnoreCase))
                     OpenWindow(WinMapper, t.Name + " Map", t.Name);
+                return null;
+            });
+            // Close Table t [Interactive]: the table goes, with its layers and browsers (a map left without layers closes).
+            Statement(@"Close Table " + Name + @"(?:\s+Interactive)?", m =>
+            {
+                MbTable t = Table(Unname(m.Groups[1].Value));
+                if (string.Equals(SelectionTable, t.Name, StringComparison.OrdinalIgnoreCase))
+                    ClearSelection();
+                foreach (MbWindow w in Windows.ToList())
+                    if (w.Tables.RemoveAll(x => x == t.Name) > 0 && w.Tables.Count == 0)
+                        CloseWindow(w.Id);
+                Tables.Remove(t);
+                tableType.Remove(t.Name);
+                ObjectPoints.Remove(t.Name);
                 return null;
             });
             // Server n Link Table "query" Toolkit "tk" Into name File "file" Autokey On|Off: the .TAB is written and opened.
@@ -226,15 +254,16 @@ namespace MapInfoHost
                     default: return WorkspaceText(w, m.Groups[2].Value == "14");
                 }
             });
-            // MapperInfo(w, MAPPER_INFO_LAYERS = 9); LayerInfo(w, n, LAYER_INFO_NAME = 1 | LAYER_INFO_TYPE = 24: 0, a plain layer)
+            // MapperInfo(w, MAPPER_INFO_LAYERS = 9); LayerInfo(w, n, LAYER_INFO_NAME = 1 | LAYER_INFO_DISPLAY = 9: 1, shown in
+            // the objects' own style | LAYER_INFO_TYPE = 24: 0, a plain layer)
             Expression(@"MapperInfo\((\d+),\s*9\)", m => Window(Int(m.Groups[1])).Tables.Count);
-            Expression(@"LayerInfo\((\d+),\s*(\d+),\s*(1|24)\)", m =>
+            Expression(@"LayerInfo\((\d+),\s*(\d+),\s*(1|9|24)\)", m =>
             {
                 MbWindow w = Window(Int(m.Groups[1]));
                 int n = Int(m.Groups[2]);
                 if (n < 1 || n > w.Tables.Count)
                     throw new MbError(1123, "Layer " + n + " is not in window " + w.Id + ".");
-                return m.Groups[3].Value == "1" ? (object)w.Tables[n - 1] : 0;
+                return m.Groups[3].Value == "1" ? (object)w.Tables[n - 1] : m.Groups[3].Value == "9" ? 1 : 0;
             });
             // sp_ShadeMeta(t): the thematic shading kept in the table's metadata is display, which the model does not keep;
             // the table must be open.

@@ -1,11 +1,14 @@
 // Stands in for the MapBasic that the record info panel (MiInfoEx) sends: the columns, rows and metadata of a
-// table, the selection of one row, the update of one cell, the objects at a point of a map window (each row's
-// object is kept as a point, ObjectPoints) and the style given to an object (kept in ObjectStyles).
+// table (a table opened from a .TAB file keeps its metadata in the file's block, as MapInfo does), the selection of
+// one row, the update of one cell, the objects at a point of a map window (each row's object is kept as a point,
+// ObjectPoints) and the style given to an object (kept in ObjectStyles).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Text;
 using System.Text.RegularExpressions;
 using RalveVio;
 
@@ -82,6 +85,34 @@ namespace MapInfoHost
             return literal;
         }
 
+        // The metadata block of a .TAB file: "key" = "value" lines (quotes doubled inside) between its two keywords.
+        static readonly Regex metaBlock = new Regex(@"begin_metadata\s*(?:" + Str + @"\s*=\s*" + Str + @"\s*)*end_metadata");
+
+        static bool HasTabFile(MbTable t)
+        {
+            return t.Path != null && Path.GetExtension(t.Path).Equals(".tab", StringComparison.OrdinalIgnoreCase) && File.Exists(t.Path);
+        }
+
+        /// <summary>Reads the metadata of a table that has a .TAB file from the file's block.</summary>
+        static void ReadTabMeta(MbTable t)
+        {
+            t.Meta.Clear();
+            Match block = metaBlock.Match(File.ReadAllText(t.Path, Encoding.Default));
+            for (int i = 0; i < block.Groups[1].Captures.Count; i++)
+                t.Meta[block.Groups[1].Captures[i].Value.Replace("\"\"", "\"")] = block.Groups[2].Captures[i].Value.Replace("\"\"", "\"");
+        }
+
+        /// <summary>Writes the table's metadata into the block of its .TAB file (added at the end when the file has none).</summary>
+        static void WriteTabMeta(MbTable t)
+        {
+            string text = File.ReadAllText(t.Path, Encoding.Default);
+            Match block = metaBlock.Match(text);
+            string meta = "begin_metadata\r\n" + string.Concat(t.Meta.Select(p => "\"" + p.Key.Replace("\"", "\"\"") + "\" = \"" +
+                p.Value.Replace("\"", "\"\"") + "\"\r\n")) + "end_metadata";
+            File.WriteAllText(t.Path, block.Success ? text.Substring(0, block.Index) + meta + text.Substring(block.Index + block.Length)
+                : text + meta + "\r\n", Encoding.Default);
+        }
+
         void RegisterMiInfoExCommands()
         {
             const string Name = @"(\w+)";
@@ -108,10 +139,17 @@ namespace MapInfoHost
             });
             Statement(@"Metadata Table " + Name + " SetKey " + Str + " To " + Str, m =>
             {
-                Table(m.Groups[1].Value).Meta[Unquote(m.Groups[2])] = Unquote(m.Groups[3]);
+                MbTable t = Table(m.Groups[1].Value);
+                t.Meta[Unquote(m.Groups[2])] = Unquote(m.Groups[3]);
+                if (HasTabFile(t)) WriteTabMeta(t);
                 return null;
             });
-            Statement(@"Metadata Table " + Name + " Dropkey " + Str, m => Table(m.Groups[1].Value).Meta.Remove(Unquote(m.Groups[2])));
+            Statement(@"Metadata Table " + Name + " Dropkey " + Str, m =>
+            {
+                MbTable t = Table(m.Groups[1].Value);
+                if (t.Meta.Remove(Unquote(m.Groups[2])) && HasTabFile(t)) WriteTabMeta(t);
+                return null;
+            });
 
             Statement(@"Select \* From " + Name + @" Where RowID = (\d+)", m =>
             {

@@ -1,7 +1,7 @@
 // Stands in for what MapInfo reads into a table that a user opens: a MapInfo interchange pair .MIF/.MID (the
 // columns with their MapBasic types from the .MIF header, the rows from the .MID, each row's object from the
-// .MIF data, its point kept in ObjectPoints), and the columns and rows of a DBMS table that the session linked
-// or registered (the query's result, read when its .TAB is written).
+// .MIF data, its point kept in ObjectPoints), and the columns, rows and objects of a DBMS table that the session
+// linked or registered (the query's result, read when its .TAB is written) or of a copy the session saved.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -19,13 +19,13 @@ namespace MapInfoHost
 {
     internal partial class MbModel
     {
-        /// <summary>The columns and rows of the DBMS tables whose .TAB the session wrote, by the file's full path.</summary>
+        /// <summary>The columns, rows and objects of the DBMS tables and copies whose .TAB the session wrote, by the file's full path.</summary>
         readonly Dictionary<string, MbTable> serverTables = new Dictionary<string, MbTable>(StringComparer.OrdinalIgnoreCase);
 
         // The MapBasic column types of a .MIF header, as the model names them.
         static readonly string[] mifTypes = { "Char", "Integer", "SmallInt", "LargeInt", "Decimal", "Float", "Date", "Logical", "DateTime", "Time" };
 
-        /// <summary>Fills a table opened now from its file: a .MIF/.MID pair, or the .TAB of a DBMS table written in this session.</summary>
+        /// <summary>Fills a table opened now from its file: a .MIF/.MID pair, or a .TAB written in this session.</summary>
         void ReadTableFile(MbTable t)
         {
             MbTable data;
@@ -35,6 +35,7 @@ namespace MapInfoHost
             {
                 t.Columns.AddRange(data.Columns);
                 t.Rows.AddRange(data.Rows.Select(r => (object[])r.Clone()));
+                t.Objects.AddRange(data.Objects);
             }
         }
 
@@ -174,22 +175,29 @@ namespace MapInfoHost
         }
 
         /// <summary>The columns and rows of a query's result. Fields of a type that MapInfo has no column type for
-        /// (a geometry, binary data) are left out.</summary>
+        /// (a geometry, binary data) are left out; the first binary field gives the rows' objects (an FDO geometry).</summary>
         static MbTable ServerTable(IDataReader r)
         {
             var t = new MbTable();
             var fields = new List<int>();
+            int geometry = -1;
             DataTable schema = r.GetSchemaTable();
             for (int i = 0; i < r.FieldCount; i++)
             {
                 MbColumn c = ServerColumn(r.GetName(i), r.GetFieldType(i), r.GetDataTypeName(i), schema == null ? null : schema.Rows[i]);
+                if (c == null && geometry < 0 && r.GetFieldType(i) == typeof(byte[]))
+                    geometry = i;
                 if (c == null)
                     continue;
                 t.Columns.Add(c);
                 fields.Add(i);
             }
             while (r.Read())
+            {
                 t.Rows.Add(fields.Select(i => r.IsDBNull(i) ? null : r.GetValue(i) is TimeSpan ? DateTime.MinValue.Add((TimeSpan)r.GetValue(i)) : r.GetValue(i)).ToArray());
+                if (geometry >= 0)
+                    t.Objects.Add(r.IsDBNull(geometry) ? null : (byte[])r.GetValue(geometry));
+            }
             return t;
         }
 

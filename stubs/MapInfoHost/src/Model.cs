@@ -13,6 +13,8 @@ namespace MapInfoHost
         public List<MbColumn> Columns = new List<MbColumn>();
         public List<object[]> Rows = new List<object[]>();
         public SortedDictionary<string, string> Meta = new SortedDictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        /// <summary>The geometry (FDO's FGF; null for none) of each row's object read from a DBMS table; empty for other tables.</summary>
+        public List<byte[]> Objects = new List<byte[]>();
     }
 
     internal class MbColumn
