@@ -50,13 +50,6 @@ namespace MapInfoHost
             return Regex.Replace(s, @"\s*,\s*", ", ");
         }
 
-        SQLiteConnection Fdo(Group hdbc)
-        {
-            IDbConnection cn;
-            if (!Connections.TryGetValue(Int(hdbc), out cn) || !(cn is SQLiteConnection))
-                throw new MbError(1511, "Invalid connection handle " + hdbc.Value + ".");
-            return (SQLiteConnection)cn;
-        }
 
         static void Exec(SQLiteConnection cn, string sql, params object[] values)
         {
@@ -115,14 +108,14 @@ namespace MapInfoHost
                 Connect(0, m.Groups[1].Value, () => new SQLiteConnection(new SQLiteConnectionStringBuilder { DataSource = m.Groups[1].Value }.ToString())));
             Statement(@"Server (\d+) Disconnect", m =>
             {
-                Fdo(m.Groups[1]).Close();
+                Connection<SQLiteConnection>(m.Groups[1]).Close();
                 Connections.Remove(Int(m.Groups[1]));
                 return null;
             });
             // Server n Create Table t (columns) KeyColumn k ObjectColumn o StyleColumn s CoordSys ...
             Statement(@"Server (\d+) Create Table (\w+) \((.*)\) KeyColumn (\w+) ObjectColumn (\w+) StyleColumn (\w+) (CoordSys\s.*)", m =>
             {
-                SQLiteConnection cn = Fdo(m.Groups[1]);
+                SQLiteConnection cn = Connection<SQLiteConnection>(m.Groups[1]);
                 string t = m.Groups[2].Value, obj = m.Groups[5].Value, body = CoordSysBody(m.Groups[7].Value);
                 int srid;
                 srids.TryGetValue(body, out srid);
@@ -134,7 +127,7 @@ namespace MapInfoHost
             // Server n Create Map For "t" Type FDO "column" CoordSys ...
             Statement(@"Server (\d+) Create Map For " + Str + " Type FDO " + Str + @" (CoordSys\s.*)", m =>
             {
-                SQLiteConnection cn = Fdo(m.Groups[1]);
+                SQLiteConnection cn = Connection<SQLiteConnection>(m.Groups[1]);
                 Exec(cn, "CREATE TABLE IF NOT EXISTS MAPINFO_MAPCATALOG (SPATIALTYPE REAL, TABLENAME TEXT, OWNERNAME TEXT, SPATIALCOLUMN TEXT, COORDINATESYSTEM TEXT)");
                 Exec(cn, "INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, @p0, '', @p1, @p2)", Unquote(m.Groups[2]), Unquote(m.Groups[3]), CoordSysBody(m.Groups[4].Value));
                 return null;
@@ -145,7 +138,7 @@ namespace MapInfoHost
             Statement(@"Commit Table " + TRef + " As " + Str + @" Type ODBC Connection (\d+) Table " + Str + @"(?:\s+CoordSys\s.*)?", m =>
             {
                 MbTable t = TableOf(m.Groups[1]);
-                SQLiteConnection cn = Fdo(m.Groups[3]);
+                SQLiteConnection cn = Connection<SQLiteConnection>(m.Groups[3]);
                 string name = Unquote(m.Groups[4]).Replace("\"", "\"\"");
                 Exec(cn, string.Format("CREATE TABLE \"{0}\" ({1}\"Geometry\" BLOB)", name, string.Concat(t.Columns.Select(c => "\"" + c.Name + "\" " + TabType(c) + ", "))));
                 string insert = string.Format("INSERT INTO \"{0}\" VALUES ({1})", name, string.Join(", ", Enumerable.Range(0, t.Columns.Count + 1).Select(i => "@p" + i)));

@@ -19,13 +19,6 @@ namespace MapInfoHost
             { "Integer", "integer" }, { "SmallInt", "smallint" }, { "Float", "double precision" }, { "Logical", "boolean" },
         };
 
-        OdbcConnection Odbc(Group hdbc)
-        {
-            IDbConnection cn;
-            if (!Connections.TryGetValue(Int(hdbc), out cn) || !(cn is OdbcConnection))
-                throw new MbError(1511, "Invalid connection handle " + hdbc.Value + ".");
-            return (OdbcConnection)cn;
-        }
 
         static void Exec(OdbcConnection cn, string sql, params object[] values)
         {
@@ -45,7 +38,7 @@ namespace MapInfoHost
             // Server n Create Table "schema"."table" (column type, ...) KeyColumn k [ObjectColumn o] [StyleColumn s] [CoordSys ...]
             Statement(@"Server (\d+) Create Table " + Str + @" \((.*)\) KeyColumn (\w+)(?: ObjectColumn (\w+))?(?: StyleColumn (\w+))?(?: (CoordSys\s.*))?", m =>
             {
-                OdbcConnection cn = Odbc(m.Groups[1]);
+                OdbcConnection cn = Connection<OdbcConnection>(m.Groups[1]);
                 var columns = new List<string> { PgColumn(m.Groups[4].Value, "serial PRIMARY KEY") };
                 foreach (string c in Regex.Split(m.Groups[3].Value.Trim(), @"\s*,\s*").Where(c => c.Length > 0))
                 {
@@ -73,7 +66,7 @@ namespace MapInfoHost
                 Match table = Regex.Match(Unquote(m.Groups[2]), @"^""(.+)""\.""(.+)""$");
                 if (!table.Success)
                     throw new MbError(1, "Table \"schema\".\"name\" expected: " + Unquote(m.Groups[2]));
-                Exec(Odbc(m.Groups[1]), "INSERT INTO mapinfo.mapinfo_mapcatalog (tablename, ownername, spatialcolumn, coordinatesystem, symbol, renditiontype, renditioncolumn) VALUES (?, ?, ?, ?, ?, ?, ?)",
+                Exec(Connection<OdbcConnection>(m.Groups[1]), "INSERT INTO mapinfo.mapinfo_mapcatalog (tablename, ownername, spatialcolumn, coordinatesystem, symbol, renditiontype, renditioncolumn) VALUES (?, ?, ?, ?, ?, ?, ?)",
                     table.Groups[2].Value, table.Groups[1].Value, Unquote(m.Groups[3]), m.Groups[4].Value.Trim(), m.Groups[5].Value.Trim(),
                     m.Groups[6].Success ? Int(m.Groups[6]) : 0, m.Groups[7].Success ? Unquote(m.Groups[7]) : null);
                 return null;

@@ -13,6 +13,15 @@ namespace MapInfoHost
     {
         /// <summary>Server connections of the session (Server_Connect): their handles (hdbc).</summary>
         public readonly Dictionary<int, IDbConnection> Connections = new Dictionary<int, IDbConnection>();
+
+        /// <summary>The connection of a handle, of the provider T (MapBasic's error 1511 for any other).</summary>
+        T Connection<T>(Group hdbc) where T : class, IDbConnection
+        {
+            IDbConnection cn;
+            if (!Connections.TryGetValue(Int(hdbc), out cn) || !(cn is T))
+                throw new MbError(1511, "Invalid connection handle " + hdbc.Value + ".");
+            return (T)cn;
+        }
         readonly Dictionary<int, string> connectionOf = new Dictionary<int, string>();
 
         // MapBasic statements ("mb") and expressions ("mbi", "mbf", "mbs", "mbl") that the engine sends.
