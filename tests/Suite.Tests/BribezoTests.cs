@@ -354,14 +354,19 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, 'Zone', '', 'Geometry', 'Earth Proj
         }
 
         [Fact]
-        public void ExportGml_FromTheDialog_WritesTheShownLayerOfACatalogueMap()
+        public void ExportGml_FromTheDialog_ShowsTheExtentOfThePickedMapAndWritesItsLayer()
         {
-            // A zone in the catalogue's table, opened in a map; the dialog (its menu item is behind the licence check) is
-            // given a file name and OK: the layer goes into an FDO database, the GML is written from there.
-            Sql(db, "ALTER TABLE Zone ADD AREA INTEGER; INSERT INTO Zone VALUES (1, @p0, '701010101', 'Квартал', '1', @p1, 5)", Zone1, FgfPolygon(0, 0, 10, 0, 10, 10, 0, 0));
-            int map = MapMngr.MapMngrCtrl.Prov.PutMap(null, -1, "Территории", "", "Zone", null, false);
-            new MapMngr.MiTab(host, MiHost.MiConnection, true).TableOpen(map, "", MapMngr.MiTab.OpenTabType.Linked, MapMngr.MiTab.OpenWindowType.NewWindow);
+            // A zone in the catalogue's table and a road in another, each opened in a map; the dialog (its menu item is
+            // behind the licence check) lists the maps by name: the zones' map is picked, its extent shown and
+            // calculated, a file name given and OK: the layer goes into an FDO database, the GML is written from there.
+            Sql(db, "ALTER TABLE Zone ADD AREA INTEGER; INSERT INTO Zone VALUES (1, @p0, '701010101', 'Квартал', '1', @p1, 5)", Zone1, FgfPolygon(2, 3, 10, 3, 10, 12, 2, 3));
+            Sql(db, "CREATE TABLE Road (MI_PRINX INTEGER PRIMARY KEY, Geometry BLOB); INSERT INTO Road VALUES (1, @p0);" +
+                "INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, 'Road', '', 'Geometry', 'Earth Projection 1, 104')", FgfPolygon(20, 20, 30, 20, 30, 25, 20, 20));
+            var tab = new MapMngr.MiTab(host, MiHost.MiConnection, true);
+            foreach (var t in new[] { "Zone", "Road" })
+                tab.TableOpen(MapMngr.MapMngrCtrl.Prov.PutMap(null, -1, t, "", t, null, false), "", MapMngr.MiTab.OpenTabType.Linked, MapMngr.MiTab.OpenWindowType.NewWindow);
             string gml = Path.Combine(dir, "Территории.gml");
+            var extents = new List<string>();
             bool clicked = false;
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
@@ -375,6 +380,12 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, 'Zone', '', 'Geometry', 'Earth Proj
                     return;
                 }
                 clicked = true;
+                Func<string> extent = () => string.Join(" ", new[] { "txt_minX", "txt_minY", "txt_maxX", "txt_maxY" }.Select(n => Field<TextEdit>(f, n).EditValue));
+                var list = Field<ListBoxControl>(f, "list");
+                list.SelectedIndex = Enumerable.Range(0, list.Items.Count).Single(i => list.GetItemText(list.Items[i]).StartsWith("Zone"));
+                extents.Add(extent());
+                Field<SimpleButton>(f, "btn_bound").PerformClick();
+                extents.Add(extent());
                 Field<ButtonEdit>(f, "be_Name").Text = gml;
                 Field<SimpleButton>(f, "btn_OK").PerformClick();
             };
@@ -382,11 +393,12 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, 'Zone', '', 'Geometry', 'Earth Proj
             Call(plugin, "exportGML");
             timer.Stop();
 
+            Assert.Equal(new[] { "2 3 10 12", "2 3 10 12" }, extents);
             Assert.True(File.Exists(gml), string.Join(" | ", boxes));
             XNamespace g = "http://www.opengis.net/gml", b = "http://bribezo";
             XElement zone = XDocument.Load(gml).Root.Element(g + "featureMember").Element(b + "Zone");
             Assert.Equal("Квартал", (string)zone.Element(b + "NAME"));
-            Assert.Equal("0 0 10 0 10 10 0 0", (string)zone.Descendants(g + "posList").Single());
+            Assert.Equal("2 3 10 3 10 12 2 3", (string)zone.Descendants(g + "posList").Single());
         }
 
         [Fact]

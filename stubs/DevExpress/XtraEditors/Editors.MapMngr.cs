@@ -1,12 +1,13 @@
 // Stand-ins for the DevExpress.XtraEditors editors that MapMngr's dialogs use, each over the Windows Forms
 // control of the same kind: RadioGroup (radio buttons stacked in a panel, EditValue is
-// the chosen item's value), ListBoxControl (ListBox); ComboBoxEdit.ToolTip; CheckEdit's Properties initialised
+// the chosen item's value), ListBoxControl (ListBox; a bound list is shown sorted by sorting it); ComboBoxEdit.ToolTip; CheckEdit's Properties initialised
 // by the designer. LookUpEdit is in LookUpEdit.cs.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
@@ -63,7 +64,29 @@ namespace DevExpress.XtraEditors
 
     public partial class ListBoxControl : ListBox, ISupportInitialize
     {
-        public SortOrder SortOrder { get { return Sorted ? SortOrder.Ascending : SortOrder.None; } set { Sorted = value != SortOrder.None; } }
+        SortOrder sortOrder;
+
+        public SortOrder SortOrder { get { return sortOrder; } set { sortOrder = value; Sorted = value != SortOrder.None && DataSource == null; } }
+
+        // Mono's ListBox sorts the shown names of a bound list but SelectedValue follows the list's own order: the
+        // bound list is given sorted by its shown text instead, so each name keeps its own value.
+        public new object DataSource
+        {
+            get { return base.DataSource; }
+            set
+            {
+                var items = value as IList;
+                if (items != null && sortOrder != SortOrder.None)
+                {
+                    Sorted = false;
+                    var sorted = items.Cast<object>().OrderBy(GetItemText, StringComparer.CurrentCulture).ToList();
+                    if (sortOrder == SortOrder.Descending)
+                        sorted.Reverse();
+                    value = sorted;
+                }
+                base.DataSource = value;
+            }
+        }
 
         public void BeginInit() { }
         public void EndInit() { }

@@ -1,6 +1,8 @@
 // Stands in for the MapBasic that the territorial-planning plug-in (BRIBEZO) sends: enabling menu items, a table's
-// columns (TableInfo 4, ColumnInfo), the session's coordinate system (SessionInfo(1), Set CoordSys) and a map window's (MapperInfo 17: the session's; its extent, MapperInfo 5-8, is 0, as
-// the model holds no objects), ChooseProjection$ (no dialog: the projection it is given, else the session's), FDO
+// columns (TableInfo 4, ColumnInfo), the session's coordinate system (SessionInfo(1), Set CoordSys) and a map window's
+// (MapperInfo 17: the session's), the extent of a map window's layers (MapperInfo 5-8) and of a table's objects (Select
+// of the Min/Max of ObjectGeography(MBR(obj), 1-4) into a query table of one row, read as t.column) from the FGF
+// of a DBMS table's rows or the points of a .MIF table's, in the table's own coordinates, ChooseProjection$ (no dialog: the projection it is given, else the session's), FDO
 // connections to SQLite files (Server_Connect("FDO", ...), Server n Disconnect) with Server n Create Table and
 // Server n Create Map For, which write the table, its geometry_columns row (the SRID of the coordinate system) and its
 // MAPINFO_MAPCATALOG row as MapInfo's FDO provider does, Commit Table into such a connection or as a copy, and the
@@ -10,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -62,6 +65,42 @@ namespace MapInfoHost
             }
         }
 
+        /// <summary>minX, minY, maxX, maxY of a table's objects; null for a table without objects.</summary>
+        double[] Extent(MbTable t)
+        {
+            var points = new List<double[]>();
+            foreach (byte[] fgf in t.Objects.Where(o => o != null))
+                FgfPoints(new BinaryReader(new MemoryStream(fgf)), points);
+            Dictionary<int, PointF> mif;
+            if (ObjectPoints.TryGetValue(t.Name, out mif))
+                points.AddRange(mif.Values.Select(p => new double[] { p.X, p.Y }));
+            if (points.Count == 0)
+                return null;
+            return new[] { points.Min(p => p[0]), points.Min(p => p[1]), points.Max(p => p[0]), points.Max(p => p[1]) };
+        }
+
+        /// <summary>Adds the XY of each position of an FGF geometry: a point, line string, polygon or a collection of them.</summary>
+        static void FgfPoints(BinaryReader r, List<double[]> points)
+        {
+            int type = r.ReadInt32();
+            if (type >= 4 && type <= 7)
+            {
+                for (int n = r.ReadInt32(); n > 0; n--)
+                    FgfPoints(r, points);
+                return;
+            }
+            if (type < 1 || type > 3)
+                throw new MbError(1, "FGF geometry type " + type + " is not read here.");
+            int dim = r.ReadInt32(), ordinates = 2 + (dim & 1) + (dim >> 1 & 1);
+            for (int rings = type == 3 ? r.ReadInt32() : 1; rings > 0; rings--)
+                for (int n = type == 1 ? 1 : r.ReadInt32(); n > 0; n--)
+                {
+                    points.Add(new[] { r.ReadDouble(), r.ReadDouble() });
+                    for (int k = 2; k < ordinates; k++)
+                        r.ReadDouble();
+                }
+        }
+
         void RegisterBribezo()
         {
             Statement(@"Alter Menu Item ID (\d+) (Enable|Disable)", m =>
@@ -93,8 +132,30 @@ namespace MapInfoHost
             // MapperInfo(w, MAPPER_INFO_MINX..MAXY = 5..8 | MAPPER_INFO_COORDSYS_CLAUSE = 17)
             Expression(@"MapperInfo\((\d+),\s*(5|6|7|8|17)\)", m =>
             {
-                Window(Int(m.Groups[1]));
-                return m.Groups[2].Value == "17" ? (object)sessionCoordSys : 0.0;
+                MbWindow w = Window(Int(m.Groups[1]));
+                if (m.Groups[2].Value == "17")
+                    return sessionCoordSys;
+                double[][] extents = w.Tables.Select(t => Extent(Table(t))).Where(e => e != null).ToArray();
+                int k = Int(m.Groups[2]) - 5;
+                return extents.Length == 0 ? 0.0 : k < 2 ? extents.Min(e => e[k]) : extents.Max(e => e[k]);
+            });
+            // Select Min(ObjectGeography(MBR(obj), 1)) "minX", ... Max(... 4)) "maxY" From t Where Obj Into q NoSelect
+            Statement(@"Select\s+Min\(ObjectGeography\(MBR\(obj\),\s*1\)\)\s+""minX"",.*\s+From\s+(\w+)\s+Where\s+Obj\s+Into\s+(\w+)\s+NoSelect", m =>
+            {
+                double[] e = Extent(Table(m.Groups[1].Value));
+                string q = m.Groups[2].Value;
+                Tables.RemoveAll(t => string.Equals(t.Name, q, StringComparison.OrdinalIgnoreCase));
+                var res = new MbTable { Name = q, Columns = new[] { "minX", "minY", "maxX", "maxY" }.Select(c => new MbColumn { Name = c, Type = "Float" }).ToList() };
+                if (e != null)
+                    res.Rows.Add(e.Cast<object>().ToArray());
+                Tables.Add(res);
+                tableType[q] = 2;
+                return null;
+            });
+            Expression(TRef + @"\.(?!RowID\b)(\w+)", m =>
+            {
+                MbTable t = TableOf(m.Groups[1]);
+                return t.Rows[Row(t) - 1][ColumnIndex(t, m.Groups[2].Value)];
             });
             // ChooseProjection$(initial, earth only: a logical, written as True/False or a number)
             Expression(@"ChooseProjection\$\(" + Str + @",\s*(?:\d|True|False)\)", m =>

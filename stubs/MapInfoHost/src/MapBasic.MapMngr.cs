@@ -189,8 +189,9 @@ namespace MapInfoHost
                 w.Tables.Insert(0, Table(Unname(m.Groups[3].Value)).Name);
                 return null;
             });
-            // Select ... From t [Where ...] Into q [NoSelect]: the query table q (rows are not evaluated).
-            Statement(@"Select\s+.+?\s+From\s+" + Name + @"(?:\s+.*?)?\s+Into\s+(?!NoSelect\b)" + Name + @"(?:\s+NoSelect)?", m =>
+            // Select ... From t [Where ...] Into q [NoSelect]: the query table q (rows are not evaluated; the extent of
+            // t's objects is MapBasic.Bribezo.cs's).
+            Statement(@"Select\s+(?!Min\(ObjectGeography\b).+?\s+From\s+" + Name + @"(?:\s+.*?)?\s+Into\s+(?!NoSelect\b)" + Name + @"(?:\s+NoSelect)?", m =>
             {
                 Table(Unname(m.Groups[1].Value));
                 string q = Unname(m.Groups[2].Value);

@@ -10,7 +10,7 @@ namespace BRIBEZO.GenerateMaps
 {
     /// <summary>
     /// Выбор групп слоёв для создания карт: каждой таблице Терпланирования сопоставляется группа
-    /// менеджера карт (MAPMNGR_XWOR, ISGROUP=1); соответствие сохраняется в файл групп
+    /// менеджера карт (XWOR, ISGROUP); соответствие сохраняется в файл групп
     /// (таблица GROUPS: ID_GROUP, TABLENAM, TITLE), который читает FrmGenerateMaps.
     /// </summary>
     public class FrmSelectGroups : XtraForm
@@ -67,7 +67,21 @@ namespace BRIBEZO.GenerateMaps
             if (cn == null || cn.State != ConnectionState.Open)
                 throw new Exception("Требуется подключение");
             DataTable xwor = new DataTable();
-            using (DbCommand cmd = cn.CreateCommand("SELECT ID_ITEM, NAME FROM \"MAPMNGR_XWOR\" WHERE ISGROUP=1 ORDER BY NAME"))
+            string sql;
+            switch (cn.ProviderType)
+            {
+                case RalveVio.DBConnectionNet.DBProviderType.Odbc:
+                    // ID_GROUP, как и ID_ITEM в SQLite, целое Int64.
+                    sql = "SELECT CAST(\"ID_ITEM\" AS bigint) \"ID_ITEM\", \"NAME\" FROM \"MAPMNGR\".\"XWOR\" WHERE \"ISGROUP\" ORDER BY \"NAME\"";
+                    break;
+                case RalveVio.DBConnectionNet.DBProviderType.Oracle:
+                    sql = "SELECT ID_ITEM, NAME FROM MAPMNGR.XWOR WHERE ISGROUP=1 ORDER BY NAME";
+                    break;
+                default:
+                    sql = "SELECT ID_ITEM, NAME FROM \"MAPMNGR_XWOR\" WHERE ISGROUP=1 ORDER BY NAME";
+                    break;
+            }
+            using (DbCommand cmd = cn.CreateCommand(sql))
             using (DbDataReader rd = cmd.ExecuteReader())
                 xwor.Load(rd);
             var col = (DataGridViewComboBoxColumn)grid.Columns["ID_GROUP"];
