@@ -264,17 +264,35 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, 'Zone', '', 'Geometry', 'Earth Proj
         {
             using (var frm = new FrmSetTablesStyleProp())
             {
-                // What the dialog reads when shown (off the UI thread), then the user's "Автоматически" and "Сохранить".
-                var ds = new DS_Styles();
-                Call(frm, "LoadDB", ds);
-                Call(frm, "LoadDS", ds);
-                frm.GetType().GetField("dS_Styles", Any).SetValue(frm, ds);
-                Call(frm, "btn_Auto_Click", null, EventArgs.Empty);
-                Call(frm, "btn_Apply_Click", null, EventArgs.Empty);
+                // Shown as the style dialog's "Настройка" shows it (the rules are read off the UI thread), then the user's
+                // "Автоматически" and "Сохранить".
+                frm.Show();
+                for (int i = 0; i < 100 && Field<DS_Styles>(frm, "dS_Styles").TABLES.Rows.Count == 0; i++)
+                    Pump(50);
+                var apply = Field<SimpleButton>(frm, "btn_Apply");
+                Field<SimpleButton>(frm, "btn_Auto").PerformClick();
+                apply.PerformClick();
+                Assert.Equal(new[] { "Zone|STL_Zone|MI_STYLE" }, Query(db, "SELECT * FROM MAPMNGR_UST_TABLES"));
+                Assert.Equal(new[] { "Zone|CLASSID|CLASSID", "Zone|STATUS|STATUS" }, Query(db, "SELECT TABLENAM, DSTCOL, SRCCOL FROM MAPMNGR_UST_FIELDS ORDER BY DSTCOL"));
+
+                // The focused rule's field pairs in the lower grid; the user picks another dictionary field for CLASSID.
+                var grid = Field<DataGridView>(frm, "grid");
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                Pump(50);
+                var view = Field<DevExpress.XtraGrid.Views.Grid.GridView>(frm, "gridViewCol");
+                Func<int, string, string> text = (r, f) => view.GetRowCellDisplayText(r, view.Columns.Single(c => c.FieldName == f));
+                Assert.Equal(new[] { "CLASSID|CLASSID", "STATUS|STATUS" }, Enumerable.Range(0, view.RowCount).Select(r => text(r, "DSTCOL") + "|" + text(r, "SRCCOL")));
+                var gridCol = Field<DataGridView>(frm, "gridCol");
+                gridCol.CurrentCell = gridCol.Rows[0].Cells[1];
+                gridCol.BeginEdit(false);
+                var editor = (ComboBox)gridCol.EditingControl;
+                editor.SelectedValue = "NAM";
+                typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", Any).Invoke(editor, new object[] { EventArgs.Empty });
+                gridCol.EndEdit(); // what the click on "Сохранить" does first
+                apply.PerformClick();
             }
 
-            Assert.Equal(new[] { "Zone|STL_Zone|MI_STYLE" }, Query(db, "SELECT * FROM MAPMNGR_UST_TABLES"));
-            Assert.Equal(new[] { "Zone|CLASSID|CLASSID", "Zone|STATUS|STATUS" }, Query(db, "SELECT TABLENAM, DSTCOL, SRCCOL FROM MAPMNGR_UST_FIELDS ORDER BY DSTCOL"));
+            Assert.Equal(new[] { "Zone|CLASSID|NAM", "Zone|STATUS|STATUS" }, Query(db, "SELECT TABLENAM, DSTCOL, SRCCOL FROM MAPMNGR_UST_FIELDS ORDER BY DSTCOL"));
             Assert.Equal(new[] { "Заполнить таблицу автоматически?\nВсе данные будут обновлены." }, boxes);
         }
 

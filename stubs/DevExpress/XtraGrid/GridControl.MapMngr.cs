@@ -1,11 +1,12 @@
 // Stand-in for the DevExpress.XtraGrid members that MapMngr's table dialog uses: a DataTable source is shown
 // through its DefaultView sorted by the view's SortInfo; ForceInitialize; the view's focused row change, focused
-// value, display text of a cell, row handle of a data source row, best fit, and the designer's options (kept).
+// value, display text of a cell (a lookup's item text), row handle of a data source row, best fit, and the designer's options (kept).
 using System;
 using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
@@ -25,6 +26,7 @@ namespace DevExpress.XtraGrid
         protected override void OnDataSourceChanged(EventArgs e)
         {
             ApplySort();
+            KeepRelationMember();
             base.OnDataSourceChanged(e);
         }
 
@@ -137,6 +139,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         public string GetRowCellDisplayText(int rowHandle, GridColumn column)
         {
             var rv = GetRow(rowHandle) as DataRowView;
+            if (rv != null && column.ColumnEdit is RepositoryItemLookUpEdit lookUp && lookUp.DataSource is System.Collections.IEnumerable)
+                return GridControl.LookUpText(lookUp, rv[column.FieldName]);
             return rv == null ? "" : Convert.ToString(rv[column.FieldName]);
         }
 

@@ -224,10 +224,8 @@ namespace DevExpress.XtraGrid
         {
             var edit = ((GridColumn)Columns[e.ColumnIndex].Tag).ColumnEdit;
             string text = null;
-            if (edit is RepositoryItemLookUpEdit lookUp && lookUp.DataSource is IEnumerable items) {
-                var item = items.Cast<object>().FirstOrDefault(i => Equals(TypeDescriptor.GetProperties(i)[lookUp.ValueMember]?.GetValue(i), e.Value));
-                text = Convert.ToString(item == null ? null : TypeDescriptor.GetProperties(item)[lookUp.DisplayMember]?.GetValue(item));
-            }
+            if (edit is RepositoryItemLookUpEdit lookUp && lookUp.DataSource is IEnumerable)
+                text = LookUpText(lookUp, e.Value);
             else if (!(edit is RepositoryItemPictureEdit && e.Value == null))
                 return false;
             bool selected = Rows[e.RowIndex].Selected;
@@ -239,6 +237,13 @@ namespace DevExpress.XtraGrid
                     selected ? SystemColors.HighlightText : e.CellStyle.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
             e.Handled = true;
             return true;
+        }
+
+        /// <summary>The display text of the lookup's item whose value is the given one, empty without such an item.</summary>
+        internal static string LookUpText(RepositoryItemLookUpEdit lookUp, object value)
+        {
+            var item = ((IEnumerable)lookUp.DataSource).Cast<object>().FirstOrDefault(i => Equals(TypeDescriptor.GetProperties(i)[lookUp.ValueMember]?.GetValue(i), value));
+            return Convert.ToString(item == null ? null : TypeDescriptor.GetProperties(item)[lookUp.DisplayMember]?.GetValue(item));
         }
 
         protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
