@@ -143,13 +143,10 @@ namespace MapInfoHost
             Statement(@"Select\s+Min\(ObjectGeography\(MBR\(obj\),\s*1\)\)\s+""minX"",.*\s+From\s+(\w+)\s+Where\s+Obj\s+Into\s+(\w+)\s+NoSelect", m =>
             {
                 double[] e = Extent(Table(m.Groups[1].Value));
-                string q = m.Groups[2].Value;
-                Tables.RemoveAll(t => string.Equals(t.Name, q, StringComparison.OrdinalIgnoreCase));
-                var res = new MbTable { Name = q, Columns = new[] { "minX", "minY", "maxX", "maxY" }.Select(c => new MbColumn { Name = c, Type = "Float" }).ToList() };
+                var res = new MbTable { Name = m.Groups[2].Value, Columns = new[] { "minX", "minY", "maxX", "maxY" }.Select(c => new MbColumn { Name = c, Type = "Float" }).ToList() };
                 if (e != null)
                     res.Rows.Add(e.Cast<object>().ToArray());
-                Tables.Add(res);
-                tableType[q] = 2;
+                AddQueryTable(res);
                 return null;
             });
             Expression(TRef + @"\.(?!RowID\b)(\w+)", m =>

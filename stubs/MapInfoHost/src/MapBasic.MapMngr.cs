@@ -130,6 +130,14 @@ namespace MapInfoHost
             return Table(Unname(s));
         }
 
+        /// <summary>Adds the result of a Select ... Into q (a query table) in place of an earlier q.</summary>
+        void AddQueryTable(MbTable q)
+        {
+            Tables.RemoveAll(t => string.Equals(t.Name, q.Name, StringComparison.OrdinalIgnoreCase));
+            Tables.Add(q);
+            tableType[q.Name] = 2;
+        }
+
         void RegisterMapMngr()
         {
             const string Pfx = @"((?:\s+(?:ReadOnly|Interactive|Hide|NoIndex|DenyWrite|View\s+Automatic|Charset\s+\w+|Password\s+" + Str + "))*)";
@@ -194,10 +202,7 @@ namespace MapInfoHost
             Statement(@"Select\s+(?!Min\(ObjectGeography\b).+?\s+From\s+" + Name + @"(?:\s+.*?)?\s+Into\s+(?!NoSelect\b)" + Name + @"(?:\s+NoSelect)?", m =>
             {
                 Table(Unname(m.Groups[1].Value));
-                string q = Unname(m.Groups[2].Value);
-                Tables.RemoveAll(t => string.Equals(t.Name, q, StringComparison.OrdinalIgnoreCase));
-                Tables.Add(new MbTable { Name = q });
-                tableType[q] = 2;
+                AddQueryTable(new MbTable { Name = Unname(m.Groups[2].Value) });
                 return null;
             });
             // Display settings of windows and layers: the model keeps none.
