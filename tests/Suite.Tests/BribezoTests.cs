@@ -40,8 +40,7 @@ INSERT INTO fdo_columns VALUES ('Zone', 'MI_PRINX', 'int32'), ('Zone', 'GLOBALID
   ('Zone', 'NAME', 'string'), ('Zone', 'STATUS', 'string'), ('Zone', 'AREA', 'int32'), ('gone', 'X', 'string');
 CREATE TABLE geometry_columns (f_table_name TEXT, f_geometry_column TEXT, geometry_format TEXT, geometry_type INTEGER, coord_dimension INTEGER, srid INTEGER);
 INSERT INTO geometry_columns VALUES ('Zone', 'Geometry', 'FGF', 3, 2, 4326), ('STL_Zone', 'Geometry', 'FGF', 3, 2, 4326);
-CREATE TABLE MAPINFO_MAPCATALOG (SPATIALTYPE REAL, TABLENAME TEXT, OWNERNAME TEXT, SPATIALCOLUMN TEXT, COORDINATESYSTEM TEXT);
-INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, 'Zone', '', 'Geometry', 'Earth Projection 1, 104'), (17.3, 'STL_Zone', '', 'Geometry', 'Earth Projection 1, 104');";
+INSERT INTO MAPINFO_MAPCATALOG (SPATIALTYPE, TABLENAME, OWNERNAME, SPATIALCOLUMN, COORDINATESYSTEM) VALUES (17.3, 'Zone', '', 'Geometry', 'Earth Projection 1, 104'), (17.3, 'STL_Zone', '', 'Geometry', 'Earth Projection 1, 104');";
 
         const string Zone1 = "11111111-1111-1111-1111-111111111111";
 
@@ -58,7 +57,7 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, 'Zone', '', 'Geometry', 'Earth Proj
             saved = MiHost.LoadSettingsFile(wait);
             Directory.CreateDirectory(dir);
             db = Path.Combine(dir, "terplan.sqlite");
-            Sql(db, Ddl + File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CopyDB", "SqLiteBD.sql")));
+            Sql(db, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CopyDB", "SqLiteBD.sql")) + Ddl);
             var doc = new XmlDocument();
             doc.LoadXml(string.Format("<{0}><{1}><{2}>MapMngr.dll</{2}><{2}>BRIBEZO.dll</{2}></{1}><{3}><ConnectionType>SQLite</ConnectionType><ConnectionString/></{3}></{0}>",
                 Res.Node_SmartPanels, Res.Node_Plugins, Res.Node_Plugin, Res.Node_PropertyForm));
@@ -379,7 +378,7 @@ INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, 'Zone', '', 'Geometry', 'Earth Proj
             // calculated, a file name given and OK: the layer goes into an FDO database, the GML is written from there.
             Sql(db, "ALTER TABLE Zone ADD AREA INTEGER; INSERT INTO Zone VALUES (1, @p0, '701010101', 'Квартал', '1', @p1, 5)", Zone1, FgfPolygon(2, 3, 10, 3, 10, 12, 2, 3));
             Sql(db, "CREATE TABLE Road (MI_PRINX INTEGER PRIMARY KEY, Geometry BLOB); INSERT INTO Road VALUES (1, @p0);" +
-                "INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, 'Road', '', 'Geometry', 'Earth Projection 1, 104')", FgfPolygon(20, 20, 30, 20, 30, 25, 20, 20));
+                "INSERT INTO MAPINFO_MAPCATALOG (TABLENAME, SPATIALCOLUMN, COORDINATESYSTEM) VALUES ('Road', 'Geometry', 'Earth Projection 1, 104')", FgfPolygon(20, 20, 30, 20, 30, 25, 20, 20));
             var tab = new MapMngr.MiTab(host, MiHost.MiConnection, true);
             foreach (var t in new[] { "Zone", "Road" })
                 tab.TableOpen(MapMngr.MapMngrCtrl.Prov.PutMap(null, -1, t, "", t, null, false), "", MapMngr.MiTab.OpenTabType.Linked, MapMngr.MiTab.OpenWindowType.NewWindow);

@@ -386,21 +386,14 @@ INSERT INTO MAPINFO_MAPCATALOG (OWNERNAME, TABLENAME) VALUES ('OWNER', 'roads');
             using (var cn = new SQLiteConnection(new SQLiteConnectionStringBuilder { DataSource = src }.ToString()))
             {
                 cn.Open();
-                var cmd = new SQLiteCommand(@"CREATE TABLE fdo_columns (f_table_name TEXT, f_column_name TEXT, fdo_data_type INTEGER, fdo_data_length INTEGER);
+                var cmd = new SQLiteCommand(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CopyDB", "SqLiteBD.sql")) + @"
+CREATE TABLE fdo_columns (f_table_name TEXT, f_column_name TEXT, fdo_data_type INTEGER, fdo_data_length INTEGER);
 CREATE TABLE geometry_columns (f_table_name TEXT, f_geometry_column TEXT, geometry_format TEXT, srid INTEGER);
-CREATE TABLE MAPINFO_MAPCATALOG (TABLENAME TEXT, SPATIALCOLUMN TEXT, COORDINATESYSTEM TEXT, SYMBOL TEXT, RENDITIONTYPE INTEGER, RENDITIONCOLUMN TEXT);
 CREATE TABLE zones (MI_PRINX INTEGER PRIMARY KEY, name TEXT, area REAL, geom BLOB);
 INSERT INTO geometry_columns VALUES ('zones', 'geom', 'FGF', 4326);
-INSERT INTO MAPINFO_MAPCATALOG VALUES ('zones', 'geom', 'Earth Projection 1, 104', '', 0, '');
+INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, 'zones', '', 'geom', 'Earth Projection 1, 104', '', 0, '');
 INSERT INTO zones VALUES (1, 'Жилая', 12.5, @point), (2, 'Промышленная', NULL, NULL), (3, NULL, 0.25, NULL);
-CREATE TABLE MAPMNGR_FOLDER (ID_ITEM INTEGER, ID_PARENT INTEGER, NAME TEXT);
-CREATE TABLE MAPMNGR_MAP (ID_ITEM INTEGER, ID_FOLDER INTEGER, TABLENAME TEXT, OWNERNAME TEXT, NAME TEXT, METADATA BLOB);
-CREATE TABLE MAPMNGR_XWOR (ID_ITEM INTEGER, ID_FOLDER INTEGER, NAME TEXT, ISGROUP INTEGER, B BLOB);
-CREATE TABLE MAPMNGR_ITEMFILE (ID_ITEM INTEGER, ID_FOLDER INTEGER, NAME TEXT, FILENAME TEXT, B BLOB);
-CREATE TABLE MAPMNGR_ITEMSUBFILE (ID_ITEM INTEGER, FILENAME TEXT, B BLOB);
-CREATE TABLE MAPMNGR_UST_TABLES (TABLENAM TEXT, STLTABLENAM TEXT, STLFIELD TEXT);
-CREATE TABLE MAPMNGR_UST_FIELDS (ID INTEGER, TABLENAM TEXT, DSTCOL TEXT, SRCCOL TEXT);
-INSERT INTO MAPMNGR_FOLDER VALUES (1, NULL, 'Генплан');", cn);
+INSERT INTO MAPMNGR_FOLDER VALUES (1, -1, 'Генплан');", cn);
                 // FGF point (type 1, XY): 37.61 55.75
                 cmd.Parameters.AddWithValue("@point", BitConverter.GetBytes(1).Concat(BitConverter.GetBytes(0))
                     .Concat(BitConverter.GetBytes(37.61)).Concat(BitConverter.GetBytes(55.75)).ToArray());

@@ -179,15 +179,17 @@ namespace MapInfoHost
                 srids.TryGetValue(body, out srid);
                 Exec(cn, string.Format("CREATE TABLE \"{0}\" (\"{1}\" INTEGER PRIMARY KEY, {2}, \"{3}\" BLOB, \"{4}\" TEXT)", t, m.Groups[4].Value, m.Groups[3].Value, obj, m.Groups[6].Value));
                 Exec(cn, "CREATE TABLE IF NOT EXISTS geometry_columns (f_table_name TEXT, f_geometry_column TEXT, geometry_format TEXT, geometry_type INTEGER, coord_dimension INTEGER, srid INTEGER)");
-                Exec(cn, "INSERT INTO geometry_columns VALUES (@p0, @p1, 'FGF', 0, 2, @p2)", t, obj, srid);
+                Exec(cn, "INSERT INTO geometry_columns (f_table_name, f_geometry_column, geometry_format, geometry_type, coord_dimension, srid) VALUES (@p0, @p1, 'FGF', 0, 2, @p2)", t, obj, srid);
                 return null;
             });
-            // Server n Create Map For "t" Type FDO "column" CoordSys ...
-            Statement(@"Server (\d+) Create Map For " + Str + " Type FDO " + Str + @" (CoordSys\s.*)", m =>
+            // Server n Create Map For "t" Type FDO "column" CoordSys ... [ObjectType ALL [styles]] [Style Type n Column "c"]: the catalogue
+            // row with its styles (SYMBOL) and rendition, as the database wizard reads it
+            Statement(@"Server (\d+) Create Map For " + Str + " Type FDO " + Str + @" (CoordSys\s.*?)(?: ObjectType ALL(.*?))?(?: Style Type (\d+) Column " + Str + ")?", m =>
             {
                 SQLiteConnection cn = Connection<SQLiteConnection>(m.Groups[1]);
-                Exec(cn, "CREATE TABLE IF NOT EXISTS MAPINFO_MAPCATALOG (SPATIALTYPE REAL, TABLENAME TEXT, OWNERNAME TEXT, SPATIALCOLUMN TEXT, COORDINATESYSTEM TEXT)");
-                Exec(cn, "INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, @p0, '', @p1, @p2)", Unquote(m.Groups[2]), Unquote(m.Groups[3]), CoordSysBody(m.Groups[4].Value));
+                Exec(cn, "CREATE TABLE IF NOT EXISTS MAPINFO_MAPCATALOG (SPATIALTYPE REAL, TABLENAME TEXT, OWNERNAME TEXT, SPATIALCOLUMN TEXT, COORDINATESYSTEM TEXT, SYMBOL TEXT, RENDITIONTYPE INTEGER, RENDITIONCOLUMN TEXT)");
+                Exec(cn, "INSERT INTO MAPINFO_MAPCATALOG (SPATIALTYPE, TABLENAME, OWNERNAME, SPATIALCOLUMN, COORDINATESYSTEM, SYMBOL, RENDITIONTYPE, RENDITIONCOLUMN) VALUES (17.3, @p0, '', @p1, @p2, @p3, @p4, @p5)",
+                    Unquote(m.Groups[2]), Unquote(m.Groups[3]), CoordSysBody(m.Groups[4].Value), m.Groups[5].Value.Trim(), m.Groups[6].Success ? Int(m.Groups[6]) : 0, m.Groups[7].Success ? Unquote(m.Groups[7]) : "");
                 return null;
             });
 
