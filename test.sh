@@ -9,7 +9,11 @@ dotnet build MiSuite.sln -c Debug -nologo -v q || { echo "0 passed, 1 failed"; e
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 log=$(mktemp)
 for class in $(grep -ho 'public class [A-Za-z0-9]*Tests\b' tests/Suite.Tests/*.cs | awk '{print $3}' | sort -u); do
-    out=$(timeout 900 xvfb-run -a mono "$runner" bin/Debug/Suite.Tests.dll -parallel none -noshadow -class "Suite.Tests.$class" 2>&1)
+    # A virtual display of its own: Xvfb picks a free number and writes it once it takes connections.
+    dfile=$(mktemp); Xvfb -displayfd 3 -screen 0 1280x1024x24 -nolisten tcp 3>"$dfile" 2>/dev/null & xpid=$!
+    for _ in $(seq 100); do [ -s "$dfile" ] && break; sleep 0.1; done
+    out=$(DISPLAY=":$(cat "$dfile")" timeout 900 mono "$runner" bin/Debug/Suite.Tests.dll -parallel none -noshadow -class "Suite.Tests.$class" 2>&1)
+    kill $xpid; wait $xpid 2>/dev/null; rm -f "$dfile"
     echo "$out"
     grep -q 'Total: [0-9]' <<< "$out" && echo "$out" >> "$log" || echo "Total: 1, Errors: 1 ($class did not finish)" >> "$log"
 done
