@@ -931,7 +931,8 @@ namespace BRIBEZO
 
                                     foreach (var cns in tab.Item1.Value)
                                     {
-                                        Object o = gdr[names[cns.Key]];
+                                        Int32 colIdx;
+                                        Object o = names.TryGetValue(cns.Key, out colIdx) ? gdr[colIdx] : DBNull.Value;
                                         if (o != DBNull.Value)
                                         {
                                             String v = Convert.ToString(o, en_us);
