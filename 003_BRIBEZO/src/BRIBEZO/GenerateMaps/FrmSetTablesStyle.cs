@@ -420,10 +420,10 @@ namespace BRIBEZO.GenerateMaps
                             // The style text is the last column because LoadDicTable appends the
                             // style column after all key columns.
                             var style_str = r_style[0][tbl_kfeats.Columns.Count - 1] as string;
-                            MiObjStyleBase style;
+                            MiObjStyleBase style = null;
                             // Parsed styles are cached by their text for the lifetime of the form,
                             // so equal style strings are parsed only once across rows and tables.
-                            if (!cache.TryGetValue(style_str, out style))
+                            if (style_str != null && !cache.TryGetValue(style_str, out style))
                             {
                                 style = MiObjStyleBase.ParseDbString(style_str);
                                 cache.Add(style_str, style);
