@@ -220,6 +220,8 @@ namespace BRIBEZO.GenerateMaps {
                     // table has REG_STATUS, whether or not any common column was found above.
                     if(src_cols.Contains("REG_TYPE", StringComparer.InvariantCultureIgnoreCase) &&
                         dst_cols.Contains("REG_STATUS", StringComparer.InvariantCultureIgnoreCase)) {
+                        if(dct.Count == 0) dS_Styles.UST_TABLES.LoadDataRow(new object[] {
+                            tab.TABLENAM, "STL_" + tab.TABLENAM, "MI_STYLE"}, false);
                         if(dS_Styles.DSTCOLS.FindByTABLENAMDSTCOL(tab.TABLENAM, "REG_STATUS|DIC_REG_STATUS|REG_TYPE") == null) {
                             dS_Styles.DSTCOLS.Rows.Add(new object[] {
                                 tab.TABLENAM, "REG_STATUS|DIC_REG_STATUS|REG_TYPE"
@@ -373,7 +375,7 @@ namespace BRIBEZO.GenerateMaps {
                     }
                 }
             } catch(Exception ex) {
-                bLoadError = true;
+                bLoadError = false;
                 ds.UST_FIELDS.Clear();
                 ds.UST_TABLES.Clear();
                 ds.EnforceConstraints = true;
@@ -453,6 +455,8 @@ namespace BRIBEZO.GenerateMaps {
                 changes = dS_Styles.UST_TABLES.GetChanges(DataRowState.Added | DataRowState.Modified);
                 if(changes != null)
                     da_tables.Update(changes);
+                foreach(DataRow dr in dS_Styles.UST_TABLES.Select("", "", DataViewRowState.Added | DataViewRowState.ModifiedCurrent))
+                    dr.AcceptChanges();
                 changes = dS_Styles.UST_FIELDS.GetChanges(DataRowState.Added | DataRowState.Modified);
                 if(changes != null)
                     da_fields.Update(changes);
