@@ -392,6 +392,8 @@ CREATE TABLE geometry_columns (f_table_name TEXT, f_geometry_column TEXT, geomet
 CREATE TABLE zones (MI_PRINX INTEGER PRIMARY KEY, name TEXT, area REAL, geom BLOB);
 INSERT INTO geometry_columns VALUES ('zones', 'geom', 'FGF', 4326);
 INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, 'zones', '', 'geom', 'Earth Projection 1, 104', '', 0, '');
+CREATE TABLE parks (MI_PRINX INTEGER PRIMARY KEY, geom BLOB);
+INSERT INTO MAPINFO_MAPCATALOG VALUES (17.3, 'parks', '', 'geom', 'Earth Projection 1, 104', NULL, NULL, NULL);
 INSERT INTO zones VALUES (1, 'Жилая', 12.5, @point), (2, 'Промышленная', NULL, NULL), (3, NULL, 0.25, NULL);
 INSERT INTO MAPMNGR_FOLDER VALUES (1, -1, 'Генплан');", cn);
                 // FGF point (type 1, XY): 37.61 55.75
@@ -423,7 +425,8 @@ FROM terplan.zones ORDER BY 1", cn).ExecuteReader())
                             rows.Add(string.Join(" ", r.GetInt32(0), r.GetString(1), r.GetDouble(2).ToString(System.Globalization.CultureInfo.InvariantCulture), r.GetString(3)));
                     Assert.Equal(new[] { "1 Жилая 12.5 POINT(37.61 55.75) 4326", "2 Промышленная -1 -", "3 - 0.25 -" }, rows);
                     Assert.Equal("Генплан", new Npgsql.NpgsqlCommand(@"SELECT ""NAME"" FROM ""MAPMNGR"".""FOLDER""", cn).ExecuteScalar());
-                    Assert.Equal("terplan.zones.geom", new Npgsql.NpgsqlCommand("SELECT ownername || '.' || tablename || '.' || spatialcolumn FROM mapinfo.mapinfo_mapcatalog", cn).ExecuteScalar());
+                    // A catalogue row with no style (NULL symbol and rendition) is read too.
+                    Assert.Equal("terplan.parks.geom terplan.zones.geom", new Npgsql.NpgsqlCommand("SELECT string_agg(ownername || '.' || tablename || '.' || spatialcolumn, ' ' ORDER BY tablename) FROM mapinfo.mapinfo_mapcatalog", cn).ExecuteScalar());
                 }
             }
             finally

@@ -773,9 +773,9 @@ namespace MapMngr.CopyDB
                             (
                                 r.GetString(1),
                                 r.GetString(2),
-                                r.GetString(3),
-                                Convert.ToInt32(r[4]),
-                                r.GetString(5)
+                                r.IsDBNull(3) ? null : r.GetString(3),
+                                r.IsDBNull(4) ? 0 : Convert.ToInt32(r[4]),
+                                r.IsDBNull(5) ? null : r.GetString(5)
                             ));
             }
             return mi;
@@ -1580,7 +1580,8 @@ namespace MapMngr.CopyDB
                     // The argument already carries SQL single quotes around the quoted, mixed-case
                     // name, as SetSequenceValue expects. The sequence is set from the maximum
                     // ID_ITEM across V_ITEM.
-                    this.SetSequenceValue(cn, "'\"MAPMNGR\".\"ID_ITEM_SEQ\"'", max);
+                    if (max > 0)
+                        this.SetSequenceValue(cn, "'\"MAPMNGR\".\"ID_ITEM_SEQ\"'", max);
                     cn.Close();
                 }
             }
