@@ -32,6 +32,9 @@ namespace MapMngr
         [DllImport("shell32.dll")] 
         static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbSizeFileInfo, uint uFlags);
 
+        [DllImport("user32.dll")]
+        static extern bool DestroyIcon(IntPtr hIcon);
+
         /// eg extension ".cs" - null when no icon found
         public static Icon GetFileIcon(string extension, bool largeIcon)
         {
@@ -49,9 +52,15 @@ namespace MapMngr
             try
             {
                 /// will throw exception when no icon found
-                return Icon.FromHandle(shinfo.hIcon);
+                using (Icon icon = Icon.FromHandle(shinfo.hIcon))
+                    return (Icon)icon.Clone();
             }
             catch { return null; }
+            finally
+            {
+                if (shinfo.hIcon != IntPtr.Zero)
+                    DestroyIcon(shinfo.hIcon);
+            }
         }
 #pragma warning restore 0169
     }
