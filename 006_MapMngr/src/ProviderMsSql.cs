@@ -348,20 +348,22 @@ namespace MapMngr
 
                     c.Parameters.AddWithValue("@ID_ITEM", ID_Item);
 
-                    OdbcDataReader r = c.ExecuteReader();
-                    if (!r.Read())
-                        return false;
+                    using (OdbcDataReader r = c.ExecuteReader())
+                    {
+                        if (!r.Read())
+                            return false;
 
-                    // A null folder column means the layer sits at the root, which is reported as
-                    // -1.
-                    ID_Folder = r[0] == System.DBNull.Value ? -1 : r.GetInt32(0);
-                    Name = r.GetString(1);
-                    OwnerName = r.GetString(2);
-                    TableName = r.GetString(3);
-                    if (LoadMeta && r[4] != System.DBNull.Value)
-                        MetaData = Encoding.Default.GetString((byte[])r[4]);
+                        // A null folder column means the layer sits at the root, which is reported as
+                        // -1.
+                        ID_Folder = r[0] == System.DBNull.Value ? -1 : r.GetInt32(0);
+                        Name = r.GetString(1);
+                        OwnerName = r.GetString(2);
+                        TableName = r.GetString(3);
+                        if (LoadMeta && r[4] != System.DBNull.Value)
+                            MetaData = Encoding.Default.GetString((byte[])r[4]);
 
-                    return true;
+                        return true;
+                    }
                 }
             }
             catch (System.Exception er)
