@@ -355,25 +355,26 @@ namespace MapMngr
                 {
                     cmd.CommandType = CommandType.StoredProcedure;
                     cmd.Parameters.AddWithValue("@ID_ITEM", ID_Item);
-                    OdbcDataReader r = cmd.ExecuteReader();
-
-                    if (!r.Read())
-                        return false;
-                    // A NULL folder is returned as -1, the same value used when the item is not
-                    // found.
-                    ID_Folder = r[0] == DBNull.Value ? -1 : r.GetInt32(0);
-                    Name = r.GetString(1);
-                    OwnerName = r.GetString(2);
-                    TableName = r.GetString(3);
-                    byte[] rr;
-                    // Metadata is decoded with the system default code page. This must match the
-                    // encoding PutMap uses when it writes it.
-                    if (LoadMeta && r[4] != DBNull.Value)
+                    using (OdbcDataReader r = cmd.ExecuteReader())
                     {
-                        getOid(r.GetInt64(4), out rr);
-                        MetaData = Encoding.Default.GetString(rr);
+                        if (!r.Read())
+                            return false;
+                        // A NULL folder is returned as -1, the same value used when the item is not
+                        // found.
+                        ID_Folder = r[0] == DBNull.Value ? -1 : r.GetInt32(0);
+                        Name = r.GetString(1);
+                        OwnerName = r.GetString(2);
+                        TableName = r.GetString(3);
+                        byte[] rr;
+                        // Metadata is decoded with the system default code page. This must match the
+                        // encoding PutMap uses when it writes it.
+                        if (LoadMeta && r[4] != DBNull.Value)
+                        {
+                            getOid(r.GetInt64(4), out rr);
+                            MetaData = Encoding.Default.GetString(rr);
+                        }
+                        return true;
                     }
-                    return true;
                 }
             }
             catch (Exception ex)
@@ -751,20 +752,24 @@ namespace MapMngr
 		/// </summary>
 		private void getOid(Int64 Oid, int pos, int size, out byte[] data)
 		{
-			OdbcCommand cmd = new OdbcCommand("{call \"MAPMNGR\".\"GET_OID\" (?, ?, ?)}", conn);
-			cmd.Parameters.Add("loid", OdbcType.BigInt).Value = Oid;
-			cmd.Parameters.Add("pos", OdbcType.Int).Value = pos;
-			cmd.Parameters.Add("size", OdbcType.Int).Value = size;
-			OdbcDataReader rd = cmd.ExecuteReader();
-			if (rd.Read())
+			using (OdbcCommand cmd = new OdbcCommand("{call \"MAPMNGR\".\"GET_OID\" (?, ?, ?)}", conn))
 			{
-				if (rd[0] == DBNull.Value)
-					data = new byte[0]; 
-				else
-					data = (byte[])rd[0];
+				cmd.Parameters.Add("loid", OdbcType.BigInt).Value = Oid;
+				cmd.Parameters.Add("pos", OdbcType.Int).Value = pos;
+				cmd.Parameters.Add("size", OdbcType.Int).Value = size;
+				using (OdbcDataReader rd = cmd.ExecuteReader())
+				{
+					if (rd.Read())
+					{
+						if (rd[0] == DBNull.Value)
+							data = new byte[0]; 
+						else
+							data = (byte[])rd[0];
+					}
+					else
+						data = null;
+				}
 			}
-			else
-				data = null;
 		}
 
 		/// <summary>
@@ -823,6 +828,7 @@ namespace MapMngr
 						pr.Increment();
 						if (pr.Canceled)
 						{
+							fs.Close();
 							try { if (rfile != null && rfile.Exists) rfile.Delete(); }
 							catch { }
 							return null;
