@@ -711,6 +711,7 @@ namespace MapMngr
                         // null is returned the same as for an error.
                         if (pr.Canceled)
                         {
+                            fs.Close();
                             try
                             {
                                 if (fi != null && fi.Exists)
