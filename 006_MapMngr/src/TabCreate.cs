@@ -88,6 +88,9 @@ namespace MapMngr
 
             chk_AutoKey.Visible = MapMngrCtrl.ConnectionType == MapMngrCtrl.MngrConnectionType.OracleBlob;
             chk_AutoKey_t.Visible = MapMngrCtrl.ConnectionType == MapMngrCtrl.MngrConnectionType.OracleBlob;
+
+            txt_Name.TextChanged += (s, e) => DoVisible();
+            txt_Name_t.TextChanged += (s, e) => DoVisible();
         }
 
         /// <summary>
@@ -222,8 +225,10 @@ namespace MapMngr
                     }
                     else
                     {
-                        // When the old table is not found, the focus highlight is hidden so the
-                        // grid's default first row does not look selected.
+                        // When the old table is not found, no row is focused and the focus
+                        // highlight is hidden, so nothing looks or counts as selected.
+                        grid_Tables.ForceInitialize();
+                        view_Tables.FocusedRowHandle = DevExpress.XtraGrid.GridControl.InvalidRowHandle;
                         EnableFocusedRow(view_Tables, false);
                     }
 
@@ -247,6 +252,8 @@ namespace MapMngr
                     }
                     else
                     {
+                        grid.ForceInitialize();
+                        view.FocusedRowHandle = DevExpress.XtraGrid.GridControl.InvalidRowHandle;
                         EnableFocusedRow(view, false);
                     }
 
