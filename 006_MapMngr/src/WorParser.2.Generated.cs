@@ -185,7 +185,7 @@ namespace MapMngr
 			/// contain spaces but not line breaks. Only path and numi are exposed as sub-matches;
 			/// fname and fnameq captures are not listed in the class groups.
 			/// </summary>
-			static readonly Regex _rx = new Regex(@"(?<sw_help>Help(\s+(File\s+(?<path>([a-z]:\\)?((?<fname>[^/:*?""<>|\\,\)\(\s]+)|\\)+|""([a-z]:\\)?((?<fnameq>[^/:*?""<>|\\\r\n]+)|\\)+"")|File\s+Default|Off)(\s+Permanent)?)?(\s+Contents)?(\s+ID\s+(?<numi>\d+))?(Show|Hide)?\b)", RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.ExplicitCapture | RegexOptions.Compiled);
+			static readonly Regex _rx = new Regex(@"(?<sw_help>Help(\s+(File\s+(?<path>([a-z]:\\)?((?<fname>[^/:*?""<>|\\,\)\(\s]+)|\\)+|""([a-z]:\\)?((?<fnameq>[^/:*?""<>|\\\r\n]+)|\\)+"")|File\s+Default|Off)(\s+Permanent)?)?(\s+Contents)?(\s+ID\s+(?<numi>\d+))?(\s+(Show|Hide))?\b)", RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.ExplicitCapture | RegexOptions.Compiled);
 			protected override Regex rx => _rx;
 			public sw_help_ClassGroup(Int32 pos, Capture[] cc) : base(pos, cc) { }
 			protected override sw_help_Class CreateClass(Int32 pos, Match m) => new sw_help_Class(_shift + pos, m);
