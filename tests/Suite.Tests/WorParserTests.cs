@@ -75,6 +75,15 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void Select_WhereWithATwoWordOperator_KeepsTheIntoClause()
+        {
+            const string text = "Select * from Regions where obj Contains Part Cities.obj into Sel noselect";
+            var sel = (WorParser.Select_Class)new WorParser(text).Matches.Single();
+            Assert.Equal(text, sel.Match_Value);
+            Assert.Equal(1, sel.sel_into.Count);
+        }
+
+        [Fact]
         public void AddMap_LayersGroupAndPlace()
         {
             const string text = "Add Map Window 5 Auto Layer Cities, GroupLayer (\"G\", Regions) Position 2 DestGroupLayer 1";
