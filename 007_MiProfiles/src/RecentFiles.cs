@@ -337,6 +337,8 @@ namespace MiProfiles
                 // Every existing bitmap with an ID up to MaxRowCount is removed in every language
                 // first, so IDs absent from data disappear from the file.
                 DeleteBmpResources(hMod, h);
+                WinApi.FreeLibrary(hMod);
+                hMod = IntPtr.Zero;
 
                 foreach (BmpResData v in data)
                 {
@@ -374,7 +376,8 @@ namespace MiProfiles
             }
             finally
             {
-                WinApi.FreeLibrary(hMod);
+                if (hMod != IntPtr.Zero)
+                    WinApi.FreeLibrary(hMod);
                 if (!string.IsNullOrWhiteSpace(tMP))
                     File.Delete(tMP);
             }
