@@ -563,6 +563,7 @@ namespace Suite.Tests
         [InlineData("2", "01.01.2020", -1)]
         [InlineData("01.02.2020", "2", 1)]
         [InlineData("b", "a", 1)]
+        [InlineData("(b)", "2", 1)]
         public void ComboItems_OrderBySortKey(string a, string b, int sign)
         {
             var culture = Thread.CurrentThread.CurrentCulture;

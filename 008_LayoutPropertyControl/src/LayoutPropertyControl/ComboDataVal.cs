@@ -87,9 +87,9 @@ namespace LayoutPropertyControl
                         DateTime thisDT;
                         if (DateTime.TryParse(sort as string, out thisDT))
                         {
-                            // This check uses the current culture rather than cul_en, so which
-                            // keys count as numbers here can depend on the locale.
-                            if (Double.TryParse(o.sort as string, out dobj))
+                            // This check also uses cul_en, so numbers are recognised the same
+                            // way whichever key is compared first.
+                            if (Double.TryParse(o.sort as string, NumberStyles.Number, MiInfoEx.MiInfoEx.cul_en, out dobj))
                             {
                                 return 1;
                             }
@@ -105,6 +105,10 @@ namespace LayoutPropertyControl
                                     return -1;
                                 }
                             }
+                        }
+                        else if (sort is string && (Double.TryParse(o.sort as string, NumberStyles.Number, MiInfoEx.MiInfoEx.cul_en, out dobj) || DateTime.TryParse(o.sort as string, out thisDT)))
+                        {
+                            return 1;
                         }
                     }
                 }
