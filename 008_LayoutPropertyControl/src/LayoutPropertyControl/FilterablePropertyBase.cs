@@ -10,17 +10,18 @@ namespace LayoutPropertyControl {
         /// ShowOn.
         /// </summary>
         protected PropertyDescriptorCollection GetFilteredProperties(Attribute[] attributes) {
-            var pd = TypeDescriptor.GetProperties(this, attributes, true);
+            var pd = TypeDescriptor.GetProperties(this, true);
+            var shown = TypeDescriptor.GetProperties(this, attributes, true);
             var res = new PropertyDescriptorCollection(new PropertyDescriptor[] { });
-            foreach ( PropertyDescriptor prop in pd) {
+            foreach ( PropertyDescriptor prop in shown) {
                 int idx = 0;
                 int expr_count = -1;
                 foreach (Attribute p in prop.Attributes) {
                     if (p is DynamicPropertyFilterAttribute) {
                         DynamicPropertyFilterAttribute dpf = (DynamicPropertyFilterAttribute)p;
-                        // The names are not trimmed, so "A, B" would look up " B" and find
-                        // nothing. pd[propName] would then be null and GetValue would throw.
-                        string[] nms = dpf.PropertyName.Split(',');
+                        // The names are trimmed, so "A, B" looks up "B", and they are looked up
+                        // among all properties, not only those passing the attribute filter.
+                        string[] nms = Array.ConvertAll(dpf.PropertyName.Split(','), s => s.Trim());
                         expr_count = nms.Length;
                         foreach ( string propName in nms)
                         {
@@ -66,7 +67,7 @@ namespace LayoutPropertyControl {
                     return (TypeConverter)Activator.CreateInstance(tp);
                 }
             } else {
-                return TypeDescriptor.GetConverter(this);
+                return TypeDescriptor.GetConverter(this, true);
             }
         }
 
