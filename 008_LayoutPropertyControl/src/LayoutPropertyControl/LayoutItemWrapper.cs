@@ -476,7 +476,9 @@ namespace LayoutPropertyControl {
     class ExtControlTypeConverter : ExpandableObjectConverter {
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destType) {
             if (destType == typeof(string)) {
-                // A null value throws here.
+                // A null value is shown as an empty string.
+                if (value == null)
+                    return string.Empty;
                 object[] atts = value.GetType().GetCustomAttributes(typeof(ControlDescriptionAttribute), true);
                 if (atts.Length > 0)
                     return ((ControlDescriptionAttribute)atts[0]).Description; 
