@@ -554,8 +554,7 @@ namespace MiInfoEx
 
         private bool GetLayout(out string ctrls, out string layout)
         {
-            // Both outputs are empty on failure; callers that ignore the return value then store
-            // empty strings.
+            // Both outputs are empty on failure, and the callers then store nothing.
             layout = ctrls = "";
             try
             {
@@ -719,7 +718,7 @@ namespace MiInfoEx
                 MiInfoEx.OnBeforeSaveLayoutMeta(_tableInfo);
 
                 string s_ctrls, s_layout;
-                GetLayout(out s_ctrls, out s_layout);
+                if (!GetLayout(out s_ctrls, out s_layout)) return false;
 
                 // Layout text can be long, so long commands are enabled only around the two
                 // PutMeta calls; if PutMeta throws, the flag stays set.
@@ -813,7 +812,7 @@ namespace MiInfoEx
                     MiInfoEx.OnBeforeSaveLayoutFile(_tableInfo, sfd.FileName);
 
                     string s_ctrls, s_layout;
-                    GetLayout(out s_ctrls, out s_layout);
+                    if (!GetLayout(out s_ctrls, out s_layout)) return;
 
                     XmlDocument doc = new XmlDocument();
 
@@ -838,6 +837,8 @@ namespace MiInfoEx
                     //Save layout
                     newElem = doc.CreateElement("layout");
                     xRoot.AppendChild(newElem);
+                    if (s_layout.TrimStart().StartsWith("<?xml"))
+                        s_layout = s_layout.Remove(0, s_layout.IndexOf("?>") + 2);
                     newElem.InnerXml = s_layout;
 
                     doc.Save(sfd.FileName);
