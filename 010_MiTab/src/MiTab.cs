@@ -700,7 +700,7 @@ namespace MiTab
 		{
 			base.OnDragOver(e);
 			XtraTabHitInfo info = this.CalcHitInfo(this.PointToClient(new Point(e.X, e.Y)));
-			if (info.Page != null)
+			if (info.Page != null && page != null && e.Data.GetData(typeof(MiXtraTabControl)) == this)
 			{
 				if (info.Page != page)
 				{

@@ -126,13 +126,17 @@ namespace Suite.Tests
                 typeof(MiXtraTabControl).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
                     .Invoke(tab, new object[] { new MouseEventArgs(MouseButtons.None, 0, p.X, p.Y, 0) });
                 typeof(MiXtraTabControl).GetMethod("OnDragOver", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(tab, new object[] { new DragEventArgs(null, 0, q.X, q.Y, DragDropEffects.Move, DragDropEffects.None) });
+                    .Invoke(tab, new object[] { new DragEventArgs(new DataObject(tab), 0, q.X, q.Y, DragDropEffects.Move, DragDropEffects.None) });
             };
             Func<string> order = () => string.Concat(((TabControl)tab).TabPages.Cast<TabPage>().Select(p => p.Text));
 
             drag(0, 1);
             Assert.Equal("BAC", order());
             drag(2, 0);
+            Assert.Equal("CBA", order());
+            // A file dragged in from outside moves no tab.
+            typeof(MiXtraTabControl).GetMethod("OnDragOver", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tab, new object[] { new DragEventArgs(
+                new DataObject(DataFormats.FileDrop, new[] { "a.tab" }), 0, tab.PointToScreen(center(1)).X, tab.PointToScreen(center(1)).Y, DragDropEffects.Move, DragDropEffects.None) });
             Assert.Equal("CBA", order());
             // The selected page stays selected, and the host's front window with it.
             Assert.Same(tab.WinIDs[w[2].Id], tab.SelectedTabPage);
