@@ -105,8 +105,11 @@ namespace SmartButtons
                 }
                 using (MemoryStream ms = new MemoryStream(value))
                 {
-                    // The stream is disposed after the Bitmap is constructed from it.
-                    Img = new Bitmap(ms);
+                    // The decoded Bitmap is copied, so the image no longer needs the stream once it is disposed.
+                    using (Bitmap tmp = new Bitmap(ms))
+                    {
+                        Img = new Bitmap(tmp);
+                    }
                 }
             }
         }
@@ -157,10 +160,10 @@ namespace SmartButtons
                         // succeeds, so a compile or load failure leaves the previous bytes and
                         // assembly in place.
                         var compile_result = CodeGenerator.Compile(_code, out ass_b);
-                        if (compile_result.Errors.Count > 0)
+                        if (compile_result.Errors.HasErrors)
                         {
                             // Only the first compiler error is shown to the user.
-                            throw new Exception(compile_result.Errors[0].ErrorText);
+                            throw new Exception(compile_result.Errors.Cast<CompilerError>().First(err => !err.IsWarning).ErrorText);
                         }
                         _ass = System.Reflection.Assembly.Load(ass_b);
                         _ass_b = ass_b;
@@ -233,7 +236,7 @@ namespace SmartButtons
 
                 // Bytes are returned only for an error-free build whose output file exists;
                 // otherwise ass_b is null while the results still carry the errors.
-                if ((result.Errors.Count == 0) && (File.Exists(file)))
+                if ((!result.Errors.HasErrors) && (File.Exists(file)))
                 {
                     ass_b = File.ReadAllBytes(file);
                 }

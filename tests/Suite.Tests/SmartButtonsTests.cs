@@ -255,6 +255,10 @@ public static class T { public static void Run() { System.AppDomain.CurrentDomai
             Assert.Empty((System.CodeDom.Compiler.CompilerErrorCollection)((System.CodeDom.Compiler.CompilerResults)compile.Invoke(null, args)).Errors);
             Assembly.Load((byte[])args[1]).GetType("T").GetMethod("Run").Invoke(null, null);
             Assert.Equal(".", AppDomain.CurrentDomain.GetData("sb"));
+            // A warning (an unused variable) is no error: the snippet still compiles.
+            args = new object[] { Snippet.Replace("Run() {", "Run() { int unused;"), null };
+            compile.Invoke(null, args);
+            Assert.NotNull(args[1]);
         }
 
         /// <summary>Buttons saved to the database come back on loading and after a restart, a renamed one in its place;
