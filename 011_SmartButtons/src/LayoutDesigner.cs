@@ -26,6 +26,7 @@ namespace SmartButtons
 
         private LayoutTreeView tree;
         private LayoutDesignerButtons buttons;
+        private LayoutControl eventOwner;
 
         protected override void OnVisibleChanged(EventArgs e)
         {
@@ -682,6 +683,7 @@ namespace SmartButtons
             // triggers a rename pass.
             owner.ItemAdded += new EventHandler(LC_ItemAdded);
             owner.LayoutTreeViewPopupMenuShowing += new PopupMenuShowingEventHandler(LC_LayoutTreeViewPopupMenuShowing);
+            eventOwner = owner;
         }
 
         private void LC_ItemAdded(object sender, EventArgs e)
@@ -732,6 +734,12 @@ namespace SmartButtons
             if (disposing && (components != null)) 
             {
                 components.Dispose();
+            }
+            if (disposing && eventOwner != null)
+            {
+                eventOwner.ItemAdded -= new EventHandler(LC_ItemAdded);
+                eventOwner.LayoutTreeViewPopupMenuShowing -= new PopupMenuShowingEventHandler(LC_LayoutTreeViewPopupMenuShowing);
+                eventOwner = null;
             }
             base.Dispose(disposing);
         }
