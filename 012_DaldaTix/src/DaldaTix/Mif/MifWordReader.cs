@@ -160,6 +160,12 @@ namespace DaldaTix.Mif
             if (c <= 0)
                 return null;
 
+            if (c == 34)
+            {
+                this.CurrentWord = "\"";
+                return this.CurrentWord;
+            }
+
             // Stops at whitespace or a double quote (34), so a quote glued to a word is split off.
             // For example, abc"x gives abc, then ".
             for (; c > 0 && c != 32 && c != 9 && c != 10 && c != 13 && c != 34; c = this.rdr.Read())
@@ -182,6 +188,12 @@ namespace DaldaTix.Mif
 
             this.sb.Clear();
 
+            if (this.bQuote)
+            {
+                this.bQuote = false;
+                c = 34;
+            }
+            else
             for (c = this.rdr.Read(); c > 0 && (c == 32 || c == 9 || c == 10 || c == 13); c = this.rdr.Read())
             {
                 // skip whitespaces
