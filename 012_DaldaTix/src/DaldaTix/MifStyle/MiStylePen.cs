@@ -147,9 +147,12 @@ namespace DaldaTix.MifStyle
 		/// </summary>
 		public MiStylePen Clone()
 		{
-			// Rebuilding through the constructor reapplies the same rules, so the copy equals the
-			// source.
-			return new MiStylePen(width, pattern, color);
+			// The fields are copied as they are after construction, so the copy equals the source.
+			MiStylePen copy = new MiStylePen(width, pattern, color);
+			copy.width = width;
+			copy.pattern = pattern;
+			copy.color = color;
+			return copy;
 		}
 
 		/// <summary>
