@@ -278,6 +278,8 @@ namespace DaldaTix.OGC
 				// EMPTY child adds null.
 				while (owr.ReadWord() != ")")
 				{
+					if (owr.CurrentWord == null)
+						throw new FormatException("Unexpected end of input in GeometryCollection defenition");
 					geometry.Add(GetOGCGeometry());
 				}
 				return new OGCGeometryCollection(geometry);
