@@ -228,6 +228,13 @@ namespace RalveVio
 			if (StateChange != null)
 				StateChange(this, stateChange);
 		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && provider != null)
+				provider.Dispose();
+			base.Dispose(disposing);
+		}
 		#endregion
 
 		public void Open(string ConnectionString)
