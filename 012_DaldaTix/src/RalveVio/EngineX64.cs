@@ -409,6 +409,10 @@ namespace RalveVio
 
                 // The wrapper type tables are closed first. Wrapped objects must not be created
                 // after this point.
+                if (this._dockingWindows != null)
+                {
+                    this._dockingWindows.CollectionChanged -= new System.Collections.Specialized.NotifyCollectionChangedEventHandler(DockingWindows_CollectionChanged);
+                }
                 RalveVio.Win64.WindowListWrapped.__TypeHolder.Close();
 
                 Application.Current.Activated -= new EventHandler(Current_Activated);
@@ -1243,10 +1247,11 @@ namespace RalveVio
             {
                 if (!this.NormalizeMenu(sp_mnu.Items[i]))
                 {
+                    SPMenuMenu sp_sub = sp_mnu.Items[i] as SPMenuMenu;
                     sp_mnu.Items.RemoveAt(i);
-                    if (!object.ReferenceEquals(this.gmnuMenu, sp_mnu))
+                    if (sp_sub != null && !object.ReferenceEquals(this.gmnuMenu, sp_sub))
                     {
-                        string szKey = sp_mnu.Header.ToString();
+                        string szKey = sp_sub.Header.ToString();
                         if (this.menus.ContainsKey(szKey))
                         {
                             this.menus.Remove(szKey);
