@@ -233,8 +233,8 @@ namespace RalveVio
                     String.Format(
                         "mailto:{0}?subject={1}&body={2}",
                         "activation@vendor.example",
-                        "Активация " + txt_ProgramName.Text,
-                        GetMailText()
+                        Uri.EscapeDataString("Активация " + txt_ProgramName.Text),
+                        Uri.EscapeDataString(GetMailText())
                     )
                 );
             } catch (Exception x) {
@@ -255,8 +255,8 @@ namespace RalveVio
                     String.Format(
                         "mailto:{0}?subject={1}&body={2}",
                         "activation@vendor.example",
-                        "Активация " + txt_ProgramName.Text,
-                        GetMailText()
+                        Uri.EscapeDataString("Активация " + txt_ProgramName.Text),
+                        Uri.EscapeDataString(GetMailText())
                     )
                 );
             } catch (Exception x) {
