@@ -92,7 +92,7 @@ namespace RalveVio.Win64
             {
                 // A null host item comes back as null rather than as a wrapper around null, so
                 // callers can test the result directly.
-                object ret = this.__typ.GetProperty("Item").GetValue(this.__obj, new object[] { index });
+                object ret = this.__typ.GetProperty("Item", new System.Type[] { typeof(int) }).GetValue(this.__obj, new object[] { index });
                 if(ret != null)
                     return new IMapInfoControl_wrapped(ret);
                 return null;
@@ -100,7 +100,7 @@ namespace RalveVio.Win64
             set
             {
                 // The host stores the unwrapped control. Assigning null stores null.
-                this.__typ.GetProperty("Item").SetValue(this.__obj, value == null ? null : value.__obj, new object[] { index });
+                this.__typ.GetProperty("Item", new System.Type[] { typeof(int) }).SetValue(this.__obj, value == null ? null : value.__obj, new object[] { index });
             }
         }
 
@@ -110,7 +110,7 @@ namespace RalveVio.Win64
             {
                 // Passes the name as the index argument to the host's Item property. There is no
                 // setter for name-based access.
-                object ret = this.__typ.GetProperty("Item").GetValue(this.__obj, new object[] { name });
+                object ret = this.__typ.GetProperty("Item", new System.Type[] { typeof(string) }).GetValue(this.__obj, new object[] { name });
                 if(ret != null)
                     return new IMapInfoControl_wrapped(ret);
                 return null;
