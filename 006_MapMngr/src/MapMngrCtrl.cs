@@ -1876,7 +1876,7 @@ namespace MapMngr
                         case RalveVio.DBConnectionNet.DBProviderType.SQLite:
                             {
                                 type = MngrConnectionType.SqLite;
-                                previewProv = new ProviderSqLie(MiHost.DBConnection.Provider, MiHost.MainHandle);
+                                previewProv = new ProviderSqLite(MiHost.DBConnection.Provider, MiHost.MainHandle);
                                 break;
                             }
                     }

@@ -14,7 +14,7 @@ namespace MapMngr
     /// методы работы с БД хранящей hist карты
     /// в БД SQLite
     /// </summary>
-    class ProviderSqLie : IMapMngrProvider
+    class ProviderSqLite : IMapMngrProvider
     {
         #region Форма и инициализация
 
@@ -25,12 +25,12 @@ namespace MapMngr
         /// основной конструктор
         /// </summary>
         /// <param name="conn">Открытое соединение с БД</param>
-        public ProviderSqLie(IDbConnection conn, IWin32Window owner)
+        public ProviderSqLite(IDbConnection conn, IWin32Window owner)
         {
             this.conn = (SQLiteConnection)conn;
             this.owner = owner;
         }
-        private ProviderSqLie()
+        private ProviderSqLite()
         { }
 
         #endregion
