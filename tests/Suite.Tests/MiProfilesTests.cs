@@ -68,7 +68,7 @@ namespace Suite.Tests
         }
     }
 
-    /// <summary>007 "Штриховки MI": the editor's jobs through its main form, shown on the virtual display.</summary>
+    /// <summary>"Штриховки MI": the editor's jobs through its main form, shown on the virtual display.</summary>
     public class MiFillPatternsTests : IDisposable
     {
         readonly string dir = Path.Combine(Path.GetTempPath(), "mifp_" + Guid.NewGuid().ToString("N"));
@@ -401,7 +401,7 @@ namespace Suite.Tests
         }
     }
 
-    /// <summary>009 "Профили MapInfo": profiles in SQLite, the profile dialog, applying; MapInfo is not installed here.</summary>
+    /// <summary>"Профили MapInfo": profiles in SQLite, the profile dialog, applying; MapInfo is not installed here.</summary>
     public class MiProfilesTests : IDisposable
     {
         readonly string dir = Path.Combine(Path.GetTempPath(), "miprof_" + Guid.NewGuid().ToString("N"));

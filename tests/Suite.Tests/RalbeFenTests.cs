@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Suite.Tests
 {
-    /// <summary>The tree control (002) in a form, over an owner's store of (id, parent id, name); 0 is the top.</summary>
+    /// <summary>The tree control RalbeFen in a form, over an owner's store of (id, parent id, name); 0 is the top.</summary>
     public class RalbeFenTests : IDisposable
     {
         class Tree : RalbeFen.RalbeFen

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Suite.Tests
 {
-    /// <summary>The base forms of 013 open from their designer code and resources.</summary>
+    /// <summary>The base forms of SmartPanelsRes open from their designer code and resources.</summary>
     public class SmartPanelsResTests
     {
         class ExceptionForm : SmartPanelsRes.FrmException

@@ -1,4 +1,4 @@
-// Stands in for the user32 window calls with which the MiTab plug-in (010) docks the MapBasic window
+// Stands in for the user32 window calls with which the MiTab plug-in docks the MapBasic window
 // (GetClassName, SetParent, MoveWindow), answered over the host's windows.
 using System;
 using System.Collections.Generic;

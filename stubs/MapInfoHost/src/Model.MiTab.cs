@@ -1,4 +1,4 @@
-// Stands in for what the MiTab plug-in (010) asks of MapInfo about its document windows: each window's
+// Stands in for what the MiTab plug-in asks of MapInfo about its document windows: each window's
 // handle (the bridge's getWindowHWND) and the MapBasic window (Open Window WIN_MAPBASIC).
 using System;
 
