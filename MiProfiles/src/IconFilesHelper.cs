@@ -71,6 +71,14 @@ namespace MiProfiles
         internal static void PutFilesData(string path, byte[] data)
         {
             DirectoryInfo dir = new DirectoryInfo(path);
+            // The data is read before anything is removed, so data that cannot be read leaves the
+            // folder as it was.
+            DirFS tree;
+            using (MemoryStream mem = new MemoryStream(data))
+            {
+                DataContractSerializer serializer = new DataContractSerializer(typeof(DirFS));
+                tree = (DirFS)serializer.ReadObject(mem);
+            }
             // Only the folder's contents are removed. The folder itself is kept, so its identity
             // and permissions stay.
             if (dir.Exists)
@@ -87,12 +95,6 @@ namespace MiProfiles
             else
             {
                 dir.Create();
-            }
-            DirFS tree;
-            using (MemoryStream mem = new MemoryStream(data))
-            {
-                DataContractSerializer serializer = new DataContractSerializer(typeof(DirFS));
-                tree = (DirFS)serializer.ReadObject(mem);
             }
             if (tree != null)
             {

@@ -567,6 +567,9 @@ namespace Suite.Tests
             File.WriteAllBytes(Path.Combine(dst, "stale.bmp"), new byte[] { 0 });
 
             var data = (byte[])Priv.CallOn(helper, null, "GetFilesData", src);
+            // data cut short cannot be read, and the folder is left as it was
+            Assert.ThrowsAny<Exception>(() => Priv.CallOn(helper, null, "PutFilesData", dst, data.Take(data.Length / 2).ToArray()));
+            Assert.True(File.Exists(Path.Combine(dst, "stale.bmp")) && Directory.Exists(Path.Combine(dst, "old")));
             Priv.CallOn(helper, null, "PutFilesData", dst, data);
 
             Assert.Equal(new[] { "a.bmp", Path.Combine("sub", "b.bmp") },
