@@ -23,8 +23,8 @@ namespace DaldaTix.OGC
         public override GeomDims Dimension
         {
             // Scanning stops once a surface is found, because nothing ranks higher. An empty
-            // collection makes Max throw.
-            get { return _geometries.TakeUntil(g => g.Dimension == GeomDims.Surface).Max(g => g.Dimension); }
+            // collection gives Point, the lowest dimension.
+            get { return _geometries.TakeUntil(g => g.Dimension == GeomDims.Surface).Select(g => g.Dimension).DefaultIfEmpty(GeomDims.Point).Max(); }
         }
 
         public override string GeometryType
