@@ -214,6 +214,7 @@ Multipoint 1
         [InlineData("MULTIPOLYGON EMPTY", "MultiPolygon EMPTY", 2)]
         [InlineData("MULTIPOLYGON (((0 0, 1 0, 1 1, 0 0)), ((5 5, 6 5, 6 6, 5 5)))", "MultiPolygon (((0 0, 1 0, 1 1, 0 0)), ((5 5, 6 5, 6 6, 5 5)))", 2)]
         [InlineData("GEOMETRYCOLLECTION (POINT (1 2), LINESTRING (0 0, 1 1))", "GeometryCollection (Point (1 2), LineString (0 0, 1 1))", 2)]
+        [InlineData("GEOMETRYCOLLECTION EMPTY", "GeometryCollection EMPTY", 2)]
         [InlineData("TRIANGLE ((0 0, 1 0, 0 1, 0 0))", "Triangle ((0 0, 1 0, 0 1, 0 0))", 2)]
         [InlineData("TIN (((0 0, 1 0, 0 1, 0 0)))", "Tin (((0 0, 1 0, 0 1, 0 0)))", 2)]
         [InlineData("POLYHEDRALSURFACE Z (((0 0 0, 0 1 0, 1 1 0, 0 0 0)))", "PolyhedralSurface Z (((0 0 0, 0 1 0, 1 1 0, 0 0 0)))", 3)]
@@ -222,7 +223,10 @@ Multipoint 1
             var geom = GT_Geometry.ParseWKT(wkt);
             Assert.Equal(expected, WKTCreator.GetWkt(geom));
             Assert.Equal(coordDim, geom.CoordinateDimension);
+            Assert.InRange(geom.Dimension, DaldaTix.Data.GeomDims.Point, DaldaTix.Data.GeomDims.Surface);
             Assert.Equal(expected, WKTCreator.GetWkt(GT_Geometry.ParseWKT(expected)));
+            // the caller's formatter writes every ordinate, a collection's members' too
+            Assert.DoesNotMatch(@"\d", WKTCreator.GetWkt(geom, d => "#"));
         }
 
         [Theory]

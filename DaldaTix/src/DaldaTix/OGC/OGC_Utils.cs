@@ -400,9 +400,9 @@ namespace DaldaTix.OGC
                     if (!geom.IsEmpty)
                     {
                         // Each member gets its own full WKT with its type name, as a collection
-                        // requires. A fresh creator is used because this instance's WktString
-                        // holds the result being built.
-                        sb.Append(WKTCreator.GetWkt(geom)); //we cant just call geom.Accept because we would need a new re-entrant non-static instance (since this method uses a member for its product)
+                        // requires. A fresh creator with this one's formatter is used because this
+                        // instance's WktString holds the result being built.
+                        sb.Append(WKTCreator.GetWkt(geom, _formatter)); //we cant just call geom.Accept because we would need a new re-entrant non-static instance (since this method uses a member for its product)
                         sb.Append(", ");
                     }
                 }
