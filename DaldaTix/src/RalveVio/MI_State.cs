@@ -85,9 +85,37 @@ namespace RalveVio {
             mngr.Options.ThemedFloatingFrames = (bool)data[i++];
             mngr.Options.ShowCaptionMaximizeButton = (bool)data[i++];
             mngr.Options.HideClient = (bool)data[i++];
-            // Only the first ten stored values are read back here; the entries after
-            // FloatingFrameCaption stay in data.
             mngr.Options.FloatingFrameCaption = (string)data[i++];
+            mngr.PaintManager.CaptionButtonStyle = (Proxy.DockingPaneCaptionButtonStyle_wrapped)data[i++];
+            mngr.PaintManager.SplitterStyle = (Proxy.DockingPaneSplitterStyle_wrapped)data[i++];
+            // TabPaintManager
+            mngr.TabPaintManager.Layout = (Proxy.XTPTabLayoutStyle_wrapped)data[i++];
+            mngr.TabPaintManager.Appearance = (Proxy.XTPTabAppearanceStyle_wrapped)data[i++];
+            mngr.TabPaintManager.DisableLunaColors = (bool)data[i++];
+            mngr.TabPaintManager.StaticFrame = (bool)data[i++];
+            mngr.TabPaintManager.ClientFrame = (Proxy.XTPTabClientFrame_wrapped)data[i++];
+            mngr.TabPaintManager.HotTracking = (bool)data[i++];
+            mngr.TabPaintManager.SelectTabOnDragOver = (int)data[i++];
+            // TabPaintManager.ColorSet
+            mngr.TabPaintManager.ColorSet.ButtonSelected = (uint)data[i++];
+            mngr.TabPaintManager.ColorSet.PaneFace = (uint)data[i++];
+            mngr.TabPaintManager.ColorSet.SelectedText = (uint)data[i++];
+            mngr.TabPaintManager.ColorSet.HighlightText = (uint)data[i++];
+            mngr.TabPaintManager.ColorSet.HeaderFaceDark = (uint)data[i++];
+            mngr.TabPaintManager.ColorSet.HeaderFaceLight = (uint)data[i++];
+            mngr.TabPaintManager.ColorSet.InActiveText = (uint)data[i++];
+            mngr.TabPaintManager.ColorSet.NormalText = (uint)data[i++];
+            // PanelPaintManager
+            mngr.PanelPaintManager.Layout = (Proxy.XTPTabLayoutStyle_wrapped)data[i++];
+            mngr.PanelPaintManager.Appearance = (Proxy.XTPTabAppearanceStyle_wrapped)data[i++];
+            mngr.PanelPaintManager.DisableLunaColors = (bool)data[i++];
+            mngr.PanelPaintManager.HotTracking = (bool)data[i++];
+            mngr.PanelPaintManager.SelectTabOnDragOver = (int)data[i++];
+            // PanelPaintManager.ColorSet
+            mngr.PanelPaintManager.ColorSet.HighlightText = (uint)data[i++];
+            mngr.PanelPaintManager.ColorSet.InActiveText = (uint)data[i++];
+            mngr.PanelPaintManager.ColorSet.NormalText = (uint)data[i++];
+            mngr.PanelPaintManager.ColorSet.SelectedText = (uint)data[i++];
         }
     }
 }
