@@ -586,7 +586,8 @@ namespace MiProfiles
                             sfd_mifp.FileName = GetMiFileName(fName);
                             if (sfd_mifp.ShowDialog(this) != DialogResult.OK)
                                 return false;
-                            SaveToFile(lst_bak, sfd_mifp.FileName);
+                            if (!SaveToFile(lst_bak, sfd_mifp.FileName))
+                                return false;
                             break;
                         default:
                             return false;
