@@ -268,6 +268,10 @@ namespace Suite.Tests
             Assert.Equal(1234.5m, Editor<TextEdit>("price").EditValue);
             Assert.Equal("(\\d{1,5}|-\\d{1,4})(\\R.|\\R.\\d{1,2})?", Editor<TextEdit>("price").Properties.Mask.EditMask);
             Assert.IsType<CheckEdit>(((LayoutControlItem)Form().Items.FindByName("used")).Control);
+            // a mask wrapped for the grid keeps its own options
+            var mask = new DevExpress.XtraEditors.Mask.MaskProperties { PlaceHolder = '#' };
+            new LayoutPropertyControl.MyMask(mask);
+            Assert.Equal('#', mask.PlaceHolder);
         }
 
         [Fact]

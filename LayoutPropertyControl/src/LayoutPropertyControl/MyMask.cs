@@ -31,12 +31,11 @@ namespace LayoutPropertyControl
         public MyMask(MaskProperties mask)
         {
             val = mask;
-            InitVal();
         }
 
         /// <summary>
-        /// Overwrites the options of whatever MaskProperties it is given, including one passed in
-        /// from an editor.
+        /// Sets the options of a new MaskProperties to the defaults; a mask passed in from an
+        /// editor keeps its own.
         /// </summary>
         private void InitVal()
         {

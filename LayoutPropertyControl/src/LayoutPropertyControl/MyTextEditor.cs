@@ -41,8 +41,7 @@ namespace LayoutPropertyControl
             editor.KeyDown += new KeyEventHandler(editor_KeyDown);
             editor.InvalidValue += new DevExpress.XtraEditors.Controls.InvalidValueExceptionEventHandler(editor_InvalidValue);
             // The wrappers hold the editor's own Mask and DisplayFormat objects, so edits made
-            // through them reach the editor at once. InitVal also resets the editor's mask options
-            // to the wrapper's defaults.
+            // through them reach the editor at once.
             mask = new MyMask(editor.Properties.Mask);
             displayFormat = new MyFormatInfo(editor.Properties.DisplayFormat);
         }
